@@ -1,0 +1,677 @@
+using GamePath;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class RebirthUtilities
+{
+    public static PrefabInstance GetPrefabAtPosition(Vector3 position)
+    {
+        var pis = new List<PrefabInstance>();
+        PrefabInstance largestPi = null;
+        int maxSleeperVolumeCount = 0;
+
+        // Both X bounds and both Z bounds are the same truncated coordinate, so only POIs whose
+        // footprint covers that single column are collected.
+        GameManager.Instance.World.GetPOIsAtXZ((int) position.x, (int) position.x, (int) position.z, (int) position.z, pis);
+        for(int i=0;i<pis.Count;i++)
+        {
+            var spawnPi = pis[i];
+            if(spawnPi != null)
+            {
+                bool hideUi = spawnPi.prefab.Tags.Test_AnySet(FastTags<TagGroup.Poi>.Parse("hideui"));
+                Vector3 prefabCenter = new Vector3(spawnPi.boundingBoxPosition.x + (spawnPi.boundingBoxSize.x / 2f), spawnPi.boundingBoxPosition.y, spawnPi.boundingBoxPosition.z + (spawnPi.boundingBoxSize.z / 2f));
+                if (RebirthVariables.testPurge2)
+                {
+                    Log.Out("RebirthUtilities-GetPrefabAtPosition spawnPi.prefab.PrefabName: " + spawnPi.prefab.PrefabName);
+                    Log.Out("RebirthUtilities-GetPrefabAtPosition spawnPi.boundingBoxPosition: " + spawnPi.boundingBoxPosition.ToString());
+                    Log.Out("RebirthUtilities-GetPrefabAtPosition spawnPi.boundingBoxSize: " + spawnPi.boundingBoxSize.ToString());
+                    Log.Out("RebirthUtilities-GetPrefabAtPosition spawnPi.prefab.Tags: " + spawnPi.prefab.Tags.ToString());
+                    Log.Out("RebirthUtilities-GetPrefabAtPosition spawnPi.prefab.SleeperVolumes.Count: " + spawnPi.prefab.SleeperVolumes.Count.ToString());
+                    Log.Out("RebirthUtilities-GetPrefabAtPosition position / location: " + position.ToString() + " / " + prefabCenter.ToString());
+                }
+                if (!hideUi)
+                {
+                    // The center is compared with exact float equality against the bounding box
+                    // corner plus half its size, so this early return fires only when the caller
+                    // passes a position built the same way.
+                    if (prefabCenter == position)
+                    {
+                        if (RebirthVariables.testPurge2) Log.Out("RebirthUtilities-GetPrefabAtPosition RETURN spawnPi");
+                        return spawnPi;
+                    }
+                    // Only POIs without the hideui tag and with at least one sleeper volume can
+                    // become the candidate.
+                    int sleeperVolumeCount = spawnPi.prefab.SleeperVolumes.Count;
+                    if (sleeperVolumeCount > 0)
+                    {
+                        // The first POI with sleeper volumes always becomes the candidate, even if
+                        // it is tagged streettile or rwgonly.
+                        if (maxSleeperVolumeCount == 0)
+                        {
+                            largestPi = spawnPi;
+                            maxSleeperVolumeCount = sleeperVolumeCount;
+                        }
+                        else
+                        {
+                            // A later candidate replaces the current one only when the current one
+                            // is a street tile or rwg-only piece and the new one is not. Two
+                            // ordinary POIs keep the first one found, whatever their volume
+                            // counts.
+                            if (largestPi != null && !spawnPi.prefab.Tags.Test_AnySet(FastTags<TagGroup.Poi>.Parse("streettile,rwgonly")) && largestPi.prefab.Tags.Test_AnySet(FastTags<TagGroup.Poi>.Parse("streettile,rwgonly")))
+                            {
+                                largestPi = spawnPi;
+                                maxSleeperVolumeCount = sleeperVolumeCount;
+                            }
+                            else if (largestPi == null)
+                            {
+                                largestPi = spawnPi;
+                                maxSleeperVolumeCount = sleeperVolumeCount;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        if (largestPi != null)
+        {
+            return largestPi;
+        }
+
+        // This is the fallback when no visible POI with sleeper volumes covers the column. The
+        // result may still be null, and callers must handle that.
+        PrefabInstance poi = GameManager.Instance.World.GetPOIAtPosition(position, false);
+        if (poi != null)
+        {
+            if (RebirthVariables.testPurge2)
+            {
+                Log.Out("RebirthUtilities-GetPrefabAtPosition RETURN OTHER PrefabName: " + poi.prefab.PrefabName);
+                Log.Out("RebirthUtilities-GetPrefabAtPosition RETURN OTHER sleeperVolumes.Count: " + poi.sleeperVolumes.Count.ToString());
+            }
+        }
+        return poi;
+    }
+
+    /// <summary>
+    /// Gives the player one random starter piece for each of the four armour slots. Slot indices 0
+    /// to 3 follow the order of the lists below.
+    /// </summary>
+    public static void RandomizePlayerEquipment(EntityPlayerLocal player)
+    {
+        System.Random random = new System.Random();
+
+        // Define a list of equipment sets
+        List<List<string>> armorItems = new List<List<string>>
+        {
+            new List<string> { "armorLumberjackHelmet", "armorRogueHelmet", "armorScavengerHelmet", "armorAthleticHelmet", "armorFarmerHelmet" },
+            new List<string> { "armorLumberjackOutfit", "armorRogueOutfit", "armorScavengerOutfit", "armorAthleticOutfit", "armorFarmerOutfit" },
+            new List<string> { "armorLumberjackGloves", "armorRogueGloves", "armorScavengerGloves", "armorAthleticGloves", "armorFarmerGloves" },
+            new List<string> { "armorLumberjackBoots", "armorRogueBoots", "armorScavengerBoots", "armorAthleticBoots", "armorFarmerBoots" }
+        };
+
+        // Each inner list is indexed by slot, so reordering the lists changes which slot receives
+        // which piece.
+        for (int i = 0; i < armorItems.Count; i++)
+        {
+            // Randomly select an item from the current set
+            string itemName = armorItems[i][random.Next(armorItems[i].Count)];
+
+            // Create a new item and set its mods and quality to 1
+            ItemValue newItem = ItemClass.GetItem(itemName, false);
+            newItem.Quality = 1;
+            // A fresh array of four null entries replaces any mods the item came with.
+            newItem.Modifications = new ItemValue[4]; // Clear mods
+
+            // Equip the item on the player
+            player.equipment.SetSlotItem(i, newItem, true);
+
+            // Refresh the equipment display
+            var playerInventory = LocalPlayerUI.GetUIForPlayer(player).xui.PlayerInventory;
+            playerInventory.xui.PlayerEquipment.RefreshEquipment();
+        }
+    }
+
+    /// <summary>
+    /// Counts the uncleared sleeper volumes of a POI and updates the purge display. With
+    /// sendToClient set, the results go to the touching player's client and the shared
+    /// RebirthVariables counters are left alone. With it clear, the results are written to the
+    /// local RebirthVariables state. The checkSleeperVolumes flag stays set while this runs and is
+    /// cleared on every exit path.
+    /// </summary>
+    public static IEnumerator checkSleeperVolumes(PrefabInstance poiatPosition, EntityPlayer _playerTouched, int maxSleeperVolumeCount, bool sendToClient = false)
+    {
+        RebirthVariables.checkSleeperVolumes = true;
+        // Street tiles, rwg-only pieces and hidden POIs start out bypassed, so by default they do
+        // not wake sleeper volumes.
+        var shouldBypass = poiatPosition.prefab.Tags.Test_AnySet(FastTags<TagGroup.Poi>.Parse("rwgonly,streettile,hideui"));
+        if (RebirthVariables.testPurge)
+        {
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.name: " + poiatPosition.name);
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.prefab.PrefabName: " + poiatPosition.prefab.PrefabName);
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.prefab.Tags: " + poiatPosition.prefab.Tags.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.prefab.DifficultyTier: " + poiatPosition.prefab.DifficultyTier.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.prefab.statistics.ToString(): " + poiatPosition.prefab.statistics.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.prefab.entities.Count: " + poiatPosition.prefab.entities.Count.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.prefab.ThemeTags: " + poiatPosition.prefab.ThemeTags.ToString());
+        }
+
+        // The cleared record is keyed by prefab name plus bounding box corner, so two copies of
+        // the same prefab are tracked separately.
+        if (RebirthManager.IsPrefabCleared(poiatPosition.prefab.PrefabName, new Vector3(poiatPosition.boundingBoxPosition.x, poiatPosition.boundingBoxPosition.y, poiatPosition.boundingBoxPosition.z)))
+        {
+            if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes PREFAB IS ALREADY CLEARED");
+            if (sendToClient)
+            {
+                if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes SEND TO CLIENT 0");
+                // In this message, scenario display 1 with false hides the purge display on the
+                // client.
+                SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageSetScenarioDisplay>().Setup(1, false), false, _playerTouched.entityId, -1, -1, null, 192);
+            }
+            else
+            {
+                RebirthVariables.purgeDisplay = false;
+            }
+            RebirthVariables.checkSleeperVolumes = false;
+            yield break;
+        }
+
+        if (RebirthVariables.testPurge) Log.Out("==========================================================================");
+
+        bool shouldActivate = false;
+        int numSpawns = 0;
+        int numCurrentSpawns = 0;
+        int numVolumes = 0;
+        int clearedSleeperVolumeCount = 0;
+        int totalSleeperVolumeCount = poiatPosition.prefab.SleeperVolumes.Count;
+        if (RebirthVariables.testPurge)
+        {
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.prefab.SleeperVolumes.Count: " + totalSleeperVolumeCount.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.name: " + poiatPosition.name);
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.sleeperVolumes.Count: " + poiatPosition.sleeperVolumes.Count.ToString());
+        }
+        // A POI that has sleeper volumes and no hideui tag is never bypassed, even if it is tagged
+        // streettile or rwgonly.
+        if (totalSleeperVolumeCount > 0 && !poiatPosition.prefab.Tags.Test_AnySet(FastTags<TagGroup.Poi>.Parse("hideui")))
+        {
+            shouldBypass = false;
+        }
+        foreach (var sleeperVolume in poiatPosition.sleeperVolumes)
+        {
+            numSpawns += sleeperVolume.numSpawned;
+
+            if(RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes volume.numSpawned: " + sleeperVolume.numSpawned.ToString());
+
+            if (!sleeperVolume.wasCleared)
+            {
+                byte difficultyTier = poiatPosition.prefab.DifficultyTier;
+                if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes difficultyTier: " + difficultyTier.ToString());
+                if (!shouldBypass)
+                {
+                    shouldActivate = true;
+                }
+                // Without a quest the multiplier is 1. For example, tier 3 with a scale entry of
+                // 1.5 gives a count scale of 1.5.
+                float num = (poiatPosition.LastQuestClass == null) ? 1f : poiatPosition.LastQuestClass.SpawnMultiplier;
+                if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes num: " + num.ToString());
+                // Tiers beyond the end of the scale table use the last entry, so a high tier
+                // cannot index out of range.
+                float _countScale = num * ((difficultyTier < SleeperVolume.difficultyTierScale.Length) ? SleeperVolume.difficultyTierScale[(int)difficultyTier] : SleeperVolume.difficultyTierScale[SleeperVolume.difficultyTierScale.Length - 1]);
+                if (RebirthVariables.testPurge)
+                {
+                    Log.Out("RebirthUtilities-checkSleeperVolumes _countScale: " + _countScale.ToString());
+                    Log.Out("RebirthUtilities-checkSleeperVolumes volume.spawnCountMin: " + sleeperVolume.spawnCountMin.ToString());
+                    Log.Out("RebirthUtilities-checkSleeperVolumes volume.spawnCountMax: " + sleeperVolume.spawnCountMax.ToString());
+                    Log.Out("RebirthUtilities-checkSleeperVolumes volume.spawnPointList.Count: " + sleeperVolume.spawnPointList.Count.ToString());
+                    Log.Out("RebirthUtilities-checkSleeperVolumes volume.Center: " + sleeperVolume.Center.ToString());
+                }
+
+                numVolumes++;
+                if(sleeperVolume.numSpawned > 0)
+                {
+                    numCurrentSpawns += sleeperVolume.numSpawned;
+                    if(RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes volume.numSpawned: " + sleeperVolume.numSpawned.ToString());
+                    if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes volume.wasCleared: " + sleeperVolume.wasCleared.ToString());
+                }
+                else
+                {
+                    // A volume that has not spawned anything yet still counts as one pending
+                    // entity, so the displayed count does not read zero while volumes remain.
+                    numCurrentSpawns++;
+                }
+            }
+            else
+            {
+                clearedSleeperVolumeCount++;
+            }
+        }
+        if(RebirthVariables.testPurge)
+        {
+            Log.Out("RebirthUtilities-checkSleeperVolumes shouldActivate: " + shouldActivate.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes COUNT numVolumes: " + numVolumes.ToString());
+        }
+        if (!sendToClient)
+        {
+            RebirthVariables.currentSleeperVolumeCount = numVolumes;
+            RebirthVariables.currentPOITier = poiatPosition.prefab.DifficultyTier;
+        }
+        // The activatingSleeperVolumes flag stops a second activation coroutine from starting
+        // while one is already running.
+        if (shouldActivate && !RebirthVariables.activatingSleeperVolumes)
+        {
+            if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes F");
+            GameManager Instance = GameManager.Instance;
+            Instance.StartCoroutine(RebirthUtilities.activateSleeperVolumes(poiatPosition.sleeperVolumes, _playerTouched, poiatPosition.prefab.PrefabName, new Vector3(poiatPosition.boundingBoxPosition.x, poiatPosition.boundingBoxPosition.y, poiatPosition.boundingBoxPosition.z), poiatPosition.prefab.DifficultyTier));
+        }
+        if (numVolumes > maxSleeperVolumeCount)
+        {
+            if (!sendToClient)
+            {
+                RebirthVariables.maxSleeperVolumeCount = numVolumes;
+            }
+            else
+            {
+                // This only changes the local copy, which is then sent in the client package
+                // below.
+                maxSleeperVolumeCount = numVolumes;
+            }
+        }
+        float currentSleeperVolumePerc = 0f;
+        if (!sendToClient)
+        {
+            RebirthVariables.currentSleeperEntityCount = numCurrentSpawns;
+            // Here the percentage is of volumes still uncleared, not of those cleared. For
+            // example, 3 open volumes out of 12 gives 25.
+            currentSleeperVolumePerc = (float) numVolumes / (float) poiatPosition.prefab.SleeperVolumes.Count * 100;
+            RebirthVariables.currentSleeperVolumePerc = currentSleeperVolumePerc;
+            RebirthVariables.clearedSleeperVolumeCount = clearedSleeperVolumeCount;
+            RebirthVariables.totalSleeperVolumeCount = totalSleeperVolumeCount;
+        }
+        if (RebirthVariables.testPurge)
+        {
+            Log.Out("RebirthUtilities-checkSleeperVolumes numVolumes: " + numVolumes.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes numCurrentSpawns: " + numCurrentSpawns.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes numSpawns: " + numSpawns.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes maxSleeperVolumeCount: " + maxSleeperVolumeCount.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes poiatPosition.sleeperVolumes.Count: " + poiatPosition.sleeperVolumes.Count.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes RebirthVariables.maxSleeperVolumeCount: " + RebirthVariables.maxSleeperVolumeCount.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes RebirthVariables.currentSleeperVolumePerc: " + RebirthVariables.currentSleeperVolumePerc.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes RebirthVariables.clearedSleeperVolumeCount: " + RebirthVariables.clearedSleeperVolumeCount.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes RebirthVariables.totalSleeperVolumeCount: " + RebirthVariables.totalSleeperVolumeCount.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes RebirthVariables.currentSleeperEntityCount: " + RebirthVariables.currentSleeperEntityCount.ToString());
+            Log.Out("RebirthUtilities-checkSleeperVolumes RebirthVariables.currentSleeperVolumeCount: " + RebirthVariables.currentSleeperVolumeCount.ToString());
+        }
+
+        if (sendToClient)
+        {
+            if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes SEND TO CLIENT 1, _playerTouched.entityId: " + _playerTouched.entityId.ToString());
+            SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageUpdatePurgeDisplay>().Setup(poiatPosition.prefab.PrefabName, poiatPosition.boundingBoxPosition.x, poiatPosition.boundingBoxPosition.y, poiatPosition.boundingBoxPosition.z, numCurrentSpawns, numVolumes, maxSleeperVolumeCount, currentSleeperVolumePerc, clearedSleeperVolumeCount, totalSleeperVolumeCount, (int)poiatPosition.prefab.DifficultyTier), false, _playerTouched.entityId, -1, -1, null, 192);
+        }
+
+        // If nothing is left open and something has spawned, the POI is treated as cleared. If no
+        // volumes ever spawned, it is not marked, even when all of them are cleared.
+        if (numVolumes == 0 && numSpawns > 0)
+        {
+            Vector3 prefabLocation = new Vector3(poiatPosition.boundingBoxPosition.x, poiatPosition.boundingBoxPosition.y, poiatPosition.boundingBoxPosition.z);
+            int totalKills = RebirthManager.GetTotalPurgeKills(poiatPosition.prefab.PrefabName,prefabLocation);
+            var cleared = RebirthManager.IsPrefabCleared(poiatPosition.prefab.PrefabName, prefabLocation);
+            if (RebirthVariables.testPurge)
+            {
+                Log.Out("RebirthUtilities-checkSleeperVolumes totalKills: " + totalKills.ToString());
+                Log.Out("RebirthUtilities-checkSleeperVolumes isPrefabCleared: " + cleared.ToString());
+            }
+            if (totalKills >= 0 && !cleared)
+            {
+                if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes A1");
+                if (sendToClient)
+                {
+                    if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes SEND TO CLIENT 2");
+                    SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageSetScenarioDisplay>().Setup(1, false), false, _playerTouched.entityId, -1, -1, null, 192);
+                }
+                else
+                {
+                    RebirthVariables.purgeDisplay = false;
+                }
+
+                if(RebirthVariables.testPurge) Log.Out($"RebirthUtilities-checkSleeperVolumes CLEARED POI: {poiatPosition.prefab.PrefabName} / Position: {poiatPosition.boundingBoxPosition} / Size: {poiatPosition.boundingBoxSize}");
+                // A POI is not recorded as cleared while an activation pass is running, because
+                // that pass may still wake volumes.
+                if(!RebirthVariables.activatingSleeperVolumes)
+                {
+                    Dictionary<int, string> Players = new()
+                    {
+                        { _playerTouched.entityId, _playerTouched.entityName }
+                    };
+                    string biomeName = GetBiomeName(_playerTouched);
+                    // A cleared POI is recorded only when a biome name is available, so clears
+                    // made outside any biome are not saved.
+                    if (biomeName != "")
+                    {
+                        RebirthManager.AddPrefab(poiatPosition.prefab.PrefabName, prefabLocation, new Vector3(poiatPosition.boundingBoxSize.x, poiatPosition.boundingBoxSize.y, poiatPosition.boundingBoxSize.z), poiatPosition.prefab.DifficultyTier, numSpawns, Players, biomeName);
+                    }
+                }
+            }
+            else
+            {
+                if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes B");
+                if (sendToClient)
+                {
+                    if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes SEND TO CLIENT 3");
+                    SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageSetScenarioDisplay>().Setup(1, false), false, _playerTouched.entityId, -1, -1, null, 192);
+                }
+                else
+                {
+                    RebirthVariables.purgeDisplay = false;
+                }
+            }
+        }
+        else
+        {
+            if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes C");
+            if (numVolumes > 0 && numSpawns > 0)
+            {
+                if (RebirthVariables.testPurge) Log.Out($"RebirthUtilities-checkSleeperVolumes NUM VOLUMES LEFT [{numVolumes}] / TOTAL ENTITIES [{numCurrentSpawns}]");
+                if (sendToClient)
+                {
+                    if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes SEND TO CLIENT 4");
+                    SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageSetScenarioDisplay>().Setup(1,true), false, _playerTouched.entityId, -1, -1, null, 192);
+                }
+                else
+                {
+                    RebirthVariables.purgeDisplay = true;
+                }
+                var location = new Vector3(poiatPosition.boundingBoxPosition.x, poiatPosition.boundingBoxPosition.y, poiatPosition.boundingBoxPosition.z);
+                // Discovery is recorded once per prefab and corner, and a spawn count of -1 is
+                // passed when it is first discovered.
+                if (!RebirthManager.IsPrefabDiscovered(poiatPosition.prefab.PrefabName, location))
+                {
+                    if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes PREFAB DISCOVERED");
+                    Dictionary<int, string> Players = new()
+                    {
+                        { _playerTouched.entityId, _playerTouched.entityName }
+                    };
+                    if (_playerTouched.biomeStandingOn != null)
+                    {
+                        if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes ADD DISCOVERED PREFAB");
+                        var biomeName = _playerTouched.biomeStandingOn.m_sBiomeName;
+                        RebirthManager.AddDiscoveredPrefab(poiatPosition.prefab.PrefabName, location, new Vector3(poiatPosition.boundingBoxSize.x, poiatPosition.boundingBoxSize.y, poiatPosition.boundingBoxSize.z), poiatPosition.prefab.DifficultyTier, -1, Players, biomeName);
+                    }
+                }
+            }
+            else
+            {
+                if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes D");
+                if (sendToClient)
+                {
+                    if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes SEND TO CLIENT 5");
+                    SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageSetScenarioDisplay>().Setup(1, false), false, _playerTouched.entityId, -1, -1, null, 192);
+                }
+                else
+                {
+                    if (RebirthVariables.testPurge) Log.Out("RebirthUtilities-checkSleeperVolumes E");
+                    RebirthVariables.purgeDisplay = false;
+                }
+            }
+        }
+        RebirthVariables.checkSleeperVolumes = false;
+        yield break;
+    }
+
+    /// <summary>
+    /// Wakes sleeper volumes that have not spawned yet, but only once few enough volumes remain
+    /// relative to the POI tier. It also sets activatingSleeperVolumes while it runs.
+    /// </summary>
+    public static IEnumerator activateSleeperVolumes(List<SleeperVolume> sleeperVolumes, EntityPlayer _playerTouched, string prefabName, Vector3 position, int currentPOITier)
+    {
+        RebirthVariables.activatingSleeperVolumes = true;
+        // The max volume count resets whenever the player moves to a different prefab name, so the
+        // peak from the last POI does not carry over.
+        if (RebirthVariables.currentPrefab != prefabName)
+        {
+            RebirthVariables.maxSleeperVolumeCount = 0;
+            RebirthVariables.currentPrefab = prefabName;
+        }
+        int numSpawns = 0;
+        int numVolumes = 0;
+        int clearedSleeperVolumeCount = 0;
+        int totalSleeperVolumeCount = sleeperVolumes.Count;
+
+        int numVolume = 0;
+        foreach (var sleeperVolume in sleeperVolumes)
+        {
+            numVolume++;
+            if (!sleeperVolume.wasCleared)
+            {
+                numVolumes++;
+            }
+            else
+            {
+                clearedSleeperVolumeCount++;
+            }
+        }
+
+        numVolume = 0;
+        foreach (var sleeperVolume in sleeperVolumes)
+        {
+            numVolume++;
+            numSpawns += sleeperVolume.numSpawned;
+            if (!sleeperVolume.isSpawned)
+            {
+                bool proceed = false;
+                // Activation needs at least one cleared volume and at most tier plus 1 uncleared
+                // volumes. For example, tier 2 with 10 volumes and 7 cleared leaves 3 open, which
+                // is not more than 3, so it proceeds.
+                if (clearedSleeperVolumeCount > 0 && !(totalSleeperVolumeCount - clearedSleeperVolumeCount > currentPOITier + 1))
+                {
+                    // At tier 3 and above, the POI must also have more volumes than its tier
+                    // number.
+                    if (currentPOITier > 2 && totalSleeperVolumeCount > currentPOITier)
+                    {
+                        proceed = true;
+                    }
+                    else if (currentPOITier < 3)
+                    {
+                        proceed = true;
+                    }
+                }
+                if(proceed)
+                { 
+                    sleeperVolume.UpdatePlayerTouched(_playerTouched.world, _playerTouched);
+                }
+            }
+        }
+        RebirthManager.UpdateDiscoveredPrefab(prefabName, position, 0);
+        RebirthVariables.activatingSleeperVolumes = false;
+
+        yield break;
+    }
+
+    public static void AddNewWaypoint(PrefabInstance _prefabInstance, EntityPlayer player, string iconName)
+    {
+        if (_prefabInstance == null)
+            return;
+        Waypoint waypoint1 = new Waypoint();
+        // The waypoint is placed at the center of the bounding box.
+        waypoint1.pos = World.worldToBlockPos((Vector3)(_prefabInstance.boundingBoxPosition + _prefabInstance.boundingBoxSize / 2));
+        waypoint1.icon = iconName;
+        waypoint1.name.Update(_prefabInstance.prefab.PrefabName, Platform.PlatformManager.MultiPlatform.User.PlatformUserId);
+        waypoint1.ownerId = null;
+        waypoint1.bIsAutoWaypoint = true;
+        waypoint1.bUsingLocalizationId = true;
+        NavObject navObject = NavObjectManager.Instance.RegisterNavObject("waypoint", (Vector3)waypoint1.pos, waypoint1.icon, true, null);
+        navObject.UseOverrideColor = true;
+        navObject.OverrideColor = Color.white;
+        navObject.IsActive = true;
+        navObject.name = waypoint1.name.Text;
+        navObject.usingLocalizationId = true;
+    }
+
+    /// <summary>
+    /// Player storage can always be looted. Any other container inside or at a trader area can be
+    /// looted only when customLootTraderArea is set.
+    /// </summary>
+    public static bool CanBeLooted(Vector3i _blockPos, BlockValue _blockValue, int _cIdx)
+    {
+        bool flag = true;
+        World world = GameManager.Instance.World;
+        TileEntity te = world.GetTileEntity(_cIdx, _blockPos);
+        if (te != null)
+        {
+            TileEntityLootContainer containerLootContainer = te as TileEntityLootContainer;
+
+            if (containerLootContainer != null)
+            {
+                if (containerLootContainer.bPlayerStorage)
+                {
+                    return true;
+                }
+            }
+        }
+        bool flag2 = world.IsWithinTraderArea(_blockPos);
+        if (flag2)
+        {
+            if (RebirthVariables.customLootTraderArea == false)
+            {
+                flag = false;
+                return flag;
+            }
+        }
+        else
+        {
+            TraderArea traderArea = world.GetTraderAreaAt(_blockPos);
+            if (traderArea != null)
+            {
+                if (RebirthVariables.customLootTraderArea == false)
+                {
+                    flag = false;
+                    return flag;
+                }
+            }
+        }
+        return flag;
+    }
+
+    public static void ChangeOption(string option, string value)
+    {
+        if (option.Trim().ToLower() == "hnp")
+        {
+            if (value.Trim().ToLower() == "true")
+            {
+                RebirthVariables.customHordeNight = true;
+            }
+            else if (value.Trim().ToLower() == "false")
+            {
+                RebirthVariables.customHordeNight = false;
+            }
+            // The blood-moon groups are rebuilt even when the value is neither true nor false,
+            // which leaves the flag unchanged.
+            BuildSpecificEntityGroups(ref RebirthUtilities.bloodMoonGroups, false, true);
+        }
+        else if (option.Trim().ToLower() == "turbo")
+        {
+            if (value.Trim().ToLower() == "true")
+            {
+                RebirthVariables.customHordeNightTurbo = true;
+            }
+            else if (value.Trim().ToLower() == "false")
+            {
+                RebirthVariables.customHordeNightTurbo = false;
+            }
+            BuildSpecificEntityGroups(ref RebirthUtilities.bloodMoonGroups, false, true);
+        }
+        else if (option.Trim().ToLower() == "hnpmultiplier")
+        {
+            // A value that is not a number is ignored, and the groups are not rebuilt.
+            if (int.TryParse(value, out int number))
+            {
+                RebirthVariables.HNPMultiplier = number;
+                BuildSpecificEntityGroups(ref RebirthUtilities.bloodMoonGroups, false, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Returns the first range key that contains the stage, with both ends inclusive. Dictionary
+    /// key order decides the result when ranges overlap. If no range matches, it throws.
+    /// </summary>
+    public static (int floor, int ceiling) GetGamestageFloorAndCeiling(int gameStage, Dictionary<(int, int), List<int>> group)
+    {
+        foreach (var range in group.Keys)
+        {
+            if (gameStage >= range.Item1 && gameStage <= range.Item2)
+            {
+                return range;
+            }
+        }
+        throw new ArgumentException($"Game stage {gameStage} does not fall within any defined ranges.");
+    }
+
+    public static void RandomizeList<T>(List<T> list)
+    {
+        // Each call creates its own time-seeded Random, so calls made in quick succession can
+        // produce the same order.
+        System.Random rnd = new System.Random();
+        int n = list.Count;
+        // This is a Fisher-Yates shuffle, and it leaves a list of zero or one items unchanged.
+        for (int i = n - 1; i > 0; i--)
+        {
+            int j = rnd.Next(0, i + 1);
+
+            T temp = list[i];
+            list[i] = list[j];
+            list[j] = temp;
+        }
+    }
+
+    /// <summary>
+    /// Adds exactly numEntities picks, drawn with replacement. An empty group or a count of zero
+    /// adds nothing.
+    /// </summary>
+    public static void AddEntityToGroupFromCount2(List<int> entityGroup, ref List<int> entities, int numEntities = 0)
+    {
+        if (entityGroup.Count > 0)
+        {
+            for (int i = 0; i < numEntities; i++)
+            {
+                var entityIndex = GameManager.Instance.World.GetGameRandom().RandomRange(0, entityGroup.Count);
+                entities.Add(entityGroup[entityIndex]);
+            }
+        }
+    }
+
+    public static void AddEntityToGroup2(List<int> entityGroup, ref List<int> entities, int iterations = 1, float randomValueCompare = 100f, bool bypassRandom = false, bool bypassTornados = false, bool log = false)
+    {
+        if (log) Log.Out("RebirthUtilities-AddEntityToGroup2 START, bypassRandom: " + bypassRandom.ToString());
+        if (entityGroup.Count > 0)
+        {
+            if(log) Log.Out("RebirthUtilities-AddEntityToGroup2 entityGroup.Count: " + entityGroup.Count.ToString());
+            for (int i = 0; i < iterations; i++)
+            {
+                if(log) Log.Out("RebirthUtilities-AddEntityToGroup2 i: " + i.ToString());
+                foreach (var entityid in entityGroup)
+                {
+                    var tempRandomCompare = randomValueCompare;
+                    // The value falls between 1 and 1000, so the chance is the compare value times
+                    // 10 out of 1000. For example, 25 gives about a 25 percent chance.
+                    var randomValue = GameManager.Instance.World.GetGameRandom().RandomRange(1, 1000);
+                    if (log) Log.Out("RebirthUtilities-AddEntityToGroup2 randomValue: " + randomValue.ToString());
+                    // Without bypassRandom, every entity uses the 25 compare. With bypassRandom,
+                    // only tornado classes are cut to 25, and only when bypassTornados is clear.
+                    if (!bypassRandom || (!bypassTornados && EntityClass.GetEntityClassName(entityid).ToLower().Contains("tornado")))
+                    {
+                        if (log) Log.Out("RebirthUtilities-AddEntityToGroup2 REDUCE COMPARE TO 25");
+                        tempRandomCompare = 25f;
+                    }
+
+                    if (log) Log.Out("RebirthUtilities-AddEntityToGroup2 randomValueCompare * 10: " + (randomValueCompare * 10).ToString());
+                    if (randomValue <= (tempRandomCompare * 10))
+                    {
+                        if (log) Log.Out("RebirthUtilities-AddEntityToGroup2 ADD entity: " + EntityClass.GetEntityClassName(entityid));
+                        entities.Add(entityid);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,40 @@
+public class classReward
+{
+    /// <summary>
+    /// Stays null from the parameterless constructor; the counts then keep 1, 1 and 0.
+    /// </summary>
+    public string itemName;
+    public int numItems = 1;
+    public int numQuality = 1;
+    public int numLocation = 0;
+
+    public classReward()
+    {
+    }
+
+    public classReward(string itemName, int numItems = 1, int numQuality = 1, int numLocation = 0)
+    {
+        this.itemName = itemName;
+        this.numItems = numItems;
+        this.numQuality = numQuality;
+        this.numLocation = numLocation;
+    }
+}
+
+public class classMeta
+{
+    /// <summary>
+    /// False unless set, since the parameterless constructor assigns nothing.
+    /// </summary>
+    public bool isActive;
+
+    public classMeta()
+    {
+
+    }
+
+    public classMeta(bool isActive)
+    {
+        this.isActive = isActive;
+    }
+}
