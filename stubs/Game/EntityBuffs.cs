@@ -1,0 +1,62 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>An entity's buffs and custom variables (cvars).</summary>
+public class EntityBuffs
+{
+	public EntityAlive parent;
+	public List<BuffValue> ActiveBuffs = new List<BuffValue>();
+	public Dictionary<string, float> CVars = new Dictionary<string, float>();
+
+	public EntityBuffs(EntityAlive _parent)
+	{
+		parent = _parent;
+	}
+
+	public bool HasBuff(string _name) => GetBuff(_name) != null;
+
+	public BuffValue GetBuff(string _name)
+	{
+		foreach (BuffValue buff in ActiveBuffs)
+		{
+			if (buff.BuffName == _name)
+			{
+				return buff;
+			}
+		}
+		return null;
+	}
+
+	public EBuffAddResult AddBuff(string _name, int _instigatorId = -1, bool _netSync = true, bool _fromElectrical = false, float _duration = -1f)
+	{
+		if (string.IsNullOrEmpty(_name))
+		{
+			return EBuffAddResult.BuffClassNotFound;
+		}
+		BuffValue buff = GetBuff(_name);
+		if (buff != null)
+		{
+			buff.DurationInSeconds = 0f;
+			return EBuffAddResult.Refreshed;
+		}
+		ActiveBuffs.Add(new BuffValue(_name, _instigatorId, _duration));
+		return EBuffAddResult.Added;
+	}
+
+	public void RemoveBuff(string _name, bool _netSync = true)
+	{
+		ActiveBuffs.RemoveAll(b => b.BuffName == _name);
+	}
+
+	public bool HasCustomVar(string _name) => _name != null && CVars.ContainsKey(_name);
+
+	public float GetCustomVar(string _name, float _defaultValue = 0f)
+	{
+		return _name != null && CVars.TryGetValue(_name, out float value) ? value : _defaultValue;
+	}
+
+	public void SetCustomVar(string _name, float _value, bool _netSync = true)
+	{
+		CVars[_name] = _value;
+	}
+}

@@ -1,0 +1,31 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>The UI of one local player: its XUi, where the open dialog lives.</summary>
+public class LocalPlayerUI
+{
+	static readonly Dictionary<EntityPlayerLocal, LocalPlayerUI> uis = new Dictionary<EntityPlayerLocal, LocalPlayerUI>();
+
+	public EntityPlayerLocal entityPlayer;
+	public XUi xui;
+
+	public LocalPlayerUI(EntityPlayerLocal _player)
+	{
+		entityPlayer = _player;
+		xui = new XUi { playerUI = this };
+	}
+
+	public static LocalPlayerUI GetUIForPlayer(EntityPlayerLocal _player)
+	{
+		if (_player == null)
+		{
+			return null;
+		}
+		if (!uis.TryGetValue(_player, out LocalPlayerUI ui))
+		{
+			ui = new LocalPlayerUI(_player);
+			uis[_player] = ui;
+		}
+		return ui;
+	}
+}

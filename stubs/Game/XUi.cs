@@ -1,0 +1,7 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+public class XUi
+{
+	public LocalPlayerUI playerUI;
+	public XUiM_Dialog Dialog = new XUiM_Dialog();
+}
