@@ -1,27 +1,21 @@
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
-/// <summary>Starts the mod once per test run, as the host does: through its IModApi class.</summary>
+/// <summary>
+/// Starts the mod once, before any test runs, as the host does at start: through its IModApi
+/// class. Every test then runs with the mod's patches applied, as in the game.
+/// </summary>
 public static class ModStart
 {
-	static bool started;
-	static readonly object gate = new object();
-
-	public static void Ensure()
+	[ModuleInitializer]
+	public static void Start()
 	{
-		lock (gate)
+		foreach (var type in Assembly.Load("Mod").GetTypes())
 		{
-			if (started)
+			if (typeof(IModApi).IsAssignableFrom(type) && !type.IsAbstract)
 			{
-				return;
+				((IModApi)System.Activator.CreateInstance(type)).InitMod(new Mod("Rebirth"));
 			}
-			foreach (var type in Assembly.Load("Mod").GetTypes())
-			{
-				if (typeof(IModApi).IsAssignableFrom(type) && !type.IsAbstract)
-				{
-					((IModApi)System.Activator.CreateInstance(type)).InitMod(new Mod("Rebirth"));
-				}
-			}
-			started = true;
 		}
 	}
 }

@@ -6,7 +6,6 @@ public class StartTests
 	[Fact]
 	public void StartAppliesPatches_TraderSpeakerStaysSilent()
 	{
-		ModStart.Ensure();
 		var speaker = new BlockSpeakerTrader();
 		speaker.PlayOpen(new Vector3i(1, 2, 3));
 		speaker.PlayClose(new Vector3i(1, 2, 3));
