@@ -1,6 +1,8 @@
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Starts the mod once, before any test runs, as the host does at start: through its IModApi
 /// class. Every test then runs with the mod's patches applied, as in the game.
