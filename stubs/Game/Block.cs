@@ -1,5 +1,62 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
 
+/// <summary>A block class, as blocks.xml defines it. Block.list holds every registered block by id; id 0 is air.</summary>
 public class Block
 {
+	public static Block[] list = { new Block { blockID = 0, blockName = "air" } };
+	static readonly Dictionary<string, Block> nameToBlock = new Dictionary<string, Block> { ["air"] = list[0] };
+
+	public int blockID;
+	public string blockName;
+	public DynamicProperties Properties = new DynamicProperties();
+
+	public virtual void Init()
+	{
+	}
+
+	public string GetBlockName() => blockName;
+
+	/// <summary>Registers a block under the next free id and calls its Init, as the host does when it loads blocks.xml.</summary>
+	public static T Register<T>(string _name, T _block) where T : Block
+	{
+		_block.blockName = _name;
+		_block.blockID = list.Length;
+		var grown = new Block[list.Length + 1];
+		list.CopyTo(grown, 0);
+		grown[_block.blockID] = _block;
+		list = grown;
+		nameToBlock[_name] = _block;
+		_block.Init();
+		return _block;
+	}
+
+	public static Block GetBlockByName(string _blockName, bool _caseInsensitive = false)
+	{
+		if (_blockName == null)
+		{
+			return null;
+		}
+		if (nameToBlock.TryGetValue(_blockName, out Block block))
+		{
+			return block;
+		}
+		if (_caseInsensitive)
+		{
+			foreach (KeyValuePair<string, Block> pair in nameToBlock)
+			{
+				if (string.Equals(pair.Key, _blockName, System.StringComparison.OrdinalIgnoreCase))
+				{
+					return pair.Value;
+				}
+			}
+		}
+		return null;
+	}
+
+	public static BlockValue GetBlockValue(string _blockName, bool _caseInsensitive = false)
+	{
+		Block block = GetBlockByName(_blockName, _caseInsensitive);
+		return block == null ? BlockValue.Air : new BlockValue(block.blockID);
+	}
 }

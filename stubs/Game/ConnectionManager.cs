@@ -1,0 +1,59 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The network of a single machine that is server and client at once: a package sent to the server
+/// or to the clients is written, read back into a new package and processed here with the local
+/// world. While a package sent to the clients is processed, this machine answers as a client.
+/// </summary>
+public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
+{
+	public bool isServer = true;
+	public bool IsSinglePlayer;
+	/// <summary>Every package sent, in order: (package, sent to the server?).</summary>
+	public readonly List<(NetPackage package, bool toServer)> Sent = new List<(NetPackage, bool)>();
+
+	int clientDeliveries;
+
+	public bool IsServer => isServer && clientDeliveries == 0;
+	public bool IsClient => !IsServer;
+
+	public void SendToServer(NetPackage _package, bool _flush = false)
+	{
+		Deliver(_package, true);
+	}
+
+	public void SendPackage(NetPackage _package, bool _onlyClientsAttachedToAnEntity = false, int _attachedToEntityId = -1, int _allButAttachedToEntityId = -1, int _entitiesInRangeOfEntity = -1, Vector3? _entitiesInRangeOfWorldPos = null, int _range = 192)
+	{
+		Deliver(_package, false);
+	}
+
+	void Deliver(NetPackage _package, bool _toServer)
+	{
+		Sent.Add((_package, _toServer));
+		var stream = new MemoryStream();
+		_package.write(new PooledBinaryWriter(stream));
+		stream.Position = 0;
+		var received = (NetPackage)Activator.CreateInstance(_package.GetType());
+		received.Sender = _package.Sender;
+		received.read(new PooledBinaryReader(stream));
+		if (!_toServer)
+		{
+			clientDeliveries++;
+		}
+		try
+		{
+			received.ProcessPackage(GameManager.Instance?.World, GameManager.Instance);
+		}
+		finally
+		{
+			if (!_toServer)
+			{
+				clientDeliveries--;
+			}
+		}
+	}
+}

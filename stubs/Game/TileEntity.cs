@@ -1,0 +1,44 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>The state a block keeps at its position (containers, workstations, growing plants ...).</summary>
+public class TileEntity
+{
+	public Chunk chunk;
+	public Vector3i localChunkPos;
+	public int entityId = -1;
+
+	public TileEntity(Chunk _chunk)
+	{
+		chunk = _chunk;
+	}
+
+	public virtual void read(PooledBinaryReader _br, TileEntity.StreamModeRead _eStreamMode)
+	{
+	}
+
+	public virtual void write(PooledBinaryWriter _bw, TileEntity.StreamModeWrite _eStreamMode)
+	{
+	}
+
+	public virtual void UpdateTick(World world)
+	{
+	}
+
+	public void setModified()
+	{
+	}
+
+	public enum StreamModeRead
+	{
+		Persistency,
+		FromServer,
+		FromClient
+	}
+
+	public enum StreamModeWrite
+	{
+		Persistency,
+		ToServer,
+		ToClient
+	}
+}

@@ -1,0 +1,30 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Transform : Component
+	{
+		public Vector3 position;
+		public Vector3 localPosition;
+		public Vector3 localScale = Vector3.one;
+		public Transform parent;
+		public readonly List<Transform> children = new List<Transform>();
+
+		public int childCount => children.Count;
+
+		public Transform GetChild(int index) => children[index];
+
+		public Transform Find(string _name)
+		{
+			foreach (Transform child in children)
+			{
+				if (child.gameObject != null && child.gameObject.name == _name)
+				{
+					return child;
+				}
+			}
+			return null;
+		}
+	}
+}

@@ -1,0 +1,65 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>The world: its entities, blocks and tile entities in maps, and its clock.</summary>
+public class World
+{
+	public GameManager gameManager;
+	public ulong worldTime;
+	public readonly DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
+	public readonly DictionaryList<int, EntityPlayer> Players = new DictionaryList<int, EntityPlayer>();
+	public readonly Dictionary<Vector3i, BlockValue> blocks = new Dictionary<Vector3i, BlockValue>();
+	public readonly Dictionary<Vector3i, TileEntity> tileEntities = new Dictionary<Vector3i, TileEntity>();
+
+	readonly GameRandom random = new GameRandom(1);
+
+	public GameManager GetGameManager() => gameManager;
+
+	public GameRandom GetGameRandom() => random;
+
+	public bool IsRemote() => false;
+
+	public void SpawnEntityInWorld(Entity _entity)
+	{
+		_entity.world = this;
+		Entities.Add(_entity.entityId, _entity);
+		if (_entity is EntityPlayer player)
+		{
+			Players.Add(player.entityId, player);
+		}
+	}
+
+	public Entity GetEntity(int _entityId) => Entities.dict.TryGetValue(_entityId, out Entity entity) ? entity : null;
+
+	public EntityPlayerLocal GetPrimaryPlayer()
+	{
+		foreach (EntityPlayer player in Players.list)
+		{
+			if (player is EntityPlayerLocal local)
+			{
+				return local;
+			}
+		}
+		return null;
+	}
+
+	public BlockValue GetBlock(Vector3i _pos) => blocks.TryGetValue(_pos, out BlockValue value) ? value : BlockValue.Air;
+
+	public BlockValue GetBlock(int _clrIdx, Vector3i _pos) => GetBlock(_pos);
+
+	public void SetBlockRPC(Vector3i _blockPos, BlockValue _blockValue)
+	{
+		if (_blockValue.isair)
+		{
+			blocks.Remove(_blockPos);
+		}
+		else
+		{
+			blocks[_blockPos] = _blockValue;
+		}
+	}
+
+	public TileEntity GetTileEntity(int _clrIdx, Vector3i _pos) => GetTileEntity(_pos);
+
+	public TileEntity GetTileEntity(Vector3i _pos) => tileEntities.TryGetValue(_pos, out TileEntity te) ? te : null;
+}
