@@ -9,6 +9,7 @@ public class Block
 
 	public int blockID;
 	public string blockName;
+	public int lightOpacity;
 	public DynamicProperties Properties = new DynamicProperties();
 
 	public virtual void Init()

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 
 /// <summary>The world: its entities, blocks and tile entities in maps, and its clock.</summary>
-public class World
+public class World : WorldBase
 {
 	public GameManager gameManager;
 	public ulong worldTime;
@@ -43,7 +43,7 @@ public class World
 		return null;
 	}
 
-	public BlockValue GetBlock(Vector3i _pos) => blocks.TryGetValue(_pos, out BlockValue value) ? value : BlockValue.Air;
+	public override BlockValue GetBlock(Vector3i _pos) => blocks.TryGetValue(_pos, out BlockValue value) ? value : BlockValue.Air;
 
 	public BlockValue GetBlock(int _clrIdx, Vector3i _pos) => GetBlock(_pos);
 
