@@ -1,5 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 /// <summary>A block class, as blocks.xml defines it. Block.list holds every registered block by id; id 0 is air.</summary>
 public class Block
@@ -11,12 +12,41 @@ public class Block
 	public string blockName;
 	public int lightOpacity;
 	public DynamicProperties Properties = new DynamicProperties();
+	public MaterialBlock blockMaterial = new MaterialBlock();
+	/// <summary>What the block drops, per event (harvest, destroy ...).</summary>
+	public Dictionary<EnumDropEvent, List<SItemDropProb>> itemsToDrop = new Dictionary<EnumDropEvent, List<SItemDropProb>>();
+
+	public struct SItemDropProb
+	{
+		public string name;
+		public int minCount;
+		public int maxCount;
+	}
 
 	public virtual void Init()
 	{
 	}
 
 	public string GetBlockName() => blockName;
+
+	/// <summary>The text shown when a player looks at the block; none by default.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public virtual string GetActivationText(WorldBase _world, BlockValue _blockValue, int _clrIdx, Vector3i _blockPos, EntityAlive _entityFocusing)
+	{
+		return null;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public virtual void PlaceBlock(WorldBase _world, BlockPlacement.Result _bpResult, EntityAlive _ea)
+	{
+		_world.SetBlockRPC(_bpResult.blockPos, _bpResult.blockValue);
+	}
+
+	/// <summary>Called once the block's model is loaded or changed; only draws.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public virtual void OnBlockEntityTransformAfterActivated(WorldBase _world, Vector3i _blockPos, int _cIdx, BlockValue _blockValue, BlockEntityData _ebcd)
+	{
+	}
 
 	/// <summary>Registers a block under the next free id and calls its Init, as the host does when it loads blocks.xml.</summary>
 	public static T Register<T>(string _name, T _block) where T : Block

@@ -3,9 +3,11 @@
 public class EntityAlive : Entity
 {
 	public EntityBuffs Buffs;
+	public Progression Progression;
 
 	public EntityAlive()
 	{
 		Buffs = new EntityBuffs(this);
+		Progression = new Progression(this);
 	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GameManager : MonoBehaviour
@@ -7,9 +8,20 @@ public class GameManager : MonoBehaviour
 	public static bool IsDedicatedServer;
 
 	public World World;
+	/// <summary>The chunk observers that keep parts of the world loaded.</summary>
+	public readonly List<ChunkManager.ChunkObserver> chunkObservers = new List<ChunkManager.ChunkObserver>();
 
 	public GameManager()
 	{
 		World = new World { gameManager = this };
 	}
+
+	public ChunkManager.ChunkObserver AddChunkObserver(Vector3 _initialPosition, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)
+	{
+		var observer = new ChunkManager.ChunkObserver { position = _initialPosition, viewDim = _viewDim };
+		chunkObservers.Add(observer);
+		return observer;
+	}
+
+	public void RemoveChunkObserver(ChunkManager.ChunkObserver _observer) => chunkObservers.Remove(_observer);
 }

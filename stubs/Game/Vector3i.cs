@@ -1,5 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System;
+using UnityEngine;
 
 public struct Vector3i : IEquatable<Vector3i>
 {
@@ -8,6 +9,7 @@ public struct Vector3i : IEquatable<Vector3i>
 	public int z;
 
 	public static readonly Vector3i zero = new Vector3i(0, 0, 0);
+	public static readonly Vector3i up = new Vector3i(0, 1, 0);
 
 	public Vector3i(int _x, int _y, int _z)
 	{
@@ -21,5 +23,8 @@ public struct Vector3i : IEquatable<Vector3i>
 	public override int GetHashCode() => (x * 397 ^ y) * 397 ^ z;
 	public static bool operator ==(Vector3i a, Vector3i b) => a.Equals(b);
 	public static bool operator !=(Vector3i a, Vector3i b) => !a.Equals(b);
+	public static Vector3i operator +(Vector3i a, Vector3i b) => new Vector3i(a.x + b.x, a.y + b.y, a.z + b.z);
+	public static Vector3i operator -(Vector3i a, Vector3i b) => new Vector3i(a.x - b.x, a.y - b.y, a.z - b.z);
+	public static explicit operator Vector3(Vector3i v) => new Vector3(v.x, v.y, v.z);
 	public override string ToString() => x + ", " + y + ", " + z;
 }

@@ -47,7 +47,7 @@ public class World : WorldBase
 
 	public BlockValue GetBlock(int _clrIdx, Vector3i _pos) => GetBlock(_pos);
 
-	public void SetBlockRPC(Vector3i _blockPos, BlockValue _blockValue)
+	public override void SetBlockRPC(Vector3i _blockPos, BlockValue _blockValue)
 	{
 		if (_blockValue.isair)
 		{

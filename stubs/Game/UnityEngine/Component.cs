@@ -1,4 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,5 +10,28 @@ namespace UnityEngine
 		public Transform transform => gameObject?.transform;
 
 		public T GetComponent<T>() where T : class => gameObject?.GetComponent<T>();
+
+		/// <summary>The components of type T on this object and on every object below it.</summary>
+		public T[] GetComponentsInChildren<T>() where T : class
+		{
+			var found = new List<T>();
+			Collect(transform, found);
+			return found.ToArray();
+		}
+
+		static void Collect<T>(Transform _transform, List<T> _found) where T : class
+		{
+			foreach (Component component in _transform.gameObject.components)
+			{
+				if (component is T match)
+				{
+					_found.Add(match);
+				}
+			}
+			foreach (Transform child in _transform.children)
+			{
+				Collect(child, _found);
+			}
+		}
 	}
 }

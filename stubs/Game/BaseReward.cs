@@ -1,0 +1,11 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>One reward of a quest, with the text the reward windows show.</summary>
+public class BaseReward
+{
+	public string ID;
+	public string Value;
+	public string Description = "";
+	public string ValueText = "";
+	public Quest OwnerQuest;
+}

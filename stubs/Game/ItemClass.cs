@@ -1,0 +1,55 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>An item class, as items.xml defines it. ItemClass.list holds every registered item by type; type 0 is none.</summary>
+public class ItemClass
+{
+	public static ItemClass[] list = { null };
+	static readonly Dictionary<string, ItemClass> nameToItem = new Dictionary<string, ItemClass>();
+
+	public string Name;
+	public int Id;
+	public DynamicProperties Properties = new DynamicProperties();
+
+	/// <summary>Registers an item class under the next free type, as the host does when it loads items.xml.</summary>
+	public static T Register<T>(string _name, T _item) where T : ItemClass
+	{
+		_item.Name = _name;
+		_item.Id = list.Length;
+		var grown = new ItemClass[list.Length + 1];
+		list.CopyTo(grown, 0);
+		grown[_item.Id] = _item;
+		list = grown;
+		nameToItem[_name] = _item;
+		return _item;
+	}
+
+	public static ItemClass GetItemClass(string _name, bool _caseInsensitive = false)
+	{
+		if (_name == null)
+		{
+			return null;
+		}
+		if (nameToItem.TryGetValue(_name, out ItemClass item))
+		{
+			return item;
+		}
+		if (_caseInsensitive)
+		{
+			foreach (KeyValuePair<string, ItemClass> pair in nameToItem)
+			{
+				if (string.Equals(pair.Key, _name, System.StringComparison.OrdinalIgnoreCase))
+				{
+					return pair.Value;
+				}
+			}
+		}
+		return null;
+	}
+
+	public static ItemValue GetItem(string _name, bool _caseInsensitive = false)
+	{
+		ItemClass item = GetItemClass(_name, _caseInsensitive);
+		return item == null ? ItemValue.None.Clone() : new ItemValue(item.Id);
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>The material a block is made of.</summary>
+public class MaterialBlock
+{
+	public int FertileLevel;
+}

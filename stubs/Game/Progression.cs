@@ -1,0 +1,21 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>An entity's progressions (attributes, skills, perks) by name.</summary>
+public class Progression
+{
+	public EntityAlive parent;
+	public readonly Dictionary<string, ProgressionValue> ProgressionValues = new Dictionary<string, ProgressionValue>();
+
+	public Progression(EntityAlive _parent)
+	{
+		parent = _parent;
+	}
+
+	public ProgressionValue GetProgressionValue(string _name) => _name != null && ProgressionValues.TryGetValue(_name, out ProgressionValue value) ? value : null;
+
+	public void SetLevel(string _name, int _level)
+	{
+		ProgressionValues[_name] = new ProgressionValue(_name, _level);
+	}
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>A player's level in one progression (attribute, skill or perk).</summary>
+public class ProgressionValue
+{
+	public string Name;
+	public int Level;
+
+	public ProgressionValue(string _name, int _level = 0)
+	{
+		Name = _name;
+		Level = _level;
+	}
+}

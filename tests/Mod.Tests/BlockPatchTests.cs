@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BlockPatchTests
+{
+	static BlockCropsGrown Crop(string _name, int _minCount)
+	{
+		BlockCropsGrown crop = TestWorld.Block<BlockCropsGrown>(_name);
+		crop.bonusHarvestDivisor = 2f;
+		crop.itemsToDrop[EnumDropEvent.Harvest] = new List<Block.SItemDropProb> { new Block.SItemDropProb { name = "foodCropCorn", minCount = _minCount } };
+		return crop;
+	}
+
+	[Fact]
+	public void CropsActivationText_AddsFertilityAndPerks()
+	{
+		World world = TestWorld.Start();
+		Localization.texts["pickupCrops"] = "Harvest {0} {1}";
+		Block soil = TestWorld.Block<Block>("fertileFarmPlot");
+		soil.blockMaterial.FertileLevel = 5;
+		var pos = new Vector3i(4, 10, 4);
+		world.SetBlockRPC(pos - Vector3i.up, new BlockValue(soil.blockID));
+		var player = new EntityPlayerLocal();
+		player.Progression.SetLevel("perkLivingOffTheLand", 3);
+		player.Progression.SetLevel("ZalroDexAchievementCrops", 3);
+
+		// 2 dropped + 5 / 2 fertility + 2 + 2 from the perks (first list) or 1 + 2 (player crops).
+		BlockCropsGrown corn = Crop("plantedCorn3Harvest", 2);
+		Assert.Equal("Harvest 8 foodCropCorn", corn.GetActivationText(world, new BlockValue(corn.blockID), 0, pos, player));
+		BlockCropsGrown playerCorn = Crop("plantedCorn3HarvestPlayer", 2);
+		Assert.Equal("Harvest 7 foodCropCorn", playerCorn.GetActivationText(world, new BlockValue(playerCorn.blockID), 0, pos, player));
+		// A crop dropping nothing on harvest shows no text.
+		BlockCropsGrown empty = Crop("plantedEmpty3Harvest", 0);
+		Assert.Null(empty.GetActivationText(world, new BlockValue(empty.blockID), 0, pos, player));
+	}
+
+	[Fact]
+	public void SleepingBag_AddsObserverOnSiblingCell()
+	{
+		World world = TestWorld.Start();
+		BlockSleepingBag bag = TestWorld.Block<BlockSleepingBag>("sleepingBag");
+		var value = new BlockValue(bag.blockID) { rotation = 1 };
+
+		bag.PlaceBlock(world, new BlockPlacement.Result { blockPos = new Vector3i(10, 5, 10), blockValue = value }, null);
+		Assert.Equal(value, world.GetBlock(new Vector3i(10, 5, 10)));
+		Assert.Equal(new Vector3(11, 5, 10), Assert.Single(GameManager.Instance.chunkObservers).position);
+		Assert.Empty(ConnectionManager.Instance.Sent);
+
+		// A client asks the server, which adds the observer.
+		ConnectionManager.Instance.isServer = false;
+		bag.PlaceBlock(world, new BlockPlacement.Result { blockPos = new Vector3i(0, 5, 0), blockValue = new BlockValue(bag.blockID) }, null);
+		Assert.IsType<NetPackageAddChunkObserver>(Assert.Single(ConnectionManager.Instance.Sent).package);
+		Assert.Equal(new Vector3(0, 5, 1), GameManager.Instance.chunkObservers[1].position);
+	}
+
+	[Fact]
+	public void TraderData_MapsUnsetTraderTo100WithoutInventory()
+	{
+		var stream = new MemoryStream();
+		var writer = new BinaryWriter(stream);
+		var trader = new TraderData { TraderID = 5, lastInventoryUpdate = 77 };
+		trader.PrimaryInventory.Add(new ItemStack(new ItemValue(3), 4));
+		trader.PrimaryInventory.Add(new ItemStack(new ItemValue(2), 1));
+		trader.Write(writer);
+		var unset = new TraderData { TraderID = 0, lastInventoryUpdate = 9 };
+		unset.PrimaryInventory.Add(new ItemStack(new ItemValue(3), 4));
+		unset.Write(writer);
+		Assert.Equal(100, unset.TraderID);
+
+		stream.Position = 0;
+		var reader = new BinaryReader(stream);
+		var read = new TraderData();
+		read.Read(TraderData.FileVersion, reader);
+		Assert.Equal(5, read.TraderID);
+		Assert.Equal(77UL, read.lastInventoryUpdate);
+		Assert.Equal(new[] { 4, 1 }, read.PrimaryInventory.ConvertAll(s => s.count));
+		var readUnset = new TraderData();
+		readUnset.Read(TraderData.FileVersion, reader);
+		Assert.Equal(100, readUnset.TraderID);
+		Assert.Equal(9UL, readUnset.lastInventoryUpdate);
+		Assert.Empty(readUnset.PrimaryInventory);
+		Assert.Equal(stream.Length, stream.Position);
+	}
+
+	static (BlockEntityData model, Animator[] animators, GameObject audio) Model()
+	{
+		var root = new GameObject("workstation");
+		var arrow = new GameObject("arrow");
+		var audio = new GameObject("Audio");
+		root.transform.children.Add(arrow.transform);
+		arrow.transform.children.Add(audio.transform);
+		Animator[] animators = { root.AddComponent<Animator>(), arrow.AddComponent<Animator>() };
+		return (new BlockEntityData { bHasTransform = true, transform = root.transform }, animators, audio);
+	}
+
+	[Fact]
+	public void WorkstationAnimation_FollowsOnState()
+	{
+		World world = TestWorld.Start();
+		BlockWorkstation forge = TestWorld.Block<BlockWorkstation>("animatedForge");
+		forge.Properties.SetValue("HasAnim", "true");
+		var pos = new Vector3i(1, 2, 3);
+
+		var on = Model();
+		forge.OnBlockEntityTransformAfterActivated(world, pos, 0, new BlockValue(forge.blockID) { meta = 1 }, on.model);
+		Assert.All(on.animators, a => Assert.True(a.GetBool("isOn")));
+		Assert.True(on.audio.activeSelf);
+
+		var off = Model();
+		world.ChunkClusters[0].blockEntities[pos] = off.model;
+		forge.checkParticles(world, 0, pos, new BlockValue(forge.blockID) { meta = 0 });
+		Assert.All(off.animators, a => Assert.True(a.enabled && !a.GetBool("isOn") && a.bools.ContainsKey("isOn")));
+		Assert.False(off.audio.activeSelf);
+
+		// No model loaded at the position, or a block without animation: nothing changes.
+		forge.checkParticles(world, 0, new Vector3i(9, 9, 9), new BlockValue(forge.blockID) { meta = 1 });
+		var plain = Model();
+		Block bench = TestWorld.Block<Block>("plainBench");
+		bench.OnBlockEntityTransformAfterActivated(world, pos, 0, new BlockValue(bench.blockID) { meta = 1 }, plain.model);
+		Assert.Empty(plain.animators[0].bools);
+		Assert.True(plain.audio.activeSelf);
+	}
+
+	[Fact]
+	public void QuestRewards_LeftAsTheHostWroteThem()
+	{
+		var quest = new Quest();
+		quest.Rewards.Add(new BaseReward { Description = "500 XP" });
+		quest.Rewards.Add(new BaseReward { Description = "Dukes" });
+		Assert.Equal("500 XP, Dukes", XUiM_Quest.GetQuestRewards(quest, new EntityPlayerLocal()));
+	}
+}
