@@ -1,0 +1,242 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The mod's world state on the server: every player's hires, the chunk observers that keep
+/// staying hires loaded, and the purge's discovered and cleared prefabs with the kills made in
+/// them. The state is made on first use and dropped by Cleanup when the world unloads.
+/// </summary>
+public class RebirthManager
+{
+    /// <summary>
+    /// One hired NPC of one player. Orders: 0 follow, 1 stay, 2 guard. spawnPosition is where a
+    /// staying or guarding hire holds, reSpawnPosition where it comes back after a fatal hit
+    /// (the origin when none is set).
+    /// </summary>
+    public class hireInfo
+    {
+        public int playerID;
+        public int hireID;
+        public string name;
+        public string className;
+        public Vector3 spawnPosition;
+        public Vector3 spawnRotation;
+        public Vector3 reSpawnPosition;
+        public Vector3 reSpawnRotation;
+        public int order;
+        public int onMission;
+        public int respawn;
+        public bool playerSpawned;
+    }
+
+    /// <summary>A chunk observer added for a hire, so it can be removed with the hire.</summary>
+    public class chunkObservers
+    {
+        public int entityID;
+        public ChunkManager.ChunkObserver observerRef;
+
+        public chunkObservers(int entityID, ChunkManager.ChunkObserver observerRef)
+        {
+            this.entityID = entityID;
+            this.observerRef = observerRef;
+        }
+    }
+
+    /// <summary>
+    /// A purge prefab, known by its name and bounding box corner. Kills is -1 while a discovered
+    /// prefab has not been woken yet, then the kills counted for it.
+    /// </summary>
+    public class PrefabInfo
+    {
+        public string Name;
+        public Vector3 Position;
+        public Vector3 Size;
+        public int Difficulty;
+        public int Kills;
+        public Dictionary<int, string> Players;
+        public string Biome;
+    }
+
+    private static RebirthManager instance;
+
+    private readonly List<hireInfo> hires = new List<hireInfo>();
+    private readonly List<chunkObservers> chunkObserverList = new List<chunkObservers>();
+    private readonly List<PrefabInfo> discovered = new List<PrefabInfo>();
+    private readonly List<PrefabInfo> cleared = new List<PrefabInfo>();
+    // Kills each player has already redeemed for supply drops.
+    private readonly Dictionary<int, int> redeemedKills = new Dictionary<int, int>();
+
+    private static RebirthManager Instance => instance ??= new RebirthManager();
+
+    public static bool HasInstance => instance != null;
+
+    public static List<hireInfo> playerHires => Instance.hires;
+    public static List<chunkObservers> observers => Instance.chunkObserverList;
+    public static List<PrefabInfo> DiscoveredPrefabs => Instance.discovered;
+    public static List<PrefabInfo> ClearedPrefabs => Instance.cleared;
+
+    public static void Cleanup()
+    {
+        instance = null;
+    }
+
+    public static void AddHire(int playerID, int hireID, string name, string className, Vector3 spawnPosition, Vector3 spawnRotation, Vector3 reSpawnPosition, Vector3 reSpawnRotation, int order, int onMission, int respawn, bool playerSpawned)
+    {
+        if (hasHire(playerID, hireID))
+        {
+            return;
+        }
+        playerHires.Add(new hireInfo
+        {
+            playerID = playerID,
+            hireID = hireID,
+            name = name,
+            className = className,
+            spawnPosition = spawnPosition,
+            spawnRotation = spawnRotation,
+            reSpawnPosition = reSpawnPosition,
+            reSpawnRotation = reSpawnRotation,
+            order = order,
+            onMission = onMission,
+            respawn = respawn,
+            playerSpawned = playerSpawned
+        });
+    }
+
+    /// <summary>
+    /// Drops the hire's record; with removeObserver its chunk observer goes too (callers that
+    /// already removed it pass false).
+    /// </summary>
+    public static void RemoveHire(int hireID, bool removeObserver)
+    {
+        playerHires.RemoveAll(hire => hire.hireID == hireID);
+        if (!removeObserver)
+        {
+            return;
+        }
+        for (int i = observers.Count - 1; i >= 0; i--)
+        {
+            if (observers[i].entityID == hireID)
+            {
+                GameManager.Instance.RemoveChunkObserver(observers[i].observerRef);
+                observers.RemoveAt(i);
+            }
+        }
+    }
+
+    public static bool hasHire(int playerID, int hireID)
+    {
+        return playerHires.Exists(hire => hire.playerID == playerID && hire.hireID == hireID);
+    }
+
+    /// <summary>
+    /// Changes a hire's record. key "order" takes value follow, stay or guard and, when a position
+    /// is given, the place it holds; "spawnPosition" and "reSpawnPosition" set that point and its
+    /// rotation. Positions and rotations are Vector3 texts. playerID -1 matches any owner.
+    /// </summary>
+    public static void UpdateHireInfo(int hireID, string key, string value, string position = "", string rotation = "", int playerID = -1)
+    {
+        foreach (hireInfo hire in playerHires)
+        {
+            if (hire.hireID != hireID || (playerID != -1 && hire.playerID != playerID))
+            {
+                continue;
+            }
+            if (key == "order")
+            {
+                hire.order = value == "guard" ? 2 : value == "stay" ? 1 : 0;
+                if (position != "")
+                {
+                    hire.spawnPosition = StringParsers.ParseVector3(position);
+                    hire.spawnRotation = StringParsers.ParseVector3(rotation);
+                }
+            }
+            else if (key == "spawnPosition")
+            {
+                hire.spawnPosition = StringParsers.ParseVector3(position);
+                hire.spawnRotation = StringParsers.ParseVector3(rotation);
+            }
+            else if (key == "reSpawnPosition")
+            {
+                hire.reSpawnPosition = StringParsers.ParseVector3(position);
+                hire.reSpawnRotation = StringParsers.ParseVector3(rotation);
+            }
+        }
+    }
+
+    private static PrefabInfo FindPrefab(List<PrefabInfo> prefabs, string prefabName, Vector3 position)
+    {
+        return prefabs.Find(prefab => prefab.Name == prefabName && prefab.Position == position);
+    }
+
+    public static bool IsPrefabDiscovered(string prefabName, Vector3 position) => FindPrefab(DiscoveredPrefabs, prefabName, position) != null;
+
+    public static bool IsPrefabCleared(string prefabName, Vector3 position) => FindPrefab(ClearedPrefabs, prefabName, position) != null;
+
+    public static void AddDiscoveredPrefab(string prefabName, Vector3 position, Vector3 size, int difficulty, int kills, Dictionary<int, string> players, string biome)
+    {
+        if (IsPrefabDiscovered(prefabName, position) || IsPrefabCleared(prefabName, position))
+        {
+            return;
+        }
+        DiscoveredPrefabs.Add(new PrefabInfo { Name = prefabName, Position = position, Size = size, Difficulty = difficulty, Kills = kills, Players = players, Biome = biome });
+    }
+
+    public static void UpdateDiscoveredPrefab(string prefabName, Vector3 position, int kills)
+    {
+        PrefabInfo prefab = FindPrefab(DiscoveredPrefabs, prefabName, position);
+        if (prefab != null)
+        {
+            prefab.Kills = kills;
+        }
+    }
+
+    /// <summary>
+    /// Records a cleared prefab with the kills made in it and the players who cleared it; it is no
+    /// longer listed as discovered.
+    /// </summary>
+    public static void AddPrefab(string prefabName, Vector3 position, Vector3 size, int difficulty, int kills, Dictionary<int, string> players, string biome)
+    {
+        if (IsPrefabCleared(prefabName, position))
+        {
+            return;
+        }
+        DiscoveredPrefabs.RemoveAll(prefab => prefab.Name == prefabName && prefab.Position == position);
+        ClearedPrefabs.Add(new PrefabInfo { Name = prefabName, Position = position, Size = size, Difficulty = difficulty, Kills = kills, Players = players, Biome = biome });
+    }
+
+    /// <summary>The kills counted for a discovered prefab so far; 0 when it was never discovered.</summary>
+    public static int GetTotalPurgeKills(string prefabName, Vector3 position)
+    {
+        PrefabInfo prefab = FindPrefab(DiscoveredPrefabs, prefabName, position);
+        return prefab == null ? 0 : prefab.Kills;
+    }
+
+    public static int GetTotalClearedPrefabCount(string biome)
+    {
+        return ClearedPrefabs.FindAll(prefab => prefab.Biome == biome).Count;
+    }
+
+    /// <summary>The kills in every prefab the player helped clear.</summary>
+    public static int GetTotalKills(int playerID)
+    {
+        int kills = 0;
+        foreach (PrefabInfo prefab in ClearedPrefabs)
+        {
+            if (prefab.Players != null && prefab.Players.ContainsKey(playerID) && prefab.Kills > 0)
+            {
+                kills += prefab.Kills;
+            }
+        }
+        return kills;
+    }
+
+    /// <summary>Returns the player's kills not redeemed before, and marks them redeemed.</summary>
+    public static int AutoRedeemKills(int playerID)
+    {
+        int total = GetTotalKills(playerID);
+        Instance.redeemedKills.TryGetValue(playerID, out int redeemed);
+        Instance.redeemedKills[playerID] = total;
+        return total - redeemed;
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Globalization;
+using UnityEngine;
+
+public static class StringParsers
+{
+	/// <summary>Reads "x, y, z", with or without the brackets Vector3.ToString writes.</summary>
+	public static Vector3 ParseVector3(string _input)
+	{
+		string[] parts = _input.Trim('(', ')', ' ').Split(',');
+		return new Vector3(ParseFloat(parts[0]), ParseFloat(parts[1]), ParseFloat(parts[2]));
+	}
+
+	public static float ParseFloat(string _input) => float.Parse(_input.Trim(), CultureInfo.InvariantCulture);
+}
