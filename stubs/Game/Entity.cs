@@ -6,4 +6,7 @@ public class Entity
 	public int entityId;
 	public World world;
 	public Vector3 position;
+	public int entityClass;
+
+	public EntityClass EntityClass => EntityClass.list.dict.TryGetValue(entityClass, out EntityClass value) ? value : null;
 }

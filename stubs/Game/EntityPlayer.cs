@@ -1,5 +1,17 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
 
 public class EntityPlayer : EntityAlive
 {
+	public QuestJournal QuestJournal;
+	public Bag bag = new Bag();
+	public Inventory inventory = new Inventory();
+	public List<Vector3i> droppedBackpackPositions = new List<Vector3i>();
+
+	public EntityPlayer()
+	{
+		QuestJournal = new QuestJournal { OwnerPlayer = this };
+	}
+
+	public List<Vector3i> GetDroppedBackpackPositions() => droppedBackpackPositions;
 }

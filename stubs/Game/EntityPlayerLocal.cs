@@ -2,4 +2,5 @@
 
 public class EntityPlayerLocal : EntityPlayer
 {
+	public WaypointCollection Waypoints = new WaypointCollection();
 }

@@ -6,6 +6,8 @@ public class GameManager : MonoBehaviour
 {
 	public static GameManager Instance;
 	public static bool IsDedicatedServer;
+	/// <summary>Every tooltip shown, in order.</summary>
+	public static readonly List<(EntityPlayerLocal player, string text)> TooltipsShown = new List<(EntityPlayerLocal, string)>();
 
 	public World World;
 	/// <summary>The chunk observers that keep parts of the world loaded.</summary>
@@ -24,4 +26,9 @@ public class GameManager : MonoBehaviour
 	}
 
 	public void RemoveChunkObserver(ChunkManager.ChunkObserver _observer) => chunkObservers.Remove(_observer);
+
+	public static void ShowTooltip(EntityPlayerLocal _player, string _text, string _alternateText = "", string _sound = "")
+	{
+		TooltipsShown.Add((_player, _text));
+	}
 }

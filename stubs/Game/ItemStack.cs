@@ -22,4 +22,32 @@ public class ItemStack
 	public bool IsEmpty() => count < 1 || itemValue.IsEmpty();
 
 	public ItemStack Clone() => new ItemStack(itemValue.Clone(), count);
+
+	/// <summary>How many of the item the slots hold.</summary>
+	public static int CountIn(ItemStack[] _slots, ItemValue _itemValue)
+	{
+		int count = 0;
+		foreach (ItemStack stack in _slots)
+		{
+			if (stack != null && !stack.IsEmpty() && stack.itemValue.type == _itemValue.type)
+			{
+				count += stack.count;
+			}
+		}
+		return count;
+	}
+
+	/// <summary>Puts the stack in the first free slot; false when none is free.</summary>
+	public static bool AddTo(ItemStack[] _slots, ItemStack _stack)
+	{
+		for (int i = 0; i < _slots.Length; i++)
+		{
+			if (_slots[i] == null || _slots[i].IsEmpty())
+			{
+				_slots[i] = _stack.Clone();
+				return true;
+			}
+		}
+		return false;
+	}
 }

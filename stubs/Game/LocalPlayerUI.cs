@@ -8,6 +8,7 @@ public class LocalPlayerUI
 
 	public EntityPlayerLocal entityPlayer;
 	public XUi xui;
+	public GUIWindowManager windowManager = new GUIWindowManager();
 
 	public LocalPlayerUI(EntityPlayerLocal _player)
 	{

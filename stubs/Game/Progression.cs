@@ -5,12 +5,15 @@ using System.Collections.Generic;
 public class Progression
 {
 	public EntityAlive parent;
+	public int Level = 1;
 	public readonly Dictionary<string, ProgressionValue> ProgressionValues = new Dictionary<string, ProgressionValue>();
 
 	public Progression(EntityAlive _parent)
 	{
 		parent = _parent;
 	}
+
+	public int GetLevel() => Level;
 
 	public ProgressionValue GetProgressionValue(string _name) => _name != null && ProgressionValues.TryGetValue(_name, out ProgressionValue value) ? value : null;
 

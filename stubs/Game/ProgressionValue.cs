@@ -5,10 +5,14 @@ public class ProgressionValue
 {
 	public string Name;
 	public int Level;
+	/// <summary>The level with what buffs and items add; the bought level until something adds.</summary>
+	public int calculatedLevel;
+	public ProgressionClass ProgressionClass;
 
 	public ProgressionValue(string _name, int _level = 0)
 	{
 		Name = _name;
 		Level = _level;
+		calculatedLevel = _level;
 	}
 }

@@ -1,8 +1,32 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
 
-/// <summary>A quest a player has taken: its rewards.</summary>
+/// <summary>A quest a player holds: its state, giver and rewards.</summary>
 public class Quest
 {
+	public enum QuestState
+	{
+		NotStarted,
+		InProgress,
+		TurnInReady,
+		Completed,
+		Failed
+	}
+
+	public string ID;
+	public QuestState CurrentState = QuestState.NotStarted;
+	public int QuestGiverID = -1;
+	public int SharedOwnerID = -1;
 	public List<BaseReward> Rewards = new List<BaseReward>();
+
+	public Quest()
+	{
+	}
+
+	public Quest(string _id)
+	{
+		ID = _id;
+	}
+
+	public QuestClass QuestClass => ID != null && QuestClass.s_Quests.TryGetValue(ID, out QuestClass questClass) ? questClass : null;
 }

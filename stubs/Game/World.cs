@@ -1,5 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>The world: its entities, blocks and tile entities in maps, and its clock.</summary>
 public class World : WorldBase
@@ -14,6 +15,8 @@ public class World : WorldBase
 	readonly GameRandom random = new GameRandom(1);
 
 	public GameManager GetGameManager() => gameManager;
+
+	public static Vector3i worldToBlockPos(Vector3 _worldPos) => new Vector3i(Mathf.FloorToInt(_worldPos.x), Mathf.FloorToInt(_worldPos.y), Mathf.FloorToInt(_worldPos.z));
 
 	public GameRandom GetGameRandom() => random;
 

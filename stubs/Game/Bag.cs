@@ -1,0 +1,11 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>A player's backpack: its slots.</summary>
+public class Bag
+{
+	public ItemStack[] items = new ItemStack[45];
+
+	public int GetItemCount(ItemValue _itemValue) => ItemStack.CountIn(items, _itemValue);
+
+	public bool AddItem(ItemStack _itemStack) => ItemStack.AddTo(items, _itemStack);
+}

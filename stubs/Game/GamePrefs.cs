@@ -1,0 +1,15 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+public enum EnumGamePrefs
+{
+	BloodMoonWarning
+}
+
+/// <summary>The game's settings, by name.</summary>
+public static class GamePrefs
+{
+	public static readonly Dictionary<EnumGamePrefs, object> Values = new Dictionary<EnumGamePrefs, object>();
+
+	public static int GetInt(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (int)value : 0;
+}

@@ -1,0 +1,12 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>The markers shown on the map and compass.</summary>
+public class NavObjectManager
+{
+	public static NavObjectManager Instance;
+
+	public readonly List<NavObject> NavObjectList = new List<NavObject>();
+
+	public void UnRegisterNavObject(NavObject _navObject) => NavObjectList.Remove(_navObject);
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System;
+using System.Collections.Generic;
+
+/// <summary>A quest as quests.xml declares it; the declared quests are kept by ID.</summary>
+public class QuestClass
+{
+	public static readonly Dictionary<string, QuestClass> s_Quests = new Dictionary<string, QuestClass>(StringComparer.OrdinalIgnoreCase);
+
+	public string ID;
+
+	/// <summary>A new quest of the declared class with this ID, or null when none is declared.</summary>
+	public static Quest CreateQuest(string _id) => _id != null && s_Quests.TryGetValue(_id, out QuestClass questClass) ? new Quest(questClass.ID) : null;
+}
