@@ -41,3 +41,18 @@ public class craftingIncrements
         this.increment = increment;
     }
 }
+
+/// <summary>
+/// A crafting perk raised by a category's progress, with the progress each crafting level needs.
+/// </summary>
+public class categoryCrafting
+{
+    public string craftingPerk;
+    public System.Collections.Generic.List<craftingLevels> levels = new System.Collections.Generic.List<craftingLevels>();
+
+    public categoryCrafting(string craftingPerk, System.Collections.Generic.List<craftingLevels> levels)
+    {
+        this.craftingPerk = craftingPerk;
+        this.levels = levels;
+    }
+}

@@ -1,5 +1,6 @@
 using System;
-using Platform;
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Random = System.Random;
 
@@ -22,5 +23,247 @@ public partial class RebirthVariables {
     public enum WeaponType {
         Melee,
         Ranged
+    }
+}
+
+public partial class RebirthVariables {
+    // The server's options, with the values a new game starts with. Percentages are kept as text
+    // ("100" is 1.0) because their readers parse them.
+    public static string customScenario = "none";
+    public static string customBiomeSpawn = "default";
+    public static string customRestrictHires = "perk";
+    public static string customJumpstart = "none";
+    public static string customQualityOfLife = "all";
+    public static string customInfested = "default";
+    public static string customTargetBarVisibility = "always";
+    public static string customAuraRange = "default";
+    public static string customEventsFrequency = "normal";
+    public static string customEventsDifficulty = "normal";
+    public static string customEntityEvents = "always";
+    public static string customEventRestrictions = "always";
+    public static string customWeatherFog = "normal";
+    public static string customDemos = "always";
+    public static string customKamikaze = "always";
+    public static string customSeekers = "always";
+    public static string customTornados = "always";
+    public static string customDelayNPCSpawns = "gs10";
+    public static string customGeneticsXPMultiplier = "100";
+    public static string customRangedNPCAccuracyModifier = "100";
+    public static string customGamestageMultiplier = "100";
+    public static string customVehicleDensityMultiplier = "100";
+    public static string customBanditSpawnMultiplier = "100";
+    public static string customSurvivorSpawnMultiplier = "100";
+    public static string customTornadosMultiplier = "100";
+    public static string customWanderingHordeHerdProb = "10";
+    public static int customWanderingHordeHerdDur = 5;
+    public static int customJobsToNextTier = 10;
+    public static int customMaxJobs = 3;
+    public static int HNMultiplier = 1;
+    public static int HNPMultiplier = 1;
+    public static int DayLightLength = 18;
+    public static bool customHordeNight = true;
+    public static bool customHordeNightTurbo = false;
+    public static bool customXRayDetection = false;
+    public static bool customAdvancedFarming = true;
+    public static bool customTraders = true;
+    public static bool customRebirthWeather = true;
+    public static bool customEventsNotification = true;
+    public static bool customEventsBandits = true;
+    public static bool customEventsNight = false;
+    public static bool customEventsZombieAnimals = true;
+    public static bool customOverrideOpacity = false;
+    public static bool customRunToggle = false;
+    public static bool customShiftToolbelt = false;
+    public static bool customProtectTraderArea = true;
+    public static bool customLootTraderArea = false;
+    public static bool customDarkerNights = false;
+    public static bool customAscension = true;
+    public static bool customRebirth = true;
+    public static bool customSkipSpawnConfirmation = false;
+
+    // Fixed tuning values.
+    public static float takeDelay = 15f;
+    public static float repairWidth = 20f;
+    public static float repairHeight = 10f;
+    public static float playerLevelGamestageMultiplier = 1f;
+    public static float hordeNightXPMultiplier = 1.5f;
+    public static int purgeAirDropNumKills = 100;
+    public static int purgeAirDropNumKillsIncrement = 10;
+    public static int purgeAirDropNumKillsMax = 100;
+    public static float randomWeaponUpdateTick = 1800f;
+    public static int waypointIconRows = 5;
+    public static int waypointIconWidth = 40;
+    public static int waypointIconHeight = 30;
+    public static bool disableFogOnFlight = true;
+    public static bool logModelLayerCheck = false;
+    public static bool testPurge = false;
+    public static bool testPurge2 = false;
+    public static bool testEvents = false;
+    public static int testEventsCategory = 0;
+    public static int testEventsType = 0;
+    public static int testEventsPlayerLevel = 0;
+    public static int testEventsClassLevel = 0;
+    public static string navIconBossEvent = "rebirth_boss_event";
+    public static string navIconBossEventNoHealth = "rebirth_boss_event_nohealth";
+    public static string navIconBossEventNPC = "rebirth_boss_event_npc";
+    public static string navIconBossEventNoHealthNPC = "rebirth_boss_event_npc_nohealth";
+    public static string navIconSupportEvent = "rebirth_support_event";
+    public static string navIconSupportEventNoHealth = "rebirth_support_event_nohealth";
+
+    // Times (Time.time) of the last periodic checks.
+    public static float auraCheck, biomeCheck, companionsCheck, craftingCheck, gamestageCheck, modelLayerCheck;
+    public static float purgeProgressCheck, scenarioCheck, screamerCheck, variablesCheck, walkmanCheck, menuBackgroundCheck;
+    public static float randomWeaponUpdateCheck;
+
+    // The running game's state.
+    public static bool randomWeaponInitiated = false;
+    public static bool refreshRandomWeapons = false;
+    public static List<RandomWeapon> randomWeapons = new List<RandomWeapon>();
+    public static float cycleArea1 = 0f;
+    public static float autoRun = 0f;
+    public static bool noHit = false;
+    public static string currentBiome = "";
+    public static string currentPrefab = "";
+    public static int gameStage = 0;
+    public static int biomeGameStage = 0;
+    public static int wanderingHordeGameStage = 0;
+    public static int displayGamestage = 0;
+    public static string displayGamestageLabel = "";
+    public static int prefabDifficulty = 0;
+    public static string holdingItem = "";
+    public static string holdingItemIcon = "";
+    public static string holdingItemCraftIcon = "";
+    public static string holdingItemColor = "";
+    public static float holdingItemPerc = 0f;
+    public static int holdingItemQuality = 0;
+    public static bool isCraftableItem = false;
+    public static bool isHerd = false;
+    public static bool forceHerd = false;
+    public static bool isWHSpawned = false;
+    public static bool stopWHSpawns = false;
+    public static float herdStartTime = 0f;
+    public static int herdDuration = 0;
+    public static bool checkSleeperVolumes = false;
+    public static bool activatingSleeperVolumes = false;
+    public static int maxSleeperVolumeCount = 0;
+    public static int currentSleeperEntityCount = 0;
+    public static int currentSleeperVolumeCount = 0;
+    public static float currentSleeperVolumePerc = 0f;
+    public static int clearedSleeperVolumeCount = 0;
+    public static int totalSleeperVolumeCount = 0;
+    public static int currentPOITier = 0;
+    public static bool purgeDisplay = false;
+    public static float purgeDisplayPercentage = 0f;
+    public static string purgeLabel = "";
+    public static string purgePrefabName = "";
+    public static Vector3 purgePrefabPosition = Vector3.zero;
+    public static bool purgePrefabsLoaded = false;
+    public static bool skipSupplyDrops = false;
+    public static List<Vector3> playerAirDrops = new List<Vector3>();
+    public static List<TileEntityOwners> accessedTileEntities = new List<TileEntityOwners>();
+    public static ChunkManager.ChunkObserver chunkObserver;
+    public static GameObject cachedLocationGO;
+
+    // Music: the menu playlist and the cassette player (-1 menu, 0 off, 1 playing).
+    public static AudioSource audioSource;
+    public static AudioClip[] audioClip;
+    public static bool audioClipLoaded = false;
+    public static int songIndex = -1;
+    public static int musicMode = -1;
+    public static float musicVolume = 1f;
+    public static float currentVolume = 0f;
+    public static float secondsToFadeIn = 1f;
+    public static float secondsToFadeOut = 10f;
+    public static MusicControlOption controlOption = MusicControlOption.FadeIn;
+
+    // Tables. The roll in EntityNPCRebirth picks bodyTags[1..10]; index 0 is the head.
+    public static List<string> bodyTags = new List<string> {
+        "E_BP_Head", "E_BP_Body", "E_BP_Body", "E_BP_Body", "E_BP_LArm", "E_BP_RArm",
+        "E_BP_LLeg", "E_BP_RLeg", "E_BP_Body", "E_BP_Body", "E_BP_Head"
+    };
+    public static List<string> weaponAura = new List<string>();
+    public static Dictionary<string, float> localClasses = new Dictionary<string, float> {
+        { "Hunter", 1 }, { "Thug", 2 }, { "Butcher", 3 }, { "Soldier", 4 }, { "Technogeek", 5 },
+        { "Madman", 6 }, { "Builder", 7 }, { "Chef", 8 }, { "WitchDoctor", 9 }, { "Berserker", 10 }
+    };
+    public static Dictionary<string, int> localClassProgressionMax = new Dictionary<string, int>();
+    public static Dictionary<string, List<classPerk>> localClassPerk = new Dictionary<string, List<classPerk>>();
+    public static Dictionary<string, List<classRewards>> localClassRewards = new Dictionary<string, List<classRewards>>();
+    public static Dictionary<string, int> localExpertise = new Dictionary<string, int>();
+    public static Dictionary<string, string> localExpertiseLevelWithClass = new Dictionary<string, string>();
+    public static Dictionary<string, int> localExpertiseTier = new Dictionary<string, int>();
+    public static Dictionary<string, List<categoryCrafting>> localExpertiseCrafting = new Dictionary<string, List<categoryCrafting>>();
+    public static Dictionary<string, int> localGenetics = new Dictionary<string, int> {
+        { "Strength", 10 }, { "Dexterity", 10 }, { "Constitution", 10 }, { "Intelligence", 10 }, { "Charisma", 10 }
+    };
+    public static Dictionary<string, List<categoryCrafting>> localGeneticsCrafting = new Dictionary<string, List<categoryCrafting>>();
+    public static Dictionary<string, List<categoryCrafting>> localOtherCrafting = new Dictionary<string, List<categoryCrafting>>();
+    public static Dictionary<string, auraData> localAuras = new Dictionary<string, auraData>();
+    public static Dictionary<string, List<RepairableVehicleSlotsEnum>> localVehicleTypes = new Dictionary<string, List<RepairableVehicleSlotsEnum>>();
+    public static Dictionary<RepairableVehicleSlotsEnum, vehiclePartData> localVehicleParts = new Dictionary<RepairableVehicleSlotsEnum, vehiclePartData>();
+
+    // The player's progress ("$var..." cvars) and the constants ("..._Cst" cvars the game's
+    // buffs set), kept here so the mod reads and raises them without touching the cvars.
+    public static Dictionary<string, float> localVariables = new Dictionary<string, float>();
+    public static Dictionary<string, float> localConstants = new Dictionary<string, float>();
+
+    /// <summary>
+    /// Takes the player's "_Cst" cvars that the table lacks, then writes every constant back to the
+    /// player, so counters raised here (horde night kills, achievement progress) are saved and shown.
+    /// </summary>
+    public static void RefreshConstants(EntityPlayerLocal player) {
+        if (player == null) return;
+        foreach (KeyValuePair<string, float> cvar in player.Buffs.CVars)
+            if (cvar.Key.EndsWith("_Cst") && !localConstants.ContainsKey(cvar.Key))
+                localConstants[cvar.Key] = cvar.Value;
+        foreach (KeyValuePair<string, float> constant in localConstants)
+            player.Buffs.SetCustomVar(constant.Key, constant.Value);
+    }
+
+    /// <summary>
+    /// Run every minute: takes the player's "$var" cvars (other than constants) that the table
+    /// lacks, writes the progress kept here back to the player's cvars, then refreshes the constants.
+    /// </summary>
+    public static IEnumerator UpdateLocalVariables(EntityPlayerLocal player) {
+        foreach (KeyValuePair<string, float> cvar in player.Buffs.CVars)
+            if (cvar.Key.StartsWith("$var") && !cvar.Key.EndsWith("_Cst") && !localVariables.ContainsKey(cvar.Key))
+                localVariables[cvar.Key] = cvar.Value;
+        foreach (KeyValuePair<string, float> variable in localVariables)
+            player.Buffs.SetCustomVar(variable.Key, variable.Value);
+        yield return null;
+        RefreshConstants(player);
+    }
+}
+
+public enum MusicControlOption {
+    FadeIn,
+    FadeOut
+}
+
+/// <summary>A tile entity a player has open, by block position.</summary>
+public class TileEntityOwners {
+    public Vector3i location;
+    public int owner;
+}
+
+public enum RepairableVehicleSlotsEnum {
+    Battery,
+    Engine,
+    FuelTank,
+    Wheels,
+    Headlight,
+    Seat
+}
+
+/// <summary>The part item that fills a vehicle slot.</summary>
+public class vehiclePartData {
+    public string itemName;
+    public bool requiredToOperate;
+    public float durabilityPerQuality;
+
+    public vehiclePartData(string itemName, bool requiredToOperate, float durabilityPerQuality) {
+        this.itemName = itemName;
+        this.requiredToOperate = requiredToOperate;
+        this.durabilityPerQuality = durabilityPerQuality;
     }
 }

@@ -38,3 +38,33 @@ public class classMeta
         this.isActive = isActive;
     }
 }
+
+/// <summary>
+/// A perk a class raises, with the class level at which each perk level unlocks.
+/// </summary>
+public class classPerk
+{
+    public string perk;
+    public System.Collections.Generic.List<perkLevels> levels = new System.Collections.Generic.List<perkLevels>();
+
+    public classPerk(string perk, System.Collections.Generic.List<perkLevels> levels)
+    {
+        this.perk = perk;
+        this.levels = levels;
+    }
+}
+
+/// <summary>
+/// The rewards given when a class reaches classLevel.
+/// </summary>
+public class classRewards
+{
+    public int classLevel;
+    public System.Collections.Generic.List<classReward> rewards = new System.Collections.Generic.List<classReward>();
+
+    public classRewards(int classLevel, System.Collections.Generic.List<classReward> rewards)
+    {
+        this.classLevel = classLevel;
+        this.rewards = rewards;
+    }
+}
