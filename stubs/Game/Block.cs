@@ -11,6 +11,7 @@ public class Block
 	public int blockID;
 	public string blockName;
 	public int lightOpacity;
+	public int MaxDamage;
 	public DynamicProperties Properties = new DynamicProperties();
 	public MaterialBlock blockMaterial = new MaterialBlock();
 	/// <summary>What the block drops, per event (harvest, destroy ...).</summary>

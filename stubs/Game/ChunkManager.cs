@@ -8,5 +8,6 @@ public class ChunkManager
 	{
 		public Vector3 position;
 		public int viewDim;
+		public MapChunkDatabase mapDatabase = new MapChunkDatabase();
 	}
 }

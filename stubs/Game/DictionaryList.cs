@@ -9,6 +9,8 @@ public class DictionaryList<TKey, TValue>
 
 	public int Count => list.Count;
 
+	public TValue this[TKey _key] => dict[_key];
+
 	public void Add(TKey _key, TValue _value)
 	{
 		Remove(_key);

@@ -1,12 +1,27 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using UnityEngine;
 
-public class Entity
+public class Entity : MonoBehaviour
 {
 	public int entityId;
+	public int entityClass;
 	public World world;
 	public Vector3 position;
-	public int entityClass;
 
 	public EntityClass EntityClass => EntityClass.list.dict.TryGetValue(entityClass, out EntityClass value) ? value : null;
+
+	/// <summary>The size set by SetScale.</summary>
+	public float scale = 1f;
+	/// <summary>The render layer set by SetModelLayer.</summary>
+	public int modelLayer;
+
+	public virtual void SetScale(float _scale)
+	{
+		scale = _scale;
+	}
+
+	public virtual void SetModelLayer(int _layerId, bool _force = false)
+	{
+		modelLayer = _layerId;
+	}
 }

@@ -7,4 +7,5 @@ public class EntityClass
 
 	public string entityClassName;
 	public DynamicProperties Properties = new DynamicProperties();
+	public float SizeScale = 1f;
 }

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 
 public class EntityPlayer : EntityAlive
 {
+	public ChunkManager.ChunkObserver ChunkObserver;
 	public QuestJournal QuestJournal;
+	public bool bPlayerStatsChanged;
 	public Bag bag = new Bag();
 	public Inventory inventory = new Inventory();
 	public List<Vector3i> droppedBackpackPositions = new List<Vector3i>();

@@ -1,4 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System;
 using System.Collections.Generic;
 
 /// <summary>An entity's progressions (attributes, skills, perks) by name.</summary>
@@ -6,7 +7,8 @@ public class Progression
 {
 	public EntityAlive parent;
 	public int Level = 1;
-	public readonly Dictionary<string, ProgressionValue> ProgressionValues = new Dictionary<string, ProgressionValue>();
+	public readonly Dictionary<string, ProgressionValue> ProgressionValues = new Dictionary<string, ProgressionValue>(StringComparer.OrdinalIgnoreCase);
+	public bool bProgressionStatsChanged;
 
 	public Progression(EntityAlive _parent)
 	{

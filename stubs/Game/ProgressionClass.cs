@@ -5,4 +5,5 @@ public class ProgressionClass
 {
 	public string Name;
 	public string NameKey;
+	public int MaxLevel;
 }

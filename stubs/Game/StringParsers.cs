@@ -12,4 +12,6 @@ public static class StringParsers
 	}
 
 	public static float ParseFloat(string _input) => float.Parse(_input.Trim(), CultureInfo.InvariantCulture);
+
+	public static bool ParseBool(string _input) => bool.Parse(_input.Trim());
 }

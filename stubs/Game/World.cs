@@ -1,4 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,6 +45,18 @@ public class World : WorldBase
 			}
 		}
 		return null;
+	}
+
+	public List<Entity> GetEntitiesInBounds(Type _class, Bounds _bb, List<Entity> _list)
+	{
+		foreach (Entity entity in Entities.list)
+		{
+			if (_class.IsInstanceOfType(entity) && _bb.Contains(entity.position))
+			{
+				_list.Add(entity);
+			}
+		}
+		return _list;
 	}
 
 	public override BlockValue GetBlock(Vector3i _pos) => blocks.TryGetValue(_pos, out BlockValue value) ? value : BlockValue.Air;

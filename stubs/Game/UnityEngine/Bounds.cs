@@ -1,0 +1,16 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+namespace UnityEngine
+{
+	/// <summary>An axis-aligned box.</summary>
+	public struct Bounds
+	{
+		public Vector3 min;
+		public Vector3 max;
+
+		public bool Contains(Vector3 _point)
+		{
+			return _point.x >= min.x && _point.x <= max.x && _point.y >= min.y && _point.y <= max.y && _point.z >= min.z && _point.z <= max.z;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
+
+		public Color(float _r, float _g, float _b, float _a = 1f)
+		{
+			r = _r;
+			g = _g;
+			b = _b;
+			a = _a;
+		}
+	}
+}
