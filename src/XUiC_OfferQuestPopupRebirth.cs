@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Runtime.Remoting.Messaging;
-using Twitch;
 using Audio;
-using LogLibrary;
 
 /// <summary>
 /// Pop-up that offers one of four fixed quests, picked by a number stored on the player's buffs, to

@@ -1,7 +1,7 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
 
-/// <summary>The UI of one local player: its XUi, where the open dialog lives.</summary>
+/// <summary>The UI of one local player: its XUi, where the open dialog lives, and its window managers.</summary>
 public class LocalPlayerUI
 {
 	static readonly Dictionary<EntityPlayerLocal, LocalPlayerUI> uis = new Dictionary<EntityPlayerLocal, LocalPlayerUI>();
@@ -9,6 +9,7 @@ public class LocalPlayerUI
 	public EntityPlayerLocal entityPlayer;
 	public XUi xui;
 	public GUIWindowManager windowManager = new GUIWindowManager();
+	public NGUIWindowManager nguiWindowManager = new NGUIWindowManager();
 
 	public LocalPlayerUI(EntityPlayerLocal _player)
 	{

@@ -5,6 +5,7 @@ public class Mod
 {
 	public string Name;
 	public string Path;
+	public System.Version Version;
 
 	public Mod(string _name = "", string _path = "")
 	{

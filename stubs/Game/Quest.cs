@@ -28,5 +28,8 @@ public class Quest
 		ID = _id;
 	}
 
+	/// <summary>The text with the quest's variables filled in; the stand-in keeps none, so the text as it is.</summary>
+	public string GetParsedText(string _text) => _text;
+
 	public QuestClass QuestClass => ID != null && QuestClass.s_Quests.TryGetValue(ID, out QuestClass questClass) ? questClass : null;
 }

@@ -8,6 +8,8 @@ public class QuestClass
 	public static readonly Dictionary<string, QuestClass> s_Quests = new Dictionary<string, QuestClass>(StringComparer.OrdinalIgnoreCase);
 
 	public string ID;
+	public string Name = "";
+	public string Offer = "";
 
 	/// <summary>A new quest of the declared class with this ID, or null when none is declared.</summary>
 	public static Quest CreateQuest(string _id) => _id != null && s_Quests.TryGetValue(_id, out QuestClass questClass) ? new Quest(questClass.ID) : null;

@@ -1,0 +1,10 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>The game's log: every line kept in order.</summary>
+public static class Log
+{
+	public static readonly List<string> Lines = new List<string>();
+
+	public static void Out(string _s) => Lines.Add(_s);
+}

@@ -1,0 +1,14 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+namespace UnityEngine
+{
+	public class WaitForSeconds
+	{
+		public float seconds;
+
+		public WaitForSeconds(float _seconds)
+		{
+			seconds = _seconds;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Builds a player's UI from the mod's XUi layouts (Config/XUi), as the host does when a game
+/// starts: a world with the local player in it, the mod among the loaded mods and the version label.
+/// </summary>
+public static class TestUI
+{
+	public static XUi Load(out EntityPlayerLocal player)
+	{
+		GameManager.Instance = new GameManager();
+		player = new EntityPlayerLocal { entityId = 171 };
+		GameManager.Instance.World.SpawnEntityInWorld(player);
+		if (ModManager.GetMod("zzz_REBIRTH__Utils") == null)
+		{
+			ModManager.loadedMods.Add(new Mod("zzz_REBIRTH__Utils") { Version = new Version(2, 1) });
+		}
+		LocalPlayerUI ui = LocalPlayerUI.GetUIForPlayer(player);
+		var version = new GameObject("version");
+		version.AddComponent<UILabel>();
+		ui.nguiWindowManager.windows[EnumNGUIWindow.Version] = version.transform;
+		XUiFromXml.Load(ui.xui, Path.Combine(AppContext.BaseDirectory, "Config", "XUi"));
+		return ui.xui;
+	}
+
+	/// <summary>The controller of the window group's first window.</summary>
+	public static XUiController Window(XUi _xui, string _group)
+	{
+		return ((XUiWindowGroup)_xui.playerUI.windowManager.GetWindow(_group)).Controller.Children[0];
+	}
+
+	public static string Text(XUiController _window, string _id) => ((XUiV_Label)_window.GetChildById(_id).ViewComponent).Text;
+}

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class XUiControllerTests
+{
+	[Fact]
+	public void Permadeath_ShowsATipBindsAndClosesOnClick()
+	{
+		Localization.texts["infoZalroDexPermadeath1"] = "Tip one";
+		Localization.texts["infoZalroDexPermadeath2"] = "Tip two";
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		GUIWindowManager windows = xui.playerUI.windowManager;
+		var window = (XUiC_PermadeathRebirth)TestUI.Window(xui, "PermadeathRebirth");
+
+		var seen = new HashSet<string>();
+		for (int i = 0; i < 20; i++)
+		{
+			windows.Open("PermadeathRebirth", true);
+			seen.Add(TestUI.Text(window, "descriptionText"));
+			windows.Close("PermadeathRebirth");
+		}
+		Assert.Equal(new HashSet<string> { "Tip one", "Tip two" }, seen);
+
+		windows.Open("PermadeathRebirth", true);
+		window.TipTitle = "You died";
+		window.Update(0.1f);
+		Assert.Equal("You died", TestUI.Text(window, "tipTitle"));
+		Assert.Equal("", TestUI.Text(window, "tipText"));
+
+		int closeEvents = 0;
+		window.CloseEvent = new ToolTipEvent();
+		window.CloseEvent.Event += () => closeEvents++;
+		window.GetChildById("clickable").Pressed(0);
+		Assert.False(windows.IsWindowOpen("PermadeathRebirth"));
+		Assert.Equal(1, closeEvents);
+		Assert.Null(window.CloseEvent);
+	}
+
+	[Fact]
+	public void OfferQuestPopup_OffersTheNumberedQuest()
+	{
+		QuestClass.s_Quests["quest_ZalroDexEventNanos"] = new QuestClass { ID = "quest_ZalroDexEventNanos", Name = "Nanos", Offer = "Find the nanos" };
+		QuestClass.s_Quests["quest_ZalroDexMissionChickenCoop"] = new QuestClass { ID = "quest_ZalroDexMissionChickenCoop", Name = "Coop", Offer = "Build a coop" };
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		GUIWindowManager windows = xui.playerUI.windowManager;
+		var window = TestUI.Window(xui, "OfferQuestRebirth");
+		windows.Add("dialog", new GUIWindow());
+
+		// No NPC to talk to: the offer stays empty.
+		player.Buffs.SetCustomVar("$varZalroDexQuestNumber", 1f);
+		windows.Open("OfferQuestRebirth", true);
+		Assert.Equal("", TestUI.Text(window, "questName"));
+		windows.Close("OfferQuestRebirth");
+
+		GameManager.Instance.World.SpawnEntityInWorld(new EntityNPC { entityId = 50 });
+		player.Buffs.SetCustomVar("CurrentNPC", 50f);
+		windows.Open("OfferQuestRebirth", true);
+		windows.Open("dialog", false, false, false);
+		Assert.Equal("Nanos", TestUI.Text(window, "questName"));
+		Assert.Equal("Find the nanos", TestUI.Text(window, "questOffer"));
+		Assert.Equal(0f, player.Buffs.GetCustomVar("$varZalroDexQuestNumber"));
+		window.GetChildById("btnConfirm").Pressed(0);
+		Assert.Equal("quest_ZalroDexEventNanos", Assert.Single(player.QuestJournal.quests).ID);
+		Assert.False(windows.IsWindowOpen("OfferQuestRebirth"));
+		Assert.False(windows.IsWindowOpen("dialog"));
+
+		player.Buffs.SetCustomVar("$varZalroDexQuestNumber", 3f);
+		windows.Open("OfferQuestRebirth", true);
+		Assert.Equal("Build a coop", TestUI.Text(window, "questOffer"));
+		window.GetChildById("btnCancel").Pressed(0);
+		Assert.Single(player.QuestJournal.quests);
+		Assert.False(window.GetChildById("Popup").ViewComponent.IsVisible);
+		Assert.False(windows.IsWindowOpen("OfferQuestRebirth"));
+	}
+
+	[Fact]
+	public void MainMenu_ShowsTheVersionAndOpensDiscord()
+	{
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		var version = xui.playerUI.nguiWindowManager.GetWindow(EnumNGUIWindow.Version).GetComponent<UILabel>();
+		Assert.Equal("[bf9ad9]REBIRTH[-] 2.1 / " + Constants.cVersionInformation.LongString, version.text);
+
+		var menu = TestUI.Window(xui, "mainMenu");
+		menu.GetChildById("btnRebirthDiscord").Pressed(0);
+		Assert.Equal("https://community.example/discord", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
+	}
+}
