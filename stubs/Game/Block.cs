@@ -23,6 +23,8 @@ public class Block
 		public int minCount;
 		public int maxCount;
 	}
+	public bool IsTerrainDecoration;
+	public UnityEngine.Color MapColor;
 
 	public virtual void Init()
 	{
@@ -48,6 +50,8 @@ public class Block
 	public virtual void OnBlockEntityTransformAfterActivated(WorldBase _world, Vector3i _blockPos, int _cIdx, BlockValue _blockValue, BlockEntityData _ebcd)
 	{
 	}
+	/// <summary>The block's colour on the map: its MapColor; the normal and height do not change it here.</summary>
+	public UnityEngine.Color GetMapColor(BlockValue _blockValue, UnityEngine.Vector3 _normal, int _yPos) => MapColor;
 
 	/// <summary>Registers a block under the next free id and calls its Init, as the host does when it loads blocks.xml.</summary>
 	public static T Register<T>(string _name, T _block) where T : Block

@@ -1,10 +1,27 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
 
-/// <summary>A cluster of chunks; it keeps the models (block entities) of the blocks that have one.</summary>
+/// <summary>
+/// A cluster of chunks: the loaded chunks by key, the provider that loads requested ones, and the
+/// models (block entities) of the blocks that have one.
+/// </summary>
 public class ChunkCluster
 {
 	public readonly Dictionary<Vector3i, BlockEntityData> blockEntities = new Dictionary<Vector3i, BlockEntityData>();
+	public readonly Dictionary<long, Chunk> chunks = new Dictionary<long, Chunk>();
+	public ChunkProvider ChunkProvider = new ChunkProvider();
 
 	public BlockEntityData GetBlockEntity(Vector3i _blockPos) => blockEntities.TryGetValue(_blockPos, out BlockEntityData data) ? data : null;
+
+	public void AddChunkSync(Chunk _chunk) => chunks[_chunk.Key] = _chunk;
+
+	public bool ContainsChunkSync(long _key) => chunks.ContainsKey(_key);
+}
+
+/// <summary>Loads or generates chunks; keeps the keys of the chunks asked for.</summary>
+public class ChunkProvider
+{
+	readonly HashSetList<long> requestedChunks = new HashSetList<long>();
+
+	public HashSetList<long> GetRequestedChunks() => requestedChunks;
 }

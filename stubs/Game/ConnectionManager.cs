@@ -16,14 +16,30 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 	/// <summary>Every package sent, in order: (package, sent to the server?).</summary>
 	public readonly List<(NetPackage package, bool toServer)> Sent = new List<(NetPackage, bool)>();
 
+	public bool IsConnected { get; set; } = true;
+	/// <summary>The connection to the server, one per channel: here it hands packages to this machine's server side.</summary>
+	public INetConnection[] connectionToServer;
+	/// <summary>How many times the send queue to the server was flushed.</summary>
+	public int Flushes;
+
 	int clientDeliveries;
+
+	public ConnectionManager()
+	{
+		connectionToServer = new INetConnection[] { new ServerConnection(this), new ServerConnection(this) };
+	}
 
 	public bool IsServer => isServer && clientDeliveries == 0;
 	public bool IsClient => !IsServer;
 
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void SendToServer(NetPackage _package, bool _flush = false)
 	{
-		Deliver(_package, true);
+		connectionToServer[_package.Channel]?.AddToSendQueue(_package);
+		if (_flush)
+		{
+			connectionToServer[_package.Channel]?.FlushSendQueue();
+		}
 	}
 
 	public void SendPackage(NetPackage _package, bool _onlyClientsAttachedToAnEntity = false, int _attachedToEntityId = -1, int _allButAttachedToEntityId = -1, int _entitiesInRangeOfEntity = -1, Vector3? _entitiesInRangeOfWorldPos = null, int _range = 192)
@@ -55,5 +71,19 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 				clientDeliveries--;
 			}
 		}
+	}
+
+	class ServerConnection : INetConnection
+	{
+		readonly ConnectionManager manager;
+
+		public ServerConnection(ConnectionManager _manager)
+		{
+			manager = _manager;
+		}
+
+		public void AddToSendQueue(NetPackage _package) => manager.Deliver(_package, true);
+
+		public void FlushSendQueue() => manager.Flushes++;
 	}
 }

@@ -1,15 +1,48 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+using UnityEngine;
 
 public class EntityAlive : Entity
 {
 	public EntityBuffs Buffs;
 	public Progression Progression;
 	public int Health = 100;
+	public EntityStats Stats = new EntityStats();
+	public MinEventParams MinEventContext = new MinEventParams();
+	public ChallengeJournal challengeJournal = new ChallengeJournal();
+	public EntityAlive attackTarget;
+	public bool bDead;
+	public bool Jumping;
+	public bool Climbing;
+	public bool Electrocuted;
+	public Vector3 rotation;
+	public float jumpDistance;
+	public float jumpHeightDiff;
+	/// <summary>The entities this one has a line of sight to.</summary>
+	public readonly List<EntityAlive> seen = new List<EntityAlive>();
+	/// <summary>The buffs this entity was told have started.</summary>
+	public readonly List<BuffValue> BuffsAdded = new List<BuffValue>();
 
 	public EntityAlive()
 	{
 		Buffs = new EntityBuffs(this);
 		Progression = new Progression(this);
+		MinEventContext.Self = this;
+	}
+
+	public EntityAlive GetAttackTarget() => attackTarget;
+
+	public bool CanSee(EntityAlive _other) => seen.Contains(_other);
+
+	public void SetJumpDistance(float _distance, float _heightDiff)
+	{
+		jumpDistance = _distance;
+		jumpHeightDiff = _heightDiff;
+	}
+
+	public void BuffAdded(BuffValue _buff)
+	{
+		BuffsAdded.Add(_buff);
 	}
 
 	public bool IsDead() => Health <= 0;

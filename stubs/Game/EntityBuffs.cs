@@ -1,5 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 /// <summary>An entity's buffs and custom variables (cvars).</summary>
 public class EntityBuffs
@@ -7,6 +8,8 @@ public class EntityBuffs
 	public EntityAlive parent;
 	public List<BuffValue> ActiveBuffs = new List<BuffValue>();
 	public Dictionary<string, float> CVars = new Dictionary<string, float>();
+	/// <summary>Every buff event fired, in order: (event, buff class name).</summary>
+	public readonly List<(MinEventTypes type, string buff)> FiredEvents = new List<(MinEventTypes, string)>();
 
 	public EntityBuffs(EntityAlive _parent)
 	{
@@ -58,5 +61,27 @@ public class EntityBuffs
 	public void SetCustomVar(string _name, float _value, bool _netSync = true)
 	{
 		CVars[_name] = _value;
+	}
+
+	public void FireEvent(MinEventTypes _eventType, BuffClass _buffClass, MinEventParams _params)
+	{
+		FiredEvents.Add((_eventType, _buffClass.Name));
+	}
+
+	/// <summary>Each tick: drops invalid, removed and finished buffs, starts new ones and moves their clocks.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Update(float _deltaTime)
+	{
+		for (int i = ActiveBuffs.Count - 1; i >= 0; i--)
+		{
+			BuffValue buff = ActiveBuffs[i];
+			if (buff.Invalid || buff.Remove || buff.Finished)
+			{
+				ActiveBuffs.RemoveAt(i);
+				continue;
+			}
+			buff.Started = true;
+			BuffManager.UpdateBuffTimers(buff, _deltaTime);
+		}
 	}
 }

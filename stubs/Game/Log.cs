@@ -7,4 +7,8 @@ public static class Log
 	public static readonly List<string> Lines = new List<string>();
 
 	public static void Out(string _s) => Lines.Add(_s);
+
+	public static void Warning(string _format, params object[] _args) => Lines.Add(string.Format(_format, _args));
+
+	public static void Error(string _s) => Lines.Add(_s);
 }

@@ -3,5 +3,7 @@
 public enum MinEventTypes
 {
 	onSelfBuffStart,
-	onSelfBuffUpdate
+	onSelfBuffUpdate,
+	onSelfBuffFinish,
+	onSelfBuffRemove
 }

@@ -5,6 +5,9 @@ public abstract class NetPackage
 {
 	/// <summary>The entity id of the player whose connection sent it (-1: this machine).</summary>
 	public int Sender = -1;
+	public int PackageId;
+
+	public int Channel => 0;
 
 	public virtual void read(PooledBinaryReader _reader)
 	{

@@ -1,6 +1,13 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using UnityEngine;
 
 public static class Utils
 {
 	public static int FastMax(int _a, int _b) => _a > _b ? _a : _b;
+
+	/// <summary>A colour in 16 bits: five bits each of red, green and blue.</summary>
+	public static ushort ToColor5(this Color _color)
+	{
+		return (ushort)(((int)(Mathf.Clamp01(_color.r) * 31f) << 10) | ((int)(Mathf.Clamp01(_color.g) * 31f) << 5) | (int)(Mathf.Clamp01(_color.b) * 31f));
+	}
 }

@@ -8,6 +8,7 @@ public class World : WorldBase
 {
 	public GameManager gameManager;
 	public ulong worldTime;
+	public ChunkCluster ChunkCache = new ChunkCluster();
 	public readonly DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 	public readonly DictionaryList<int, EntityPlayer> Players = new DictionaryList<int, EntityPlayer>();
 	public readonly Dictionary<Vector3i, BlockValue> blocks = new Dictionary<Vector3i, BlockValue>();

@@ -11,7 +11,7 @@ namespace Harmony.EntityMoveHelperPatches
 	[HarmonyPatch("StartJump")]
 	public class StartJumpPatch
 	{
-		public static bool Prefix(EntityMoveHelper __instance, bool calcYaw, float distance = 0f, float heightDiff = 0f)
+		public static bool Prefix(EntityMoveHelper __instance, [HarmonyArgument("bJumpToTarget")] bool calcYaw, float distance = 0f, float heightDiff = 0f)
 		{
 			// A jump never starts while the entity is already jumping, climbing or electrocuted.
 			if (__instance.entity.Jumping || __instance.entity.Climbing || __instance.entity.Electrocuted)

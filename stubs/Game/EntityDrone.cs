@@ -1,0 +1,14 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Runtime.CompilerServices;
+
+/// <summary>A player's drone: its owner is its ally.</summary>
+public class EntityDrone : EntityAlive
+{
+	public int belongsPlayerId = -1;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public bool isAlly(EntityAlive _target)
+	{
+		return _target.entityId == belongsPlayerId;
+	}
+}

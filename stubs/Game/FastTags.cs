@@ -1,0 +1,26 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>A set of tags of one tag group.</summary>
+public struct FastTags<TTagGroup>
+{
+	HashSet<string> tags;
+
+	public static FastTags<TTagGroup> Parse(string _tags)
+	{
+		var parsed = new FastTags<TTagGroup> { tags = new HashSet<string>() };
+		foreach (string tag in (_tags ?? "").Split(','))
+		{
+			if (tag.Trim().Length > 0)
+			{
+				parsed.tags.Add(tag.Trim());
+			}
+		}
+		return parsed;
+	}
+
+	public bool Test_AnySet(FastTags<TTagGroup> _other)
+	{
+		return tags != null && _other.tags != null && tags.Overlaps(_other.tags);
+	}
+}
