@@ -7,6 +7,7 @@ public class Entity : MonoBehaviour
 	public int entityClass;
 	public World world;
 	public Vector3 position;
+	public Vector3 rotation;
 
 	public EntityClass EntityClass => EntityClass.list.dict.TryGetValue(entityClass, out EntityClass value) ? value : null;
 

@@ -15,13 +15,13 @@ public class EntityAlive : Entity
 	public bool Jumping;
 	public bool Climbing;
 	public bool Electrocuted;
-	public Vector3 rotation;
 	public float jumpDistance;
 	public float jumpHeightDiff;
 	/// <summary>The entities this one has a line of sight to.</summary>
 	public readonly List<EntityAlive> seen = new List<EntityAlive>();
 	/// <summary>The buffs this entity was told have started.</summary>
 	public readonly List<BuffValue> BuffsAdded = new List<BuffValue>();
+	public string entityName = "";
 
 	public EntityAlive()
 	{
@@ -58,4 +58,6 @@ public class EntityAlive : Entity
 		Health -= dealt;
 		return dealt;
 	}
+
+	public virtual string EntityName => entityName;
 }

@@ -3,4 +3,6 @@
 public class EntityPlayerLocal : EntityPlayer
 {
 	public WaypointCollection Waypoints = new WaypointCollection();
+
+	public LocalPlayerUI PlayerUI => LocalPlayerUI.GetUIForPlayer(this);
 }

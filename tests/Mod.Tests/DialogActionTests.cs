@@ -1,15 +1,9 @@
+using static TestDialog;
 using UnityEngine;
 using Xunit;
 
 public class DialogActionTests
 {
-	static void Perform(BaseDialogAction action, string id, string value, EntityPlayer player)
-	{
-		action.ID = id;
-		action.Value = value;
-		action.PerformAction(player);
-	}
-
 	[Fact]
 	public void GiveQuest_NotWhileTheSameIsInProgress()
 	{

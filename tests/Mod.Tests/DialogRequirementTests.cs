@@ -1,14 +1,8 @@
+using static TestDialog;
 using Xunit;
 
 public class DialogRequirementTests
 {
-	static bool Check(BaseDialogRequirement requirement, string id, string value, EntityPlayer player, EntityNPC npc = null)
-	{
-		requirement.ID = id;
-		requirement.Value = value;
-		return requirement.CheckRequirement(player, npc);
-	}
-
 	static void SetTime(int hour, int minute)
 	{
 		GameManager.Instance = new GameManager();

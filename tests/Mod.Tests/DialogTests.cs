@@ -1,3 +1,4 @@
+using static TestDialog;
 using Xunit;
 
 public class DialogTests
@@ -20,13 +21,6 @@ public class DialogTests
 			npc.Buffs.AddBuff(buff);
 		}
 		return npc;
-	}
-
-	static bool Check(BaseDialogRequirement requirement, string id, string value, EntityPlayer player, EntityNPC npc)
-	{
-		requirement.ID = id;
-		requirement.Value = value;
-		return requirement.CheckRequirement(player, npc);
 	}
 
 	[Fact]
