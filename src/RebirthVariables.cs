@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Random = System.Random;
 
@@ -189,9 +190,22 @@ public partial class RebirthVariables {
     public static Dictionary<string, int> localClassProgressionMax = new Dictionary<string, int>();
     public static Dictionary<string, List<classPerk>> localClassPerk = new Dictionary<string, List<classPerk>>();
     public static Dictionary<string, List<classRewards>> localClassRewards = new Dictionary<string, List<classRewards>>();
-    public static Dictionary<string, int> localExpertise = new Dictionary<string, int>();
-    public static Dictionary<string, string> localExpertiseLevelWithClass = new Dictionary<string, string>();
-    public static Dictionary<string, int> localExpertiseTier = new Dictionary<string, int>();
+    // Each class's expertise by the HUD slot (1 melee, 2 ranged, 3 the class's own) that shows
+    // it; the pipe weapons have no slot. All go up to level 10.
+    public static Dictionary<string, int> localExpertiseTier = new Dictionary<string, int> {
+        { "Spears", 1 }, { "Bows", 2 }, { "LongRangeRifles", 3 }, { "Clubs", 1 }, { "Shotguns", 2 },
+        { "Swords", 1 }, { "AssaultRifles", 2 }, { "Axes", 1 }, { "Machineguns", 2 },
+        { "Batons", 1 }, { "Revolvers", 2 }, { "DeployableTurrets", 3 }, { "Knuckles", 1 }, { "SubmachineGuns", 2 },
+        { "Hammers", 1 }, { "Pistols", 2 }, { "ElectricTraps", 3 }, { "Knives", 1 }, { "HeavyHandguns", 2 },
+        { "Scythes", 1 }, { "TacticalRifles", 2 }, { "BlackMagic", 3 }, { "Melee", 1 }, { "Rage", 2 }
+    };
+    public static Dictionary<string, int> localExpertise = localExpertiseTier.Keys
+        .Concat(new[] { "PipeRifle", "PipeShotgun", "PipePistol", "PipeMachinegun" })
+        .ToDictionary(expertise => expertise, expertise => 10);
+    // The expertise whose level follows the class level (Berserker's rage tiers come with it).
+    public static Dictionary<string, string> localExpertiseLevelWithClass = new Dictionary<string, string> {
+        { "Technogeek", "DeployableTurrets" }, { "Builder", "ElectricTraps" }, { "WitchDoctor", "BlackMagic" }, { "Berserker", "Rage" }
+    };
     public static Dictionary<string, List<categoryCrafting>> localExpertiseCrafting = new Dictionary<string, List<categoryCrafting>>();
     public static Dictionary<string, int> localGenetics = new Dictionary<string, int> {
         { "Strength", 10 }, { "Dexterity", 10 }, { "Constitution", 10 }, { "Intelligence", 10 }, { "Charisma", 10 }
@@ -205,7 +219,10 @@ public partial class RebirthVariables {
     // The player's progress ("$var..." cvars) and the constants ("..._Cst" cvars the game's
     // buffs set), kept here so the mod reads and raises them without touching the cvars.
     public static Dictionary<string, float> localVariables = new Dictionary<string, float>();
-    public static Dictionary<string, float> localConstants = new Dictionary<string, float>();
+    // The HUD's three expertise slots start empty until a class fills them.
+    public static Dictionary<string, float> localConstants = new Dictionary<string, float> {
+        { "$varZalroDexPerk1PercUnit", 0f }, { "$varZalroDexPerk2PercUnit", 0f }, { "$varZalroDexPerk3PercUnit", 0f }
+    };
 
     /// <summary>
     /// Takes the player's "_Cst" cvars that the table lacks, then writes every constant back to the

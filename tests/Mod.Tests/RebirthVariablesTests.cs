@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 public class RebirthVariablesTests
@@ -11,8 +12,10 @@ public class RebirthVariablesTests
 		player.Buffs.SetCustomVar("$varZalroDexStrengthPercUnit", 1f);
 		player.Buffs.SetCustomVar("$varZalroDexRampageMax_Cst", 50f);
 		player.Buffs.SetCustomVar("$ActiveClass_FR", 1f);
-		RebirthVariables.localVariables.Clear();
-		RebirthVariables.localConstants.Clear();
+		var variables = RebirthVariables.localVariables;
+		var constants = RebirthVariables.localConstants;
+		RebirthVariables.localVariables = new Dictionary<string, float>();
+		RebirthVariables.localConstants = new Dictionary<string, float>();
 		try
 		{
 			// Raised here since the last save: the table's value wins over the player's cvar.
@@ -37,8 +40,8 @@ public class RebirthVariablesTests
 		}
 		finally
 		{
-			RebirthVariables.localVariables.Clear();
-			RebirthVariables.localConstants.Clear();
+			RebirthVariables.localVariables = variables;
+			RebirthVariables.localConstants = constants;
 		}
 	}
 }
