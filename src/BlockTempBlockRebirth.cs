@@ -1,8 +1,6 @@
 using System;
-using Platform;
 using UnityEngine;
 using HarmonyLib;
-using Quartz;
 
 /// <summary>
 /// Block that clears itself after its "Duration" property worth of scheduled updates, each 20 ticks

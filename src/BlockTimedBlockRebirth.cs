@@ -1,7 +1,5 @@
-using Platform;
 using UnityEngine;
 using HarmonyLib;
-using Quartz;
 
 /// <summary>
 /// Block that stays quiet for "Duration" updates, beeps for six more, then explodes. Updates are 20

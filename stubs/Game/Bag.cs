@@ -1,6 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 
-/// <summary>A player's backpack: its slots.</summary>
+/// <summary>A player's or vehicle's backpack: its slots.</summary>
 public class Bag
 {
 	public ItemStack[] items = new ItemStack[45];
@@ -8,4 +8,16 @@ public class Bag
 	public int GetItemCount(ItemValue _itemValue) => ItemStack.CountIn(items, _itemValue);
 
 	public bool AddItem(ItemStack _itemStack) => ItemStack.AddTo(items, _itemStack);
+
+	public ItemStack[] GetSlots() => items;
+
+	public void SetSlots(ItemStack[] _slots)
+	{
+		items = _slots;
+	}
+
+	public void SetSlot(int _idx, ItemStack _stack, bool _notifyChanged = true)
+	{
+		items[_idx] = _stack;
+	}
 }

@@ -13,6 +13,7 @@ public class Block
 	public int lightOpacity;
 	public int MaxDamage;
 	public DynamicProperties Properties = new DynamicProperties();
+	public bool HasTileEntity;
 	public MaterialBlock blockMaterial = new MaterialBlock();
 	/// <summary>What the block drops, per event (harvest, destroy ...).</summary>
 	public Dictionary<EnumDropEvent, List<SItemDropProb>> itemsToDrop = new Dictionary<EnumDropEvent, List<SItemDropProb>>();
@@ -26,8 +27,31 @@ public class Block
 	public bool IsTerrainDecoration;
 	public UnityEngine.Color MapColor;
 
+	public virtual bool AllowBlockTriggers => false;
+
 	public virtual void Init()
 	{
+	}
+
+	public virtual void OnBlockAdded(WorldBase _world, Chunk _chunk, Vector3i _blockPos, BlockValue _blockValue)
+	{
+	}
+
+	public virtual void OnBlockRemoved(WorldBase _world, Chunk _chunk, Vector3i _blockPos, BlockValue _blockValue)
+	{
+	}
+
+	public virtual bool UpdateTick(WorldBase _world, int _clrIdx, Vector3i _blockPos, BlockValue _blockValue, bool _bRandomTick, ulong _ticksIfLoaded, GameRandom _rnd)
+	{
+		return false;
+	}
+
+	/// <summary>Ticks between random updates of this block.</summary>
+	public virtual ulong GetTickRate() => 10UL;
+
+	public virtual DestroyedResult OnBlockDestroyedByExplosion(WorldBase _world, int _clrIdx, Vector3i _pos, BlockValue _blockValue, int _playerIdx)
+	{
+		return DestroyedResult.Downgrade;
 	}
 
 	public string GetBlockName() => blockName;
@@ -94,5 +118,12 @@ public class Block
 	{
 		Block block = GetBlockByName(_blockName, _caseInsensitive);
 		return block == null ? BlockValue.Air : new BlockValue(block.blockID);
+	}
+
+	public enum DestroyedResult
+	{
+		Keep,
+		Downgrade,
+		Remove
 	}
 }

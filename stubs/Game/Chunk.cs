@@ -5,12 +5,15 @@ using System.Runtime.CompilerServices;
 /// <summary>
 /// A 16x16 column of the world at chunk position (X, Z) in cluster ClrIdx: its blocks in layers of
 /// four heights, its water, its height map and surface normals, and the map colours drawn from them.
+/// Its tile entities live in the world's map.
 /// </summary>
 public class Chunk
 {
 	public int ClrIdx;
 	public int X;
 	public int Z;
+	/// <summary>The world that keeps its tile entities.</summary>
+	public World world;
 	public ushort[] mapColors;
 	public byte[] m_HeightMap = new byte[256];
 	public byte[] m_NormalX = new byte[256];
@@ -50,5 +53,26 @@ public class Chunk
 			mapColors[i] = top.Block.GetMapColor(top, UnityEngine.Vector3.up, m_HeightMap[i]).ToColor5();
 		}
 		bMapDirty = false;
+	}
+
+	public void AddTileEntity(TileEntity _te)
+	{
+		_te.chunk = this;
+		world.tileEntities[_te.ToWorldPos()] = _te;
+	}
+
+	public void RemoveTileEntityAt<T>(World _world, Vector3i _blockPosInChunk) where T : TileEntity
+	{
+		Vector3i pos = ToWorldPos(_blockPosInChunk);
+		if (_world.GetTileEntity(pos) is T)
+		{
+			_world.tileEntities.Remove(pos);
+		}
+	}
+
+	public enum LIGHT_TYPE
+	{
+		SUN,
+		BLOCK
 	}
 }

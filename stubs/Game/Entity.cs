@@ -8,6 +8,7 @@ public class Entity : MonoBehaviour
 	public World world;
 	public Vector3 position;
 	public Vector3 rotation;
+	public TileEntityLootContainer lootContainer;
 
 	public EntityClass EntityClass => EntityClass.list.dict.TryGetValue(entityClass, out EntityClass value) ? value : null;
 

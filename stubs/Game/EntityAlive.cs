@@ -6,7 +6,6 @@ public class EntityAlive : Entity
 {
 	public EntityBuffs Buffs;
 	public Progression Progression;
-	public int Health = 100;
 	public EntityStats Stats = new EntityStats();
 	public MinEventParams MinEventContext = new MinEventParams();
 	public ChallengeJournal challengeJournal = new ChallengeJournal();
@@ -22,6 +21,9 @@ public class EntityAlive : Entity
 	/// <summary>The buffs this entity was told have started.</summary>
 	public readonly List<BuffValue> BuffsAdded = new List<BuffValue>();
 	public string entityName = "";
+	public string lootListOnDeath = "";
+	/// <summary>Every event fired to this entity's buffs and items, in order.</summary>
+	public readonly List<MinEventTypes> FiredEvents = new List<MinEventTypes>();
 
 	public EntityAlive()
 	{
@@ -45,6 +47,8 @@ public class EntityAlive : Entity
 		BuffsAdded.Add(_buff);
 	}
 
+	public virtual int Health { get; set; } = 100;
+
 	public bool IsDead() => Health <= 0;
 
 	/// <summary>Takes the damage off its health; returns the damage dealt.</summary>
@@ -60,4 +64,14 @@ public class EntityAlive : Entity
 	}
 
 	public virtual string EntityName => entityName;
+
+	public virtual void SetEntityName(string _name)
+	{
+		entityName = _name;
+	}
+
+	public void FireEvent(MinEventTypes _eventType, bool _useInventory = true)
+	{
+		FiredEvents.Add(_eventType);
+	}
 }

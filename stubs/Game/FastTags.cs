@@ -4,6 +4,8 @@ using System.Collections.Generic;
 /// <summary>A set of tags of one tag group.</summary>
 public struct FastTags<TTagGroup>
 {
+	public static readonly FastTags<TTagGroup> none = default;
+
 	HashSet<string> tags;
 
 	public static FastTags<TTagGroup> Parse(string _tags)

@@ -12,6 +12,10 @@ public class GameManager : MonoBehaviour
 	public World World;
 	/// <summary>The chunk observers that keep parts of the world loaded.</summary>
 	public readonly List<ChunkManager.ChunkObserver> chunkObservers = new List<ChunkManager.ChunkObserver>();
+	public bool editMode;
+	/// <summary>What was asked to sound or explode, in order, for a run to show.</summary>
+	public readonly List<(Vector3 position, string sound)> SoundsPlayed = new List<(Vector3, string)>();
+	public readonly List<(Vector3 position, ExplosionData data, int entityId)> Explosions = new List<(Vector3, ExplosionData, int)>();
 
 	public GameManager()
 	{
@@ -30,5 +34,21 @@ public class GameManager : MonoBehaviour
 	public static void ShowTooltip(EntityPlayerLocal _player, string _text, string _alternateText = "", string _sound = "")
 	{
 		TooltipsShown.Add((_player, _text));
+	}
+
+	public bool IsEditMode() => editMode;
+
+	public void PlaySoundAtPositionServer(Vector3 _pos, string _audioClipName, AudioRolloffMode _mode, int _distance)
+	{
+		SoundsPlayed.Add((_pos, _audioClipName));
+	}
+
+	public void ExplosionServer(int _clrIdx, Vector3 _worldPos, Vector3i _blockPos, Quaternion _rotation, ExplosionData _explosionData, int _entityId, float _delay, bool _bRemoveBlockAtExplPosition, ItemValue _itemValueExplosionSource = null)
+	{
+		Explosions.Add((_worldPos, _explosionData, _entityId));
+		if (_bRemoveBlockAtExplPosition)
+		{
+			World.SetBlockRPC(_blockPos, BlockValue.Air);
+		}
 	}
 }

@@ -1,8 +1,20 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.IO;
 using UnityEngine;
 
 public static class GameUtils
 {
+	/// <summary>Reads a stack array as it is written: its length (ushort), then each stack.</summary>
+	public static ItemStack[] ReadItemStack(BinaryReader _br)
+	{
+		var stacks = new ItemStack[_br.ReadUInt16()];
+		for (int i = 0; i < stacks.Length; i++)
+		{
+			stacks[i] = new ItemStack().Read(_br);
+		}
+		return stacks;
+	}
+
 	/// <summary>The first transform named _name below _parent, searched depth first.</summary>
 	public static Transform FindDeepChild(Transform _parent, string _name)
 	{

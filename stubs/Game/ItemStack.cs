@@ -1,4 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.IO;
 
 /// <summary>A stack of items of one kind: the item and how many.</summary>
 public class ItemStack
@@ -49,5 +50,29 @@ public class ItemStack
 			}
 		}
 		return false;
+	}
+
+	public static ItemStack[] CreateArray(int _size)
+	{
+		var stacks = new ItemStack[_size];
+		for (int i = 0; i < _size; i++)
+		{
+			stacks[i] = Empty.Clone();
+		}
+		return stacks;
+	}
+
+	public void Write(BinaryWriter _bw)
+	{
+		itemValue.Write(_bw);
+		_bw.Write(count);
+	}
+
+	public ItemStack Read(BinaryReader _br)
+	{
+		itemValue = new ItemValue();
+		itemValue.Read(_br);
+		count = _br.ReadInt32();
+		return this;
 	}
 }

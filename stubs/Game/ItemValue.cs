@@ -1,11 +1,14 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.IO;
 
-/// <summary>One item: its type (an index into ItemClass.list) and its own state.</summary>
+/// <summary>One item: its type (an index into ItemClass.list) and its own state: quality and use.</summary>
 public class ItemValue
 {
 	public static readonly ItemValue None = new ItemValue(0);
 
 	public int type;
+	public ushort Quality;
+	public float UseTimes;
 
 	public ItemValue()
 	{
@@ -21,4 +24,18 @@ public class ItemValue
 	public bool IsEmpty() => type == 0;
 
 	public ItemValue Clone() => (ItemValue)MemberwiseClone();
+
+	public void Write(BinaryWriter _bw)
+	{
+		_bw.Write(type);
+		_bw.Write(Quality);
+		_bw.Write(UseTimes);
+	}
+
+	public void Read(BinaryReader _br)
+	{
+		type = _br.ReadInt32();
+		Quality = _br.ReadUInt16();
+		UseTimes = _br.ReadSingle();
+	}
 }

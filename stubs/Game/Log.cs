@@ -1,7 +1,7 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
 
-/// <summary>The game's log: every line kept in order.</summary>
+/// <summary>The game's log: keeps each line so that a run shows what was logged.</summary>
 public static class Log
 {
 	public static readonly List<string> Lines = new List<string>();

@@ -1,6 +1,9 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using UnityEngine;
 
-/// <summary>A marker on the map and compass.</summary>
+/// <summary>A marker on the map and compass: its class and where it stands.</summary>
 public class NavObject
 {
+	public NavObjectClass NavObjectClass;
+	public Vector3 position;
 }

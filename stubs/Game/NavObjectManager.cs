@@ -1,5 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>The markers shown on the map and compass.</summary>
 public class NavObjectManager
@@ -9,4 +10,9 @@ public class NavObjectManager
 	public readonly List<NavObject> NavObjectList = new List<NavObject>();
 
 	public void UnRegisterNavObject(NavObject _navObject) => NavObjectList.Remove(_navObject);
+
+	public void UnRegisterNavObjectByPosition(Vector3 _position, string _navObjectClass)
+	{
+		NavObjectList.RemoveAll(n => n.NavObjectClass?.NavObjectClassName == _navObjectClass && n.position == _position);
+	}
 }

@@ -24,6 +24,13 @@ public class TileEntity
 	{
 	}
 
+	public virtual void OnDestroy()
+	{
+	}
+
+	/// <summary>Its block's position in the world: the chunk's corner plus its place in the chunk.</summary>
+	public Vector3i ToWorldPos() => chunk == null ? localChunkPos : chunk.ToWorldPos(localChunkPos);
+
 	public void setModified()
 	{
 	}

@@ -18,6 +18,16 @@ public struct Vector3i : IEquatable<Vector3i>
 		z = _z;
 	}
 
+	/// <summary>The block that holds the point: each coordinate rounded down.</summary>
+	public Vector3i(float _x, float _y, float _z)
+	{
+		x = Mathf.FloorToInt(_x);
+		y = Mathf.FloorToInt(_y);
+		z = Mathf.FloorToInt(_z);
+	}
+
+	public Vector3 ToVector3() => new Vector3(x, y, z);
+
 	public bool Equals(Vector3i other) => x == other.x && y == other.y && z == other.z;
 	public override bool Equals(object obj) => obj is Vector3i other && Equals(other);
 	public override int GetHashCode() => (x * 397 ^ y) * 397 ^ z;

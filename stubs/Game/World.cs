@@ -3,26 +3,31 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The world: its entities, blocks and tile entities in maps, and its clock.</summary>
+/// <summary>The world: its entities, blocks and tile entities in maps, its chunks, and its clock.</summary>
 public class World : WorldBase
 {
 	public GameManager gameManager;
 	public ulong worldTime;
 	public ChunkCluster ChunkCache = new ChunkCluster();
+	public AIDirector aiDirector;
 	public readonly DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 	public readonly DictionaryList<int, EntityPlayer> Players = new DictionaryList<int, EntityPlayer>();
 	public readonly Dictionary<Vector3i, BlockValue> blocks = new Dictionary<Vector3i, BlockValue>();
 	public readonly Dictionary<Vector3i, TileEntity> tileEntities = new Dictionary<Vector3i, TileEntity>();
 
 	readonly GameRandom random = new GameRandom(1);
+	WorldBlockTicker wbt;
 
-	public GameManager GetGameManager() => gameManager;
+	public override GameManager GetGameManager() => gameManager;
 
 	public static Vector3i worldToBlockPos(Vector3 _worldPos) => new Vector3i(Mathf.FloorToInt(_worldPos.x), Mathf.FloorToInt(_worldPos.y), Mathf.FloorToInt(_worldPos.z));
 
-	public GameRandom GetGameRandom() => random;
+	public override GameRandom GetGameRandom() => random;
 
-	public bool IsRemote() => false;
+	public override WorldBlockTicker GetWBT() => wbt ?? (wbt = new WorldBlockTicker(this));
+
+	/// <summary>A client's world is remote: true while this machine answers as a client.</summary>
+	public bool IsRemote() => ConnectionManager.Instance != null && !ConnectionManager.Instance.IsServer;
 
 	public void SpawnEntityInWorld(Entity _entity)
 	{
@@ -60,12 +65,32 @@ public class World : WorldBase
 		return _list;
 	}
 
+	public static Vector3i toChunkXZ(Vector3i _pos) => new Vector3i(_pos.x >> 4, 0, _pos.z >> 4);
+
+	/// <summary>A block's position inside its chunk.</summary>
+	public static Vector3i toBlock(Vector3i _pos) => new Vector3i(_pos.x & 15, _pos.y, _pos.z & 15);
+
+	/// <summary>The chunk that holds the block, from the chunk cache; an empty one is made where none is loaded.</summary>
+	public override Chunk GetChunkFromWorldPos(Vector3i _blockPos)
+	{
+		Vector3i xz = toChunkXZ(_blockPos);
+		long key = WorldChunkCache.MakeChunkKey(xz.x, xz.z, 0);
+		if (!ChunkCache.chunks.TryGetValue(key, out Chunk chunk))
+		{
+			chunk = new Chunk { X = xz.x, Z = xz.z, world = this };
+			ChunkCache.AddChunkSync(chunk);
+		}
+		return chunk;
+	}
+
 	public override BlockValue GetBlock(Vector3i _pos) => blocks.TryGetValue(_pos, out BlockValue value) ? value : BlockValue.Air;
 
-	public BlockValue GetBlock(int _clrIdx, Vector3i _pos) => GetBlock(_pos);
+	public override BlockValue GetBlock(int _clrIdx, Vector3i _pos) => GetBlock(_pos);
 
+	/// <summary>Sets a block: the block that goes is told it was removed, the one that comes that it was added.</summary>
 	public override void SetBlockRPC(Vector3i _blockPos, BlockValue _blockValue)
 	{
+		BlockValue old = GetBlock(_blockPos);
 		if (_blockValue.isair)
 		{
 			blocks.Remove(_blockPos);
@@ -74,9 +99,24 @@ public class World : WorldBase
 		{
 			blocks[_blockPos] = _blockValue;
 		}
+		if (old.type == _blockValue.type)
+		{
+			return;
+		}
+		Chunk chunk = GetChunkFromWorldPos(_blockPos);
+		if (!old.isair)
+		{
+			old.Block.OnBlockRemoved(this, chunk, _blockPos, old);
+		}
+		if (!_blockValue.isair)
+		{
+			_blockValue.Block.OnBlockAdded(this, chunk, _blockPos, _blockValue);
+		}
 	}
 
-	public TileEntity GetTileEntity(int _clrIdx, Vector3i _pos) => GetTileEntity(_pos);
+	public override void SetBlockRPC(int _clrIdx, Vector3i _blockPos, BlockValue _blockValue) => SetBlockRPC(_blockPos, _blockValue);
+
+	public override TileEntity GetTileEntity(int _clrIdx, Vector3i _pos) => GetTileEntity(_pos);
 
 	public TileEntity GetTileEntity(Vector3i _pos) => tileEntities.TryGetValue(_pos, out TileEntity te) ? te : null;
 }

@@ -1,0 +1,12 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>An explosion's settings, as a block's or item's properties give them.</summary>
+public class ExplosionData
+{
+	public DynamicProperties Properties;
+
+	public ExplosionData(DynamicProperties _properties, object _effects)
+	{
+		Properties = _properties;
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>A container's tile entity: its item slots.</summary>
+public class TileEntityLootContainer : TileEntity
+{
+	public ItemStack[] items = ItemStack.CreateArray(0);
+
+	public TileEntityLootContainer(Chunk _chunk) : base(_chunk)
+	{
+	}
+
+	public void UpdateSlot(int _idx, ItemStack _item)
+	{
+		items[_idx] = _item;
+	}
+}

@@ -1,0 +1,172 @@
+using UnityEngine;
+using Xunit;
+
+public class NetPackageTests
+{
+	static ConnectionManager Net => ConnectionManager.Instance;
+
+	static ItemStack Stack(int type, int count) => new ItemStack(new ItemValue(type), count);
+
+	[Fact]
+	public void LootContainerOpen_FiresOnOtherLootOpen()
+	{
+		World world = TestWorld.Start();
+		var npc = world.Spawn<EntityAlive>(5);
+		Net.SendToServer(new NetPackageEntityLootContainerOpenRebirth().Setup(5));
+		Net.SendToServer(new NetPackageEntityLootContainerOpenRebirth().Setup(99));
+		Assert.Equal(new[] { MinEventTypes.onOtherLootOpen }, npc.FiredEvents);
+	}
+
+	[Fact]
+	public void PrimeDetonator_PrimesOnServerThenClients()
+	{
+		World world = TestWorld.Start();
+		var cop = world.Spawn<EntityZombieCopRebirth>(3);
+		Net.SendToServer(new NetPackageEntityPrimeDetonatorRebirth().Setup(cop));
+		Assert.True(cop.isPrimed);
+		Assert.Equal(2, Net.Sent.Count);
+		Assert.False(Net.Sent[1].toServer);
+
+		Net.SendToServer(new NetPackageEntityPrimeDetonatorRebirth().Setup(new EntityZombieCopRebirth { entityId = 4 }));
+		Assert.Contains("Discarding NetPackageEntityPrimeDetonatorRebirth", Log.Lines);
+	}
+
+	[Fact]
+	public void DespawnBackpack_EmptiesEverySlot()
+	{
+		World world = TestWorld.Start();
+		var backpack = world.Spawn<Entity>(8);
+		backpack.lootContainer = new TileEntityLootContainer(null) { items = new[] { Stack(2, 3), ItemStack.Empty.Clone(), Stack(4, 1) } };
+		Net.SendToServer(new NetPackageDespawnBackpackRebirth().Setup(8));
+		Net.SendToServer(new NetPackageDespawnBackpackRebirth().Setup(9));
+		Assert.All(backpack.lootContainer.items, s => Assert.True(s.IsEmpty()));
+	}
+
+	[Fact]
+	public void ClearBagSlot_ClearsOnlyThatSlot()
+	{
+		World world = TestWorld.Start();
+		var player = world.Spawn<EntityPlayer>(1);
+		player.bag.SetSlots(new[] { Stack(2, 1), Stack(3, 5) });
+		Net.SendToServer(new NetPackageClearBagSlot().Setup(1, 1));
+		Net.SendToServer(new NetPackageClearBagSlot().Setup(1, 7));
+		Assert.Equal(1, player.bag.GetSlots()[0].count);
+		Assert.True(player.bag.GetSlots()[1].IsEmpty());
+	}
+
+	[Fact]
+	public void VehicleHealth_SetsHealthAndStat()
+	{
+		World world = TestWorld.Start();
+		var vehicle = world.Spawn<EntityAlive>(20);
+		Net.SendPackage(new NetPackageUpdateVehicleHealthRebirth().Setup(20, 75));
+		Net.SendPackage(new NetPackageUpdateVehicleHealthRebirth().Setup(21, 10));
+		Assert.Equal(75, vehicle.Health);
+		Assert.Equal(75f, vehicle.Stats.Health.Value);
+	}
+
+	[Fact]
+	public void ChickenHome_OnlyClientsTakeIt()
+	{
+		World world = TestWorld.Start();
+		var chicken = world.Spawn<EntityAnimalChickenRebirth>(6);
+		Net.SendToServer(new NetPackageUpdateChickenHomeRebirth().Setup(new Vector3i(1, 2, 3), 6));
+		Assert.Equal(Vector3i.zero, chicken.homePos);
+		Net.SendPackage(new NetPackageUpdateChickenHomeRebirth().Setup(new Vector3i(-4, 5, 6), 6));
+		Assert.Equal(new Vector3i(-4, 5, 6), chicken.homePos);
+	}
+
+	[Fact]
+	public void UnregisterNavObject_RemovesTheIconAtThatPosition()
+	{
+		World world = TestWorld.Start();
+		world.Spawn<EntityPlayerLocal>(1);
+		var purge = new NavObjectClass { NavObjectClassName = "purge" };
+		var icons = NavObjectManager.Instance.NavObjectList;
+		icons.Add(new NavObject { NavObjectClass = purge, position = new Vector3(1f, 2f, 3f) });
+		var other = new NavObject { NavObjectClass = purge, position = new Vector3(9f, 2f, 3f) };
+		icons.Add(other);
+		Net.SendPackage(new NetPackageUnregisterNavObject().Setup("purge", 1f, 2f, 3f));
+		Assert.Equal(new[] { other }, icons);
+	}
+
+	[Fact]
+	public void SynchZombieInfo_ClientTakesTagsNameAndLoot()
+	{
+		World world = TestWorld.Start();
+		var zombie = world.Spawn<EntityZombieSDX>(12);
+		Net.SendPackage(new NetPackageSynchZombieInfoRebirth().Setup(12, "boss,feral", "zombieBoss", "lootBoss"));
+		Assert.Equal("boss,feral", zombie.otherTags);
+		Assert.Equal("zombieBoss", zombie.entityName);
+		Assert.Equal("lootBoss", zombie.lootListOnDeath);
+	}
+
+	[Fact]
+	public void CropAndCoopTicks_ReachClients()
+	{
+		World world = TestWorld.Start();
+		var crop = world.Place(new TileEntityPlantGrowingRebirth(null), new Vector3i(17, 4, 2));
+		var coop = world.Place(new TileEntityChickenCoopRebirth(null), new Vector3i(3, 4, -20));
+		Net.SendPackage(new NetPackageUpdatePlantedCropRebirth().Setup(0, new Vector3i(17, 4, 2), 1, 500UL));
+		Net.SendPackage(new NetPackageUpdateCoopRebirth().Setup(0, new Vector3i(3, 4, -20), 1, 700UL));
+		Net.SendPackage(new NetPackageUpdateCoopRebirth().Setup(0, new Vector3i(0, 0, 0), 1, 9UL));
+		Assert.Equal(500UL, crop.AccumulatedTicks);
+		Assert.Equal(700UL, coop.AccumulatedTicks);
+	}
+
+	[Fact]
+	public void ContentCounts_ReachTheirTileEntities_WaterTankRelaysToClients()
+	{
+		World world = TestWorld.Start();
+		var plot = world.Place(new TileEntityFarmPlotRebirth(null), new Vector3i(1, 1, 1));
+		var light = world.Place(new TileEntityManualLightRebirth(null), new Vector3i(2, 1, 1));
+		var tank = world.Place(new TileEntityWaterTankRebirth(null), new Vector3i(3, 1, 1));
+		Net.SendToServer(new NetPackageUpdateFarmPlotRebirth().Setup(0, new Vector3i(1, 1, 1), 4));
+		Net.SendPackage(new NetPackageUpdateManualLightRebirth().Setup(0, new Vector3i(2, 1, 1), 7));
+		Net.SendToServer(new NetPackageUpdateManualLightRebirth().Setup(0, new Vector3i(1, 1, 1), 9));
+		Net.SendToServer(new NetPackageUpdateWaterTankRebirth().Setup(0, new Vector3i(3, 1, 1), 5));
+		Assert.Equal(4, plot.waterCount);
+		Assert.Equal(7, light.powerCount);
+		Assert.Equal(5, tank.waterCount);
+		Assert.Equal(5, Net.Sent.Count);
+		Assert.IsType<NetPackageUpdateWaterTankRebirth>(Net.Sent[4].package);
+		Assert.False(Net.Sent[4].toServer);
+	}
+
+	[Fact]
+	public void LightLevels_ClientMeasuresSunAndBlockLight()
+	{
+		World world = TestWorld.Start();
+		var plant = Block.Register("plantedTestCrop", new BlockPlantGrowingRebirth());
+		var pos = new Vector3i(5, 3, 5);
+		world.blocks[pos] = new BlockValue(plant.blockID);
+		world.ChunkClusters[0].SetLight(pos, Chunk.LIGHT_TYPE.SUN, 12);
+		world.ChunkClusters[0].SetLight(pos, Chunk.LIGHT_TYPE.BLOCK, 4);
+		Net.SendToServer(new NetPackageGetLightLevelsRebirth().Setup(0, pos));
+		Assert.Equal(0, plant.sunLight);
+		Net.SendPackage(new NetPackageGetLightLevelsRebirth().Setup(0, pos));
+		Assert.Equal(12, plant.sunLight);
+		Assert.Equal(4, plant.blockLight);
+	}
+
+	[Fact]
+	public void HeatMap_SetsThePlayersChunkHeat()
+	{
+		World world = TestWorld.Start();
+		var heat = new AIDirectorChunkEventComponent();
+		world.aiDirector = new AIDirector();
+		world.aiDirector.components.Add(heat);
+		var hot = world.Spawn<EntityPlayer>(1);
+		hot.position = new Vector3(20f, 5f, 40f);
+		var cold = world.Spawn<EntityPlayer>(2);
+		cold.position = new Vector3(200f, 5f, 40f);
+		AIDirectorChunkData data = heat.GetChunkDataFromPosition(new Vector3i(20, 5, 40), true);
+		data.ActivityLevel = 42f;
+		data.cooldownDelay = 3.5;
+		Net.SendToServer(new NetPackageGetHeatMapValue().Setup(1));
+		Net.SendToServer(new NetPackageGetHeatMapValue().Setup(2));
+		Assert.Equal(42f, hot.Buffs.GetCustomVar("$ModHeatMapDetectionValue"));
+		Assert.Equal(3.5f, hot.Buffs.GetCustomVar("$ModHeatMapDetectionCooldown"));
+		Assert.Equal(0f, cold.Buffs.GetCustomVar("$ModHeatMapDetectionValue", -1f));
+	}
+}
