@@ -1,23 +1,10 @@
 /// <summary>
-/// Tile entity of a chicken coop: the ticks it has gathered toward its next produce.
+/// Tile entity of a chicken coop: it gathers ticks toward its next produce the way a planted crop
+/// gathers them toward its harvest, and keeps and writes them the same way.
 /// </summary>
-public class TileEntityChickenCoopRebirth : TileEntity
+public class TileEntityChickenCoopRebirth : TileEntityPlantGrowingRebirth
 {
-    public ulong AccumulatedTicks = 0;
-
     public TileEntityChickenCoopRebirth(Chunk _chunk) : base(_chunk)
     {
-    }
-
-    public override void read(PooledBinaryReader _br, TileEntity.StreamModeRead _eStreamMode)
-    {
-        base.read(_br, _eStreamMode);
-        AccumulatedTicks = _br.ReadUInt64();
-    }
-
-    public override void write(PooledBinaryWriter _bw, TileEntity.StreamModeWrite _eStreamMode)
-    {
-        base.write(_bw, _eStreamMode);
-        _bw.Write(AccumulatedTicks);
     }
 }
