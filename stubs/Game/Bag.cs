@@ -20,4 +20,6 @@ public class Bag
 	{
 		items[_idx] = _stack;
 	}
+
+	public void Clear() => System.Array.Clear(items, 0, items.Length);
 }

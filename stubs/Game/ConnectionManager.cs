@@ -7,7 +7,8 @@ using UnityEngine;
 /// <summary>
 /// The network of a single machine that is server and client at once: a package sent to the server
 /// or to the clients is written, read back into a new package and processed here with the local
-/// world. While a package sent to the clients is processed, this machine answers as a client.
+/// world. While a package is processed, this machine answers as the side it was sent to: as the
+/// server for one sent to the server, as a client for one sent to the clients.
 /// </summary>
 public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 {
@@ -22,14 +23,15 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 	/// <summary>How many times the send queue to the server was flushed.</summary>
 	public int Flushes;
 
-	int clientDeliveries;
-
 	public ConnectionManager()
 	{
 		connectionToServer = new INetConnection[] { new ServerConnection(this), new ServerConnection(this) };
 	}
 
-	public bool IsServer => isServer && clientDeliveries == 0;
+	/// <summary>The side each package being processed was sent to (true: the server), innermost on top.</summary>
+	readonly Stack<bool> processingAs = new Stack<bool>();
+
+	public bool IsServer => processingAs.Count > 0 ? processingAs.Peek() : isServer;
 	public bool IsClient => !IsServer;
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -56,20 +58,14 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 		var received = (NetPackage)Activator.CreateInstance(_package.GetType());
 		received.Sender = _package.Sender;
 		received.read(new PooledBinaryReader(stream));
-		if (!_toServer)
-		{
-			clientDeliveries++;
-		}
+		processingAs.Push(_toServer);
 		try
 		{
 			received.ProcessPackage(GameManager.Instance?.World, GameManager.Instance);
 		}
 		finally
 		{
-			if (!_toServer)
-			{
-				clientDeliveries--;
-			}
+			processingAs.Pop();
 		}
 	}
 

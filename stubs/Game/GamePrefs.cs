@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 public enum EnumGamePrefs
 {
-	BloodMoonWarning
+	BloodMoonWarning,
+	DayLightLength
 }
 
 /// <summary>The game's settings, by name.</summary>

@@ -8,4 +8,6 @@ public class Inventory
 	public int GetItemCount(ItemValue _itemValue) => ItemStack.CountIn(items, _itemValue);
 
 	public bool AddItem(ItemStack _itemStack) => ItemStack.AddTo(items, _itemStack);
+
+	public void Clear() => System.Array.Clear(items, 0, items.Length);
 }

@@ -173,4 +173,50 @@ public class MinEventActionTests
 		Assert.Equal(0, near.modelLayer);
 		Assert.Equal(0f, player.Buffs.GetCustomVar("$SetModelLayerZombies"));
 	}
+
+	[Fact]
+	public void LoseInventory_EmptiesBagAndToolbeltAndGivesTheClassWeapon()
+	{
+		var player = new EntityPlayerLocal { entityId = 7 };
+		player.bag.AddItem(new ItemStack(new ItemValue(3), 4));
+		player.inventory.AddItem(new ItemStack(new ItemValue(2), 1));
+		player.inventory.AddItem(new ItemStack(new ItemValue(5), 2));
+		player.Buffs.SetCustomVar("$ActiveClass_FR", RebirthVariables.localClasses["Butcher"]);
+
+		Fire(new MinEventActionLoseInventoryRebirth(), On(player), "target", "self");
+		Assert.All(player.bag.items, stack => Assert.Null(stack));
+		Assert.All(player.inventory.items, stack => Assert.Null(stack));
+		Assert.True(player.Buffs.HasBuff("ZalroDexGiveButcherWeapon"));
+		Assert.Equal(new[] { "PermadeathRebirth" }, LocalPlayerUI.GetUIForPlayer(player).windowManager.OpenWindows);
+
+		// Without a class there is no weapon, but the window still opens.
+		var classless = new EntityPlayerLocal { entityId = 8 };
+		Fire(new MinEventActionLoseInventoryRebirth(), On(classless), "target", "self");
+		Assert.Empty(classless.Buffs.ActiveBuffs);
+		Assert.Equal(new[] { "PermadeathRebirth" }, LocalPlayerUI.GetUIForPlayer(classless).windowManager.OpenWindows);
+	}
+
+	[Fact]
+	public void GetServerVariables_ClientGetsTheServersDayLength()
+	{
+		TestWorld.Start();
+		GamePrefs.Values[EnumGamePrefs.DayLightLength] = 14;
+		int dayLength = RebirthVariables.DayLightLength;
+		try
+		{
+			var player = new EntityPlayerLocal { entityId = 7 };
+			Fire(new MinEventActionGetServerVariablesRebirth(), On(player), "target", "self");
+			Assert.Empty(ConnectionManager.Instance.Sent);
+
+			ConnectionManager.Instance.isServer = false;
+			Fire(new MinEventActionGetServerVariablesRebirth(), On(player), "target", "self");
+			Assert.Equal(new[] { true, false }, ConnectionManager.Instance.Sent.ConvertAll(sent => sent.toServer));
+			Assert.Equal(14, RebirthVariables.DayLightLength);
+		}
+		finally
+		{
+			GamePrefs.Values.Remove(EnumGamePrefs.DayLightLength);
+			RebirthVariables.DayLightLength = dayLength;
+		}
+	}
 }
