@@ -4,7 +4,8 @@ using System.Collections.Generic;
 public enum EnumGamePrefs
 {
 	BloodMoonWarning,
-	DayLightLength
+	DayLightLength,
+	GameMode
 }
 
 /// <summary>The game's settings, by name.</summary>
@@ -13,4 +14,6 @@ public static class GamePrefs
 	public static readonly Dictionary<EnumGamePrefs, object> Values = new Dictionary<EnumGamePrefs, object>();
 
 	public static int GetInt(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (int)value : 0;
+
+	public static string GetString(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (string)value : "";
 }

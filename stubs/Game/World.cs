@@ -8,12 +8,18 @@ public class World : WorldBase
 {
 	public GameManager gameManager;
 	public ulong worldTime;
-	public ChunkCluster ChunkCache = new ChunkCluster();
 	public AIDirector aiDirector;
+	/// <summary>The main chunk cluster (ChunkClusters[0]).</summary>
+	public ChunkCluster ChunkCache
+	{
+		get => ChunkClusters[0];
+		set => ChunkClusters[0] = value;
+	}
 	public readonly DictionaryList<int, Entity> Entities = new DictionaryList<int, Entity>();
 	public readonly DictionaryList<int, EntityPlayer> Players = new DictionaryList<int, EntityPlayer>();
 	public readonly Dictionary<Vector3i, BlockValue> blocks = new Dictionary<Vector3i, BlockValue>();
 	public readonly Dictionary<Vector3i, TileEntity> tileEntities = new Dictionary<Vector3i, TileEntity>();
+	public readonly List<TraderArea> TraderAreas = new List<TraderArea>();
 
 	readonly GameRandom random = new GameRandom(1);
 	WorldBlockTicker wbt;
@@ -28,6 +34,8 @@ public class World : WorldBase
 
 	/// <summary>A client's world is remote: true while this machine answers as a client.</summary>
 	public bool IsRemote() => ConnectionManager.Instance != null && !ConnectionManager.Instance.IsServer;
+
+	public TraderArea GetTraderAreaAt(Vector3i _pos) => TraderAreas.Find(area => area.IsWithinBounds(_pos));
 
 	public void SpawnEntityInWorld(Entity _entity)
 	{

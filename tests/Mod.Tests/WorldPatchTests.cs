@@ -87,4 +87,37 @@ public class WorldPatchTests
 		Assert.False(chunk.bMapDirty);
 		Assert.Equal(new[] { chunk }, done);
 	}
+
+	static object Evaluate(string name, params string[] args)
+	{
+		var call = new NCalc.FunctionArgs { Parameters = System.Array.ConvertAll(args, a => new NCalc.Expression(a)) };
+		XmlPatchConditionEvaluator.NCalcEvaluateFunction(name, call, true);
+		return call.Result;
+	}
+
+	[Fact]
+	public void XmlPatchConditions_EditingAndScenario()
+	{
+		string scenario = RebirthVariables.customScenario;
+		try
+		{
+			GamePrefs.Values[EnumGamePrefs.GameMode] = GameModeEditWorld.TypeName;
+			Assert.Equal(true, Evaluate("IsEditing"));
+			Assert.Equal(false, Evaluate("isnotediting"));
+			GamePrefs.Values[EnumGamePrefs.GameMode] = "GameModeSurvival";
+			Assert.Equal(false, Evaluate("isediting"));
+
+			RebirthVariables.customScenario = "purge";
+			Assert.Equal(true, Evaluate("rebirth_scenario", "' purge '"));
+			Assert.Equal(true, Evaluate("not_rebirth_scenario", "'Purge'"));
+			Assert.Throws<System.ArgumentException>(() => Evaluate("rebirth_scenario", "'purge'", "'none'"));
+			Assert.Throws<System.ArgumentException>(() => Evaluate("rebirth_scenario", "3"));
+			Assert.Null(Evaluate("some_game_function", "1"));
+		}
+		finally
+		{
+			RebirthVariables.customScenario = scenario;
+			GamePrefs.Values.Remove(EnumGamePrefs.GameMode);
+		}
+	}
 }
