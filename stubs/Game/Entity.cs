@@ -9,6 +9,8 @@ public class Entity : MonoBehaviour
 	public Vector3 position;
 	public Vector3 rotation;
 	public TileEntityLootContainer lootContainer;
+	/// <summary>Kept when the world would unload it, to come back (hires with a post or a respawn point).</summary>
+	public bool bWillRespawn;
 
 	public EntityClass EntityClass => EntityClass.list.dict.TryGetValue(entityClass, out EntityClass value) ? value : null;
 
