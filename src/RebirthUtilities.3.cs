@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using InControl;
 using UnityEngine;
 public partial class RebirthUtilities {
     /// <summary>

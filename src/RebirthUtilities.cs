@@ -1,4 +1,3 @@
-using GamePath;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -673,5 +672,66 @@ public partial class RebirthUtilities
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The spawn pools by gamestage band, as BuildSpecificEntityGroups builds them: general spawns
+    /// (sleepers), biome spawns (with biome, tornado, bandit and survivor entries) and blood-moon
+    /// waves. Each band key (floor, ceiling) holds the entity class ids to draw from.
+    /// </summary>
+    public static Dictionary<(int, int), List<int>> generalGroups = new Dictionary<(int, int), List<int>>();
+    public static Dictionary<(int, int), List<int>> biomeGroups = new Dictionary<(int, int), List<int>>();
+    public static Dictionary<(int, int), List<int>> bloodMoonGroups = new Dictionary<(int, int), List<int>>();
+
+    /// <summary>The classes that may join a horde night, as BuildHNPGroups finds them.</summary>
+    public static List<HNPGroupRebirth> HNPGroups = new List<HNPGroupRebirth>();
+
+    // The entity class ids BuildSpecificEntityGroups draws each band from, by kind and tier.
+    public static List<int> sleepersLow = new List<int>(), sleepersLowMed = new List<int>(), sleepersMed = new List<int>(), sleepersHigh = new List<int>();
+    public static List<int> sleepersFeralLow = new List<int>(), sleepersFeralMed = new List<int>(), sleepersFeralHigh = new List<int>(), sleepersRadiatedLow = new List<int>();
+    public static List<int> sleepersRadiatedMed = new List<int>(), sleepersRadiatedHigh = new List<int>(), sleepersTaintedLow = new List<int>(), sleepersTaintedMed = new List<int>();
+    public static List<int> sleepersTaintedHigh = new List<int>(), biomesLow = new List<int>(), biomesMed = new List<int>(), biomesHigh = new List<int>();
+    public static List<int> biomesVeryHigh = new List<int>(), tornadosLow = new List<int>(), banditsLow = new List<int>(), banditsLowMed = new List<int>();
+    public static List<int> banditsMed = new List<int>(), banditsMedHigh = new List<int>(), banditsHigh = new List<int>(), survivorsLow = new List<int>();
+    public static List<int> survivorsLowMed = new List<int>(), survivorsMed = new List<int>(), survivorsMedHigh = new List<int>(), survivorsHigh = new List<int>();
+    public static List<int> hordeNightLowLow = new List<int>(), hordeNightLowMed = new List<int>(), hordeNightLowHigh = new List<int>(), hordeNightMedLow = new List<int>();
+    public static List<int> hordeNightMedMed = new List<int>(), hordeNightMedHigh = new List<int>(), hordeNightHighLow = new List<int>(), hordeNightHighMed = new List<int>();
+    public static List<int> hordeNightHighHigh = new List<int>(), hordeNightVeryHighLow = new List<int>(), hordeNightVeryHighMed = new List<int>(), hordeNightVeryHighHigh = new List<int>();
+    public static List<int> hordeNightPlusLow = new List<int>(), hordeNightPlusMed = new List<int>(), hordeNightPlusHigh = new List<int>(), hordeNightPlusVeryHigh = new List<int>();
+
+    /// <summary>
+    /// True in the purge scenario, which plays without classes, crafting progression and
+    /// traders, and with its own spawns.
+    /// </summary>
+    public static bool ScenarioSkip()
+    {
+        return RebirthVariables.customScenario == "purge";
+    }
+
+    /// <summary>True when the local player's active class ($ActiveClass_FR) has this class id.</summary>
+    public static bool IsClassActive(float classID)
+    {
+        EntityPlayerLocal player = GameManager.Instance.World.GetPrimaryPlayer();
+        return player != null && player.Buffs.GetCustomVar("$ActiveClass_FR") == classID;
+    }
+
+    /// <summary>
+    /// Runs on the next frame after a class level change: hands the new class levels and
+    /// progress constants to the player's cvars, which the class buffs and HUD read.
+    /// </summary>
+    public static IEnumerator UpdateActiveClasses(EntityAlive entity)
+    {
+        yield return null;
+        RebirthVariables.RefreshConstants(entity as EntityPlayerLocal);
+    }
+
+    /// <summary>The name of the biome the player stands on; "" outside any biome.</summary>
+    public static string GetBiomeName(EntityPlayer player)
+    {
+        if (player == null || player.biomeStandingOn == null)
+        {
+            return "";
+        }
+        return player.biomeStandingOn.m_sBiomeName;
     }
 }

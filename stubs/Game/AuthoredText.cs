@@ -4,4 +4,11 @@
 public class AuthoredText
 {
 	public string Text = "";
+	public PlatformUserIdentifierAbs Author;
+
+	public void Update(string _text, PlatformUserIdentifierAbs _author)
+	{
+		Text = _text;
+		Author = _author;
+	}
 }

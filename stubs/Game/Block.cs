@@ -11,6 +11,8 @@ public class Block
 	public int blockID;
 	public string blockName;
 	public int lightOpacity;
+	public string[] FilterTags;
+	public BlockShape shape = new BlockShape();
 	public int MaxDamage;
 	public DynamicProperties Properties = new DynamicProperties();
 	public bool HasTileEntity;

@@ -12,7 +12,9 @@ public class Entity : MonoBehaviour
 	/// <summary>Kept when the world would unload it, to come back (hires with a post or a respawn point).</summary>
 	public bool bWillRespawn;
 
-	public EntityClass EntityClass => EntityClass.list.dict.TryGetValue(entityClass, out EntityClass value) ? value : null;
+	public Vector3 GetPosition() => position;
+
+	public EntityClass EntityClass => EntityClass.list.TryGetValue(entityClass, out EntityClass value) ? value : null;
 
 	/// <summary>The size set by SetScale.</summary>
 	public float scale = 1f;

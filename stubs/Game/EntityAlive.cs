@@ -24,6 +24,13 @@ public class EntityAlive : Entity
 	public string lootListOnDeath = "";
 	/// <summary>Every event fired to this entity's buffs and items, in order.</summary>
 	public readonly List<MinEventTypes> FiredEvents = new List<MinEventTypes>();
+	public BiomeDefinition biomeStandingOn;
+	public Equipment equipment = new Equipment();
+	public Bag bag = new Bag();
+	public Inventory inventory = new Inventory();
+	public bool bPlayerStatsChanged;
+	/// <summary>The particles and body parts attached to the entity, by name.</summary>
+	public readonly System.Collections.Generic.List<string> particles = new System.Collections.Generic.List<string>();
 
 	public EntityAlive()
 	{
@@ -50,6 +57,10 @@ public class EntityAlive : Entity
 	public virtual int Health { get; set; } = 100;
 
 	public bool IsDead() => Health <= 0;
+
+	public void RemoveParticle(string _name) => particles.Remove(_name);
+
+	public void RemovePart(string _name) => particles.Remove(_name);
 
 	/// <summary>Takes the damage off its health; returns the damage dealt.</summary>
 	public virtual int DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)

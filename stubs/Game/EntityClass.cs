@@ -3,9 +3,14 @@
 /// <summary>An entity class as entityclasses.xml declares it; the declared classes are kept by id.</summary>
 public class EntityClass
 {
-	public static readonly DictionaryList<int, EntityClass> list = new DictionaryList<int, EntityClass>();
+	public static readonly DictionarySave<int, EntityClass> list = new DictionarySave<int, EntityClass>();
+
+	/// <summary>The C# class the entity is made from (EntityZombie, EntityNPC, ...).</summary>
+	public System.Type classname;
 
 	public string entityClassName;
 	public DynamicProperties Properties = new DynamicProperties();
 	public float SizeScale = 1f;
+
+	public static string GetEntityClassName(int _entityClass) => list.TryGetValue(_entityClass, out EntityClass ec) ? ec.entityClassName : "";
 }

@@ -5,9 +5,6 @@ public class EntityPlayer : EntityAlive
 {
 	public ChunkManager.ChunkObserver ChunkObserver;
 	public QuestJournal QuestJournal;
-	public bool bPlayerStatsChanged;
-	public Bag bag = new Bag();
-	public Inventory inventory = new Inventory();
 	public List<Vector3i> droppedBackpackPositions = new List<Vector3i>();
 
 	public EntityPlayer()

@@ -25,4 +25,6 @@ public struct FastTags<TTagGroup>
 	{
 		return tags != null && _other.tags != null && tags.Overlaps(_other.tags);
 	}
+
+	public override string ToString() => tags == null ? "" : string.Join(",", tags);
 }

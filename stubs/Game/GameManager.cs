@@ -31,6 +31,22 @@ public class GameManager : MonoBehaviour
 
 	public void RemoveChunkObserver(ChunkManager.ChunkObserver _observer) => chunkObservers.Remove(_observer);
 
+	/// <summary>Every item stack dropped into the world, with where it was dropped.</summary>
+	public readonly List<(ItemStack stack, Vector3 position)> ItemsDropped = new List<(ItemStack, Vector3)>();
+	/// <summary>The particle effects standing on blocks, by block position.</summary>
+	public readonly Dictionary<Vector3i, ParticleEffect> blockParticleEffects = new Dictionary<Vector3i, ParticleEffect>();
+
+	public void ItemDropServer(ItemStack _itemStack, Vector3 _dropPos, Vector3 _randomPosAdd, int _entityId = -1, float _lifetime = 60f, bool _bDropPosIsRelativeToHead = false)
+	{
+		ItemsDropped.Add((_itemStack, _dropPos));
+	}
+
+	public void SpawnBlockParticleEffect(Vector3i _blockPos, ParticleEffect _pe) => blockParticleEffects[_blockPos] = _pe;
+
+	public bool HasBlockParticleEffect(Vector3i _blockPos) => blockParticleEffects.ContainsKey(_blockPos);
+
+	public void RemoveBlockParticleEffect(Vector3i _blockPos) => blockParticleEffects.Remove(_blockPos);
+
 	public static void ShowTooltip(EntityPlayerLocal _player, string _text, string _alternateText = "", string _sound = "")
 	{
 		TooltipsShown.Add((_player, _text));

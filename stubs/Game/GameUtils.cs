@@ -15,6 +15,14 @@ public static class GameUtils
 		return stacks;
 	}
 
+	/// <summary>Set while the game runs as the world editor, or as a playtest of a prefab.</summary>
+	public static bool worldEditor;
+	public static bool playtesting;
+
+	public static bool IsWorldEditor() => worldEditor;
+
+	public static bool IsPlaytesting() => playtesting;
+
 	/// <summary>The first transform named _name below _parent, searched depth first.</summary>
 	public static Transform FindDeepChild(Transform _parent, string _name)
 	{

@@ -10,6 +10,10 @@ public class ItemClass
 	public string Name;
 	public int Id;
 	public DynamicProperties Properties = new DynamicProperties();
+	/// <summary>Items with quality (tools, weapons, armour) come one to a stack.</summary>
+	public bool HasQuality;
+
+	public string GetItemName() => Name;
 
 	/// <summary>Registers an item class under the next free type, as the host does when it loads items.xml.</summary>
 	public static T Register<T>(string _name, T _item) where T : ItemClass

@@ -9,6 +9,7 @@ public class ItemValue
 	public int type;
 	public ushort Quality;
 	public float UseTimes;
+	public ItemValue[] Modifications = new ItemValue[0];
 
 	public ItemValue()
 	{
@@ -21,9 +22,16 @@ public class ItemValue
 
 	public ItemClass ItemClass => type >= 0 && type < ItemClass.list.Length ? ItemClass.list[type] : null;
 
+	public bool HasQuality => ItemClass != null && ItemClass.HasQuality;
+
 	public bool IsEmpty() => type == 0;
 
-	public ItemValue Clone() => (ItemValue)MemberwiseClone();
+	public ItemValue Clone()
+	{
+		var clone = (ItemValue)MemberwiseClone();
+		clone.Modifications = (ItemValue[])Modifications.Clone();
+		return clone;
+	}
 
 	public void Write(BinaryWriter _bw)
 	{

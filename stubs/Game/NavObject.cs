@@ -6,4 +6,10 @@ public class NavObject
 {
 	public NavObjectClass NavObjectClass;
 	public Vector3 position;
+	public string name;
+	public string spriteName;
+	public bool IsActive;
+	public bool UseOverrideColor;
+	public Color OverrideColor;
+	public bool usingLocalizationId;
 }

@@ -9,6 +9,13 @@ public class NavObjectManager
 
 	public readonly List<NavObject> NavObjectList = new List<NavObject>();
 
+	public NavObject RegisterNavObject(string _className, Vector3 _position, string _spriteName = "", bool _hiddenOnCompass = false, Entity _owner = null)
+	{
+		var navObject = new NavObject { NavObjectClass = new NavObjectClass { NavObjectClassName = _className }, position = _position, spriteName = _spriteName };
+		NavObjectList.Add(navObject);
+		return navObject;
+	}
+
 	public void UnRegisterNavObject(NavObject _navObject) => NavObjectList.Remove(_navObject);
 
 	public void UnRegisterNavObjectByPosition(Vector3 _position, string _navObjectClass)

@@ -6,4 +6,12 @@ public class ProgressionClass
 	public string Name;
 	public string NameKey;
 	public int MaxLevel;
+	/// <summary>Every crafting level change handed to HandleCheckCrafting: (player, from, to).</summary>
+	public readonly System.Collections.Generic.List<(EntityPlayerLocal player, int from, int to)> CraftingChecks = new System.Collections.Generic.List<(EntityPlayerLocal, int, int)>();
+
+	/// <summary>Tells the player's crafting that this perk went from one level to another.</summary>
+	public void HandleCheckCrafting(EntityPlayerLocal _player, int _oldLevel, int _newLevel)
+	{
+		CraftingChecks.Add((_player, _oldLevel, _newLevel));
+	}
 }

@@ -6,4 +6,8 @@ public static class TagGroup
 	public class Global
 	{
 	}
+
+	public class Poi
+	{
+	}
 }

@@ -4,6 +4,8 @@
 public class TileEntityLootContainer : TileEntity
 {
 	public ItemStack[] items = ItemStack.CreateArray(0);
+	/// <summary>A container a player placed, as opposed to world loot.</summary>
+	public bool bPlayerStorage;
 
 	public TileEntityLootContainer(Chunk _chunk) : base(_chunk)
 	{

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public static class Utils
 {
+	public static int Fastfloor(float _f) => (int)System.Math.Floor(_f);
+
 	public static int FastMax(int _a, int _b) => _a > _b ? _a : _b;
 
 	/// <summary>A colour in 16 bits: five bits each of red, green and blue.</summary>

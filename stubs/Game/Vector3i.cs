@@ -35,6 +35,7 @@ public struct Vector3i : IEquatable<Vector3i>
 	public static bool operator !=(Vector3i a, Vector3i b) => !a.Equals(b);
 	public static Vector3i operator +(Vector3i a, Vector3i b) => new Vector3i(a.x + b.x, a.y + b.y, a.z + b.z);
 	public static Vector3i operator -(Vector3i a, Vector3i b) => new Vector3i(a.x - b.x, a.y - b.y, a.z - b.z);
+	public static Vector3i operator /(Vector3i a, int d) => new Vector3i(a.x / d, a.y / d, a.z / d);
 	public static explicit operator Vector3(Vector3i v) => new Vector3(v.x, v.y, v.z);
 	public override string ToString() => x + ", " + y + ", " + z;
 }

@@ -6,6 +6,10 @@ public class Waypoint
 	public Vector3i pos;
 	public AuthoredText name = new AuthoredText();
 	public NavObject navObject;
+	public string icon;
+	public PlatformUserIdentifierAbs ownerId;
+	public bool bIsAutoWaypoint;
+	public bool bUsingLocalizationId;
 }
 
 /// <summary>The waypoints of a player.</summary>

@@ -36,6 +36,35 @@ public class World : WorldBase
 	public bool IsRemote() => ConnectionManager.Instance != null && !ConnectionManager.Instance.IsServer;
 
 	public TraderArea GetTraderAreaAt(Vector3i _pos) => TraderAreas.Find(area => area.IsWithinBounds(_pos));
+	/// <summary>The prefabs (POIs) placed in the world.</summary>
+	public readonly List<PrefabInstance> prefabInstances = new List<PrefabInstance>();
+
+	/// <summary>Adds to _list every POI whose footprint meets the x/z rectangle.</summary>
+	public void GetPOIsAtXZ(int _xMin, int _xMax, int _zMin, int _zMax, List<PrefabInstance> _list)
+	{
+		foreach (PrefabInstance pi in prefabInstances)
+		{
+			if (pi.boundingBoxPosition.x <= _xMax && pi.boundingBoxPosition.x + pi.boundingBoxSize.x > _xMin && pi.boundingBoxPosition.z <= _zMax && pi.boundingBoxPosition.z + pi.boundingBoxSize.z > _zMin)
+			{
+				_list.Add(pi);
+			}
+		}
+	}
+
+	/// <summary>The POI whose footprint holds the position; with _checkTags, only ones not tagged hideui.</summary>
+	public PrefabInstance GetPOIAtPosition(Vector3 _position, bool _checkTags = true)
+	{
+		foreach (PrefabInstance pi in prefabInstances)
+		{
+			if (pi.Contains(Mathf.FloorToInt(_position.x), Mathf.FloorToInt(_position.z)) && (!_checkTags || !pi.prefab.Tags.Test_AnySet(FastTags<TagGroup.Poi>.Parse("hideui"))))
+			{
+				return pi;
+			}
+		}
+		return null;
+	}
+
+	public bool IsWithinTraderArea(Vector3i _pos) => GetTraderAreaAt(_pos) != null;
 
 	public void SpawnEntityInWorld(Entity _entity)
 	{

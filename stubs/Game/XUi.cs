@@ -6,10 +6,12 @@ public class XUi
 	public LocalPlayerUI playerUI;
 	public XUiM_Dialog Dialog = new XUiM_Dialog();
 	public readonly List<XUiV_Window> windows = new List<XUiV_Window>();
+	public XUiC_CollectedItemList CollectedItemList = new XUiC_CollectedItemList();
+	public XUiM_PlayerEquipment PlayerEquipment = new XUiM_PlayerEquipment();
 
 	XUiM_PlayerInventory playerInventory;
 
-	public XUiM_PlayerInventory PlayerInventory => playerInventory ?? (playerInventory = new XUiM_PlayerInventory(playerUI.entityPlayer));
+	public XUiM_PlayerInventory PlayerInventory => playerInventory ?? (playerInventory = new XUiM_PlayerInventory(playerUI.entityPlayer) { xui = this });
 
 	public XUiV_Window GetWindow(string _name) => windows.Find(w => w.id == _name);
 }

@@ -4,6 +4,7 @@
 public class XUiM_PlayerInventory
 {
 	public EntityPlayer player;
+	public XUi xui;
 
 	public XUiM_PlayerInventory(EntityPlayer _player)
 	{

@@ -118,7 +118,7 @@ public class DialogRequirementTests
 	public void NpcCanBePickedUpAndHired()
 	{
 		EntityClass.list.Add(9101, new EntityClass { entityClassName = "npcPickable" });
-		EntityClass.list.dict[9101].Properties.SetValue("SpawnBlock", "Nurse");
+		EntityClass.list[9101].Properties.SetValue("SpawnBlock", "Nurse");
 		EntityClass.list.Add(9102, new EntityClass { entityClassName = "npcFixed" });
 		var player = new EntityPlayerLocal { entityId = 7 };
 		var pickable = new EntityNPC { entityId = 42, entityClass = 9101 };
