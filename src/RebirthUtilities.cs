@@ -734,4 +734,10 @@ public partial class RebirthUtilities
         }
         return player.biomeStandingOn.m_sBiomeName;
     }
+
+    /// <summary>A body part tag drawn at random from RebirthVariables.bodyTags.</summary>
+    public static string GetRandomBodyTag()
+    {
+        return RebirthVariables.bodyTags[UnityEngine.Random.Range(0, RebirthVariables.bodyTags.Count)];
+    }
 }

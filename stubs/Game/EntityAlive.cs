@@ -41,6 +41,10 @@ public class EntityAlive : Entity
 
 	public EntityAlive GetAttackTarget() => attackTarget;
 
+	public int walkType;
+
+	public virtual int GetWalkType() => walkType;
+
 	public bool CanSee(EntityAlive _other) => seen.Contains(_other);
 
 	public void SetJumpDistance(float _distance, float _heightDiff)

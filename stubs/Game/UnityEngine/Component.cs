@@ -11,6 +11,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class => gameObject?.GetComponent<T>();
 
+		public bool CompareTag(string _tag) => gameObject != null && gameObject.tag == _tag;
+
 		/// <summary>The components of type T on this object and on every object below it.</summary>
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
