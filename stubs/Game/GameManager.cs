@@ -1,5 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class GameManager : MonoBehaviour
@@ -10,6 +11,7 @@ public class GameManager : MonoBehaviour
 	public static readonly List<(EntityPlayerLocal player, string text)> TooltipsShown = new List<(EntityPlayerLocal, string)>();
 
 	public World World;
+	public DynamicPrefabDecorator prefabDecorator = new DynamicPrefabDecorator();
 	/// <summary>The chunk observers that keep parts of the world loaded.</summary>
 	public readonly List<ChunkManager.ChunkObserver> chunkObservers = new List<ChunkManager.ChunkObserver>();
 	public bool editMode;
@@ -22,6 +24,8 @@ public class GameManager : MonoBehaviour
 		World = new World { gameManager = this };
 	}
 
+	public DynamicPrefabDecorator GetDynamicPrefabDecorator() => prefabDecorator;
+
 	public ChunkManager.ChunkObserver AddChunkObserver(Vector3 _initialPosition, bool _bBuildVisualMeshAround, int _viewDim, int _entityIdToSendChunksTo)
 	{
 		var observer = new ChunkManager.ChunkObserver { position = _initialPosition, viewDim = _viewDim };
@@ -31,21 +35,27 @@ public class GameManager : MonoBehaviour
 
 	public void RemoveChunkObserver(ChunkManager.ChunkObserver _observer) => chunkObservers.Remove(_observer);
 
-	/// <summary>Every item stack dropped into the world, with where it was dropped.</summary>
-	public readonly List<(ItemStack stack, Vector3 position)> ItemsDropped = new List<(ItemStack, Vector3)>();
+	/// <summary>Every item stack dropped into the world (and still lying there), with where it was dropped.</summary>
+	public List<(ItemStack stack, Vector3 position)> ItemsDropped => World.Entities.list.OfType<EntityItem>().Select(e => (e.itemStack, e.position)).ToList();
 	/// <summary>The particle effects standing on blocks, by block position.</summary>
 	public readonly Dictionary<Vector3i, ParticleEffect> blockParticleEffects = new Dictionary<Vector3i, ParticleEffect>();
-
-	public void ItemDropServer(ItemStack _itemStack, Vector3 _dropPos, Vector3 _randomPosAdd, int _entityId = -1, float _lifetime = 60f, bool _bDropPosIsRelativeToHead = false)
-	{
-		ItemsDropped.Add((_itemStack, _dropPos));
-	}
 
 	public void SpawnBlockParticleEffect(Vector3i _blockPos, ParticleEffect _pe) => blockParticleEffects[_blockPos] = _pe;
 
 	public bool HasBlockParticleEffect(Vector3i _blockPos) => blockParticleEffects.ContainsKey(_blockPos);
 
 	public void RemoveBlockParticleEffect(Vector3i _blockPos) => blockParticleEffects.Remove(_blockPos);
+
+	/// <summary>Spawns the stack as an item lying in the world, owned by the entity with _entityId (-1: nobody).</summary>
+	public void ItemDropServer(ItemStack _itemStack, Vector3 _dropPos, Vector3 _randomPosAdd, int _entityId = -1, float _lifetime = 60f, bool _bDropPosIsRelativeToHead = false)
+	{
+		int id = 1;
+		while (World.GetEntity(id) != null)
+		{
+			id++;
+		}
+		World.SpawnEntityInWorld(new EntityItem { entityId = id, position = _dropPos + _randomPosAdd, itemStack = _itemStack.Clone(), OwnerId = _entityId, lifetime = _lifetime });
+	}
 
 	public static void ShowTooltip(EntityPlayerLocal _player, string _text, string _alternateText = "", string _sound = "")
 	{

@@ -14,6 +14,8 @@ public class ItemClass
 	public bool HasQuality;
 
 	public string GetItemName() => Name;
+	public bool ShowQualityBar;
+	public DataItem<int> RepairAmount = new DataItem<int>(0);
 
 	/// <summary>Registers an item class under the next free type, as the host does when it loads items.xml.</summary>
 	public static T Register<T>(string _name, T _item) where T : ItemClass

@@ -38,6 +38,22 @@ public class ItemStack
 		return count;
 	}
 
+	/// <summary>Takes up to _count of the item out of the slots; returns how many it took.</summary>
+	public static int DecIn(ItemStack[] _slots, ItemValue _itemValue, int _count)
+	{
+		int taken = 0;
+		foreach (ItemStack stack in _slots)
+		{
+			if (stack != null && !stack.IsEmpty() && stack.itemValue.type == _itemValue.type && taken < _count)
+			{
+				int take = System.Math.Min(stack.count, _count - taken);
+				stack.count -= take;
+				taken += take;
+			}
+		}
+		return taken;
+	}
+
 	/// <summary>Puts the stack in the first free slot; false when none is free.</summary>
 	public static bool AddTo(ItemStack[] _slots, ItemStack _stack)
 	{

@@ -9,6 +9,9 @@ public class ProgressionValue
 	public int calculatedLevel;
 	public ProgressionClass ProgressionClass;
 
+	/// <summary>The highest level the entity may buy: the class's maximum.</summary>
+	public int CalculatedMaxLevel(EntityAlive _entity) => ProgressionClass.MaxLevel;
+
 	public ProgressionValue(string _name, int _level = 0)
 	{
 		Name = _name;

@@ -28,6 +28,8 @@ public struct Vector3i : IEquatable<Vector3i>
 
 	public Vector3 ToVector3() => new Vector3(x, y, z);
 
+	public int Volume() => x * y * z;
+
 	public bool Equals(Vector3i other) => x == other.x && y == other.y && z == other.z;
 	public override bool Equals(object obj) => obj is Vector3i other && Equals(other);
 	public override int GetHashCode() => (x * 397 ^ y) * 397 ^ z;

@@ -8,6 +8,8 @@ public class XUi
 	public readonly List<XUiV_Window> windows = new List<XUiV_Window>();
 	public XUiC_CollectedItemList CollectedItemList = new XUiC_CollectedItemList();
 	public XUiM_PlayerEquipment PlayerEquipment = new XUiM_PlayerEquipment();
+	/// <summary>The vehicle whose window is open.</summary>
+	public EntityVehicle vehicle;
 
 	XUiM_PlayerInventory playerInventory;
 

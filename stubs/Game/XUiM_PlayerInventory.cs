@@ -1,4 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Runtime.CompilerServices;
+using UnityEngine;
 
 /// <summary>The local player's backpack and toolbelt as the UI shows them.</summary>
 public class XUiM_PlayerInventory
@@ -11,10 +13,20 @@ public class XUiM_PlayerInventory
 		player = _player;
 	}
 
+	public EntityPlayerLocal localPlayer => player as EntityPlayerLocal;
+
 	public Bag Backpack => player.bag;
 
 	public Inventory Toolbelt => player.inventory;
 
 	/// <summary>Puts the stack in the toolbelt, else the backpack; false when both are full.</summary>
 	public bool AddItem(ItemStack _itemStack) => Toolbelt.AddItem(_itemStack) || Backpack.AddItem(_itemStack);
+
+	/// <summary>Drops the stack in front of the player, owned by the player, and takes it off the collected list.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void DropItem(ItemStack stack)
+	{
+		GameManager.Instance.ItemDropServer(stack, localPlayer.GetDropPosition(), Vector3.zero, localPlayer.entityId, 60f, false);
+		xui.CollectedItemList?.RemoveItemStack(stack);
+	}
 }

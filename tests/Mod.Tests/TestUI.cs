@@ -10,7 +10,7 @@ public static class TestUI
 {
 	public static XUi Load(out EntityPlayerLocal player)
 	{
-		GameManager.Instance = new GameManager();
+		TestWorld.Start();
 		player = new EntityPlayerLocal { entityId = 171 };
 		GameManager.Instance.World.SpawnEntityInWorld(player);
 		if (ModManager.GetMod("zzz_REBIRTH__Utils") == null)

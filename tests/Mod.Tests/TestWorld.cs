@@ -30,4 +30,10 @@ public static class TestWorld
 		_world.GetChunkFromWorldPos(_pos).AddTileEntity(_te);
 		return _te;
 	}
+
+	/// <summary>The registered item class of that name, or a new one registered under it.</summary>
+	public static ItemClass Item(string _name)
+	{
+		return ItemClass.GetItemClass(_name) ?? ItemClass.Register(_name, new ItemClass());
+	}
 }

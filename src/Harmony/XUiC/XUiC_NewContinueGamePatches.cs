@@ -1,9 +1,7 @@
-using LogLibrary;
 using System.IO;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 
 namespace Harmony.XUiC

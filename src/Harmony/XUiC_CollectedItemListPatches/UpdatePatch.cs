@@ -1,14 +1,8 @@
-using LogLibrary;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 using RebirthUtils.Classes;
-using Platform;
-using Resource;
-using Quartz;
-using XMLData.Item;
 
 namespace Harmony.XUiC_CollectedItemListPatches
 {

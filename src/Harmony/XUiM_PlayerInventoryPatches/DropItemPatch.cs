@@ -1,15 +1,9 @@
 using HarmonyLib;
-using Noemax.GZip;
-using PathSmoothing;
-using Platform;
-using Quartz;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using XMLData.Item;
-using XMLData.Parsers;
 namespace Harmony.XUiM_PlayerInventoryPatches
 {
     /// <summary>

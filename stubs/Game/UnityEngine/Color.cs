@@ -10,6 +10,7 @@ namespace UnityEngine
 		public float a;
 
 		public static Color white => new Color(1f, 1f, 1f, 1f);
+
 		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
 
 		public Color(float _r, float _g, float _b, float _a = 1f)

@@ -1,0 +1,20 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>A vehicle's parts and their damage: health up to maxHealth.</summary>
+public class Vehicle
+{
+	public string name;
+	public int health;
+	public int maxHealth;
+
+	public string GetName() => name;
+
+	/// <summary>How much damage there is to repair.</summary>
+	public int GetRepairAmountNeeded() => maxHealth - health;
+
+	/// <summary>Repairs _add of the damage.</summary>
+	public void RepairParts(int _add, float _percent)
+	{
+		health = System.Math.Min(maxHealth, health + _add);
+	}
+}

@@ -1,0 +1,219 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class UiPatchTests
+{
+	static string Binding(XUiController _controller, string _name, string _value = "")
+	{
+		_controller.GetBindingValue(ref _value, _name);
+		return _value;
+	}
+
+	static XUi Xui(out EntityPlayerLocal player)
+	{
+		TestWorld.Start();
+		player = new EntityPlayerLocal { entityId = 171 };
+		GameManager.Instance.World.SpawnEntityInWorld(player);
+		Audio.Manager.Played.Clear();
+		return LocalPlayerUI.GetUIForPlayer(player).xui;
+	}
+
+	[Fact]
+	public void SkillLevels_BuyIconIsACheckOnlyForLevelsReached()
+	{
+		XUi xui = Xui(out _);
+		var skill = new ProgressionValue("perkMiner", 2) { ProgressionClass = new ProgressionClass { MaxLevel = 5 } };
+		foreach (XUiController row in new XUiController[] { new XUiC_SkillPerkLevel { xui = xui, CurrentSkill = skill }, new XUiC_SkillAttributeLevel { xui = xui, CurrentSkill = skill } })
+		{
+			var levels = new (int level, string icon)[] { (2, "ui_game_symbol_check"), (3, "ui_game_symbol_lock"), (6, "ui_game_symbol_lock") };
+			foreach ((int level, string icon) in levels)
+			{
+				if (row is XUiC_SkillPerkLevel perk) perk.level = level; else ((XUiC_SkillAttributeLevel)row).level = level;
+				Assert.Equal(icon, Binding(row, "buyicon"));
+			}
+			Assert.Equal("kept", Binding(row, "othertext", "kept"));
+		}
+		Assert.Equal("ui_game_symbol_lock", Binding(new XUiC_SkillPerkLevel { xui = xui, level = 1 }, "buyicon"));
+	}
+
+	[Fact]
+	public void CollectedItemList_SitsBelowTheMinimap()
+	{
+		var list = new XUiC_CollectedItemList { viewComponent = new XUiView() };
+		Settings.MinimapSettings.Enabled = true;
+		list.Update(0.1f);
+		Assert.Equal(new Vector2i(-90, 270), list.viewComponent.Position);
+		Settings.MinimapSettings.Enabled = false;
+		list.Update(0.1f);
+		Assert.Equal(new Vector2i(-90, 32), list.viewComponent.Position);
+	}
+
+	[Fact]
+	public void WaypointRemove_TakesOffTheMarkerToo()
+	{
+		XUi xui = Xui(out EntityPlayerLocal player);
+		NavObjectManager.Instance = new NavObjectManager();
+		var home = new Waypoint { navObject = new NavObject() };
+		var camp = new Waypoint { navObject = new NavObject() };
+		foreach (Waypoint waypoint in new[] { home, camp })
+		{
+			player.Waypoints.Collection.Add(waypoint);
+			NavObjectManager.Instance.NavObjectList.Add(waypoint.navObject);
+		}
+		var entry = new XUiC_MapWaypointListEntry { Selected = true };
+		var list = new XUiC_MapWaypointList { xui = xui, SelectedWaypoint = camp, SelectedWaypointEntry = entry };
+
+		list.onWaypointRemovePressed(null, 0);
+		Assert.Equal(new[] { home }, player.Waypoints.Collection.list);
+		Assert.Equal(new[] { home.navObject }, NavObjectManager.Instance.NavObjectList);
+		Assert.Null(list.SelectedWaypoint);
+		Assert.False(entry.Selected);
+		Assert.Equal(1, list.Updates);
+
+		list.onWaypointRemovePressed(null, 0);
+		Assert.Single(player.Waypoints.Collection.list);
+		Assert.Equal(new[] { "ui_waypoint_delete", "ui_denied" }, Audio.Manager.Played);
+	}
+
+	[Fact]
+	public void DropItem_ArrowsAndBoltsDropUnowned()
+	{
+		XUi xui = Xui(out EntityPlayerLocal player);
+		var arrows = new ItemStack(new ItemValue(TestWorld.Item("ammoArrowStone").Id), 12);
+		var wood = new ItemStack(new ItemValue(TestWorld.Item("resourceWood").Id), 5);
+		xui.CollectedItemList.AddItemStack(arrows.Clone());
+		xui.CollectedItemList.AddItemStack(wood.Clone());
+
+		xui.PlayerInventory.DropItem(arrows);
+		xui.PlayerInventory.DropItem(wood);
+		var dropped = GameManager.Instance.World.Entities.list.OfType<EntityItem>().ToList();
+		Assert.Equal(new[] { (12, -1), (5, player.entityId) }, dropped.Select(e => (e.itemStack.count, e.OwnerId)));
+		Assert.Empty(xui.CollectedItemList.items);
+		Assert.Equal(new[] { "itemdropped", "itemdropped" }, Audio.Manager.Played);
+	}
+
+	[Fact]
+	public void NewContinueGame_DeletesScenarioDataAndLoadsTheOptions()
+	{
+		GameIO.UserGameDataDir = Path.Combine(Path.GetTempPath(), "UiPatchTests" + System.Guid.NewGuid().ToString("N"));
+		string scenario = Path.Combine(GameIO.UserGameDataDir, "RebirthData", "Scenarios", "Navezgane", "MySave");
+		Directory.CreateDirectory(scenario);
+		var window = new XUiC_NewContinueGame();
+		var save = new XUiC_SavegamesList.ListEntry { worldName = "Navezgane", saveName = "MySave" };
+		var unsaved = new XUiC_SavegamesList.ListEntry { worldName = "Navezgane", saveName = "NoScenario" };
+		window.savesList.allEntries.AddRange(new[] { save, unsaved });
+		foreach (var entry in new[] { save, unsaved })
+		{
+			window.savesList.SelectedEntry = new XUiC_ListEntry<XUiC_SavegamesList.ListEntry> { entry = entry };
+			window.BtnConfirmDelete_OnPressed(null, 0);
+		}
+		Assert.False(Directory.Exists(scenario));
+		Assert.True(Directory.Exists(Path.GetDirectoryName(scenario)));
+		Assert.Empty(window.savesList.allEntries);
+
+		File.WriteAllText(CustomGameOptions.GetOptionsPath(false), "<options><property name=\"customScenario\" value=\"purge\"/><property name=\"customMaxJobs\" value=\"5\"/><property name=\"customHordeNight\" value=\"false\"/><property name=\"notAnOption\" value=\"1\"/></options>");
+		try
+		{
+			window.isContinueGame = true;
+			window.OnOpen();
+			Assert.Equal("none", RebirthVariables.customScenario);
+			window.isContinueGame = false;
+			window.OnOpen();
+			Assert.Equal("purge", RebirthVariables.customScenario);
+			Assert.Equal(5, RebirthVariables.customMaxJobs);
+			Assert.False(RebirthVariables.customHordeNight);
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+			RebirthVariables.customMaxJobs = 3;
+			RebirthVariables.customHordeNight = true;
+			Directory.Delete(GameIO.UserGameDataDir, true);
+		}
+	}
+
+	static PrefabInstance Poi(string _name, byte _tier, int _size, string _tags = "")
+	{
+		var prefab = new Prefab { PrefabName = _name, DifficultyTier = _tier, Tags = FastTags<TagGroup.Poi>.Parse(_tags) };
+		var poi = new PrefabInstance { prefab = prefab, boundingBoxSize = new Vector3i(_size, _size, _size) };
+		GameManager.Instance.GetDynamicPrefabDecorator().allPrefabs.Add(poi);
+		return poi;
+	}
+
+	[Fact]
+	public void PoiList_ListsVisiblePoisWithinTheFilters()
+	{
+		Xui(out _);
+		PrefabInstance house = Poi("house", 2, 10);
+		PrefabInstance store = Poi("store", 3, 10);
+		Poi("shed", 1, 4);
+		Poi("tile", 4, 10, "streettile");
+		var list = new XUiC_PoiList { filterSmallPois = true };
+
+		list.RebuildList();
+		Assert.Equal(new[] { house, store }, list.allEntries.Select(e => e.prefabInstance));
+		Assert.Equal(list.allEntries, list.filteredEntries);
+		Assert.Equal((1, 4), (list.MinTier, list.MaxTier));
+
+		list.openedBefore = true;
+		Poi("factory", 5, 20);
+		list.filterTier = 3;
+		list.RebuildList();
+		Assert.Equal(new[] { store }, list.allEntries.Select(e => e.prefabInstance));
+		Assert.Equal((1, 4), (list.MinTier, list.MaxTier));
+	}
+
+	[Fact]
+	public void CraftingInfo_FireAxesStopAtTierFive()
+	{
+		ItemClass axe = TestWorld.Item("meleeToolAxeT1IronFireaxe");
+		ItemClass club = TestWorld.Item("meleeWpnClubT1BaseballBat");
+		axe.ShowQualityBar = club.ShowQualityBar = true;
+		QualityInfo.qualityColors[5] = new UnityEngine.Color(1f, 0f, 0f);
+		var window = new XUiC_CraftingInfoWindow { recipe = new Recipe { itemValueType = axe.Id }, selectedCraftingTier = 6 };
+
+		Assert.Equal("255,0,0,255", Binding(window, "durabilitycolor"));
+		Assert.Equal(6, window.selectedCraftingTier);
+		Assert.Equal("5", Binding(window, "durabilitytext"));
+		Assert.Equal(5, window.selectedCraftingTier);
+		Assert.Equal("false", Binding(window, "enableaddquality"));
+
+		window.recipe = new Recipe { itemValueType = club.Id };
+		Assert.Equal("True", Binding(window, "enableaddquality"));
+		window.selectedCraftingTier = 6;
+		Assert.Equal("6", Binding(window, "durabilitytext"));
+		QualityInfo.qualityColors[5] = UnityEngine.Color.white;
+	}
+
+	[Fact]
+	public void VehicleRepair_UsesOneKitToolbeltFirst()
+	{
+		XUi xui = Xui(out EntityPlayerLocal player);
+		ItemClass kit = TestWorld.Item("resourceRepairKit");
+		kit.RepairAmount.Value = 30;
+		TestWorld.Item("ZalroDexBikeRepairKit");
+		player.inventory.AddItem(new ItemStack(new ItemValue(kit.Id), 1));
+		player.bag.AddItem(new ItemStack(new ItemValue(kit.Id), 2));
+		xui.vehicle = new EntityVehicle();
+		Vehicle truck = xui.vehicle.GetVehicle();
+		truck.name = "vehicle4x4Truck";
+		truck.health = 50;
+		truck.maxHealth = 100;
+
+		XUiM_Vehicle.RepairVehicle(xui);
+		Assert.Equal((80, 0, 2), (truck.health, player.inventory.GetItemCount(new ItemValue(kit.Id)), player.bag.GetItemCount(new ItemValue(kit.Id))));
+		XUiM_Vehicle.RepairVehicle(xui, truck);
+		XUiM_Vehicle.RepairVehicle(xui, truck);
+		Assert.Equal((100, 1), (truck.health, player.bag.GetItemCount(new ItemValue(kit.Id))));
+		Assert.Equal(new[] { "craft_complete_item", "craft_complete_item" }, Audio.Manager.Played);
+
+		var bicycle = new Vehicle { name = "vehiclebicycle", health = 10, maxHealth = 100 };
+		GameManager.TooltipsShown.Clear();
+		XUiM_Vehicle.RepairVehicle(xui, bicycle);
+		Assert.Equal(10, bicycle.health);
+		Assert.Equal(1, player.bag.GetItemCount(new ItemValue(kit.Id)));
+		Assert.Equal("xuiRepairMissingMats", GameManager.TooltipsShown.Single().text);
+		Assert.Equal("ZalroDexBikeRepairKit", xui.CollectedItemList.items.Single().itemValue.ItemClass.Name);
+	}
+}
