@@ -24,12 +24,12 @@ public class UiPatchTests
 	{
 		XUi xui = Xui(out _);
 		var skill = new ProgressionValue("perkMiner", 2) { ProgressionClass = new ProgressionClass { MaxLevel = 5 } };
-		foreach (XUiController row in new XUiController[] { new XUiC_SkillPerkLevel { xui = xui, CurrentSkill = skill }, new XUiC_SkillAttributeLevel { xui = xui, CurrentSkill = skill } })
+		foreach (XUiC_SkillLevel row in new XUiC_SkillLevel[] { new XUiC_SkillPerkLevel { xui = xui, CurrentSkill = skill }, new XUiC_SkillAttributeLevel { xui = xui, CurrentSkill = skill } })
 		{
 			var levels = new (int level, string icon)[] { (2, "ui_game_symbol_check"), (3, "ui_game_symbol_lock"), (6, "ui_game_symbol_lock") };
 			foreach ((int level, string icon) in levels)
 			{
-				if (row is XUiC_SkillPerkLevel perk) perk.level = level; else ((XUiC_SkillAttributeLevel)row).level = level;
+				row.level = level;
 				Assert.Equal(icon, Binding(row, "buyicon"));
 			}
 			Assert.Equal("kept", Binding(row, "othertext", "kept"));
