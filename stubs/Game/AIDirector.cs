@@ -5,6 +5,12 @@ using System.Collections.Generic;
 public class AIDirector
 {
 	public readonly List<object> components = new List<object>();
+	public World World;
+	public GameRandom random = new GameRandom(1);
+
+	public static void LogAI(string _format, params object[] _args) => Log.Out(string.Format(_format, _args));
+
+	public static void LogAIExtra(string _s) => Log.Out(_s);
 
 	public T GetComponent<T>() where T : class
 	{

@@ -15,6 +15,12 @@ public class EntityAlive : Entity
 	public bool Climbing;
 	public bool Electrocuted;
 	public float jumpDistance;
+	public bool bIsChunkObserver;
+	/// <summary>Where the entity goes to look (null: nowhere), and for how many ticks.</summary>
+	public Vector3? investigatePos;
+	public int investigateTicks;
+	/// <summary>Ticks since the entity was last seen near a player; it despawns when they run high.</summary>
+	public int despawnTicks;
 	public float jumpHeightDiff;
 	/// <summary>The entities this one has a line of sight to.</summary>
 	public readonly List<EntityAlive> seen = new List<EntityAlive>();
@@ -46,6 +52,19 @@ public class EntityAlive : Entity
 	public virtual int GetWalkType() => walkType;
 
 	public bool CanSee(EntityAlive _other) => seen.Contains(_other);
+
+	public bool HasInvestigatePosition => investigatePos.HasValue;
+
+	public void SetInvestigatePosition(Vector3 pos, int ticks, bool isAlert = true)
+	{
+		investigatePos = pos;
+		investigateTicks = ticks;
+	}
+
+	public void ResetDespawnTime()
+	{
+		despawnTicks = 0;
+	}
 
 	public void SetJumpDistance(float _distance, float _heightDiff)
 	{

@@ -5,6 +5,7 @@ public class EntityPlayer : EntityAlive
 {
 	public ChunkManager.ChunkObserver ChunkObserver;
 	public QuestJournal QuestJournal;
+	public int gameStage;
 	public List<Vector3i> droppedBackpackPositions = new List<Vector3i>();
 
 	public EntityPlayer()

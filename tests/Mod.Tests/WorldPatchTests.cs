@@ -121,3 +121,150 @@ public class WorldPatchTests
 		}
 	}
 }
+
+public class WanderingHordeTests
+{
+	static (AIDirectorWanderingHordeComponent hordes, AIDirectorPlayerManagementComponent players, World world) Director()
+	{
+		GameManager.Instance = new GameManager();
+		World world = GameManager.Instance.World;
+		world.worldTime = 1000UL;
+		var director = new AIDirector { World = world };
+		var players = new AIDirectorPlayerManagementComponent();
+		director.components.Add(players);
+		return (new AIDirectorWanderingHordeComponent(director), players, world);
+	}
+
+	[Fact]
+	public void StartSpawning_WaitsWithoutLivingPlayers_NoHerdWhileScreamersLive()
+	{
+		string herdProb = RebirthVariables.customWanderingHordeHerdProb;
+		var (hordes, players, world) = Director();
+		var type = AIWanderingHordeSpawner.SpawnType.Horde;
+		try
+		{
+			players.AddPlayer(new EntityPlayer { entityId = 1, Health = 0 });
+			hordes.StartSpawning(type);
+			Assert.Empty(hordes.spawners);
+			Assert.Equal(5000UL, hordes.nextTimes[type]);
+
+			players.AddPlayer(new EntityPlayer { entityId = 2 });
+			RebirthVariables.customWanderingHordeHerdProb = "0";
+			hordes.StartSpawning(type);
+			Assert.Single(hordes.spawners);
+			Assert.False(RebirthVariables.isHerd);
+			Assert.InRange(RebirthVariables.herdDuration, 270, 329);
+			Assert.Equal(25000UL, hordes.nextTimes[type]);
+
+			var screamer = new EntityZombieScreamerRebirth { entityId = 10, position = new UnityEngine.Vector3(-60f, 0f, 0f) };
+			world.SpawnEntityInWorld(screamer);
+			RebirthVariables.forceHerd = true;
+			hordes.StartSpawning(type);
+			Assert.Empty(hordes.spawners);
+			Assert.False(RebirthVariables.isHerd);
+			Assert.True(RebirthVariables.stopWHSpawns);
+			Assert.Equal(0, RebirthVariables.herdDuration);
+			Assert.False(RebirthVariables.forceHerd);
+
+			screamer.Health = 0;
+			RebirthVariables.forceHerd = true;
+			hordes.StartSpawning(type);
+			Assert.Single(hordes.spawners);
+			Assert.True(RebirthVariables.isHerd);
+		}
+		finally
+		{
+			RebirthVariables.customWanderingHordeHerdProb = herdProb;
+			RebirthVariables.isHerd = false;
+			RebirthVariables.stopWHSpawns = false;
+		}
+	}
+
+	static GameStageDefinition Definition(string name, params int[] stageNums)
+	{
+		var def = new GameStageDefinition(name);
+		foreach (int stageNum in stageNums)
+		{
+			def.stages.Add(new GameStageDefinition.Stage { stageNum = stageNum });
+		}
+		GameStageDefinition.List[name] = def;
+		return def;
+	}
+
+	[Fact]
+	public void GetStage_WanderingHordeGetsLowestStage_OthersTheirOwn()
+	{
+		var def = Definition("WanderingHorde", 0, 10);
+		var targets = new System.Collections.Generic.List<AIDirectorPlayerState> { new AIDirectorPlayerState(new EntityPlayer { gameStage = 20 }) };
+		AIWanderingHordeSpawner Horde() => new AIWanderingHordeSpawner(new AIDirector(), AIWanderingHordeSpawner.SpawnType.Horde, null, targets, 0UL, default, default, default);
+		try
+		{
+			Assert.Equal(10, def.GetStage(20).stageNum);
+			Assert.Equal(0, Horde().spawner.stage.stageNum);
+			Definition("WanderingHorde");
+			Assert.Null(Horde().spawner.stage);
+		}
+		finally
+		{
+			GameStageDefinition.List.Remove("WanderingHorde");
+		}
+	}
+
+	[Fact]
+	public void PartySpawnerTick_NextGroupOnlyAfterFullCountAndInterval()
+	{
+		var def = new GameStageDefinition("testParty");
+		var first = new GameStageDefinition.SpawnGroup { groupName = "first", spawnCount = 2, interval = 5.0 };
+		var second = new GameStageDefinition.SpawnGroup { groupName = "second", spawnCount = 1, interval = 1.0 };
+		def.stages.Add(new GameStageDefinition.Stage { stageNum = 0, spawnGroups = { first, second } });
+		var party = new AIDirectorGameStagePartySpawner(def, 0);
+
+		Assert.True(party.Tick(1.0));
+		Assert.Same(first, party.spawnGroup);
+		party.spawnCount = 2;
+		Assert.True(party.Tick(3.0));
+		Assert.Same(first, party.spawnGroup);
+		Assert.True(party.Tick(3.0));
+		Assert.Same(second, party.spawnGroup);
+		party.spawnCount = 1;
+		Assert.False(party.Tick(2.0));
+		Assert.Null(party.spawnGroup);
+		Assert.False(party.Tick(2.0));
+	}
+
+	[Fact]
+	public void UpdateHorde_PitStopToWanderToEndStop_DeadLeaveControl()
+	{
+		var director = new AIDirector();
+		var horde = new AIWanderingHordeSpawner(director, AIWanderingHordeSpawner.SpawnType.Horde, null, new System.Collections.Generic.List<AIDirectorPlayerState>(), 0UL, default, new UnityEngine.Vector3(100f, 0f, 0f), UnityEngine.Vector3.right);
+		AIWanderingHordeSpawner.ZombieCommand Command(AIWanderingHordeSpawner.ECommand command, EntityEnemy enemy = null, float wanderTime = 0f)
+		{
+			var zombieCommand = new AIWanderingHordeSpawner.ZombieCommand { Enemy = enemy ?? new EntityZombie { IsHordeZombie = true }, Command = command, TargetPos = new UnityEngine.Vector3(5f, 0f, 5f), WanderTime = wanderTime };
+			horde.commandList.Add(zombieCommand);
+			return zombieCommand;
+		}
+		var dead = Command(AIWanderingHordeSpawner.ECommand.Wander, new EntityZombie { Health = 0, IsHordeZombie = true, bIsChunkObserver = true });
+		var heading = Command(AIWanderingHordeSpawner.ECommand.ToPitStop);
+		heading.Enemy.SetInvestigatePosition(UnityEngine.Vector3.zero, 10);
+		var arrived = Command(AIWanderingHordeSpawner.ECommand.ToPitStop);
+		var wandered = Command(AIWanderingHordeSpawner.ECommand.Wander, null, 1f);
+		wandered.Enemy.despawnTicks = 50;
+		var fighting = Command(AIWanderingHordeSpawner.ECommand.Wander, new EntityZombie { attackTarget = new EntityPlayer() }, 1f);
+
+		horde.UpdateHorde(2f);
+
+		Assert.Equal(new[] { heading, arrived, wandered, fighting }, horde.commandList);
+		Assert.False(dead.Enemy.IsHordeZombie);
+		Assert.False(dead.Enemy.bIsChunkObserver);
+		Assert.Equal(heading.TargetPos, heading.Enemy.investigatePos);
+		Assert.Equal(6000, heading.Enemy.investigateTicks);
+		Assert.Equal(AIWanderingHordeSpawner.ECommand.Wander, arrived.Command);
+		Assert.InRange(arrived.WanderTime, 90f, 94f);
+		Assert.Equal(AIWanderingHordeSpawner.ECommand.ToEndStop, wandered.Command);
+		Assert.InRange(wandered.TargetPos.x, 94f, 106f);
+		Assert.Equal(wandered.TargetPos, wandered.Enemy.investigatePos);
+		Assert.False(wandered.Enemy.IsHordeZombie);
+		Assert.Equal(0, wandered.Enemy.despawnTicks);
+		Assert.Equal(AIWanderingHordeSpawner.ECommand.Wander, fighting.Command);
+	}
+}
