@@ -13,5 +13,12 @@ public static class StringParsers
 
 	public static float ParseFloat(string _input) => float.Parse(_input.Trim(), CultureInfo.InvariantCulture);
 
+	/// <summary>Reads a float from _input between _startIndex and _endIndex (-1: to the end).</summary>
+	public static float ParseFloat(string _input, int _startIndex, int _endIndex, NumberStyles _style)
+	{
+		string part = _endIndex < 0 ? _input.Substring(_startIndex) : _input.Substring(_startIndex, _endIndex - _startIndex + 1);
+		return float.Parse(part.Trim(), _style, CultureInfo.InvariantCulture);
+	}
+
 	public static bool ParseBool(string _input) => bool.Parse(_input.Trim());
 }

@@ -120,6 +120,50 @@ public class WorldPatchTests
 			GamePrefs.Values.Remove(EnumGamePrefs.GameMode);
 		}
 	}
+
+	const string BiomesXml = @"<worldgeneration>
+  <biomemap id=""1"" name=""snow""/><biomemap id=""3"" name=""desert""/>
+  <biomes><biome name=""snow"" biomemapcolor=""#FFFFFF""/><biome name=""desert"" biomemapcolor=""#FFE477""/></biomes>
+  <pois>
+    <poi name=""City Asphalt"" poimapcolor=""#404040"" blockname=""testAsphalt"" smoothness=""-3"" ypos=""-1"">
+      <blockontop blockname=""carsRandomHelperBiome"" prob=""0.03""/>
+      <blockontop blockname=""testAsphalt"" prob=""0.5"" offset=""1""/>
+      <decal texture=""4"" face=""0"" prob=""0.25""/>
+    </poi>
+    <poi name=""Country Road Asphalt"" poimapcolor=""#808080""><blockontop blockname=""carsRandomHelperBiome"" prob=""0.03""/></poi>
+  </pois>
+</worldgeneration>";
+
+	[Fact]
+	public void BiomesRead_RoadsideCarsScaleWithDensity_BiomeWithoutMapEntryThrows()
+	{
+		string density = RebirthVariables.customVehicleDensityMultiplier;
+		Block asphalt = Block.GetBlockByName("testAsphalt") ?? Block.Register("testAsphalt", new Block());
+		try
+		{
+			RebirthVariables.customVehicleDensityMultiplier = "150";
+			var biomes = new WorldBiomes(System.Xml.Linq.XDocument.Parse(BiomesXml), true);
+			Assert.Equal("desert", biomes.m_Id2BiomeArr[3].m_sBiomeName);
+			Assert.Same(biomes.GetBiome("snow"), biomes.m_Color2BiomeMap[0xFFFFFF]);
+
+			PoiMapElement city = biomes.m_PoiMap[0x404040];
+			Assert.Equal(asphalt.blockID, city.m_BlockValue.type);
+			Assert.Equal(0, city.m_iStartTunnel);
+			Assert.Equal(0.03f * 2.67f * 1.5f, city.blocksOnTop[0].prob, 5);
+			Assert.Equal(0.5f, city.blocksOnTop[1].prob);
+			Assert.Equal(1, city.blocksOnTop[1].offset);
+			Assert.Equal(BlockFace.Top, city.decals[0].face);
+			Assert.Equal(0.03f * 1.335f * 1.5f, biomes.m_PoiMap[0x808080].blocksOnTop[0].prob, 5);
+
+			biomes.readXML(System.Xml.Linq.XDocument.Parse(BiomesXml.Replace("<pois>", "<!--").Replace("</pois>", "-->")), false);
+			Assert.Equal(2, biomes.m_Name2BiomeMap.Count);
+			Assert.Throws<System.Exception>(() => biomes.readXML(System.Xml.Linq.XDocument.Parse(BiomesXml.Replace("name=\"desert\"/>", "name=\"desert\"/><biome name=\"swamp\" biomemapcolor=\"#00FF00\"/>")), false));
+		}
+		finally
+		{
+			RebirthVariables.customVehicleDensityMultiplier = density;
+		}
+	}
 }
 
 public class WanderingHordeTests
