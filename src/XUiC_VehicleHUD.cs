@@ -1,4 +1,3 @@
-using Quartz;
 
 internal class XUiC_VehicleHUD : XUiController
 {

@@ -7,6 +7,8 @@ public class Entity : MonoBehaviour
 	public int entityClass;
 	public World world;
 	public Vector3 position;
+	/// <summary>The vehicle (or other entity) this one rides on.</summary>
+	public Entity AttachedToEntity;
 	public Vector3 rotation;
 	public TileEntityLootContainer lootContainer;
 	/// <summary>Kept when the world would unload it, to come back (hires with a post or a respawn point).</summary>

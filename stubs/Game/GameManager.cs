@@ -11,6 +11,9 @@ public class GameManager : MonoBehaviour
 	public static readonly List<(EntityPlayerLocal player, string text)> TooltipsShown = new List<(EntityPlayerLocal, string)>();
 
 	public World World;
+	/// <summary>Set when the local player may spawn; spawnRequested when a client asked the server for it.</summary>
+	public bool canSpawnPlayer;
+	public bool spawnRequested;
 	public DynamicPrefabDecorator prefabDecorator = new DynamicPrefabDecorator();
 	/// <summary>The chunk observers that keep parts of the world loaded.</summary>
 	public readonly List<ChunkManager.ChunkObserver> chunkObservers = new List<ChunkManager.ChunkObserver>();
@@ -23,6 +26,8 @@ public class GameManager : MonoBehaviour
 	{
 		World = new World { gameManager = this };
 	}
+
+	public void RequestToSpawn() => spawnRequested = true;
 
 	public DynamicPrefabDecorator GetDynamicPrefabDecorator() => prefabDecorator;
 

@@ -5,7 +5,9 @@ public enum EnumGamePrefs
 {
 	BloodMoonWarning,
 	DayLightLength,
-	GameMode
+	GameMode,
+	OptionsUiBaseOpacity,
+	OptionsUiHudOpacity
 }
 
 /// <summary>The game's settings, by name.</summary>
@@ -14,6 +16,10 @@ public static class GamePrefs
 	public static readonly Dictionary<EnumGamePrefs, object> Values = new Dictionary<EnumGamePrefs, object>();
 
 	public static int GetInt(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (int)value : 0;
+
+	public static float GetFloat(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (float)value : 0f;
+
+	public static void Set(EnumGamePrefs _pref, object _value) => Values[_pref] = _value;
 
 	public static string GetString(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (string)value : "";
 }

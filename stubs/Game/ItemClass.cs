@@ -15,6 +15,8 @@ public class ItemClass
 
 	public string GetItemName() => Name;
 	public bool ShowQualityBar;
+	/// <summary>A modification, to be installed in other items.</summary>
+	public bool IsMod;
 	public DataItem<int> RepairAmount = new DataItem<int>(0);
 
 	/// <summary>Registers an item class under the next free type, as the host does when it loads items.xml.</summary>

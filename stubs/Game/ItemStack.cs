@@ -38,6 +38,22 @@ public class ItemStack
 		return count;
 	}
 
+	/// <summary>The {itemtypeicon} and {hasitemtypeicon} bindings of a row showing the stack: its item class's ItemTypeIcon property.</summary>
+	public static bool GetTypeIconBinding(ItemStack _stack, ref string _value, string _bindingName)
+	{
+		string icon = _stack?.itemValue.ItemClass?.Properties.GetString("ItemTypeIcon") ?? "";
+		switch (_bindingName)
+		{
+			case "itemtypeicon":
+				_value = icon;
+				return true;
+			case "hasitemtypeicon":
+				_value = (icon != "").ToString();
+				return true;
+		}
+		return false;
+	}
+
 	/// <summary>Takes up to _count of the item out of the slots; returns how many it took.</summary>
 	public static int DecIn(ItemStack[] _slots, ItemValue _itemValue, int _count)
 	{

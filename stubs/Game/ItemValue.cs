@@ -1,4 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
 using System.IO;
 
 /// <summary>One item: its type (an index into ItemClass.list) and its own state: quality and use.</summary>
@@ -10,6 +11,8 @@ public class ItemValue
 	public ushort Quality;
 	public float UseTimes;
 	public ItemValue[] Modifications = new ItemValue[0];
+	/// <summary>Named values the item carries.</summary>
+	public Dictionary<string, object> Metadata = new Dictionary<string, object>();
 
 	public ItemValue()
 	{
@@ -26,10 +29,20 @@ public class ItemValue
 
 	public bool IsEmpty() => type == 0;
 
+	/// <summary>A modification (the item class is one).</summary>
+	public bool IsMod => ItemClass != null && ItemClass.IsMod;
+
+	public bool HasMetadata(string _key) => Metadata.ContainsKey(_key);
+
+	public object GetMetadata(string _key) => Metadata.TryGetValue(_key, out object value) ? value : null;
+
+	public void SetMetadata(string _key, object _value, TypedMetadataValue.TypeTag _typeTag) => Metadata[_key] = _value;
+
 	public ItemValue Clone()
 	{
 		var clone = (ItemValue)MemberwiseClone();
 		clone.Modifications = (ItemValue[])Modifications.Clone();
+		clone.Metadata = new Dictionary<string, object>(Metadata);
 		return clone;
 	}
 

@@ -6,6 +6,13 @@ public class QuestJournal
 {
 	public EntityPlayer OwnerPlayer;
 	public List<Quest> quests = new List<Quest>();
+	/// <summary>The faction points earned with each faction (trader) by its jobs, and the tier reached with it (1 until set).</summary>
+	public readonly Dictionary<byte, int> questFactionPoints = new Dictionary<byte, int>();
+	public readonly Dictionary<byte, int> factionTiers = new Dictionary<byte, int>();
+
+	public int GetQuestFactionPoints(byte _factionID) => questFactionPoints.TryGetValue(_factionID, out int points) ? points : 0;
+
+	public int GetCurrentFactionTier(byte _factionID, int _offset = 0, bool _allowExtraTierOverMax = false) => (factionTiers.TryGetValue(_factionID, out int tier) ? tier : 1) + _offset;
 
 	/// <summary>Adds the quest and starts it.</summary>
 	public void AddQuest(Quest _q, bool _notify = true)

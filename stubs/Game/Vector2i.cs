@@ -11,5 +11,7 @@ public struct Vector2i
 		y = _y;
 	}
 
+	public static Vector2i operator +(Vector2i a, Vector2i b) => new Vector2i(a.x + b.x, a.y + b.y);
+
 	public override string ToString() => x + ", " + y;
 }

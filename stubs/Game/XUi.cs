@@ -1,7 +1,10 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
 
-public class XUi
+/// <summary>A player's UI: its windows, loaded by XUiFromXml, and the models of what they show.</summary>
+public class XUi : MonoBehaviour
 {
 	public LocalPlayerUI playerUI;
 	public XUiM_Dialog Dialog = new XUiM_Dialog();
@@ -11,7 +14,20 @@ public class XUi
 	/// <summary>The vehicle whose window is open.</summary>
 	public EntityVehicle vehicle;
 
+	public float BackgroundGlobalOpacity = 1f;
+	public float ForegroundGlobalOpacity = 1f;
+
 	XUiM_PlayerInventory playerInventory;
+
+	public static bool IsGameRunning() => GameManager.Instance != null && GameManager.Instance.World != null;
+
+	/// <summary>Runs once the windows are loaded: the UI takes its opacities from the settings.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Init()
+	{
+		BackgroundGlobalOpacity = GamePrefs.GetFloat(EnumGamePrefs.OptionsUiBaseOpacity);
+		ForegroundGlobalOpacity = GamePrefs.GetFloat(EnumGamePrefs.OptionsUiHudOpacity);
+	}
 
 	public XUiM_PlayerInventory PlayerInventory => playerInventory ?? (playerInventory = new XUiM_PlayerInventory(playerUI.entityPlayer) { xui = this });
 

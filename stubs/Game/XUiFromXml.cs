@@ -6,7 +6,7 @@ using System.Xml.Linq;
 
 /// <summary>
 /// Loads a UI from its XML, as the host does: windows.xml holds the window layouts, xui.xml the
-/// window groups that name them. Each element becomes a view (XUiV_ + its element name) and a
+/// window groups that name them, then XUi.Init runs. Each element becomes a view (XUiV_ + its element name) and a
 /// controller (the class its controller attribute names, with or without XUiC_, else a plain
 /// XUiController); each group is registered with the window manager and its controllers' Init
 /// runs.
@@ -28,6 +28,7 @@ public static class XUiFromXml
 			_xui.playerUI.windowManager.Add((string)groupXml.Attribute("name"), group);
 			group.Controller.Init();
 		}
+		_xui.Init();
 	}
 
 	static XUiController Build(XElement _element, XUi _xui, XUiWindowGroup _group, XUiController _parent)

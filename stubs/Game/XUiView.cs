@@ -16,6 +16,7 @@ public class XUiView
 	public XUiController Controller;
 	public bool IsVisible = true;
 	public Vector2i Position;
+	public Vector2i Size;
 	/// <summary>The attributes as last set, from the XML or from a binding.</summary>
 	public readonly Dictionary<string, string> Attributes = new Dictionary<string, string>();
 	readonly Dictionary<string, string> bound = new Dictionary<string, string>();
@@ -43,6 +44,11 @@ public class XUiView
 		{
 			string[] parts = _value.Split(',');
 			Position = new Vector2i(int.Parse(parts[0].Trim()), int.Parse(parts[1].Trim()));
+		}
+		else if (_name == "size")
+		{
+			string[] parts = _value.Split(',');
+			Size = new Vector2i(int.Parse(parts[0].Trim()), int.Parse(parts[1].Trim()));
 		}
 	}
 

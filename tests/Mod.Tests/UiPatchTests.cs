@@ -216,4 +216,156 @@ public class UiPatchTests
 		Assert.Equal("xuiRepairMissingMats", GameManager.TooltipsShown.Single().text);
 		Assert.Equal("ZalroDexBikeRepairKit", xui.CollectedItemList.items.Single().itemValue.ItemClass.Name);
 	}
+
+	static ItemStack BonusItem(params string[] _keys)
+	{
+		var stack = new ItemStack(new ItemValue(TestWorld.Item("meleeWpnBladeT1HuntingKnife").Id), 1);
+		foreach (string key in _keys)
+		{
+			stack.itemValue.SetMetadata(key, key == "bonus" ? "bleed" : (object)1, TypedMetadataValue.TypeTag.String);
+		}
+		return stack;
+	}
+
+	[Fact]
+	public void PurgeScenario_HidesRestockAndShowsBonusIcons()
+	{
+		var full = BonusItem("bonus", "level", "type", "active");
+		var partial = BonusItem("bonus", "level", "type");
+		var trader = new XUiC_TraderWindow();
+		var entry = new XUiC_TraderItemEntry { item = full };
+		var turnIn = new XUiC_QuestTurnInEntry { Item = full };
+		Assert.Equal("True", Binding(trader, "showrestock"));
+		Assert.Equal("False", Binding(entry, "hasitemtypeicon"));
+
+		RebirthVariables.customScenario = "purge";
+		try
+		{
+			Assert.Equal("false", Binding(trader, "showrestock"));
+			Assert.Equal(("bleed", "true"), (Binding(entry, "itemtypeicon"), Binding(entry, "hasitemtypeicon")));
+			Assert.Equal(("bleed", "true", ""), (Binding(turnIn, "itemtypeicon"), Binding(turnIn, "hasitemtypeicon"), Binding(turnIn, "durabilityvalue")));
+			entry.item = turnIn.Item = partial;
+			Assert.Equal(("", "False"), (Binding(entry, "itemtypeicon"), Binding(entry, "hasitemtypeicon")));
+			Assert.Equal(("", "False"), (Binding(turnIn, "itemtypeicon"), Binding(turnIn, "hasitemtypeicon")));
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+		}
+	}
+
+	[Fact]
+	public void HiddenSurprise_QuestRewardsShowEmpty()
+	{
+		var rewards = new XUiC_QuestRewardsWindow { currentQuest = new Quest("quest_tier1Fetch") };
+		Assert.Equal(("False", "True"), (Binding(rewards, "showempty"), Binding(rewards, "showquest")));
+		RebirthVariables.customInfested = "hidesurprise";
+		Assert.Equal(("true", "false", "x"), (Binding(rewards, "showempty"), Binding(rewards, "showquest"), Binding(rewards, "other", "x")));
+		RebirthVariables.customInfested = "default";
+	}
+
+	[Fact]
+	public void QuestTier_ShowsPointsAndTheCostOfTheTier()
+	{
+		XUi xui = Xui(out EntityPlayerLocal player);
+		Localization.texts["xuiQuestTierDescription"] = "Tier {0}: {1}/{2}";
+		var group = new XUiC_QuestWindowGroup { xui = xui };
+		Assert.Equal("Tier I: 0/10", Binding(group, "queststier"));
+		player.QuestJournal.factionTiers[1] = 3;
+		player.QuestJournal.questFactionPoints[1] = 42;
+		Assert.Equal("Tier III: 42/60", Binding(group, "queststier"));
+	}
+
+	[Fact]
+	public void SpawnSelection_EnteringTheGameSpawnsWithoutConfirming()
+	{
+		Xui(out EntityPlayerLocal player);
+		LocalPlayerUI ui = player.PlayerUI;
+		var window = new XUiC_SpawnSelectionWindow();
+		window.Open(ui, false, true);
+		Assert.False(window.enteringGame);
+		Assert.True(GameManager.Instance.canSpawnPlayer);
+
+		GameManager.Instance.canSpawnPlayer = false;
+		ConnectionManager.Instance.isServer = false;
+		window.Open(ui, false, true);
+		Assert.True(GameManager.Instance.spawnRequested);
+		Assert.False(GameManager.Instance.canSpawnPlayer);
+		ConnectionManager.Instance.isServer = true;
+
+		RebirthVariables.customSkipSpawnConfirmation = true;
+		window.Open(ui, false, true);
+		Assert.True(window.enteringGame);
+		RebirthVariables.customSkipSpawnConfirmation = false;
+		Assert.True(ui.windowManager.IsWindowOpen(XUiC_SpawnSelectionWindow.ID));
+	}
+
+	[Fact]
+	public void XuiInit_OverrideForcesTheBaseOpacity()
+	{
+		GamePrefs.Set(EnumGamePrefs.OptionsUiBaseOpacity, 0.5f);
+		GamePrefs.Set(EnumGamePrefs.OptionsUiHudOpacity, 0.7f);
+		XUi xui = Xui(out _);
+		xui.Init();
+		Assert.Equal(0.5f, xui.BackgroundGlobalOpacity);
+
+		RebirthVariables.customOverrideOpacity = true;
+		xui.Init();
+		RebirthVariables.customOverrideOpacity = false;
+		Assert.Equal(0.99f, GamePrefs.GetFloat(EnumGamePrefs.OptionsUiBaseOpacity));
+		Assert.Equal((0.99f, 0.7f), (xui.BackgroundGlobalOpacity, xui.ForegroundGlobalOpacity));
+	}
+
+	[Fact]
+	public void EquipmentStack_PurgeShowsTheBonusIcon()
+	{
+		XUi xui = TestUI.Load(out _);
+		var slot = TestUI.Window(xui, "character").GetChildByType<XUiC_EquipmentStack>();
+		var icon = (XUiV_Sprite)slot.GetChildById("bonusTypeIcon").ViewComponent;
+		slot.itemStack = BonusItem("bonus", "level", "type", "active");
+		slot.itemStack.count = 2;
+		slot.Update(0.1f);
+		Assert.Equal(("2", ""), (TestUI.Text(slot, "stackValue"), icon.SpriteName));
+
+		RebirthVariables.customScenario = "purge";
+		slot.Update(0.1f);
+		Assert.Equal(("", "ui_game_symbol_bleed"), (TestUI.Text(slot, "stackValue"), icon.SpriteName));
+		slot.itemStack = BonusItem("bonus");
+		slot.Update(0.1f);
+		Assert.Equal("", icon.SpriteName);
+		icon.SpriteName = "modIcon";
+		slot.itemStack = new ItemStack(new ItemValue(TestWorld.Item("modGunScopeSmall").Id), 1);
+		slot.itemStack.itemValue.ItemClass.IsMod = true;
+		slot.Update(0.1f);
+		Assert.Equal("modIcon", icon.SpriteName);
+		RebirthVariables.customScenario = "none";
+	}
+
+	[Fact]
+	public void MapWaypointIcons_ChooserBesideThePopupAndPromptBesideTheIcon()
+	{
+		XUi xui = TestUI.Load(out _);
+		XUiV_Window setWaypoint = xui.GetWindow("mapAreaSetWaypoint");
+		XUiV_Window chooser = xui.GetWindow("mapAreaChooseWaypoint");
+		XUiV_Window prompt = xui.GetWindow("mapAreaEnterWaypointName");
+		var popup = setWaypoint.Controller.GetChildByType<XUiC_MapPopupList>();
+
+		popup.onPressEntry2(popup, 0);
+		Assert.False(chooser.IsVisible);
+		popup.onPressEntry2(popup.GetChildByType<XUiC_MapPopupEntry>(), 0);
+		Assert.True(chooser.IsVisible);
+		Assert.Equal(new Vector2i(499, 160), chooser.Position);
+
+		setWaypoint.Position = new Vector2i(300, 20);
+		XUiC_MapSubPopupEntry[] icons = chooser.Controller.GetChildrenByType<XUiC_MapSubPopupEntry>();
+		icons[7].ViewComponent.IsVisible = false;
+		popup.onPressEntry2(popup.GetChildByType<XUiC_MapPopupEntry>(), 0);
+		Assert.Equal(new Vector2i(499, 130), chooser.Position);
+		Assert.True(icons[7].ViewComponent.IsVisible);
+		Assert.Equal(new Vector2i(40, -60), icons[7].ViewComponent.Position);
+
+		icons[7].onPressed(icons[7], 0);
+		Assert.True(prompt.IsVisible);
+		Assert.Equal(new Vector2i(499 + 80, 130 - 60), prompt.Position);
+	}
 }

@@ -85,4 +85,35 @@ public class XUiControllerTests
 		menu.GetChildById("btnRebirthDiscord").Pressed(0);
 		Assert.Equal("https://community.example/discord", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
 	}
+
+	[Fact]
+	public void VehicleHud_ShowsTheCruiseModeWhileDriving()
+	{
+		Localization.texts["ttCruiseNormal"] = "Cruise";
+		Localization.texts["ttCruiseFast"] = "Cruise fast";
+		EntityClass.list.Add(9301, new EntityClass { entityClassName = "vehicle4x4Truck" });
+		EntityClass.list.Add(9302, new EntityClass { entityClassName = "vehicleBicycle" });
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		xui.playerUI.windowManager.Open("vehicleHUD", false);
+		XUiController hud = TestUI.Window(xui, "vehicleHUD");
+		var label = (XUiV_Label)hud.GetChildById("autoRun").ViewComponent;
+		(string, string, Vector2i) Shown()
+		{
+			hud.Update(0.1f);
+			return (label.Text, label.Attributes["color"], label.Position);
+		}
+
+		RebirthVariables.autoRun = 1f;
+		Assert.Equal(("", "242, 236, 167, 128", new Vector2i(0, -10000)), Shown());
+		player.AttachedToEntity = new EntityVehicle { entityClass = 9301 };
+		Assert.Equal(("Cruise", "242, 236, 167, 128", new Vector2i(0, 50)), Shown());
+		Settings.MinimapSettings.Enabled = true;
+		RebirthVariables.autoRun = 2f;
+		Assert.Equal(("Cruise fast", "86, 145, 78, 128", new Vector2i(0, 300)), Shown());
+		player.AttachedToEntity = new EntityVehicle { entityClass = 9302 };
+		Assert.Equal(new Vector2i(0, 250), Shown().Item3);
+		RebirthVariables.autoRun = 0f;
+		Settings.MinimapSettings.Enabled = false;
+		Assert.Equal(("", "242, 236, 167, 128", new Vector2i(0, -10000)), Shown());
+	}
 }

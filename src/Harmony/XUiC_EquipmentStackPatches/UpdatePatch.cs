@@ -1,8 +1,6 @@
-using LogLibrary;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 
 namespace Harmony.XUiC_EquipmentStackPatches

@@ -1,6 +1,5 @@
 using HarmonyLib;
 using UnityEngine;
-using XMLData.Item;
 namespace Harmony.XUiC_TraderItemEntryPatches
 {
 

@@ -1,10 +1,7 @@
-using AwesomeTechnologies.VegetationStudio.Types;
-using LogLibrary;
 using System;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 
 namespace Harmony.XUiPatches

@@ -1,13 +1,38 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Object
 	{
+		static readonly List<WeakReference<Object>> live = new List<WeakReference<Object>>();
+
 		public string name;
+
+		public Object()
+		{
+			live.Add(new WeakReference<Object>(this));
+		}
 
 		public static void Destroy(Object obj)
 		{
+			live.RemoveAll(r => !r.TryGetTarget(out Object o) || o == obj);
+		}
+
+		/// <summary>Every live object of the type (not destroyed, still referenced).</summary>
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			live.RemoveAll(r => !r.TryGetTarget(out _));
+			var found = new List<T>();
+			foreach (WeakReference<Object> reference in live)
+			{
+				if (reference.TryGetTarget(out Object o) && o is T match)
+				{
+					found.Add(match);
+				}
+			}
+			return found.ToArray();
 		}
 
 		public static void DontDestroyOnLoad(Object target)

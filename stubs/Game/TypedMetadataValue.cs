@@ -1,0 +1,12 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+public class TypedMetadataValue
+{
+	public enum TypeTag
+	{
+		None,
+		Integer,
+		Float,
+		String
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>A picture from the UI's atlas, named by SpriteName.</summary>
+public class XUiV_Sprite : XUiView
+{
+	public string SpriteName = "";
+	public bool isDirty;
+
+	public override void SetAttribute(string _name, string _value)
+	{
+		base.SetAttribute(_name, _value);
+		if (_name == "sprite")
+		{
+			SpriteName = _value;
+		}
+	}
+}
