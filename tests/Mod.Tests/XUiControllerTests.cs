@@ -13,6 +13,9 @@ public class XUiControllerTests
 		GUIWindowManager windows = xui.playerUI.windowManager;
 		var window = (XUiC_PermadeathRebirth)TestUI.Window(xui, "PermadeathRebirth");
 
+		// The tips are drawn from a generator of this test's own, so other tests' draws stay as they were.
+		System.Random shared = UnityEngine.Random.generator;
+		UnityEngine.Random.generator = new System.Random(5);
 		var seen = new HashSet<string>();
 		for (int i = 0; i < 20; i++)
 		{
@@ -20,6 +23,7 @@ public class XUiControllerTests
 			seen.Add(TestUI.Text(window, "descriptionText"));
 			windows.Close("PermadeathRebirth");
 		}
+		UnityEngine.Random.generator = shared;
 		Assert.Equal(new HashSet<string> { "Tip one", "Tip two" }, seen);
 
 		windows.Open("PermadeathRebirth", true);
