@@ -31,5 +31,20 @@ public static class TestUI
 		return ((XUiWindowGroup)_xui.playerUI.windowManager.GetWindow(_group)).Controller.Children[0];
 	}
 
+	/// <summary>Runs the action with a generator of its own behind UnityEngine.Random, so other tests' draws stay as they were.</summary>
+	public static void OwnRandom(Action _action)
+	{
+		System.Random shared = UnityEngine.Random.generator;
+		UnityEngine.Random.generator = new System.Random(5);
+		try
+		{
+			_action();
+		}
+		finally
+		{
+			UnityEngine.Random.generator = shared;
+		}
+	}
+
 	public static string Text(XUiController _window, string _id) => ((XUiV_Label)_window.GetChildById(_id).ViewComponent).Text;
 }

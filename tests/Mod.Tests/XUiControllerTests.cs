@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,17 +15,16 @@ public class XUiControllerTests
 		GUIWindowManager windows = xui.playerUI.windowManager;
 		var window = (XUiC_PermadeathRebirth)TestUI.Window(xui, "PermadeathRebirth");
 
-		// The tips are drawn from a generator of this test's own, so other tests' draws stay as they were.
-		System.Random shared = UnityEngine.Random.generator;
-		UnityEngine.Random.generator = new System.Random(5);
 		var seen = new HashSet<string>();
-		for (int i = 0; i < 20; i++)
+		TestUI.OwnRandom(() =>
 		{
-			windows.Open("PermadeathRebirth", true);
-			seen.Add(TestUI.Text(window, "descriptionText"));
-			windows.Close("PermadeathRebirth");
-		}
-		UnityEngine.Random.generator = shared;
+			for (int i = 0; i < 20; i++)
+			{
+				windows.Open("PermadeathRebirth", true);
+				seen.Add(TestUI.Text(window, "descriptionText"));
+				windows.Close("PermadeathRebirth");
+			}
+		});
 		Assert.Equal(new HashSet<string> { "Tip one", "Tip two" }, seen);
 
 		windows.Open("PermadeathRebirth", true);
@@ -119,5 +120,58 @@ public class XUiControllerTests
 		RebirthVariables.autoRun = 0f;
 		Settings.MinimapSettings.Enabled = false;
 		Assert.Equal(("", "242, 236, 167, 128", new Vector2i(0, -10000)), Shown());
+	}
+
+	static void WriteBackgrounds(string _modsDir, string _prefix)
+	{
+		string dir = Path.Combine(_modsDir, "zzz_REBIRTH__Utils", "Resources", "Backgrounds");
+		Directory.CreateDirectory(dir);
+		for (int i = 0; i < 81; i++)
+		{
+			File.WriteAllText(Path.Combine(dir, "Menu" + i.ToString("00") + ".jpg"), _prefix + i);
+		}
+	}
+
+	[Fact]
+	public void MainMenuBackground_ShowsEachPictureOnceAndChangesEvery20Seconds()
+	{
+		string root = Path.Combine(Path.GetTempPath(), "MenuBackgrounds" + System.Guid.NewGuid().ToString("N"));
+		(string userDir, string dataPath, float time) = (GameIO.UserGameDataDir, Application.dataPath, Time.time);
+		GameIO.UserGameDataDir = Path.Combine(root, "User");
+		Application.dataPath = Path.Combine(root, "Game", "Game_Data");
+		WriteBackgrounds(Path.Combine(GameIO.UserGameDataDir, "Mods"), "user");
+		XUi xui = TestUI.Load(out _);
+		XUiController window = TestUI.Window(xui, "menuBackground");
+		var background = (XUiV_Texture)window.GetChildById("menuBG").ViewComponent;
+		string Shown() => System.Text.Encoding.UTF8.GetString(background.Texture.encodedImage);
+		try
+		{
+			TestUI.OwnRandom(() =>
+			{
+				RebirthVariables.menuBackgroundCheck = Time.time;
+				xui.playerUI.windowManager.Open("menuBackground", true);
+				var shown = new List<string> { Shown() };
+				window.Update(0.1f);
+				Assert.Equal(shown[0], Shown());
+				for (int i = 1; i < 81; i++)
+				{
+					Time.time += 21f;
+					window.Update(0.1f);
+					shown.Add(Shown());
+				}
+				Assert.Equal(81, shown.Distinct().Count());
+				Assert.All(shown, s => Assert.StartsWith("user", s));
+
+				WriteBackgrounds(Path.Combine(root, "Game", "Mods"), "install");
+				Time.time += 21f;
+				window.Update(0.1f);
+				Assert.StartsWith("install", Shown());
+			});
+		}
+		finally
+		{
+			(GameIO.UserGameDataDir, Application.dataPath, Time.time) = (userDir, dataPath, time);
+			Directory.Delete(root, true);
+		}
 	}
 }

@@ -3,8 +3,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public enum RuntimePlatform
+	{
+		OSXPlayer,
+		WindowsPlayer,
+		LinuxPlayer
+	}
+
+	/// <summary>The running game: its platform and its data folder (the host, or a test, sets them).</summary>
 	public static class Application
 	{
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Game", "Game_Data");
+
 		/// <summary>Every URL the game was asked to open, in order.</summary>
 		public static readonly List<string> OpenedURLs = new List<string>();
 
