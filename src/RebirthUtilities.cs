@@ -740,4 +740,167 @@ public partial class RebirthUtilities
     {
         return RebirthVariables.bodyTags[UnityEngine.Random.Range(0, RebirthVariables.bodyTags.Count)];
     }
+
+    /// <summary>
+    /// Whether an attack trigger (MinEventActionCheckAttackTrigger) may still give its buffs to
+    /// the target: only to one that is there and alive.
+    /// </summary>
+    public static bool CanAttackExecute(EntityAlive target)
+    {
+        return target != null && !target.IsDead();
+    }
+
+    /// <summary>
+    /// Takes the entity out of the world. The server removes it; a client asks the server
+    /// (NetPackageDespawnEntityRebirth), which then removes it for everyone.
+    /// </summary>
+    public static void DespawnEntity(EntityAlive entity)
+    {
+        if (entity == null)
+        {
+            return;
+        }
+        if (!SingletonMonoBehaviour<ConnectionManager>.Instance.IsServer)
+        {
+            SingletonMonoBehaviour<ConnectionManager>.Instance.SendToServer(NetPackageManager.GetPackage<NetPackageDespawnEntityRebirth>().Setup(entity.entityId));
+            return;
+        }
+        // Despawned for good: it must not come back as a respawning hire.
+        entity.bWillRespawn = false;
+        GameManager.Instance.World.RemoveEntity(entity.entityId, EnumRemoveEntityReason.Despawned);
+    }
+
+    /// <summary>The id of the faction of that name (npcs.xml); 0, the entity's own faction, for an unknown name.</summary>
+    public static int GetFactionID(string factionName)
+    {
+        Faction faction = FactionManager.Instance.GetFactionByName(factionName);
+        return faction == null ? 0 : faction.ID;
+    }
+
+    /// <summary>
+    /// The increase a DNA injection gives a genetic: it shrinks with the level the genetic has
+    /// reached, the whole part of its progress. From level 0 or 1 the full increase, from level 4
+    /// a quarter of it.
+    /// </summary>
+    public static float GetModifiedIncrease(float prevUnit, float increase)
+    {
+        return increase / Math.Max(1, (int)prevUnit);
+    }
+
+    /// <summary>
+    /// Caps a genetic's progress at its maximum level (RebirthVariables.localGenetics). As in
+    /// ProcessGeneticsLBD the whole part is compared, so 10.7 against 10 becomes 10 and 9.9 stays.
+    /// </summary>
+    public static void GetMaxGeneticsProgression(ref float currUnit, string genetic)
+    {
+        int maxLevel = RebirthVariables.localGenetics[genetic];
+        if ((int)currUnit > maxLevel)
+        {
+            currUnit = maxLevel;
+        }
+    }
+
+    /// <summary>
+    /// Spawns a particle effect, with its sound, for everyone to see. It shows at the event's
+    /// position, or, when impactPosition names a part of the entity's model (a bone such as
+    /// "Head"), at that part. Without a particle name nothing shows.
+    /// </summary>
+    public static void InstantiateParticleEffect(string particleName, string impactPosition, string soundName, EntityAlive entity, Vector3 position)
+    {
+        if (string.IsNullOrEmpty(particleName))
+        {
+            return;
+        }
+        if (!ParticleEffect.IsAvailable(particleName))
+        {
+            ParticleEffect.LoadAsset(particleName);
+        }
+        if (!string.IsNullOrEmpty(impactPosition) && entity != null && entity.transform != null)
+        {
+            Transform part = GameUtils.FindDeepChild(entity.transform, impactPosition);
+            if (part != null)
+            {
+                position = part.position;
+            }
+        }
+        GameManager.Instance.SpawnParticleEffectServer(new ParticleEffect(particleName, position, Quaternion.identity, 1f, Color.white, soundName, null), entity == null ? -1 : entity.entityId);
+    }
+
+    /// <summary>Writes the entity's stats to the log: who it is, its health, its buffs and its cvars.</summary>
+    public static void LogStats(EntityAlive entity)
+    {
+        Log.Out("RebirthUtilities-LogStats " + entity.EntityName + " (" + entity.entityId + ", " + EntityClass.GetEntityClassName(entity.entityClass) + ") health: " + entity.Health);
+        foreach (BuffValue buff in entity.Buffs.ActiveBuffs)
+        {
+            Log.Out("RebirthUtilities-LogStats buff: " + buff.BuffName);
+        }
+        foreach (KeyValuePair<string, float> cvar in entity.Buffs.CVars)
+        {
+            Log.Out("RebirthUtilities-LogStats cvar " + cvar.Key + ": " + cvar.Value);
+        }
+    }
+
+    /// <summary>
+    /// Spawns spawnCount entities around the entity entityId (a player, an NPC, a quest's owner).
+    /// spawnEntityClass is one entity class or a comma list: each entity draws one of the names
+    /// at random, so a name listed twice comes twice as often. Each stands spawnPos blocks from
+    /// the entity ("0": on its spot), in the direction spawnAngle (degrees; -1: a random one for
+    /// each). A scale other than 1 sizes them ($StartScale), a spawnFaction of 0 or more is their
+    /// $faction, spawnIsBoss 1 flags them as bosses ($varZalroDexBoss), aliveDays is how long they
+    /// stay ($MaxDaysAlive), spawnLootOverride is their loot on death and spawnCustomParamStringKey
+    /// a buff they get. A missing entity or an unknown class spawns nothing.
+    /// </summary>
+    public static void SpawnEntity(int entityId, string spawnEntityClass, int minSpawnDist, string spawnParam1, string spawnParam2, string spawnPos, string entityGroup, string entityIDType, string spawnHitMask, float scale, int spawnAngle, bool giveExp, bool attackPlayer, bool blankOut, int masterEntityID, int spawnFaction, string customParamKeyTypeValue, int aliveDays,
+        int minSpawnCount = 0, int deludeChance = 40, int spawnCount = 1, int maxSpawnDist = 1, int spawnIsBoss = -1, int spawnIsBossPanic = -1, string spawnCustomParams = "", string spawnLootOverride = "", int spawnCustomParamValInt = 1, string spawnCustomParamStringVal = "", string spawnCustomParamStringKey = "", bool spawnParam3 = false, bool spawnParam4 = false)
+    {
+        World world = GameManager.Instance.World;
+        Entity origin = world.GetEntity(entityId);
+        if (origin == null || string.IsNullOrEmpty(spawnEntityClass))
+        {
+            return;
+        }
+        string[] classNames = spawnEntityClass.Split(',');
+        float distance = string.IsNullOrEmpty(spawnPos) ? 0f : StringParsers.ParseFloat(spawnPos);
+        for (int i = 0; i < spawnCount; i++)
+        {
+            int classID = EntityClass.FromString(classNames[world.GetGameRandom().RandomRange(classNames.Length)].Trim());
+            if (classID == -1)
+            {
+                continue;
+            }
+            float angle = (spawnAngle == -1 ? world.GetGameRandom().RandomRange(0f, 360f) : spawnAngle) * Mathf.Deg2Rad;
+            Vector3 position = origin.position + new Vector3(Mathf.Sin(angle), 0f, Mathf.Cos(angle)) * distance;
+            EntityAlive entity = EntityFactory.CreateEntity(classID, position) as EntityAlive;
+            if (entity == null)
+            {
+                continue;
+            }
+            world.SpawnEntityInWorld(entity);
+            if (scale != 1f)
+            {
+                entity.SetScale(scale);
+                entity.Buffs.SetCustomVar("$StartScale", scale);
+            }
+            if (spawnFaction >= 0)
+            {
+                entity.Buffs.SetCustomVar("$faction", spawnFaction);
+            }
+            if (spawnIsBoss == 1)
+            {
+                entity.Buffs.SetCustomVar("$varZalroDexBoss", 1f);
+            }
+            if (aliveDays > 0)
+            {
+                entity.Buffs.SetCustomVar("$MaxDaysAlive", aliveDays);
+            }
+            if (!string.IsNullOrEmpty(spawnLootOverride))
+            {
+                entity.lootListOnDeath = spawnLootOverride;
+            }
+            if (!string.IsNullOrEmpty(spawnCustomParamStringKey))
+            {
+                entity.Buffs.AddBuff(spawnCustomParamStringKey, masterEntityID);
+            }
+        }
+    }
 }

@@ -5,6 +5,7 @@ public class BuffClass
 {
 	public string Name;
 	public bool Hidden;
+	public float InitialDurationMax;
 
 	public BuffClass(string _name)
 	{

@@ -5,6 +5,9 @@ public class Entity : MonoBehaviour
 {
 	public int entityId;
 	public int entityClass;
+	/// <summary>Whether this machine only mirrors the entity that another one simulates.</summary>
+	public bool isEntityRemote;
+	public GameRandom rand = new GameRandom();
 	public World world;
 	public Vector3 position;
 	/// <summary>The vehicle (or other entity) this one rides on.</summary>

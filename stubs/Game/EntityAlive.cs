@@ -10,6 +10,8 @@ public class EntityAlive : Entity
 	public MinEventParams MinEventContext = new MinEventParams();
 	public ChallengeJournal challengeJournal = new ChallengeJournal();
 	public EntityAlive attackTarget;
+	public EntityAlive revengeEntity;
+	public byte factionId;
 	public bool bDead;
 	public bool Jumping;
 	public bool Climbing;
@@ -50,6 +52,11 @@ public class EntityAlive : Entity
 	public int walkType;
 
 	public virtual int GetWalkType() => walkType;
+
+	public void SetRevengeTarget(EntityAlive _other)
+	{
+		revengeEntity = _other;
+	}
 
 	public bool CanSee(EntityAlive _other) => seen.Contains(_other);
 

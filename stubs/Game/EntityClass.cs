@@ -12,5 +12,18 @@ public class EntityClass
 	public DynamicProperties Properties = new DynamicProperties();
 	public float SizeScale = 1f;
 
+	/// <summary>The id of the declared class of that name; -1 when none is declared.</summary>
+	public static int FromString(string _entityClassName)
+	{
+		foreach (System.Collections.Generic.KeyValuePair<int, EntityClass> pair in list.Dict)
+		{
+			if (pair.Value.entityClassName == _entityClassName)
+			{
+				return pair.Key;
+			}
+		}
+		return -1;
+	}
+
 	public static string GetEntityClassName(int _entityClass) => list.TryGetValue(_entityClass, out EntityClass ec) ? ec.entityClassName : "";
 }

@@ -45,6 +45,11 @@ public class GameManager : MonoBehaviour
 	/// <summary>The particle effects standing on blocks, by block position.</summary>
 	public readonly Dictionary<Vector3i, ParticleEffect> blockParticleEffects = new Dictionary<Vector3i, ParticleEffect>();
 
+	/// <summary>Every particle effect spawned for all to see, with the entity that caused it.</summary>
+	public readonly List<(ParticleEffect effect, int entityId)> ParticleEffectsSpawned = new List<(ParticleEffect, int)>();
+
+	public void SpawnParticleEffectServer(ParticleEffect _pe, int _entityId) => ParticleEffectsSpawned.Add((_pe, _entityId));
+
 	public void SpawnBlockParticleEffect(Vector3i _blockPos, ParticleEffect _pe) => blockParticleEffects[_blockPos] = _pe;
 
 	public bool HasBlockParticleEffect(Vector3i _blockPos) => blockParticleEffects.ContainsKey(_blockPos);

@@ -3,4 +3,6 @@
 /// <summary>One action (primary, secondary) of an item class.</summary>
 public class ItemAction
 {
+	/// <summary>Whether the action is under way (an attack swinging, a shot firing).</summary>
+	public virtual bool IsActionRunning(ItemActionData _actionData) => _actionData != null && _actionData.running;
 }

@@ -10,6 +10,8 @@ public class ItemClass
 	public string Name;
 	public int Id;
 	public DynamicProperties Properties = new DynamicProperties();
+	/// <summary>The item's actions: 0 primary, 1 secondary (null where it has none).</summary>
+	public ItemAction[] Actions = new ItemAction[3];
 	/// <summary>Items with quality (tools, weapons, armour) come one to a stack.</summary>
 	public bool HasQuality;
 

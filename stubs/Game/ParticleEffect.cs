@@ -12,6 +12,8 @@ public class ParticleEffect
 	public Quaternion rot;
 	public float lightValue;
 	public Color color;
+	public string soundName;
+	public Transform parentTransform;
 
 	public ParticleEffect(string _name, Vector3 _pos, Quaternion _rot, float _lightValue, Color _color)
 	{
@@ -20,6 +22,12 @@ public class ParticleEffect
 		rot = _rot;
 		lightValue = _lightValue;
 		color = _color;
+	}
+
+	public ParticleEffect(string _name, Vector3 _pos, Quaternion _rot, float _lightValue, Color _color, string _soundName, Transform _parentTransform) : this(_name, _pos, _rot, _lightValue, _color)
+	{
+		soundName = _soundName;
+		parentTransform = _parentTransform;
 	}
 
 	public static bool IsAvailable(string _name) => loaded.Contains(_name);

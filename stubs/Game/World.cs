@@ -76,6 +76,14 @@ public class World : WorldBase
 		}
 	}
 
+	public Entity RemoveEntity(int _entityId, EnumRemoveEntityReason _reason)
+	{
+		Entity entity = GetEntity(_entityId);
+		Entities.Remove(_entityId);
+		Players.Remove(_entityId);
+		return entity;
+	}
+
 	public Entity GetEntity(int _entityId) => Entities.dict.TryGetValue(_entityId, out Entity entity) ? entity : null;
 
 	public EntityPlayerLocal GetPrimaryPlayer()

@@ -219,4 +219,226 @@ public class MinEventActionTests
 			RebirthVariables.DayLightLength = dayLength;
 		}
 	}
+
+	[Fact]
+	public void DespawnEntity_RemovesTurretsAndAsksTheServerForOthers()
+	{
+		World world = TestWorld.Start();
+		var turret = world.Spawn<EntityTurret>(30);
+		var npc = world.Spawn<EntityNPC>(31);
+		var npc2 = world.Spawn<EntityNPC>(32);
+
+		Fire(new MinEventActionDespawnEntity(), On(turret), "target", "self");
+		Assert.Null(world.GetEntity(30));
+		Assert.Equal(2f, turret.Buffs.GetCustomVar("$FR_Turret_Temp"));
+
+		Fire(new MinEventActionDespawnEntity(), On(npc), "target", "self");
+		Assert.Null(world.GetEntity(31));
+		Assert.Empty(ConnectionManager.Instance.Sent);
+
+		// A client asks the server, which removes it.
+		ConnectionManager.Instance.isServer = false;
+		Fire(new MinEventActionDespawnEntity(), On(npc2), "target", "self");
+		Assert.IsType<NetPackageDespawnEntityRebirth>(Assert.Single(ConnectionManager.Instance.Sent).package);
+		Assert.Null(world.GetEntity(32));
+	}
+
+	[Fact]
+	public void FactionChange_SetsEachTargetsFactionAndDropsItsTargets()
+	{
+		var world = new World();
+		FactionManager.Instance = new FactionManager();
+		FactionManager.Instance.Factions.Add(new Faction { ID = 3, Name = "bandits" });
+		var self = Spawn<EntityNPC>(world, 1, Vector3.zero);
+		var near = Spawn<EntityNPC>(world, 2, new Vector3(2f, 0f, 0f));
+		var enemy = Spawn<EntityZombie>(world, 3, new Vector3(50f, 0f, 0f));
+		self.attackTarget = enemy;
+		near.SetRevengeTarget(enemy);
+
+		Fire(new MinEventActionFactionChangeSDX(), On(self), "target", "selfAOE", "range", "4", "value", "bandits");
+		Assert.Equal(new[] { 3f, 3f }, new[] { self.Buffs.GetCustomVar("$faction"), near.Buffs.GetCustomVar("$faction") });
+		Assert.False(enemy.Buffs.HasCustomVar("$faction"));
+		Assert.Null(self.attackTarget);
+		Assert.Null(near.revengeEntity);
+
+		Fire(new MinEventActionFactionChangeSDX(), On(self), "target", "self", "value", "original");
+		Assert.Equal(0f, self.Buffs.GetCustomVar("$faction"));
+		// An unknown faction leaves the entity in its own.
+		Fire(new MinEventActionFactionChangeSDX(), On(near), "target", "self", "value", "nobody");
+		Assert.Equal(0f, near.Buffs.GetCustomVar("$faction"));
+	}
+
+	[Fact]
+	public void InitiateClasses_SpawnsTheStartAndSetsEveryClassToLevelOne()
+	{
+		World world = TestWorld.Start();
+		EntityClass.list.Add(601, new EntityClass { entityClassName = "zombieBoe", classname = typeof(EntityZombie) });
+		var player = world.Spawn<EntityPlayerLocal>(7);
+		foreach (string name in RebirthVariables.localClasses.Keys)
+		{
+			player.Progression.SetLevel("zalrodexatt" + name.ToLower(), 0);
+		}
+		foreach (string expertise in RebirthVariables.localExpertiseLevelWithClass.Values)
+		{
+			player.Progression.SetLevel("ZalroDexPerk" + expertise, 0);
+		}
+		player.Progression.SetLevel("ZalroDexPerkChoiceIsMine", 0);
+		player.Progression.SetLevel("zalrodexattachievements", 0);
+		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
+		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
+		string biomeSpawn = RebirthVariables.customBiomeSpawn;
+		try
+		{
+			// The purge scenario skips it all.
+			RebirthVariables.customScenario = "purge";
+			Fire(new MinEventActionInitiateClassesRebirth(), On(player), "target", "self");
+			Assert.Equal(0, player.Progression.GetProgressionValue("zalrodexatthunter").Level);
+
+			RebirthVariables.customScenario = "none";
+			RebirthVariables.customBiomeSpawn = "random";
+			Fire(new MinEventActionInitiateClassesRebirth(), On(player), "target", "self");
+			foreach (string name in RebirthVariables.localClasses.Keys)
+			{
+				Assert.Equal(1, player.Progression.GetProgressionValue("zalrodexatt" + name.ToLower()).Level);
+				Assert.Equal(1f, player.Buffs.GetCustomVar("$varZalroDex" + name + "PercUnit"));
+			}
+			Assert.Equal(1, player.Progression.GetProgressionValue("ZalroDexPerkChoiceIsMine").Level);
+			// Of the start's spawns only zombieBoe is a declared class: two of them, 30 blocks away.
+			var spawned = world.Entities.list.FindAll(e => e is EntityZombie);
+			Assert.Equal(2, spawned.Count);
+			Assert.All(spawned, zombie => Assert.Equal(30f, Vector3.Distance(zombie.position, player.position), 3));
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+			RebirthVariables.customBiomeSpawn = biomeSpawn;
+			Restore(RebirthVariables.localVariables, variables);
+			Restore(RebirthVariables.localConstants, constants);
+			EntityClass.list.Remove(601);
+		}
+	}
+
+	static void Restore(System.Collections.Generic.Dictionary<string, float> table, System.Collections.Generic.Dictionary<string, float> saved)
+	{
+		table.Clear();
+		foreach (var pair in saved)
+		{
+			table[pair.Key] = pair.Value;
+		}
+	}
+
+	[Fact]
+	public void InjectDNA_RaisesTheGeneticUpToItsMaximum()
+	{
+		TestWorld.Start();
+		var player = new EntityPlayerLocal { entityId = 7 };
+		player.Progression.SetLevel("attfortitude", 1);
+		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
+		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
+		string multiplier = RebirthVariables.customGeneticsXPMultiplier;
+		try
+		{
+			RebirthVariables.customGeneticsXPMultiplier = "150";
+			RebirthVariables.localConstants["$varZalroDexStrengthUnitPercIncrease_Cst"] = 2f;
+			RebirthVariables.localConstants["$varZalroDexDexterityUnitPercIncrease_Cst"] = 20f;
+			RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"] = 4.5f;
+			RebirthVariables.localVariables["$varZalroDexDexterityPercUnit"] = 10f;
+
+			// From level 4 an injection gives a quarter of the increase, times 1.5.
+			Fire(new MinEventActionInjectDNA(), On(player), "target", "self", "genetic", "Strength");
+			Assert.Equal(5.25f, RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"], 4);
+			Assert.Equal(5, player.Progression.GetProgressionValue("attfortitude").Level);
+
+			// 10 + 3 is capped at the maximum level, 10.
+			Fire(new MinEventActionInjectDNA(), On(player), "target", "self", "genetic", "Dexterity");
+			Assert.Equal(10f, RebirthVariables.localVariables["$varZalroDexDexterityPercUnit"]);
+
+			// A remote copy of the player does not inject again.
+			player.isEntityRemote = true;
+			Fire(new MinEventActionInjectDNA(), On(player), "target", "self", "genetic", "Strength");
+			Assert.Equal(5.25f, RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"], 4);
+		}
+		finally
+		{
+			RebirthVariables.customGeneticsXPMultiplier = multiplier;
+			Restore(RebirthVariables.localVariables, variables);
+			Restore(RebirthVariables.localConstants, constants);
+		}
+	}
+
+	[Fact]
+	public void InstantiateParticleEffect_ShowsAtTheEventOrTheNamedPart()
+	{
+		TestWorld.Start();
+		var body = new GameObject("zombie");
+		var zombie = body.AddComponent<EntityZombie>();
+		zombie.entityId = 20;
+		var head = new GameObject("Head").transform;
+		head.position = new Vector3(1f, 2f, 3f);
+		body.transform.children.Add(head);
+		var hit = new MinEventParams { Self = zombie, Position = new Vector3(5f, 0f, 5f) };
+
+		Fire(new MinEventActionInstantiateParticleEffectRebirth(), hit, "target", "self", "particleName", "p_blood", "soundName", "bloodsplat", "buffName", "buffBleed");
+		Fire(new MinEventActionInstantiateParticleEffectRebirth(), hit, "target", "self", "particleName", "p_sparks", "impactPosition", "Head");
+		var spawned = GameManager.Instance.ParticleEffectsSpawned;
+		Assert.Equal(new[] { "p_blood", "p_sparks" }, spawned.ConvertAll(p => p.effect.debugName));
+		Assert.Equal(new Vector3(5f, 0f, 5f), spawned[0].effect.pos);
+		Assert.Equal("bloodsplat", spawned[0].effect.soundName);
+		Assert.Equal(new Vector3(1f, 2f, 3f), spawned[1].effect.pos);
+		Assert.Equal(20, spawned[1].entityId);
+
+		// Without a particle nothing shows.
+		Fire(new MinEventActionInstantiateParticleEffectRebirth(), hit, "target", "self", "soundName", "bloodsplat");
+		Assert.Equal(2, spawned.Count);
+	}
+
+	[Fact]
+	public void LogStats_LogsTheEntitysHealthBuffsAndCVars()
+	{
+		var npc = new EntityNPC { entityId = 33, entityName = "Bob", Health = 80 };
+		npc.Buffs.AddBuff("buffHired");
+		npc.Buffs.SetCustomVar("$Leader", 7f);
+		int before = Log.Lines.Count;
+		Fire(new MinEventActionLogStatsRebirth(), On(npc), "target", "self");
+		string logged = string.Join("\n", Log.Lines.GetRange(before, Log.Lines.Count - before));
+		Assert.Contains("Bob (33", logged);
+		Assert.Contains("health: 80", logged);
+		Assert.Contains("buffHired", logged);
+		Assert.Contains("$Leader: 7", logged);
+	}
+
+	[Fact]
+	public void CheckAttackTrigger_BuffsTheTargetOnASecondaryAfterAPrimary()
+	{
+		ItemClass sword = ItemClass.GetItemClass("attackTestSword") ?? ItemClass.Register("attackTestSword", new ItemClass());
+		sword.Actions[0] = new ItemAction();
+		sword.Actions[1] = new ItemAction();
+		BuffManager.AddBuff(new BuffClass("buffPowerAttack") { InitialDurationMax = 5f });
+		BuffManager.AddBuff(new BuffClass("buffStagger") { InitialDurationMax = 3f });
+		var player = new EntityPlayerLocal { entityId = 7 };
+		player.inventory.items[0] = new ItemStack(new ItemValue(sword.Id), 1);
+		ItemActionData primary = player.inventory.GetItemActionDataInSlot(0, 0);
+		ItemActionData secondary = player.inventory.GetItemActionDataInSlot(0, 1);
+		player.Buffs.SetCustomVar("$powerDuration", 8f);
+		var action = new MinEventActionCheckAttackTrigger();
+
+		primary.running = true;
+		Fire(action, On(player), "target", "self", "buff", "buffPowerAttack,buffMissing,buffStagger", "duration", "@$powerDuration");
+		Assert.Empty(player.Buffs.ActiveBuffs);
+
+		primary.running = false;
+		secondary.running = true;
+		Fire(action, On(player));
+		// The unknown buff is left out; the duration comes from the cvar.
+		Assert.Equal(new[] { "buffPowerAttack", "buffStagger" }, player.Buffs.ActiveBuffs.ConvertAll(b => b.BuffName));
+		Assert.Equal(8f, player.Buffs.GetBuff("buffStagger").BuffDuration);
+
+		// A dead target gets nothing.
+		var dead = new EntityPlayerLocal { entityId = 8, Health = 0 };
+		dead.inventory.items[0] = new ItemStack(new ItemValue(sword.Id), 1);
+		dead.Buffs.SetCustomVar("$attackIndex_FR", 1f);
+		dead.inventory.GetItemActionDataInSlot(0, 1).running = true;
+		Fire(action, On(dead));
+		Assert.Empty(dead.Buffs.ActiveBuffs);
+	}
 }

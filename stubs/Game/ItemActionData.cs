@@ -1,0 +1,8 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>The state of one item action of a held item.</summary>
+public class ItemActionData
+{
+	public int indexInEntityOfAction;
+	public bool running;
+}
