@@ -284,8 +284,7 @@ public class MinEventActionTests
 		}
 		player.Progression.SetLevel("ZalroDexPerkChoiceIsMine", 0);
 		player.Progression.SetLevel("zalrodexattachievements", 0);
-		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
-		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
+		System.Action restore = SaveProgressTables();
 		string biomeSpawn = RebirthVariables.customBiomeSpawn;
 		try
 		{
@@ -312,19 +311,27 @@ public class MinEventActionTests
 		{
 			RebirthVariables.customScenario = "none";
 			RebirthVariables.customBiomeSpawn = biomeSpawn;
-			Restore(RebirthVariables.localVariables, variables);
-			Restore(RebirthVariables.localConstants, constants);
+			restore();
 			EntityClass.list.Remove(601);
 		}
 	}
 
-	static void Restore(System.Collections.Generic.Dictionary<string, float> table, System.Collections.Generic.Dictionary<string, float> saved)
+	/// <summary>Keeps the progress tables as they are; the returned action puts them back.</summary>
+	static System.Action SaveProgressTables()
 	{
-		table.Clear();
-		foreach (var pair in saved)
+		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
+		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
+		return () =>
 		{
-			table[pair.Key] = pair.Value;
-		}
+			foreach (var (table, saved) in new[] { (RebirthVariables.localVariables, variables), (RebirthVariables.localConstants, constants) })
+			{
+				table.Clear();
+				foreach (var pair in saved)
+				{
+					table[pair.Key] = pair.Value;
+				}
+			}
+		};
 	}
 
 	[Fact]
@@ -333,8 +340,7 @@ public class MinEventActionTests
 		TestWorld.Start();
 		var player = new EntityPlayerLocal { entityId = 7 };
 		player.Progression.SetLevel("attfortitude", 1);
-		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
-		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
+		System.Action restore = SaveProgressTables();
 		string multiplier = RebirthVariables.customGeneticsXPMultiplier;
 		try
 		{
@@ -361,8 +367,7 @@ public class MinEventActionTests
 		finally
 		{
 			RebirthVariables.customGeneticsXPMultiplier = multiplier;
-			Restore(RebirthVariables.localVariables, variables);
-			Restore(RebirthVariables.localConstants, constants);
+			restore();
 		}
 	}
 
