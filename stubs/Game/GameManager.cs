@@ -18,6 +18,9 @@ public class GameManager : MonoBehaviour
 	/// <summary>The chunk observers that keep parts of the world loaded.</summary>
 	public readonly List<ChunkManager.ChunkObserver> chunkObservers = new List<ChunkManager.ChunkObserver>();
 	public bool editMode;
+	public bool gamePaused;
+	/// <summary>The game's own menu music.</summary>
+	public AudioClip BackgroundMusicClip;
 	/// <summary>What was asked to sound or explode, in order, for a run to show.</summary>
 	public readonly List<(Vector3 position, string sound)> SoundsPlayed = new List<(Vector3, string)>();
 	public readonly List<(Vector3 position, ExplosionData data, int entityId)> Explosions = new List<(Vector3, ExplosionData, int)>();
@@ -73,6 +76,8 @@ public class GameManager : MonoBehaviour
 	}
 
 	public bool IsEditMode() => editMode;
+
+	public bool IsPaused() => gamePaused;
 
 	public void PlaySoundAtPositionServer(Vector3 _pos, string _audioClipName, AudioRolloffMode _mode, int _distance)
 	{

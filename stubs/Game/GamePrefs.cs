@@ -7,7 +7,9 @@ public enum EnumGamePrefs
 	DayLightLength,
 	GameMode,
 	OptionsUiBaseOpacity,
-	OptionsUiHudOpacity
+	OptionsUiHudOpacity,
+	OptionsOverallAudioVolumeLevel,
+	OptionsMenuMusicVolumeLevel
 }
 
 /// <summary>The game's settings, by name.</summary>

@@ -26,4 +26,164 @@ public class AudioPatchTests
 			RebirthVariables.customTraders = true;
 		}
 	}
+
+	const string Bundle = "#@modfolder(zzz_REBIRTH__Utils):Resources/FR_Music.unity3d?";
+
+	static BackgroundMusicMono StartMusic()
+	{
+		GameManager.Instance = new GameManager { BackgroundMusicClip = new AudioClip { name = "menu_music_long_lp" } };
+		var music = new GameObject("music").AddComponent<BackgroundMusicMono>();
+		music.Start();
+		return music;
+	}
+
+	static void ResetMusic()
+	{
+		RebirthVariables.audioClipLoaded = false;
+		RebirthVariables.musicMode = -1;
+		RebirthVariables.songIndex = -1;
+		RebirthVariables.musicVolume = 1f;
+		RebirthVariables.controlOption = MusicControlOption.FadeIn;
+		GamePrefs.Values[EnumGamePrefs.OptionsMenuMusicVolumeLevel] = 0.5f;
+		for (int i = 1; i <= 23; i++)
+		{
+			DataLoader.assets[Bundle + "Menu" + i] = new AudioClip { name = "Menu" + i };
+		}
+		for (int i = 1; i <= 9; i++)
+		{
+			DataLoader.assets[Bundle + "Rekt" + i] = new AudioClip { name = "Rekt" + i };
+		}
+	}
+
+	[Fact]
+	public void MenuMusicStart_OnEnabledListener_QuietStockClip()
+	{
+		var off = new GameObject("off").AddComponent<AudioListener>();
+		off.enabled = false;
+		off.transform.position = new Vector3(1f, 1f, 1f);
+		var on = new GameObject("on").AddComponent<AudioListener>();
+		on.transform.position = new Vector3(5f, 0f, 5f);
+		GamePrefs.Values[EnumGamePrefs.OptionsOverallAudioVolumeLevel] = 1.5f;
+		try
+		{
+			BackgroundMusicMono music = StartMusic();
+			Assert.Equal(new Vector3(5f, 0f, 5f), music.transform.position);
+			Assert.Equal(1f, AudioListener.volume);
+			Assert.Same(GameManager.Instance.BackgroundMusicClip, RebirthVariables.audioSource.clip);
+			Assert.True(RebirthVariables.audioSource.isPlaying && RebirthVariables.audioSource.loop);
+			Assert.Equal(0.01f, RebirthVariables.audioSource.volume);
+			Assert.Null(music.audioSource);
+		}
+		finally
+		{
+			Object.Destroy(off);
+			Object.Destroy(on);
+			GamePrefs.Values.Remove(EnumGamePrefs.OptionsOverallAudioVolumeLevel);
+		}
+	}
+
+	[Fact]
+	public void MenuMusicUpdate_StockThenScratchThenRektThenShuffledMenuSongs_FadeOutInGame()
+	{
+		ResetMusic();
+		DataLoader.assets.Remove(Bundle + "Scratch");
+		BackgroundMusicMono music = StartMusic();
+		AudioSource source = RebirthVariables.audioSource;
+		try
+		{
+			music.Update();
+			Assert.Equal("menu_music_long_lp", source.clip.name);
+			Assert.Equal("Menu23", RebirthVariables.audioClip[22].name);
+
+			DataLoader.assets[Bundle + "Scratch"] = new AudioClip { name = "Scratch" };
+			music.Update();
+			Assert.Equal("Scratch", source.clip.name);
+			source.Stop();
+			music.Update();
+			Assert.StartsWith("Rekt", source.clip.name);
+			source.Stop();
+			music.Update();
+			int first = RebirthVariables.songIndex;
+			Assert.Same(RebirthVariables.audioClip[first - 1], source.clip);
+			Assert.True(source.isPlaying);
+			Assert.Equal(MusicControlOption.FadeIn, RebirthVariables.controlOption);
+			Assert.Equal(0.5f * RebirthVariables.currentVolume, source.volume, 5);
+
+			source.Stop();
+			music.Update();
+			Assert.NotEqual(first, RebirthVariables.songIndex);
+			Assert.Same(RebirthVariables.audioClip[RebirthVariables.songIndex - 1], source.clip);
+
+			GameStats.Values[EnumGameStats.GameState] = 1;
+			float before = RebirthVariables.currentVolume;
+			music.Update();
+			Assert.Equal(MusicControlOption.FadeOut, RebirthVariables.controlOption);
+			Assert.Equal(before - Time.deltaTime / 10f, RebirthVariables.currentVolume, 5);
+		}
+		finally
+		{
+			GameStats.Values.Remove(EnumGameStats.GameState);
+		}
+	}
+
+	[Fact]
+	public void CassetteMode_PlaysOwnedCassettes_VolumeSteps_NoneOwnedTurnsOff()
+	{
+		ResetMusic();
+		BackgroundMusicMono music = StartMusic();
+		var player = GameManager.Instance.World.Spawn<EntityPlayerLocal>(7);
+		player.Progression.SetLevel("ZalroDexAchievementCassette2", 1);
+		player.Progression.SetLevel("ZalroDexAchievementCassette5", 1);
+		player.Progression.SetLevel("ZalroDexAchievementCassette7", 0);
+		RebirthVariables.audioClip = new AudioClip[23];
+		for (int i = 1; i <= 23; i++)
+		{
+			RebirthVariables.audioClip[i - 1] = new AudioClip { name = "Menu" + i };
+		}
+		AudioSource source = RebirthVariables.audioSource;
+		source.clip = RebirthVariables.audioClip[0];
+		RebirthVariables.currentVolume = 0.5f;
+		GameStats.Values[EnumGameStats.GameState] = 1;
+		try
+		{
+			RebirthVariables.musicMode = 3;
+			music.Update();
+			Assert.Equal(-1, RebirthVariables.musicMode);
+
+			RebirthVariables.musicMode = 1;
+			source.Stop();
+			music.Update();
+			Assert.Equal("Menu2", source.clip.name);
+			Assert.Equal(RebirthVariables.musicVolume * RebirthVariables.currentVolume, source.volume, 5);
+
+			RebirthVariables.musicMode = 4;
+			RebirthVariables.musicVolume = 0.99f;
+			music.Update();
+			Assert.Equal(1f, RebirthVariables.musicVolume);
+			RebirthVariables.musicMode = 5;
+			music.Update();
+			Assert.Equal(0.98f, RebirthVariables.musicVolume, 5);
+			Assert.Equal(1, RebirthVariables.musicMode);
+
+			RebirthVariables.musicMode = 2;
+			music.Update();
+			Assert.Equal("Menu5", source.clip.name);
+			Assert.Equal(1, RebirthVariables.musicMode);
+
+			player.Progression.SetLevel("ZalroDexAchievementCassette2", 0);
+			player.Progression.SetLevel("ZalroDexAchievementCassette5", 0);
+			RebirthVariables.musicMode = 3;
+			music.Update();
+			RebirthVariables.musicMode = 1;
+			source.Stop();
+			music.Update();
+			Assert.Equal(-1, RebirthVariables.songIndex);
+			Assert.Equal(0, RebirthVariables.musicMode);
+		}
+		finally
+		{
+			GameStats.Values.Remove(EnumGameStats.GameState);
+			RebirthVariables.musicMode = -1;
+		}
+	}
 }

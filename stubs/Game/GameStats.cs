@@ -1,0 +1,15 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+public enum EnumGameStats
+{
+	GameState
+}
+
+/// <summary>The running game's values, by name.</summary>
+public static class GameStats
+{
+	public static readonly Dictionary<EnumGameStats, object> Values = new Dictionary<EnumGameStats, object>();
+
+	public static int GetInt(EnumGameStats _stat) => Values.TryGetValue(_stat, out object value) ? (int)value : 0;
+}
