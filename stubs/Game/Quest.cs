@@ -18,6 +18,8 @@ public class Quest
 	public int QuestGiverID = -1;
 	public int SharedOwnerID = -1;
 	public List<BaseReward> Rewards = new List<BaseReward>();
+	/// <summary>The journal of the player who holds the quest.</summary>
+	public QuestJournal OwnerJournal;
 
 	public Quest()
 	{

@@ -18,6 +18,7 @@ public class QuestJournal
 	public void AddQuest(Quest _q, bool _notify = true)
 	{
 		_q.CurrentState = Quest.QuestState.InProgress;
+		_q.OwnerJournal = this;
 		quests.Add(_q);
 	}
 }
