@@ -903,4 +903,33 @@ public partial class RebirthUtilities
             }
         }
     }
+
+    /// <summary>
+    /// "take" on a block: after _takeDelay seconds the block goes and the player gets
+    /// _numBlocks of its item. With _isReplacementItem the player gets the item named
+    /// _replacementBlockName instead; otherwise a named replacement block is set where the
+    /// taken one stood.
+    /// </summary>
+    public static void TakeItemWithTimer(WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, EntityPlayerLocal _player, float _takeDelay, ItemActionData _itemActionData, string _replacementBlockName, int _numBlocks, bool _isReplacementItem)
+    {
+        GameManager.Instance.StartCoroutine(TakeItemLater(_world, _cIdx, _blockPos, _blockValue, _player, _takeDelay, _replacementBlockName, _numBlocks, _isReplacementItem));
+    }
+
+    private static IEnumerator TakeItemLater(WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, EntityPlayerLocal _player, float _takeDelay, string _replacementBlockName, int _numBlocks, bool _isReplacementItem)
+    {
+        yield return new WaitForSeconds(_takeDelay);
+        // Someone else took or changed the block while the timer ran.
+        if (_world.GetBlock(_cIdx, _blockPos).type != _blockValue.type)
+        {
+            yield break;
+        }
+        string itemName = _isReplacementItem ? _replacementBlockName : _blockValue.Block.GetBlockName();
+        BlockValue replacement = _isReplacementItem || _replacementBlockName == "" ? BlockValue.Air : Block.GetBlockValue(_replacementBlockName);
+        _world.SetBlockRPC(_cIdx, _blockPos, replacement);
+        ItemStack itemStack = new ItemStack(ItemClass.GetItem(itemName), _numBlocks);
+        if (!LocalPlayerUI.GetUIForPlayer(_player).xui.PlayerInventory.AddItem(itemStack))
+        {
+            GameManager.Instance.ItemDropServer(itemStack, _player.GetDropPosition(), Vector3.zero, _player.entityId);
+        }
+    }
 }

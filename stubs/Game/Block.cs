@@ -65,6 +65,13 @@ public class Block
 		return null;
 	}
 
+	public virtual bool HasBlockActivationCommands(WorldBase _world, BlockValue _blockValue, int _clrIdx, Vector3i _blockPos, EntityAlive _entityFocusing) => false;
+
+	public virtual BlockActivationCommand[] GetBlockActivationCommands(WorldBase _world, BlockValue _blockValue, int _clrIdx, Vector3i _blockPos, EntityAlive _entityFocusing) => new BlockActivationCommand[0];
+
+	/// <summary>Runs the named command a player chose; true when it was done.</summary>
+	public virtual bool OnBlockActivated(string _commandName, WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, EntityPlayerLocal _player) => false;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public virtual void PlaceBlock(WorldBase _world, BlockPlacement.Result _bpResult, EntityAlive _ea)
 	{

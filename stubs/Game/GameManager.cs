@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour
 		World.SpawnEntityInWorld(new EntityItem { entityId = id, position = _dropPos + _randomPosAdd, itemStack = _itemStack.Clone(), OwnerId = _entityId, lifetime = _lifetime });
 	}
 
-	public static void ShowTooltip(EntityPlayerLocal _player, string _text, string _alternateText = "", string _sound = "")
+	public static void ShowTooltip(EntityPlayerLocal _player, string _text, string _alternateText = "", string _sound = "", ToolTipEvent _handler = null, bool _forceTooltip = false)
 	{
 		TooltipsShown.Add((_player, _text));
 	}

@@ -131,4 +131,74 @@ public class BlockPatchTests
 		quest.Rewards.Add(new BaseReward { Description = "Dukes" });
 		Assert.Equal("500 XP, Dukes", XUiM_Quest.GetQuestRewards(quest, new EntityPlayerLocal()));
 	}
+
+	[Fact]
+	public void CarLoot_CommandsAndTakeFollowContainerAndTraderArea()
+	{
+		World world = TestWorld.Start();
+		RebirthVariables.customLootTraderArea = false;
+		world.TraderAreas.Add(new TraderArea(new Vector3i(100, 0, 100), new Vector3i(10, 10, 10)));
+		BlockCarExplodeLoot trash = TestWorld.Block<BlockCarExplodeLoot>("cntTrashPile");
+		trash.Properties.SetValue("FilterTags", "SC_loot");
+		TestWorld.Item("cntTrashPile");
+		var pos = new Vector3i(5, 1, 5);
+		var value = new BlockValue(trash.blockID);
+		world.SetBlockRPC(pos, value);
+		var container = world.Place(new TileEntityLootContainer(null), pos);
+		container.items = new[] { new ItemStack(new ItemValue(TestWorld.Item("resourceScrap").Id), 2) };
+		var player = world.Spawn<EntityPlayerLocal>(1);
+
+		Assert.Equal(new[] { "Search", "take" }, System.Array.ConvertAll(trash.GetBlockActivationCommands(world, value, 0, pos, player), c => c.text));
+		Assert.False(trash.GetBlockActivationCommands(world, value, 0, pos, player)[1].enabled);
+		Assert.True(trash.OnBlockActivated("Search", world, 0, pos, value, player));
+		container.items = ItemStack.CreateArray(1);
+		Assert.True(trash.GetBlockActivationCommands(world, value, 0, pos, player)[1].enabled);
+		Assert.True(trash.HasBlockActivationCommands(world, value, 0, pos, player));
+
+		Assert.True(trash.OnBlockActivated("take", world, 0, pos, value, player));
+		GameManager.Instance.RunCoroutines();
+		Assert.True(world.GetBlock(pos).isair);
+		Assert.Equal(1, player.inventory.GetItemCount(ItemClass.GetItem("cntTrashPile")));
+
+		// Inside a trader's area nothing may be searched or taken.
+		var traderPos = new Vector3i(101, 1, 101);
+		world.SetBlockRPC(traderPos, value);
+		Assert.False(trash.HasBlockActivationCommands(world, value, 0, traderPos, player));
+		Assert.False(trash.OnBlockActivated("Search", world, 0, traderPos, value, player));
+		Assert.False(trash.OnBlockActivated("take", world, 0, traderPos, value, player));
+		GameManager.Instance.RunCoroutines();
+		Assert.Equal(value, world.GetBlock(traderPos));
+		Assert.Equal(2, GameManager.TooltipsShown.FindAll(t => t.player == player && t.text == "ttBelongsToTrader").Count);
+
+		// Car wrecks (SC_automotive) never offer "take".
+		trash.Properties.SetValue("FilterTags", "SC_automotive");
+		Assert.False(trash.GetBlockActivationCommands(world, value, 0, pos, player)[1].enabled);
+	}
+
+	[Fact]
+	public void SecureLoot_HasLockCommandsAndHidesThemInTraderArea()
+	{
+		World world = TestWorld.Start();
+		RebirthVariables.customLootTraderArea = false;
+		world.TraderAreas.Add(new TraderArea(new Vector3i(100, 0, 100), new Vector3i(10, 10, 10)));
+		BlockSecureLoot safe = TestWorld.Block<BlockSecureLoot>("cntGunSafe");
+		Assert.Equal(new[] { "Search", "lock", "unlock", "keypad", "pick", "trigger", "take" }, System.Array.ConvertAll(safe.cmds, c => c.text));
+		Assert.True(safe.cmds[5].enabled);
+		Assert.True(safe.HasBlockActivationCommands(world, new BlockValue(safe.blockID), 0, new Vector3i(5, 1, 5), null));
+		Assert.False(safe.HasBlockActivationCommands(world, new BlockValue(safe.blockID), 0, new Vector3i(101, 1, 101), null));
+	}
+
+	[Fact]
+	public void SiblingRemove_RemovesTheStoredObserver()
+	{
+		World world = TestWorld.Start();
+		BlockSiblingRemove sibling = TestWorld.Block<BlockSiblingRemove>("bedSibling");
+		RebirthVariables.chunkObserver = null;
+		sibling.OnBlockRemoved(world, null, Vector3i.zero, new BlockValue(sibling.blockID));
+		RebirthVariables.chunkObserver = GameManager.Instance.AddChunkObserver(Vector3.zero, false, 3, -1);
+		GameManager.Instance.AddChunkObserver(Vector3.one, false, 3, -1);
+		sibling.OnBlockRemoved(world, null, Vector3i.zero, new BlockValue(sibling.blockID));
+		Assert.Equal(Vector3.one, Assert.Single(GameManager.Instance.chunkObservers).position);
+		RebirthVariables.chunkObserver = null;
+	}
 }
