@@ -9,4 +9,15 @@ public class BiomeDefinition
 	public byte m_Id;
 	public uint m_uiColor;
 	public string m_sBiomeName;
+
+	public enum BiomeType
+	{
+		Any,
+		Snow,
+		Forest,
+		Desert,
+		Water,
+		Wasteland,
+		BurntForest
+	}
 }

@@ -186,4 +186,89 @@ public class AudioPatchTests
 			RebirthVariables.musicMode = -1;
 		}
 	}
+
+	static AudioObject Sound(string name, params BiomeDefinition.BiomeType[] biomes)
+	{
+		var sound = new GameObject(name).AddComponent<AudioObject>();
+		sound.name = name;
+		sound.validBiomes = biomes;
+		sound.masterAudioSource = new GameObject("master").AddComponent<AudioSource>();
+		sound.audioClips = new[] { new AudioClip { name = name + "_clip" } };
+		return sound;
+	}
+
+	[Fact]
+	public void AudioObjectInit_SourcePerClip_ScenarioSkipsDayNightOneShots()
+	{
+		EnvironmentAudioManager.Instance = new GameObject("environment").AddComponent<EnvironmentAudioManager>();
+		EnvironmentAudioManager.sourceSounds = new GameObject("sourceSounds");
+		string scenario = RebirthVariables.customScenario;
+		try
+		{
+			AudioObject loops = Sound("loops");
+			loops.playOrder = AudioObject.PlayOrder.Constant;
+			loops.audioClips = new[] { new AudioClip { name = "a_daybreak_oneshot" }, null, new AudioClip { name = "wind" } };
+			loops.Init();
+			Assert.Equal(new[] { "a_daybreak_oneshot", "wind" }, loops.runtimeAudioSrcs.ConvertAll(src => src.name));
+			AudioSource wind = loops.runtimeAudioSrcs[1];
+			Assert.Same(EnvironmentAudioManager.Instance.transform, wind.transform.parent);
+			Assert.True(wind.loop);
+			Assert.False(wind.gameObject.activeSelf);
+			Assert.Null(loops.audioClips);
+
+			RebirthVariables.customScenario = "purge";
+			AudioObject shots = Sound("shots");
+			shots.trigger = AudioObject.Trigger.ParticleTrigger;
+			shots.repeatFreqRange = new Vector2(10f, 20f);
+			shots.audioClips = new[] { new AudioClip { name = "a_nightfall_oneshot" }, new AudioClip { name = "crow" } };
+			Time.time = 100f;
+			shots.Init();
+			Assert.Equal(new[] { "crow" }, shots.runtimeAudioSrcs.ConvertAll(src => src.name));
+			Assert.Same(EnvironmentAudioManager.sourceSounds.transform, shots.runtimeAudioSrcs[0].transform.parent);
+			Assert.InRange(shots.repeatTime, 110f, 120f);
+		}
+		finally
+		{
+			RebirthVariables.customScenario = scenario;
+			Time.time = 0f;
+		}
+	}
+
+	[Fact]
+	public void EnvironmentSoundsInit_PerBiome_ScenarioLeavesOutBirds()
+	{
+		string scenario = RebirthVariables.customScenario;
+		EnvironmentAudioManager.Instance = new GameObject("environment").AddComponent<EnvironmentAudioManager>();
+		EnvironmentAudioManager.sourceSounds = new GameObject("sourceSounds");
+		var manager = new GameObject("manager").AddComponent<EnvironmentAudioManager>();
+		AudioObject wind = Sound("Wind_Loops", BiomeDefinition.BiomeType.Forest, BiomeDefinition.BiomeType.Snow);
+		AudioObject birds = Sound("Birds_Loops", BiomeDefinition.BiomeType.Forest);
+		AudioObject sand = Sound("Sand_Loops", BiomeDefinition.BiomeType.Desert);
+		manager.mixedBiomeSounds = new[] { wind };
+		manager.forestOnlyBiomeSounds = new[] { birds };
+		manager.desertOnlyBiomeSounds = new[] { sand };
+		manager.fromBiome = BiomeDefinition.BiomeType.Forest;
+		manager.toBiome = BiomeDefinition.BiomeType.Desert;
+		try
+		{
+			RebirthVariables.customScenario = "purge";
+			manager.InitSounds();
+			Assert.Equal(new[] { wind }, manager.fromBiomeLoops);
+			Assert.Equal(new[] { sand }, manager.toBiomeLoops);
+			Assert.Equal(new[] { wind }, manager.audioBiomes[(int)BiomeDefinition.BiomeType.Snow]);
+			Assert.Single(wind.runtimeAudioSrcs);
+			Assert.Empty(birds.runtimeAudioSrcs);
+			Assert.True(manager.soundsInitDone);
+
+			RebirthVariables.customScenario = "none";
+			var other = new GameObject("other").AddComponent<EnvironmentAudioManager>();
+			other.forestOnlyBiomeSounds = new[] { Sound("Birds_Loops", BiomeDefinition.BiomeType.Forest) };
+			other.InitSounds();
+			Assert.Single(other.audioBiomes[(int)BiomeDefinition.BiomeType.Forest]);
+		}
+		finally
+		{
+			RebirthVariables.customScenario = scenario;
+		}
+	}
 }

@@ -7,6 +7,7 @@ namespace Audio
 	public static class Manager
 	{
 		public static readonly List<string> Played = new List<string>();
+		public static GameRandom random = new GameRandom(1);
 
 		public static void PlayInsidePlayerHead(string _soundGroupName, int _entityId = -1, float _delay = 0f, bool _isLooping = false, bool _isUnique = false)
 		{

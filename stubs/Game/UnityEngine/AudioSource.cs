@@ -9,6 +9,7 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool loop;
 		public bool isPlaying;
+		public Audio.AudioMixerGroup outputAudioMixerGroup;
 
 		public void Play() => isPlaying = clip != null;
 

@@ -35,6 +35,19 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
+		/// <summary>A copy of the object; a component's copy sits on a new game object of the same name.</summary>
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			var copy = (T)original.MemberwiseClone();
+			live.Add(new WeakReference<Object>(copy));
+			if (copy is Component component)
+			{
+				component.gameObject = new GameObject(original.name);
+				component.gameObject.components.Add(component);
+			}
+			return copy;
+		}
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 		}
