@@ -932,4 +932,34 @@ public partial class RebirthUtilities
             GameManager.Instance.ItemDropServer(itemStack, _player.GetDropPosition(), Vector3.zero, _player.entityId);
         }
     }
+
+    /// <summary>True for an item tagged "melee" (given its tag names).</summary>
+    public static bool isMeleeWeapon(List<string> tags)
+    {
+        return tags.Contains("melee");
+    }
+
+    /// <summary>
+    /// The chance that the bonus an item carries (its "bonus" aura at its "level") triggers: the
+    /// aura's base chance plus its chance per level times the level, where a melee weapon takes
+    /// the aura's melee chance per level. A fraction, or in percent when asPercent. 0 for an
+    /// item without a known aura.
+    /// </summary>
+    public static float GetBonusChance(ItemValue itemValue, bool isMeleeWeapon, bool asPercent)
+    {
+        string bonus = itemValue.GetMetadata("bonus") as string;
+        if (bonus == null || !itemValue.HasMetadata("level") || !RebirthVariables.localAuras.TryGetValue(bonus, out auraData aura))
+        {
+            return 0f;
+        }
+        float perLevel = isMeleeWeapon ? aura.meleeChance : aura.chancePerLevel;
+        float chance = aura.baseChancePerLevel + perLevel * (int)itemValue.GetMetadata("level");
+        return asPercent ? chance * 100f : chance;
+    }
+
+    /// <summary>The value with the given number of decimals, with a point: 12.5f and 2 give "12.50".</summary>
+    public static string FormatFloat(float value, int decimals)
+    {
+        return value.ToString("F" + decimals, System.Globalization.CultureInfo.InvariantCulture);
+    }
 }

@@ -10,6 +10,7 @@ public class Block
 
 	public int blockID;
 	public string blockName;
+	public string DescriptionKey = "";
 	public int lightOpacity;
 	public string[] FilterTags;
 	public BlockShape shape = new BlockShape();

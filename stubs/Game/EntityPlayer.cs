@@ -5,6 +5,8 @@ public class EntityPlayer : EntityAlive
 {
 	public ChunkManager.ChunkObserver ChunkObserver;
 	public QuestJournal QuestJournal;
+	public Party Party;
+	public CompanionGroup Companions = new CompanionGroup();
 	public int gameStage;
 	public List<Vector3i> droppedBackpackPositions = new List<Vector3i>();
 

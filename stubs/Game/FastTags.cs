@@ -26,5 +26,7 @@ public struct FastTags<TTagGroup>
 		return tags != null && _other.tags != null && tags.Overlaps(_other.tags);
 	}
 
+	public List<string> GetTagNames() => tags == null ? new List<string>() : new List<string>(tags);
+
 	public override string ToString() => tags == null ? "" : string.Join(",", tags);
 }

@@ -17,6 +17,13 @@ public class ItemClass
 
 	public string GetItemName() => Name;
 	public bool ShowQualityBar;
+	public string DescriptionKey = "";
+	/// <summary>The item (a recipe, a schematic) that reading this one unlocks; "" for none.</summary>
+	public string Unlocks = "";
+	public FastTags<TagGroup.Global> ItemTags;
+
+	/// <summary>Whether the item is a block in the hand; such an item's Id is its block's id.</summary>
+	public virtual bool IsBlock() => false;
 	/// <summary>A modification, to be installed in other items.</summary>
 	public bool IsMod;
 	public DataItem<int> RepairAmount = new DataItem<int>(0);

@@ -6,5 +6,7 @@ public static class Localization
 {
 	public static readonly Dictionary<string, string> texts = new Dictionary<string, string>();
 
+	public static bool Exists(string _key) => _key != null && texts.ContainsKey(_key);
+
 	public static string Get(string _key, bool _caseInsensitive = false) => _key != null && texts.TryGetValue(_key, out string text) ? text : _key;
 }

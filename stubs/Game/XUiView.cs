@@ -23,6 +23,11 @@ public class XUiView
 
 	public string ID => id;
 
+	/// <summary>The engine object that draws the view.</summary>
+	public UnityEngine.Transform UiTransform => uiTransform ?? (uiTransform = new UnityEngine.GameObject(id).transform);
+
+	UnityEngine.Transform uiTransform;
+
 	public void ParseAttributeFromXml(string _name, string _value)
 	{
 		if (binding.IsMatch(_value))

@@ -368,4 +368,79 @@ public class UiPatchTests
 		Assert.True(prompt.IsVisible);
 		Assert.Equal(new Vector2i(499 + 80, 130 - 60), prompt.Position);
 	}
+
+	[Fact]
+	public void ItemInfo_DescriptionWithUnlockAndPurgeBonus()
+	{
+		Localization.texts["knifeDesc"] = "A knife.";
+		Localization.texts["bookDesc"] = "Teaches knives.";
+		Localization.texts["blockDesc"] = "A crate.";
+		foreach ((string key, string text) in new[] { ("statBonus", "Bonus"), ("xuibleed", "Bleeding"), ("bleedName", "Bleed"), ("ttLevelFull", "Level"), ("statChanceToTrigger", "Chance") })
+		{
+			Localization.texts[key] = text;
+		}
+		RebirthVariables.localAuras["bleed"] = new auraData { baseChancePerLevel = 0.05f, chancePerLevel = 0.02f, meleeChance = 0.03f };
+		ItemClass knife = TestWorld.Item("meleeWpnBladeT1HuntingKnife");
+		knife.DescriptionKey = "knifeDesc";
+		knife.ItemTags = FastTags<TagGroup.Global>.Parse("melee,blade");
+		ItemClass book = TestWorld.Item("bookKnives");
+		book.DescriptionKey = "bookDesc";
+		book.Unlocks = "meleeWpnBladeT1HuntingKnife";
+		global::Block crate = TestWorld.Block<global::Block>("cntCrate");
+		crate.DescriptionKey = "blockDesc";
+		var window = new XUiC_ItemInfoWindow { itemClass = book };
+
+		Assert.Equal("Teaches knives.\n\nA knife.", Binding(window, "itemdescription"));
+		window.itemClass = new ItemClassBlock { Id = crate.blockID };
+		Assert.Equal("A crate.", Binding(window, "itemdescription"));
+		window.itemClass = new ItemClass { DescriptionKey = "noSuchKey" };
+		Assert.Equal("", Binding(window, "itemdescription", "game text"));
+
+		window.itemClass = knife;
+		window.itemStack = BonusItem("bonus", "type", "active");
+		window.itemStack.itemValue.SetMetadata("level", 2, TypedMetadataValue.TypeTag.Integer);
+		Assert.Equal("A knife.", Binding(window, "itemdescription"));
+		RebirthVariables.customScenario = "purge";
+		try
+		{
+			Assert.Equal("A knife.\n\nBONUS: Bleeding [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]\nCHANCE: [e0dcab]11.00[-]%", Binding(window, "itemdescription"));
+			Assert.Equal(("bleed", "true"), (Binding(window, "itemtypeicon"), Binding(window, "hasitemtypeicon")));
+			window.itemStack.itemValue.SetMetadata("active", 2, TypedMetadataValue.TypeTag.Integer);
+			Assert.Equal("A knife.\n\nBONUS: Bleed [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]", Binding(window, "itemdescription"));
+			window.itemStack = new ItemStack();
+			Assert.Equal("False", Binding(window, "hasitemtypeicon"));
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+			RebirthVariables.localAuras.Remove("bleed");
+		}
+	}
+
+	[Fact]
+	public void CompanionList_MovesUpForThePartyAndShowsTheCompanions()
+	{
+		XUi xui = Xui(out EntityPlayerLocal player);
+		var list = new XUiC_CompanionEntryList { xui = xui, viewComponent = new XUiView { Position = new Vector2i(5, 0) }, yOffset = 100f };
+		for (int i = 0; i < 3; i++)
+		{
+			list.entryList.Add(new XUiC_CompanionEntry { companion = new EntityAlive() });
+		}
+		var dog = new EntityAlive();
+		var nurse = new EntityAlive();
+		player.Companions.Add(dog);
+		player.Companions.Add(nurse);
+		player.Party = new Party { MemberList = { player, new EntityPlayer(), new EntityPlayer() } };
+
+		list.RefreshPartyList();
+		Assert.Equal(new Vector2i(5, 20), list.viewComponent.Position);
+		Assert.True(list.viewComponent.UiTransform.localPosition == new UnityEngine.Vector3(5f, 20f, 0f));
+		Assert.Equal(new[] { dog, nurse, null }, list.entryList.Select(e => e.companion));
+
+		player.Party = null;
+		player.Companions = null;
+		list.RefreshPartyList();
+		Assert.Equal(new Vector2i(5, 100), list.viewComponent.Position);
+		Assert.All(list.entryList, e => Assert.Null(e.companion));
+	}
 }

@@ -1,10 +1,8 @@
-using LogLibrary;
 using System;
 using System.Linq;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 using RebirthUtils.Classes;
 using static RebirthUtils.Classes.RebirthUtilities;

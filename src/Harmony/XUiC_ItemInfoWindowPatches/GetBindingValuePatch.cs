@@ -1,11 +1,8 @@
-using AwesomeTechnologies.VegetationStudio.Types;
-using LogLibrary;
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 
 namespace Harmony.XUiC_ItemInfoWindowPatches
