@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Audio;
-using Noemax.GZip;
 using UnityEngine;
 using System.Timers;
 

@@ -699,6 +699,24 @@ public partial class RebirthUtilities
     public static List<int> hordeNightHighHigh = new List<int>(), hordeNightVeryHighLow = new List<int>(), hordeNightVeryHighMed = new List<int>(), hordeNightVeryHighHigh = new List<int>();
     public static List<int> hordeNightPlusLow = new List<int>(), hordeNightPlusMed = new List<int>(), hordeNightPlusHigh = new List<int>(), hordeNightPlusVeryHigh = new List<int>();
 
+    // ---- Hires and companions (EntityNPCRebirth, EAIApproachAndAttackTargetSDX) ----
+
+    /// <summary>The entity id of the entity's leader, from its $Leader cvar; 0 when it has none.</summary>
+    public static float GetLeader(EntityAlive entity)
+    {
+        return entity.Buffs.GetCustomVar("$Leader");
+    }
+
+    /// <summary>
+    /// True when the entity is someone's companion (it has a leader). The chase task that calls
+    /// this charges the nearest player, its leader among them, so a true result keeps it idle and
+    /// the companion's own orders decide whom it attacks.
+    /// </summary>
+    public static bool canAttack(EntityAlive entity)
+    {
+        return GetLeader(entity) > 0;
+    }
+
     /// <summary>
     /// True in the purge scenario, which plays without classes, crafting progression and
     /// traders, and with its own spawns.

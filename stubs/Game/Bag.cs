@@ -25,4 +25,33 @@ public class Bag
 	}
 
 	public void Clear() => System.Array.Clear(items, 0, items.Length);
+
+	public bool HasItem(ItemValue _itemValue) => GetItemCount(_itemValue) > 0;
+
+	/// <summary>Puts as much of the stack as fits onto the bag's stacks of the same item, from the
+	/// slot on; the stack keeps the rest. Returns (all of it went, any of it went).</summary>
+	public (bool allMoved, bool anyMoved) TryStackItem(int _startIndex, ItemStack _itemStack)
+	{
+		int before = _itemStack.count;
+		for (int i = _startIndex; i < items.Length && _itemStack.count > 0; i++)
+		{
+			ItemStack slot = items[i];
+			if (slot != null && !slot.IsEmpty() && slot.itemValue.type == _itemStack.itemValue.type)
+			{
+				int room = _itemStack.itemValue.ItemClass.Stacknumber.Value - slot.count;
+				int move = System.Math.Min(room, _itemStack.count);
+				if (move > 0)
+				{
+					slot.count += move;
+					_itemStack.count -= move;
+				}
+			}
+		}
+		return (_itemStack.count == 0, _itemStack.count < before);
+	}
+
+	/// <summary>Tells the bag's views that its slots changed.</summary>
+	public void OnUpdate()
+	{
+	}
 }

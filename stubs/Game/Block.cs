@@ -136,4 +136,10 @@ public class Block
 		Downgrade,
 		Remove
 	}
+
+	/// <summary>Nonzero for blocks the path finder doesn't stand on (doors, ladders ...).</summary>
+	public int PathType;
+	public bool isElevator;
+
+	public bool IsElevator(int _rotation) => isElevator;
 }

@@ -5,7 +5,9 @@ using System.Globalization;
 /// <summary>The property values an XML config gives a block, item or entity class.</summary>
 public class DynamicProperties
 {
-	public Dictionary<string, string> Values = new Dictionary<string, string>();
+	public DictionarySave<string, string> Values = new DictionarySave<string, string>();
+	/// <summary>The nested property groups, by name.</summary>
+	public DictionarySave<string, DynamicProperties> Classes = new DictionarySave<string, DynamicProperties>();
 
 	public bool Contains(string _name) => Values.ContainsKey(_name);
 

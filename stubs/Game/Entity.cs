@@ -35,4 +35,56 @@ public class Entity : MonoBehaviour
 	{
 		modelLayer = _layerId;
 	}
+
+	/// <summary>True once the entity is in the world and shown.</summary>
+	public bool Spawned = true;
+	public Vector3 motion;
+	public EModelBase emodel;
+
+	public float GetDistanceSq(Vector3 _pos) => (position - _pos).sqrMagnitude;
+
+	public virtual void SetPosition(Vector3 _pos, bool _bUpdatePhysics = true)
+	{
+		position = _pos;
+	}
+	public FastTags<TagGroup.Global> EntityTags;
+
+	/// <summary>Makes the entity of the class: takes the class's tags and properties.</summary>
+	public virtual void Init(int _entityClass)
+	{
+		entityClass = _entityClass;
+		EntityTags = EntityClass == null ? default(FastTags<TagGroup.Global>) : EntityClass.Tags;
+		CopyPropertiesFromEntityClass();
+	}
+
+	public virtual void CopyPropertiesFromEntityClass()
+	{
+	}
+
+	public virtual void OnAddedToWorld()
+	{
+	}
+
+	/// <summary>Entities take no damage unless their kind says otherwise; returns the damage dealt.</summary>
+	public virtual int DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
+	{
+		return 0;
+	}
+
+	/// <summary>Saves the entity: its class, id and position.</summary>
+	public virtual void Write(System.IO.BinaryWriter _bw, bool _bNetworkWrite)
+	{
+		_bw.Write(entityClass);
+		_bw.Write(entityId);
+		_bw.Write(position.x);
+		_bw.Write(position.y);
+		_bw.Write(position.z);
+	}
+
+	public virtual void Read(byte _version, System.IO.BinaryReader _br)
+	{
+		entityClass = _br.ReadInt32();
+		entityId = _br.ReadInt32();
+		position = new Vector3(_br.ReadSingle(), _br.ReadSingle(), _br.ReadSingle());
+	}
 }

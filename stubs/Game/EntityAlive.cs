@@ -45,6 +45,9 @@ public class EntityAlive : Entity
 		Buffs = new EntityBuffs(this);
 		Progression = new Progression(this);
 		MinEventContext.Self = this;
+		aiManager = new EAIManager(this);
+		navigator = new PathNavigate(this);
+		moveHelper = new EntityMoveHelper(this);
 	}
 
 	public EntityAlive GetAttackTarget() => attackTarget;
@@ -93,7 +96,7 @@ public class EntityAlive : Entity
 	public void RemovePart(string _name) => particles.Remove(_name);
 
 	/// <summary>Takes the damage off its health; returns the damage dealt.</summary>
-	public virtual int DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
+	public override int DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
 	{
 		if (IsDead())
 		{
@@ -115,4 +118,106 @@ public class EntityAlive : Entity
 	{
 		FiredEvents.Add(_eventType);
 	}
+
+	public EAIManager aiManager;
+	public PathNavigate navigator;
+	public EntityMoveHelper moveHelper;
+	public BodyDamage bodyDamage = new BodyDamage();
+	public GameRandom rand = new GameRandom(3);
+	/// <summary>Ticks the attack target is kept.</summary>
+	public int attackTargetTime;
+	/// <summary>The entity this one last hurt, and the one that hurt it this tick.</summary>
+	public EntityAlive damagedTarget;
+	public EntityAlive attackedNowBy;
+	public bool IsEating;
+	public bool IsSleeper;
+	public bool IsBreakingBlocks;
+	public bool IsBreakingDoors;
+	public bool SleeperSupressLivingSounds;
+	public bool isSleeperPose;
+	public Vector3 SleeperSpawnPosition;
+	/// <summary>Where a chasing creature goes back to when it gives up; zero for none.</summary>
+	public Vector3 ChaseReturnLocation;
+	public Vector3 lookPosition;
+	public float moveSpeedAggro = 1f;
+	public float eyeHeight = 1.6f;
+	public int attackTimeoutTicks = 20;
+	/// <summary>Attacks carried out (Attack(true)).</summary>
+	public int attacksDone;
+	public string soundGiveUp = "";
+	/// <summary>Every sound the entity played, in order.</summary>
+	public readonly List<string> soundsPlayed = new List<string>();
+
+	public EntityAlive GetRevengeTarget() => revengeEntity;
+
+	public void SetAttackTarget(EntityAlive _attackTarget, int _attackTargetTime)
+	{
+		attackTarget = _attackTarget;
+		attackTargetTime = _attackTargetTime;
+	}
+
+	public EntityAlive GetDamagedTarget() => damagedTarget;
+
+	public void ClearDamagedTarget()
+	{
+		damagedTarget = null;
+	}
+
+	public EntityAlive GetTargetIfAttackedNow() => attackedNowBy;
+
+	/// <summary>Asks for a path to the position; the navigator gets it.</summary>
+	public void FindPath(Vector3 _target, float _speed, bool _canBreak, EAIBase _aiTask)
+	{
+		GamePath.PathFinderThread.Instance.FindPath(this, _target, _speed, _canBreak, _aiTask);
+	}
+
+	public float GetMoveSpeedAggro() => moveSpeedAggro;
+
+	public void ResumeSleeperPose()
+	{
+		isSleeperPose = true;
+	}
+
+	public void SetLookPosition(Vector3 _pos)
+	{
+		lookPosition = _pos;
+	}
+
+	public Vector3 getHeadPosition() => position + new Vector3(0f, eyeHeight, 0f);
+
+	/// <summary>Turns to face the point (yaw only here).</summary>
+	public void RotateTo(float _x, float _y, float _z, float _dYaw, float _dPitch)
+	{
+		rotation.y = Mathf.Atan2(_x - position.x, _z - position.z) * 57.29578f;
+	}
+
+	public virtual void PlayOneShot(string _clipName, bool _sound_in_head = false, bool _serverSignalOnly = false, bool _isUnique = false)
+	{
+		soundsPlayed.Add(_clipName);
+	}
+
+	public void PlayGiveUpSound() => PlayOneShot(soundGiveUp);
+
+	/// <summary>With false, whether an attack can start (a live entity with a primary action in hand);
+	/// with true, carries it out.</summary>
+	public virtual bool Attack(bool _bAttackReleased)
+	{
+		if (IsDead() || inventory.holdingItem.Actions[0] == null)
+		{
+			return false;
+		}
+		if (_bAttackReleased)
+		{
+			attacksDone++;
+		}
+		return true;
+	}
+
+	public int GetAttackTimeoutTicks() => attackTimeoutTicks;
+
+	public int GetMaxHealth() => (int)Stats.Health.BaseMax;
+
+	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AnySet(_tags);
+
+	public bool HasAllTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AllSet(_tags);
 }

@@ -26,4 +26,6 @@ public class EntityClass
 	}
 
 	public static string GetEntityClassName(int _entityClass) => list.TryGetValue(_entityClass, out EntityClass ec) ? ec.entityClassName : "";
+	public FastTags<TagGroup.Global> Tags;
+	public string NavObject = "";
 }

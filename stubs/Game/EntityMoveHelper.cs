@@ -26,4 +26,33 @@ public class EntityMoveHelper
 		entity.SetJumpDistance(distance, heightDiff);
 		IsBlocked = false;
 	}
+
+	/// <summary>Where the entity looks while it stands (SetFocusPos).</summary>
+	public Vector3 focusPos;
+	/// <summary>True while the helper steers toward moveToPos.</summary>
+	public bool IsActive;
+	public bool isUnreachable;
+
+	public void SetFocusPos(Vector3 _pos)
+	{
+		focusPos = _pos;
+	}
+
+	/// <summary>Steers straight toward the position, running or walking.</summary>
+	public void SetMoveTo(Vector3 _pos, bool _canBreakBlocks)
+	{
+		moveToPos = _pos;
+		IsActive = true;
+	}
+
+	public void Stop()
+	{
+		IsActive = false;
+	}
+
+	/// <summary>Marks the move position unreachable when the entity's path can't get there.</summary>
+	public void CalcIfUnreachablePos()
+	{
+		isUnreachable = entity.navigator.noPathAndNotPlanningOne() && IsBlocked;
+	}
 }

@@ -16,4 +16,10 @@ public class EntityPlayer : EntityAlive
 	}
 
 	public List<Vector3i> GetDroppedBackpackPositions() => droppedBackpackPositions;
+
+	public bool IsSpectator;
+	public int LootStage;
+
+	/// <summary>The highest loot stage of the player's party near the position; the player's own here.</summary>
+	public float GetHighestPartyLootStage(float _containerMod, float _containerBonus) => LootStage;
 }

@@ -6,4 +6,17 @@ public class EntityVehicle : EntityAlive
 	public Vehicle vehicle = new Vehicle();
 
 	public Vehicle GetVehicle() => vehicle;
+	/// <summary>Who drives it now, if anyone.</summary>
+	public Entity driver;
+	/// <summary>The player who owns it.</summary>
+	public PlatformUserIdentifierAbs owner;
+
+	public bool HasDriver => driver != null;
+
+	public PlatformUserIdentifierAbs GetOwner() => owner;
+
+	/// <summary>The vehicle's per-frame update.</summary>
+	public virtual void Update()
+	{
+	}
 }

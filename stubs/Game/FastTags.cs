@@ -29,4 +29,11 @@ public struct FastTags<TTagGroup>
 	public List<string> GetTagNames() => tags == null ? new List<string>() : new List<string>(tags);
 
 	public override string ToString() => tags == null ? "" : string.Join(",", tags);
+
+	public bool Test_AllSet(FastTags<TTagGroup> _other)
+	{
+		return _other.tags == null || _other.tags.Count == 0 || tags != null && tags.IsSupersetOf(_other.tags);
+	}
+
+	public List<string> GetTagNames() => tags == null ? new List<string>() : new List<string>(tags);
 }

@@ -92,4 +92,9 @@ public class GameManager : MonoBehaviour
 			World.SetBlockRPC(_blockPos, BlockValue.Air);
 		}
 	}
+
+	public LootManager lootManager = new LootManager();
+	public PersistentPlayerList persistentPlayers = new PersistentPlayerList();
+
+	public PersistentPlayerList GetPersistentPlayerList() => persistentPlayers;
 }

@@ -46,4 +46,24 @@ public static class GameUtils
 	{
 		return ((int)(_worldTime / 24000UL) + 1, (int)(_worldTime / 1000UL % 24UL), (int)(_worldTime % 1000UL * 60UL / 1000UL));
 	}
+
+	public static ItemValue[] ReadItemValueArray(BinaryReader _br)
+	{
+		var values = new ItemValue[_br.ReadUInt16()];
+		for (int i = 0; i < values.Length; i++)
+		{
+			values[i] = new ItemValue();
+			values[i].Read(_br);
+		}
+		return values;
+	}
+
+	public static void WriteItemValueArray(BinaryWriter _bw, ItemValue[] _values)
+	{
+		_bw.Write((ushort)_values.Length);
+		foreach (ItemValue value in _values)
+		{
+			value.Write(_bw);
+		}
+	}
 }

@@ -28,4 +28,17 @@ public class Inventory
 	public bool AddItem(ItemStack _itemStack) => ItemStack.AddTo(items, _itemStack);
 
 	public void Clear() => System.Array.Clear(items, 0, items.Length);
+
+	/// <summary>What the hand holds when its slot is empty.</summary>
+	public ItemClass bareHandItem = new ItemClass { Name = "meleeHandPlayer" };
+
+	/// <summary>The item class in the held slot, or the bare hand.</summary>
+	public ItemClass holdingItem
+	{
+		get
+		{
+			ItemStack stack = items[holdingItemIdx];
+			return stack == null || stack.IsEmpty() || stack.itemValue.ItemClass == null ? bareHandItem : stack.itemValue.ItemClass;
+		}
+	}
 }

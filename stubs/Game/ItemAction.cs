@@ -5,4 +5,6 @@ public class ItemAction
 {
 	/// <summary>Whether the action is under way (an attack swinging, a shot firing).</summary>
 	public virtual bool IsActionRunning(ItemActionData _actionData) => _actionData != null && _actionData.running;
+	/// <summary>How far the action reaches.</summary>
+	public float Range;
 }

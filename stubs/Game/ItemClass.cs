@@ -69,4 +69,9 @@ public class ItemClass
 		ItemClass item = GetItemClass(_name, _caseInsensitive);
 		return item == null ? ItemValue.None.Clone() : new ItemValue(item.Id);
 	}
+	public FastTags<TagGroup.Global> ItemTags;
+	/// <summary>How many fit in one stack.</summary>
+	public DataItem<int> Stacknumber = new DataItem<int>(500);
+
+	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => ItemTags.Test_AnySet(_tags);
 }

@@ -4,4 +4,9 @@
 public class Stat
 {
 	public float Value;
+	/// <summary>The top the stat can reach before modifiers, and what buffs and items add to it.</summary>
+	public float BaseMax = 100f;
+	public float MaxModifier;
+
+	public float ModifiedMax => BaseMax + MaxModifier;
 }

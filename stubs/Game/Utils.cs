@@ -12,4 +12,11 @@ public static class Utils
 	{
 		return (ushort)(((int)(Mathf.Clamp01(_color.r) * 31f) << 10) | ((int)(Mathf.Clamp01(_color.g) * 31f) << 5) | (int)(Mathf.Clamp01(_color.b) * 31f));
 	}
+
+	public static float FastAbs(float _f) => _f < 0f ? -_f : _f;
+
+	public static float FastMax(float _a, float _b) => _a > _b ? _a : _b;
+
+	/// <summary>The number written with the format in the invariant culture.</summary>
+	public static string ToCultureInvariantString(this float _f, string _format) => _f.ToString(_format, System.Globalization.CultureInfo.InvariantCulture);
 }

@@ -164,4 +164,18 @@ public class World : WorldBase
 	public override TileEntity GetTileEntity(int _clrIdx, Vector3i _pos) => GetTileEntity(_pos);
 
 	public TileEntity GetTileEntity(Vector3i _pos) => tileEntities.TryGetValue(_pos, out TileEntity te) ? te : null;
+
+	/// <summary>The position moved down onto the first solid block below it (up to 10 blocks), else as it is.</summary>
+	public Vector3 FindSupportingBlockPos(Vector3 _pos)
+	{
+		Vector3i bp = worldToBlockPos(_pos);
+		for (int i = 0; i < 10; i++, bp.y--)
+		{
+			if (!GetBlock(new Vector3i(bp.x, bp.y - 1, bp.z)).isair)
+			{
+				return new Vector3(_pos.x, bp.y, _pos.z);
+			}
+		}
+		return _pos;
+	}
 }

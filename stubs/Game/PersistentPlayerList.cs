@@ -1,0 +1,10 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System.Collections.Generic;
+
+/// <summary>The players the game has seen, by platform id, kept between sessions.</summary>
+public class PersistentPlayerList
+{
+	public readonly Dictionary<PlatformUserIdentifierAbs, PersistentPlayerData> Players = new Dictionary<PlatformUserIdentifierAbs, PersistentPlayerData>();
+
+	public PersistentPlayerData GetPlayerData(PlatformUserIdentifierAbs _userIdentifier) => _userIdentifier != null && Players.TryGetValue(_userIdentifier, out PersistentPlayerData data) ? data : null;
+}
