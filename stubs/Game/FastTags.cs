@@ -34,6 +34,4 @@ public struct FastTags<TTagGroup>
 	{
 		return _other.tags == null || _other.tags.Count == 0 || tags != null && tags.IsSupersetOf(_other.tags);
 	}
-
-	public List<string> GetTagNames() => tags == null ? new List<string>() : new List<string>(tags);
 }

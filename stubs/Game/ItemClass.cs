@@ -69,7 +69,6 @@ public class ItemClass
 		ItemClass item = GetItemClass(_name, _caseInsensitive);
 		return item == null ? ItemValue.None.Clone() : new ItemValue(item.Id);
 	}
-	public FastTags<TagGroup.Global> ItemTags;
 	/// <summary>How many fit in one stack.</summary>
 	public DataItem<int> Stacknumber = new DataItem<int>(500);
 
