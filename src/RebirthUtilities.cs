@@ -980,4 +980,21 @@ public partial class RebirthUtilities
     {
         return value.ToString("F" + decimals, System.Globalization.CultureInfo.InvariantCulture);
     }
+
+    /// <summary>The whole number the text holds; -1 when it holds none (a console word such as "all").</summary>
+    public static int ConvertStringToInt(string value)
+    {
+        return int.TryParse(value, out int result) ? result : -1;
+    }
+
+    /// <summary>
+    /// The prefabs the mod leaves out of the world, by file name without extension: their data
+    /// is not loaded (LoadPrefabDataPatch), so they are never placed.
+    /// </summary>
+    public static HashSet<string> ignoredPrefabs = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+    public static bool IsPrefabIgnored(string path)
+    {
+        return ignoredPrefabs.Contains(System.IO.Path.GetFileName(path));
+    }
 }

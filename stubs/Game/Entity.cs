@@ -19,6 +19,8 @@ public class Entity : MonoBehaviour
 
 	public Vector3 GetPosition() => position;
 
+	public string GetDebugName() => GetType().Name + " " + entityId;
+
 	public EntityClass EntityClass => EntityClass.list.TryGetValue(entityClass, out EntityClass value) ? value : null;
 
 	/// <summary>The size set by SetScale.</summary>

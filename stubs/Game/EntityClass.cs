@@ -11,6 +11,7 @@ public class EntityClass
 	public string entityClassName;
 	public DynamicProperties Properties = new DynamicProperties();
 	public float SizeScale = 1f;
+	public bool bIsEnemyEntity;
 
 	/// <summary>The id of the declared class of that name; -1 when none is declared.</summary>
 	public static int FromString(string _entityClassName)

@@ -5,5 +5,6 @@ public enum EnumDamageTypes
 	None,
 	Piercing,
 	Bashing,
-	Slashing
+	Slashing,
+	Suicide
 }

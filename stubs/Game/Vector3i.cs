@@ -18,6 +18,10 @@ public struct Vector3i : IEquatable<Vector3i>
 		z = _z;
 	}
 
+	public Vector3i(UnityEngine.Vector3 _v) : this(_v.x, _v.y, _v.z)
+	{
+	}
+
 	/// <summary>The block that holds the point: each coordinate rounded down.</summary>
 	public Vector3i(float _x, float _y, float _z)
 	{

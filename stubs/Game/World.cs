@@ -86,6 +86,8 @@ public class World : WorldBase
 
 	public Entity GetEntity(int _entityId) => Entities.dict.TryGetValue(_entityId, out Entity entity) ? entity : null;
 
+	public int GetPrimaryPlayerId() => GetPrimaryPlayer()?.entityId ?? -1;
+
 	public EntityPlayerLocal GetPrimaryPlayer()
 	{
 		foreach (EntityPlayer player in Players.list)

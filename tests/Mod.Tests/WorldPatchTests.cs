@@ -164,6 +164,86 @@ public class WorldPatchTests
 			RebirthVariables.customVehicleDensityMultiplier = density;
 		}
 	}
+
+	[Fact]
+	public void PrefabDataLoad_IgnoredPrefabsGiveNothing()
+	{
+		RebirthUtilities.ignoredPrefabs.Add("trader_bob");
+		try
+		{
+			Assert.Null(PrefabData.LoadPrefabData(new PathAbstractions.AbstractedLocation("Data/Prefabs/trader_bob.tts")));
+			Assert.Equal("house_01", PrefabData.LoadPrefabData(new PathAbstractions.AbstractedLocation("Data/Prefabs/house_01.tts")).Name);
+		}
+		finally
+		{
+			RebirthUtilities.ignoredPrefabs.Remove("trader_bob");
+		}
+	}
+
+	[Fact]
+	public void KillAll_ByRangeKindAndFaction_NeverPlayers()
+	{
+		World world = TestWorld.Start();
+		SdtdConsole.Instance = new SdtdConsole();
+		EntityClass.list.Add(9101, new EntityClass { entityClassName = "testZombie", bIsEnemyEntity = true });
+		EntityClass Faction(int id, string faction)
+		{
+			var ec = new EntityClass { entityClassName = "testNpc" + id };
+			ec.Properties.Values["Faction"] = faction;
+			EntityClass.list.Add(id, ec);
+			return ec;
+		}
+		Faction(9102, "whiteriver");
+		Faction(9103, "Bandits");
+		Faction(9104, "traders");
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		player.entityClass = 9101;
+		T Spawn<T>(int id, int entityClass, float x) where T : Entity, new()
+		{
+			var entity = world.Spawn<T>(id);
+			entity.entityClass = entityClass;
+			entity.position = new Vector3(x, 0f, 0f);
+			return entity;
+		}
+		var near = Spawn<EntityZombie>(2, 9101, 5f);
+		var far = Spawn<EntityZombie>(3, 9101, 50f);
+		var whiteRiver = Spawn<EntityNPC>(4, 9102, 1f);
+		var bandit = Spawn<EntityNPC>(5, 9103, 1f);
+		var trader = Spawn<EntityNPC>(6, 9104, 1f);
+		var vehicle = Spawn<EntityVehicle>(7, 0, 1f);
+		var turret = Spawn<EntityTurret>(8, 0, 1f);
+		var crate = Spawn<EntityLootContainer>(9, 0, 1f);
+		void Run(params string[] args) => new ConsoleCmdKillAll().Execute(new System.Collections.Generic.List<string>(args), new CommandSenderInfo());
+		try
+		{
+			Run("10");
+			Assert.True(near.IsDead());
+			Assert.False(far.IsDead());
+			Assert.Contains("Gave 99999 damage to entity " + near.GetDebugName(), SdtdConsole.Instance.Lines);
+
+			Run("whiteriver");
+			Run("BANDITS");
+			Assert.True(whiteRiver.IsDead() && bandit.IsDead());
+			Assert.False(trader.IsDead() || vehicle.IsDead() || turret.IsDead());
+			Run("vehicles");
+			Run("turrets");
+			Assert.True(vehicle.IsDead() && turret.IsDead());
+			Assert.NotNull(world.GetEntity(9));
+			Run("loot");
+			Assert.Null(world.GetEntity(9));
+			Assert.False(trader.IsDead());
+			Run("all");
+			Assert.True(trader.IsDead() && far.IsDead());
+			Assert.False(player.IsDead());
+		}
+		finally
+		{
+			foreach (int id in new[] { 9101, 9102, 9103, 9104 })
+			{
+				EntityClass.list.Remove(id);
+			}
+		}
+	}
 }
 
 public class WanderingHordeTests

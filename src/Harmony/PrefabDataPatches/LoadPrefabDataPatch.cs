@@ -1,7 +1,6 @@
 using HarmonyLib;
 using Platform;
 using UnityEngine;
-using UnityEngine.Profiling;
 
 namespace Harmony.PrefabDataPatches
 {
