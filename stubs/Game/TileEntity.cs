@@ -28,6 +28,9 @@ public class TileEntity
 	{
 	}
 
+	/// <summary>The block it belongs to, as its world holds it.</summary>
+	public BlockValue blockValue => chunk?.world?.GetBlock(ToWorldPos()) ?? BlockValue.Air;
+
 	/// <summary>Its block's position in the world: the chunk's corner plus its place in the chunk.</summary>
 	public Vector3i ToWorldPos() => chunk == null ? localChunkPos : chunk.ToWorldPos(localChunkPos);
 

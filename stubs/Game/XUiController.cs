@@ -123,3 +123,9 @@ public class XUiController
 		}
 	}
 }
+
+/// <summary>The controller of a view of known type (a label, a sprite ...): its view as that type.</summary>
+public class XUiController<T> : XUiController where T : XUiView
+{
+	public new T ViewComponent => (T)viewComponent;
+}

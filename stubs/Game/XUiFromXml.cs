@@ -8,7 +8,7 @@ using System.Xml.Linq;
 /// Loads a UI from its XML, as the host does: windows.xml holds the window layouts, xui.xml the
 /// window groups that name them, then XUi.Init runs. Each element becomes a view (XUiV_ + its element name) and a
 /// controller (the class its controller attribute names, with or without XUiC_, else a plain
-/// XUiController); each group is registered with the window manager and its controllers' Init
+/// XUiController of the view's type); each group is registered with the window manager and its controllers' Init
 /// runs.
 /// </summary>
 public static class XUiFromXml
@@ -33,8 +33,8 @@ public static class XUiFromXml
 
 	static XUiController Build(XElement _element, XUi _xui, XUiWindowGroup _group, XUiController _parent)
 	{
-		XUiController controller = CreateController(_element, _xui, _group, _parent);
 		Type viewType = FindType("XUiV_" + char.ToUpperInvariant(_element.Name.LocalName[0]) + _element.Name.LocalName.Substring(1)) ?? typeof(XUiView);
+		XUiController controller = CreateController(_element, _xui, _group, _parent, typeof(XUiController<>).MakeGenericType(viewType));
 		var view = (XUiView)Activator.CreateInstance(viewType);
 		view.xui = _xui;
 		view.Controller = controller;
@@ -58,10 +58,11 @@ public static class XUiFromXml
 		return controller;
 	}
 
-	static XUiController CreateController(XElement _element, XUi _xui, XUiWindowGroup _group, XUiController _parent)
+	/// <summary>The controller its controller attribute names; without one, _plain (a view's: an XUiController of its view type).</summary>
+	static XUiController CreateController(XElement _element, XUi _xui, XUiWindowGroup _group, XUiController _parent, Type _plain = null)
 	{
 		string name = (string)_element.Attribute("controller");
-		Type type = name == null ? typeof(XUiController) : FindType(name) ?? FindType("XUiC_" + name);
+		Type type = name == null ? _plain ?? typeof(XUiController) : FindType(name) ?? FindType("XUiC_" + name);
 		if (type == null)
 		{
 			throw new InvalidOperationException("No controller class " + name);

@@ -4,6 +4,7 @@
 public class XUiV_Sprite : XUiView
 {
 	public string SpriteName = "";
+	public UnityEngine.Color Color = UnityEngine.Color.white;
 	public bool isDirty;
 
 	public override void SetAttribute(string _name, string _value)

@@ -201,4 +201,41 @@ public class BlockPatchTests
 		Assert.Equal(Vector3.one, Assert.Single(GameManager.Instance.chunkObservers).position);
 		RebirthVariables.chunkObserver = null;
 	}
+
+	[Fact]
+	public void FuelGrid_SoundsOnlyOnChangeAndNotForSilentBlocks()
+	{
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		World world = GameManager.Instance.World;
+		var grid = TestUI.Window(xui, "workstation_forge").GetChildByType<XUiC_WorkstationFuelGrid>();
+		BlockWorkstation forge = TestWorld.Block<BlockWorkstation>("forgeFuel");
+		BlockWorkstation still = TestWorld.Block<BlockWorkstation>("silentStill");
+		still.Properties.SetValue("HasAnim", "skipBurningSound");
+		var forgePos = new Vector3i(3, 1, 3);
+		var stillPos = new Vector3i(6, 1, 3);
+		world.SetBlockRPC(forgePos, new BlockValue(forge.blockID));
+		world.SetBlockRPC(stillPos, new BlockValue(still.blockID));
+		var forgeTe = world.Place(new TileEntityWorkstation(null), forgePos);
+		Audio.Manager.Played.Clear();
+
+		grid.WorkstationData = new XUiM_Workstation(forgeTe);
+		grid.itemControllers[0].LockStack();
+		grid.TurnOn();
+		grid.TurnOn();
+		Assert.True(forgeTe.IsBurning);
+		Assert.Equal(grid.turnOff, grid.onOffLabel.ViewComponent.Text);
+		Assert.Equal(grid.flameOnColor, grid.flameIcon.ViewComponent.Color);
+		grid.TurnOff();
+		Assert.False(forgeTe.IsBurning || grid.itemControllers[0].StackLock);
+		Assert.Equal(grid.turnOn, grid.onOffLabel.ViewComponent.Text);
+		Assert.Equal(new[] { "forge_burn_fuel", "forge_fire_die" }, Audio.Manager.Played);
+
+		var stillTe = world.Place(new TileEntityWorkstation(null), stillPos);
+		grid.WorkstationData = new XUiM_Workstation(stillTe);
+		grid.TurnOn();
+		Assert.True(stillTe.IsBurning);
+		grid.TurnOff();
+		Assert.Equal(grid.flameOffColor, grid.flameIcon.ViewComponent.Color);
+		Assert.Equal(2, Audio.Manager.Played.Count);
+	}
 }
