@@ -82,4 +82,21 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 
 		public void FlushSendQueue() => manager.Flushes++;
 	}
+
+	public ProtocolManager.NetworkType CurrentMode = ProtocolManager.NetworkType.Server;
+	public GameServerInfo LocalServerInfo = new GameServerInfo();
+	public GameServerInfo LastGameServerInfo = new GameServerInfo();
+
+	/// <summary>To the clients when this machine is the server, else to the server.</summary>
+	public void SendToClientsOrServer(NetPackage _package)
+	{
+		if (IsServer)
+		{
+			SendPackage(_package);
+		}
+		else
+		{
+			SendToServer(_package);
+		}
+	}
 }

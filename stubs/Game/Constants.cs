@@ -1,6 +1,9 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using UnityEngine;
 
 public static class Constants
 {
 	public static VersionInformation cVersionInformation = new VersionInformation("V 1.0");
+	/// <summary>Where a player waits, high above the world, until it has a spawn position.</summary>
+	public static Vector3 cStartPositionPlayerInLevel = new Vector3(0f, 1000f, 0f);
 }

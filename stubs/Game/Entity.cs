@@ -45,10 +45,13 @@ public class Entity : MonoBehaviour
 
 	public float GetDistanceSq(Vector3 _pos) => (position - _pos).sqrMagnitude;
 
+	public bool onGround;
+
 	public virtual void SetPosition(Vector3 _pos, bool _bUpdatePhysics = true)
 	{
 		position = _pos;
 	}
+
 	public FastTags<TagGroup.Global> EntityTags;
 
 	/// <summary>Makes the entity of the class: takes the class's tags and properties.</summary>
@@ -89,4 +92,11 @@ public class Entity : MonoBehaviour
 		entityId = _br.ReadInt32();
 		position = new Vector3(_br.ReadSingle(), _br.ReadSingle(), _br.ReadSingle());
 	}
+
+	public virtual void SetRotation(Vector3 _rot)
+	{
+		rotation = _rot;
+	}
+
+	public Vector3i GetBlockPosition() => World.worldToBlockPos(position);
 }

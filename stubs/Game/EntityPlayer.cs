@@ -22,4 +22,13 @@ public class EntityPlayer : EntityAlive
 
 	/// <summary>The highest loot stage of the player's party near the position; the player's own here.</summary>
 	public float GetHighestPartyLootStage(float _containerMod, float _containerBonus) => LootStage;
+	/// <summary>Where the player last spawned.</summary>
+	public SpawnPosition lastSpawnPosition = SpawnPosition.Undef;
+	/// <summary>The player's beds and bedrolls: where it may respawn.</summary>
+	public readonly List<Vector3i> SpawnPoints = new List<Vector3i>();
+
+	/// <summary>Every spawn point still has its bed (a block that is not air).</summary>
+	public bool CheckSpawnPointStillThere() => SpawnPoints.TrueForAll(pos => !world.GetBlock(pos).isair);
+
+	public void RemoveSpawnPoints(bool _showTooltip = true) => SpawnPoints.Clear();
 }

@@ -11,4 +11,57 @@ public class EntityPlayerLocal : EntityPlayer
 
 	/// <summary>Shows the stack in the HUD's list of collected items.</summary>
 	public void AddUIHarvestingItem(ItemStack _is, bool _bAddOnlyIfNotExisting = false) => PlayerUI.xui.CollectedItemList.AddItemStack(_is);
+
+	public bool bIntroAnimActive;
+	public bool isControllable = true;
+	public bool cameraEnabled = true;
+	public bool JetpackWearing;
+	public bool ParachuteWearing;
+	/// <summary>Where the player stood at the last tick.</summary>
+	public Vector3 lastTickPos;
+	/// <summary>The positions the player can be brought back to when stuck.</summary>
+	public readonly System.Collections.Generic.List<Vector3i> recoveryPositions = new System.Collections.Generic.List<Vector3i>();
+
+	public void ResetLastTickPos(Vector3 _pos) => lastTickPos = _pos;
+
+	public void SetControllable(bool _b) => isControllable = _b;
+
+	public void EnableCamera(bool _b) => cameraEnabled = _b;
+
+	public void TryAddRecoveryPosition(Vector3i _pos)
+	{
+		if (!recoveryPositions.Contains(_pos))
+		{
+			recoveryPositions.Add(_pos);
+		}
+	}
+
+	public virtual void BeforePlayerRespawn(RespawnType _type)
+	{
+	}
+
+	public virtual void AfterPlayerRespawn(RespawnType _type)
+	{
+	}
+
+	/// <summary>Placed where the player last spawned, or where it is.</summary>
+	public void Respawn(RespawnType _reason)
+	{
+		if (!lastSpawnPosition.IsUndef())
+		{
+			SetPosition(lastSpawnPosition.position);
+		}
+		Spawned = true;
+	}
+
+	/// <summary>Alive again, at full health.</summary>
+	public void SetAlive()
+	{
+		bDead = false;
+		Health = 100;
+	}
+
+	public void ReassignEquipmentTransforms()
+	{
+	}
 }

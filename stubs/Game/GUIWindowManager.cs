@@ -46,4 +46,11 @@ public class GUIWindowManager
 	}
 
 	public bool IsWindowOpen(string _windowName) => OpenWindows.Contains(_windowName);
+
+	/// <summary>The HUD is hidden for a while (an intro) until ReEnableHUD.</summary>
+	public bool hudDisabled;
+
+	public void TempHUDDisable() => hudDisabled = true;
+
+	public void ReEnableHUD() => hudDisabled = false;
 }

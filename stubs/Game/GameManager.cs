@@ -97,4 +97,24 @@ public class GameManager : MonoBehaviour
 	public PersistentPlayerList persistentPlayers = new PersistentPlayerList();
 
 	public PersistentPlayerList GetPersistentPlayerList() => persistentPlayers;
+	public static bool bRecordNextSession;
+	public static bool bPlayRecordedSession;
+	/// <summary>Set while a video plays full screen.</summary>
+	public static bool videoPlaying;
+	public SpawnPointList spawnPointList = new SpawnPointList();
+	/// <summary>Every player spawn announced, in order: (reason, position, entity id).</summary>
+	public readonly List<(RespawnType reason, Vector3i position, int entityId)> PlayersSpawned = new List<(RespawnType, Vector3i, int)>();
+
+	public static bool IsVideoPlaying() => videoPlaying;
+
+	public SpawnPointList GetSpawnPointList() => spawnPointList;
+
+	public void PlayerSpawnedInWorld(object _cInfo, RespawnType _respawnReason, Vector3i _pos, int _entityId)
+	{
+		PlayersSpawned.Add((_respawnReason, _pos, _entityId));
+	}
+
+	public void ClearTooltips(NGUIWindowManager _nguiWindowManager)
+	{
+	}
 }

@@ -9,7 +9,8 @@ public enum EnumGamePrefs
 	OptionsUiBaseOpacity,
 	OptionsUiHudOpacity,
 	OptionsOverallAudioVolumeLevel,
-	OptionsMenuMusicVolumeLevel
+	OptionsMenuMusicVolumeLevel,
+	GameWorld
 }
 
 /// <summary>The game's settings, by name.</summary>

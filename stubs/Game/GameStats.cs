@@ -3,6 +3,9 @@ using System.Collections.Generic;
 
 public enum EnumGameStats
 {
+	GameModeId,
+	IsMultiplayer,
+	PlayerRespawnType,
 	GameState
 }
 
@@ -12,4 +15,8 @@ public static class GameStats
 	public static readonly Dictionary<EnumGameStats, object> Values = new Dictionary<EnumGameStats, object>();
 
 	public static int GetInt(EnumGameStats _stat) => Values.TryGetValue(_stat, out object value) ? (int)value : 0;
+
+	public static bool GetBool(EnumGameStats _stat) => Values.TryGetValue(_stat, out object value) && (bool)value;
+
+	public static void Set(EnumGameStats _stat, object _value) => Values[_stat] = _value;
 }

@@ -41,4 +41,8 @@ public class Inventory
 			return stack == null || stack.IsEmpty() || stack.itemValue.ItemClass == null ? bareHandItem : stack.itemValue.ItemClass;
 		}
 	}
+	/// <summary>How many times the held item was set up again.</summary>
+	public int holdingItemUpdates;
+
+	public void ForceHoldingItemUpdate() => holdingItemUpdates++;
 }

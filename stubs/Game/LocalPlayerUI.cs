@@ -30,4 +30,7 @@ public class LocalPlayerUI
 		}
 		return ui;
 	}
+
+	/// <summary>The UI of the world's primary (local) player.</summary>
+	public static LocalPlayerUI primaryUI => GetUIForPlayer(GameManager.Instance?.World?.GetPrimaryPlayer());
 }

@@ -5,4 +5,18 @@ using System.Collections.Generic;
 public class Party
 {
 	public List<EntityPlayer> MemberList = new List<EntityPlayer>();
+
+	/// <summary>Puts the player in the party of another player in the world, if any has one.</summary>
+	public static void ServerHandleAutoJoinParty(EntityPlayer _player)
+	{
+		foreach (EntityPlayer other in _player.world.Players.list)
+		{
+			if (other != _player && other.Party != null)
+			{
+				other.Party.MemberList.Add(_player);
+				_player.Party = other.Party;
+				return;
+			}
+		}
+	}
 }

@@ -23,4 +23,9 @@ public class Progression
 	{
 		ProgressionValues[_name] = new ProgressionValue(_name, _level);
 	}
+
+	/// <summary>How many times the player came back from death.</summary>
+	public int respawnsFromDeath;
+
+	public void OnRespawnFromDeath() => respawnsFromDeath++;
 }

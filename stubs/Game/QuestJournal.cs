@@ -21,4 +21,25 @@ public class QuestJournal
 		_q.OwnerJournal = this;
 		quests.Add(_q);
 	}
+
+	/// <summary>Drops the quests shared by other players.</summary>
+	public void RemoveAllSharedQuests() => quests.RemoveAll(q => q.SharedOwnerID != -1);
+
+	/// <summary>Starts the quests not yet started.</summary>
+	public void StartQuests()
+	{
+		foreach (Quest q in quests.FindAll(q => q.CurrentState == Quest.QuestState.NotStarted))
+		{
+			q.CurrentState = Quest.QuestState.InProgress;
+		}
+	}
+
+	/// <summary>Fails every quest in progress.</summary>
+	public void FailAllActivatedQuests()
+	{
+		foreach (Quest q in quests.FindAll(q => q.CurrentState == Quest.QuestState.InProgress))
+		{
+			q.CurrentState = Quest.QuestState.Failed;
+		}
+	}
 }

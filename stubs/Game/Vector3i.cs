@@ -30,6 +30,8 @@ public struct Vector3i : IEquatable<Vector3i>
 		z = Mathf.FloorToInt(_z);
 	}
 
+	public static Vector3i FromVector3Rounded(Vector3 _v) => new Vector3i(Mathf.RoundToInt(_v.x), Mathf.RoundToInt(_v.y), Mathf.RoundToInt(_v.z));
+
 	public Vector3 ToVector3() => new Vector3(x, y, z);
 
 	public int Volume() => x * y * z;

@@ -180,4 +180,35 @@ public class World : WorldBase
 		}
 		return _pos;
 	}
+	/// <summary>The playable area on x/z: positions outside are clamped to it.</summary>
+	public Vector3i worldMin = new Vector3i(-4096, 0, -4096);
+	public Vector3i worldMax = new Vector3i(4096, 0, 4096);
+
+	/// <summary>The height of the highest block at x/z (0 where there is none).</summary>
+	public int GetHeight(int _x, int _z)
+	{
+		int height = 0;
+		foreach (Vector3i pos in blocks.Keys)
+		{
+			if (pos.x == _x && pos.z == _z && pos.y > height)
+			{
+				height = pos.y;
+			}
+		}
+		return height;
+	}
+
+	public bool IsPositionAvailable(int _clrIdx, Vector3 _position) => ClampToValidWorldPos(_position) == _position;
+
+	public Vector3 ClampToValidWorldPos(Vector3 _position) => new Vector3(Mathf.Clamp(_position.x, worldMin.x, worldMax.x), _position.y, Mathf.Clamp(_position.z, worldMin.z, worldMax.z));
+
+	/// <summary>A player fits there: the block at the position and the one above are air.</summary>
+	public bool CanPlayersSpawnAtPos(Vector3 _pos, bool _bAllowToSpawnOnAirPos = false)
+	{
+		Vector3i blockPos = worldToBlockPos(_pos);
+		return GetBlock(blockPos).isair && GetBlock(blockPos + Vector3i.up).isair;
+	}
+
+	/// <summary>How far the terrain surface sits below the top of its block; the stand-in's blocks are whole.</summary>
+	public float GetTerrainOffset(int _clrIdx, Vector3i _blockPos) => 0f;
 }

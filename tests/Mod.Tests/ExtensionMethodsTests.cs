@@ -26,6 +26,8 @@ public class ExtensionMethodsTests
 	[Fact]
 	public void AttackVector_AimsAtABodyPartOfTheTarget()
 	{
+		// The body tag is drawn again for each collider: a fixed seed keeps the draw from hanging on the tests run before.
+		Random.generator = new System.Random(1);
 		var attacker = new EntityAlive { walkType = 21 };
 		attacker.gameObject = new GameObject("attacker");
 		Assert.True(attacker.GetAttackVector() == new Vector3(0f, 0f, 1f));

@@ -2,20 +2,30 @@
 
 namespace Platform
 {
-	/// <summary>The platforms the game runs on; MultiPlatform is the one in use.</summary>
+	/// <summary>The platforms the game runs on; MultiPlatform is the one in use, NativePlatform the one it runs on.</summary>
 	public static class PlatformManager
 	{
 		public static PlatformServices MultiPlatform = new PlatformServices();
+		public static PlatformServices NativePlatform = new PlatformServices();
 	}
 
 	public class PlatformServices
 	{
 		public PlatformUser User = new PlatformUser();
+		public GameplayNotifier GameplayNotifier;
 	}
 
 	/// <summary>The local user on the platform.</summary>
 	public class PlatformUser
 	{
 		public PlatformUserIdentifierAbs PlatformUserId = new PlatformUserIdentifierAbs { ReadablePlatformUserIdentifier = "Local_0" };
+	}
+
+	/// <summary>Tells the platform that gameplay started; keeps what it was told.</summary>
+	public class GameplayNotifier
+	{
+		public readonly System.Collections.Generic.List<(bool isOnlineMultiplayer, bool isCrossplay)> Started = new System.Collections.Generic.List<(bool, bool)>();
+
+		public void GameplayStart(bool _isOnlineMultiplayer, bool _isCrossplay) => Started.Add((_isOnlineMultiplayer, _isCrossplay));
 	}
 }

@@ -2,12 +2,6 @@
 
 namespace UnityEngine
 {
-	public struct RaycastHit
-	{
-		public Vector3 point;
-		public float distance;
-	}
-
 	/// <summary>The physics scene. No colliders are simulated here, so no ray hits anything.</summary>
 	public static class Physics
 	{
@@ -16,5 +10,7 @@ namespace UnityEngine
 			hitInfo = default(RaycastHit);
 			return false;
 		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 	}
 }

@@ -1,0 +1,11 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+public class ProtocolManager
+{
+	public enum NetworkType
+	{
+		None,
+		Server,
+		Client
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+public enum RespawnType
+{
+	NewGame,
+	LoadedGame,
+	Died,
+	Teleport,
+	EnterMultiplayer,
+	JoinMultiplayer
+}
