@@ -3,7 +3,12 @@
 /// <summary>A vehicle in the world.</summary>
 public class EntityVehicle : EntityAlive
 {
-	public Vehicle vehicle = new Vehicle();
+	public Vehicle vehicle;
+
+	public EntityVehicle()
+	{
+		vehicle = new Vehicle { entity = this };
+	}
 
 	public Vehicle GetVehicle() => vehicle;
 	/// <summary>Who drives it now, if anyone.</summary>

@@ -10,6 +10,8 @@ public class ItemValue
 	public int type;
 	public ushort Quality;
 	public float UseTimes;
+	/// <summary>How many uses the item has in all; UseTimes counts the ones used up.</summary>
+	public int MaxUseTimes;
 	public ItemValue[] Modifications = new ItemValue[0];
 	/// <summary>Named values the item carries.</summary>
 	public Dictionary<string, object> Metadata = new Dictionary<string, object>();
@@ -28,6 +30,8 @@ public class ItemValue
 	public bool HasQuality => ItemClass != null && ItemClass.HasQuality;
 
 	public bool IsEmpty() => type == 0;
+
+	public float PercentUsesLeft => MaxUseTimes > 0 ? 1f - UseTimes / MaxUseTimes : 0f;
 
 	/// <summary>A modification (the item class is one).</summary>
 	public bool IsMod => ItemClass != null && ItemClass.IsMod;

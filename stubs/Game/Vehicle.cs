@@ -6,6 +6,12 @@ public class Vehicle
 	public string name;
 	public int health;
 	public int maxHealth;
+	/// <summary>The vehicle entity the parts belong to.</summary>
+	public EntityVehicle entity;
+	/// <summary>How bright the headlights shine, from the vehicle's effects (1: as made).</summary>
+	public float EffectLightIntensity = 1f;
+
+	public int GetHealth() => health;
 
 	public string GetName() => name;
 

@@ -110,4 +110,86 @@ public class EntityPatchTests
 		Assert.Equal(2, CountedPackage.Processed);
 		Assert.Contains("Can not queue package for server: Package ID: 77", Log.Lines);
 	}
+
+	static ItemValue Part(string name, int quality, int maxUses, float used)
+	{
+		return new ItemValue(TestWorld.Item(name).Id) { Quality = (ushort)quality, MaxUseTimes = maxUses, UseTimes = used };
+	}
+
+	[Fact]
+	public void Headlights_FollowQualityAndDurabilityOfHeadlightParts()
+	{
+		var truck = new EntityVehicleRebirth();
+		truck.vehicle.health = 100;
+		var headlight = new VPHeadlight(truck.vehicle);
+		var left = new GameObject("HeadlightLeft").AddComponent<Light>();
+		left.name = "HeadlightLeft";
+		var right = new GameObject("HeadlightRight").AddComponent<Light>();
+		right.name = "headlight_RIGHT";
+		headlight.lights.AddRange(new[] { left, right });
+		headlight.SetOn(true);
+		truck.itemValues = new[] { Part("resourceHeadlight", 6, 100, 0f), Part("resourceHeadlight", 3, 100, 50f), ItemValue.None };
+
+		headlight.Update(0.05f);
+		Assert.Equal(1.25f, left.intensity, 4);
+		Assert.Equal(47.5f, left.range, 4);
+		Assert.Equal(0.85f, right.intensity, 4);
+		Assert.Equal(43.75f, right.range, 4);
+
+		headlight.lights.Remove(right);
+		truck.itemValues[1] = Part("resourceHeadlight", 3, 100, 100f);
+		headlight.Update(0.05f);
+		Assert.Equal(0.25f + 0.5f * 0.85f + 0.5f, left.intensity, 4);
+		Assert.True(headlight.isOn);
+
+		truck.itemValues[0] = Part("testBattery", 6, 100, 0f);
+		headlight.Update(0.05f);
+		Assert.False(headlight.isOn);
+
+		var jeep = new EntityVehicle();
+		jeep.vehicle.health = 100;
+		var plain = new VPHeadlight(jeep.vehicle);
+		plain.SetOn(true);
+		plain.Update(0.05f);
+		Assert.True(plain.isOn);
+		jeep.vehicle.health = 0;
+		plain.Update(0.05f);
+		Assert.False(plain.isOn);
+	}
+
+	[Fact]
+	public void VehiclePartBroken_AtNoHealthOrWhileDrivenWithRequiredPartMissingOrWorn()
+	{
+		var ec = new EntityClass { entityClassName = "vehicleTestJeep" };
+		ec.Properties.Values["VehicleType"] = "testJeep";
+		EntityClass.list.Add(9201, ec);
+		RebirthVariables.localVehicleTypes["testJeep"] = new System.Collections.Generic.List<RepairableVehicleSlotsEnum> { RepairableVehicleSlotsEnum.Battery, RepairableVehicleSlotsEnum.Engine };
+		RebirthVariables.localVehicleParts[RepairableVehicleSlotsEnum.Battery] = new vehiclePartData("testBattery", false, 1f);
+		RebirthVariables.localVehicleParts[RepairableVehicleSlotsEnum.Engine] = new vehiclePartData("testEngine", true, 1f);
+		try
+		{
+			var jeep = new EntityVehicleRebirth { entityClass = 9201 };
+			jeep.vehicle.health = 100;
+			var part = new VehiclePart(jeep.vehicle);
+			jeep.itemValues = new[] { ItemValue.None, ItemValue.None };
+			Assert.False(part.IsBroken());
+
+			jeep.driver = new EntityPlayer();
+			Assert.True(part.IsBroken());
+			jeep.itemValues[1] = Part("testEngine", 3, 100, 100f);
+			Assert.True(part.IsBroken());
+			jeep.itemValues[1] = Part("testEngine", 3, 100, 20f);
+			Assert.False(part.IsBroken());
+
+			jeep.vehicle.health = 0;
+			Assert.True(part.IsBroken());
+		}
+		finally
+		{
+			EntityClass.list.Remove(9201);
+			RebirthVariables.localVehicleTypes.Remove("testJeep");
+			RebirthVariables.localVehicleParts.Remove(RepairableVehicleSlotsEnum.Battery);
+			RebirthVariables.localVehicleParts.Remove(RepairableVehicleSlotsEnum.Engine);
+		}
+	}
 }
