@@ -997,4 +997,101 @@ public partial class RebirthUtilities
     {
         return ignoredPrefabs.Contains(System.IO.Path.GetFileName(path));
     }
+
+    /// <summary>
+    /// The category progress a crafting perk needs to stand at the given crafting level: the
+    /// category level of the perk's highest tier at or below that level, 0 below its first tier.
+    /// The perk is found in the given categories ignoring case; 0 when none of them holds it.
+    /// </summary>
+    static float GetCraftingCategoryValue(Dictionary<string, List<categoryCrafting>> categories, string perk, float craftingLevel)
+    {
+        float value = 0;
+        float reached = -1;
+        foreach (List<categoryCrafting> perks in categories.Values)
+        {
+            foreach (categoryCrafting crafting in perks)
+            {
+                if (crafting.craftingPerk.ToLower() != perk.ToLower())
+                {
+                    continue;
+                }
+                foreach (craftingLevels level in crafting.levels)
+                {
+                    if (level.craftingLevel <= craftingLevel && level.craftingLevel > reached)
+                    {
+                        reached = level.craftingLevel;
+                        value = level.categoryLevel;
+                    }
+                }
+            }
+        }
+        return value;
+    }
+
+    public static float GetCraftingOtherCategoryValue(string perk, float craftingLevel)
+    {
+        return GetCraftingCategoryValue(RebirthVariables.localOtherCrafting, perk, craftingLevel);
+    }
+
+    public static float GetCraftingGeneticsCategoryValue(string perk, float craftingLevel)
+    {
+        return GetCraftingCategoryValue(RebirthVariables.localGeneticsCrafting, perk, craftingLevel);
+    }
+
+    public static float GetCraftingPerksCategoryValue(string perk, float craftingLevel)
+    {
+        return GetCraftingCategoryValue(RebirthVariables.localExpertiseCrafting, perk, craftingLevel);
+    }
+
+    /// <summary>
+    /// The highest tier threshold of the category (over all its crafting perks) that the progress
+    /// held, its net floor, has reached: where the bar toward the next tier starts. 0 before the
+    /// first tier or for an unknown category.
+    /// </summary>
+    static float GetCategoryCeilingFromNetFloor(Dictionary<string, List<categoryCrafting>> categories, string category, float netFloor)
+    {
+        float ceiling = 0;
+        if (categories.TryGetValue(category, out List<categoryCrafting> perks))
+        {
+            foreach (categoryCrafting crafting in perks)
+            {
+                foreach (craftingLevels level in crafting.levels)
+                {
+                    if (level.categoryLevel <= netFloor && level.categoryLevel > ceiling)
+                    {
+                        ceiling = level.categoryLevel;
+                    }
+                }
+            }
+        }
+        return ceiling;
+    }
+
+    public static float GetOtherCategoryCeilingFromNetFloor(string category, float netFloor)
+    {
+        return GetCategoryCeilingFromNetFloor(RebirthVariables.localOtherCrafting, category, netFloor);
+    }
+
+    public static float GetGeneticsCategoryCeilingFromNetFloor(string category, float netFloor)
+    {
+        return GetCategoryCeilingFromNetFloor(RebirthVariables.localGeneticsCrafting, category, netFloor);
+    }
+
+    public static float GetExpertiseCategoryCeilingFromNetFloor(string category, float netFloor)
+    {
+        return GetCategoryCeilingFromNetFloor(RebirthVariables.localExpertiseCrafting, category, netFloor);
+    }
+
+    /// <summary>The class whose level the expertise follows (Technogeek for DeployableTurrets), "" for none.</summary>
+    public static string GetClassFromPerk(string expertise)
+    {
+        foreach (KeyValuePair<string, string> classExpertise in RebirthVariables.localExpertiseLevelWithClass)
+        {
+            if (classExpertise.Value == expertise)
+            {
+                return classExpertise.Key;
+            }
+        }
+        return "";
+    }
 }

@@ -14,4 +14,30 @@ public class ProgressionClass
 	{
 		CraftingChecks.Add((_player, _oldLevel, _newLevel));
 	}
+
+	/// <summary>
+	/// One item a crafting perk unlocks, as its skill window shows it: the perk levels at which
+	/// its quality tiers start (a single unlock level when it has no quality).
+	/// </summary>
+	public class DisplayData
+	{
+		public ProgressionClass Owner;
+		public int[] QualityStarts = new int[0];
+		public bool HasQuality;
+
+		/// <summary>The next level at which something unlocks above the given one; 0 when all are unlocked.</summary>
+		public int GetNextPoints(int _level)
+		{
+			foreach (int start in QualityStarts)
+			{
+				if (start > _level)
+				{
+					return start;
+				}
+			}
+			return 0;
+		}
+
+		public bool IsComplete(int _level) => GetNextPoints(_level) == 0;
+	}
 }
