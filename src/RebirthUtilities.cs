@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public partial class RebirthUtilities
@@ -1005,27 +1006,9 @@ public partial class RebirthUtilities
     /// </summary>
     static float GetCraftingCategoryValue(Dictionary<string, List<categoryCrafting>> categories, string perk, float craftingLevel)
     {
-        float value = 0;
-        float reached = -1;
-        foreach (List<categoryCrafting> perks in categories.Values)
-        {
-            foreach (categoryCrafting crafting in perks)
-            {
-                if (crafting.craftingPerk.ToLower() != perk.ToLower())
-                {
-                    continue;
-                }
-                foreach (craftingLevels level in crafting.levels)
-                {
-                    if (level.craftingLevel <= craftingLevel && level.craftingLevel > reached)
-                    {
-                        reached = level.craftingLevel;
-                        value = level.categoryLevel;
-                    }
-                }
-            }
-        }
-        return value;
+        craftingLevels reached = categories.Values.SelectMany(perks => perks).Where(crafting => crafting.craftingPerk.ToLower() == perk.ToLower())
+            .SelectMany(crafting => crafting.levels).Where(level => level.craftingLevel <= craftingLevel).OrderBy(level => level.craftingLevel).LastOrDefault();
+        return reached == null ? 0 : reached.categoryLevel;
     }
 
     public static float GetCraftingOtherCategoryValue(string perk, float craftingLevel)
@@ -1050,21 +1033,11 @@ public partial class RebirthUtilities
     /// </summary>
     static float GetCategoryCeilingFromNetFloor(Dictionary<string, List<categoryCrafting>> categories, string category, float netFloor)
     {
-        float ceiling = 0;
-        if (categories.TryGetValue(category, out List<categoryCrafting> perks))
+        if (!categories.TryGetValue(category, out List<categoryCrafting> perks))
         {
-            foreach (categoryCrafting crafting in perks)
-            {
-                foreach (craftingLevels level in crafting.levels)
-                {
-                    if (level.categoryLevel <= netFloor && level.categoryLevel > ceiling)
-                    {
-                        ceiling = level.categoryLevel;
-                    }
-                }
-            }
+            return 0;
         }
-        return ceiling;
+        return perks.SelectMany(crafting => crafting.levels).Select(level => level.categoryLevel).Where(level => level <= netFloor).DefaultIfEmpty(0).Max();
     }
 
     public static float GetOtherCategoryCeilingFromNetFloor(string category, float netFloor)

@@ -4,13 +4,13 @@ using Xunit;
 
 public class UiPatchTests
 {
-	static string Binding(XUiController _controller, string _name, string _value = "")
+	internal static string Binding(XUiController _controller, string _name, string _value = "")
 	{
 		_controller.GetBindingValue(ref _value, _name);
 		return _value;
 	}
 
-	static XUi Xui(out EntityPlayerLocal player)
+	internal static XUi Xui(out EntityPlayerLocal player)
 	{
 		TestWorld.Start();
 		player = new EntityPlayerLocal { entityId = 171 };

@@ -3,20 +3,6 @@ using Xunit;
 
 public class UiPatchTests2
 {
-	static string Binding(XUiController _controller, string _name, string _value = "")
-	{
-		_controller.GetBindingValue(ref _value, _name);
-		return _value;
-	}
-
-	static XUi Xui(out EntityPlayerLocal player)
-	{
-		TestWorld.Start();
-		player = new EntityPlayerLocal { entityId = 171 };
-		GameManager.Instance.World.SpawnEntityInWorld(player);
-		return LocalPlayerUI.GetUIForPlayer(player).xui;
-	}
-
 	static ProgressionClass.DisplayData Perk(EntityPlayerLocal _player, string _perk, int _level, bool _hasQuality, params int[] _qualityStarts)
 	{
 		_player.Progression.SetLevel(_perk, _level);
@@ -36,7 +22,7 @@ public class UiPatchTests2
 	[Fact]
 	public void SkillCraftingInfoEntry_ShowsTheCategoryProgressTowardTheNextTier()
 	{
-		XUi xui = Xui(out EntityPlayerLocal player);
+		XUi xui = UiPatchTests.Xui(out EntityPlayerLocal player);
 		RebirthVariables.localOtherCrafting["Harvesting"] = Tiers("craftingHarvestingTools", (5, 10), (15, 20), (30, 30));
 		RebirthVariables.localGeneticsCrafting["Strength"] = Tiers("craftingMedical", (2, 1), (4, 2));
 		RebirthVariables.localExpertiseCrafting["DeployableTurrets"] = Tiers("craftingTurrets", (5, 10), (15, 20), (30, 30));
@@ -49,23 +35,23 @@ public class UiPatchTests2
 		try
 		{
 			var entry = new XUiC_SkillCraftingInfoEntry { xui = xui, data = Perk(player, "craftingHarvestingTools", 10, true, 10, 20, 30) };
-			Assert.Equal("[8fbd84]20[-]%", Binding(entry, "nextpoints"));
-			Assert.Equal("True", Binding(entry, "notcomplete"));
+			Assert.Equal("[8fbd84]20[-]%", UiPatchTests.Binding(entry, "nextpoints"));
+			Assert.Equal("True", UiPatchTests.Binding(entry, "notcomplete"));
 			player.Progression.SetLevel("craftingHarvestingTools", 0);
 			RebirthVariables.localVariables["$varZalroDexHarvestingPercUnit"] = 3;
-			Assert.Equal("[8fbd84]10[-]%", Binding(entry, "nextpoints"));
+			Assert.Equal("[8fbd84]10[-]%", UiPatchTests.Binding(entry, "nextpoints"));
 
 			entry.data = Perk(player, "craftingTurrets", 20, true, 10, 20, 30);
-			Assert.Equal("[d1cd84]CLASS[-]: 50%", Binding(entry, "nextpoints"));
+			Assert.Equal("[d1cd84]CLASS[-]: 50%", UiPatchTests.Binding(entry, "nextpoints"));
 			entry.data = Perk(player, "craftingMedical", 1, false, 1, 2);
-			Assert.Equal("", Binding(entry, "nextpoints", "kept"));
+			Assert.Equal("", UiPatchTests.Binding(entry, "nextpoints", "kept"));
 			entry.data = Perk(player, "craftingFood", 3, true, 5);
-			Assert.Equal("3/5", Binding(entry, "nextpoints"));
+			Assert.Equal("3/5", UiPatchTests.Binding(entry, "nextpoints"));
 
 			entry.data = null;
-			Assert.Equal("false", Binding(entry, "notcomplete"));
-			Assert.Equal("", Binding(entry, "nextpoints", "kept"));
-			Assert.Equal("kept", Binding(entry, "othertext", "kept"));
+			Assert.Equal("false", UiPatchTests.Binding(entry, "notcomplete"));
+			Assert.Equal("", UiPatchTests.Binding(entry, "nextpoints", "kept"));
+			Assert.Equal("kept", UiPatchTests.Binding(entry, "othertext", "kept"));
 		}
 		finally
 		{
