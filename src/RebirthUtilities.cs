@@ -1067,4 +1067,65 @@ public partial class RebirthUtilities
         }
         return "";
     }
+
+    /// <summary>How many of the item the player carries, in the toolbelt and the backpack.</summary>
+    public static int numItems(ItemValue itemValue, EntityAlive player)
+    {
+        return player.inventory.GetItemCount(itemValue) + player.bag.GetItemCount(itemValue);
+    }
+
+    public static bool hasItem(ItemValue itemValue, EntityAlive player)
+    {
+        return numItems(itemValue, player) > 0;
+    }
+
+    /// <summary>Takes count of the named item from the player: the toolbelt first, then the backpack.</summary>
+    public static void useInventoryBagItem(EntityAlive player, string itemName, int count)
+    {
+        ItemValue itemValue = ItemClass.GetItem(itemName);
+        int taken = player.inventory.DecItem(itemValue, count);
+        player.bag.DecItem(itemValue, count - taken);
+    }
+
+    /// <summary>Gives the item to the player's backpack; what does not fit drops at the player's feet. See GiveItem.</summary>
+    public static void addToPlayerBag(ItemValue itemValue, EntityAlive player, int numItems = 1, string sound = "", int numQuality = 1, bool fixedQuality = false, int quality = -1)
+    {
+        GiveItem(itemValue, player, false, numItems, sound, numQuality, fixedQuality, quality);
+    }
+
+    /// <summary>Gives the item to the player's toolbelt, else the backpack; what fits in neither drops at the player's feet. See GiveItem.</summary>
+    public static void addToPlayerInventory(ItemValue itemValue, EntityAlive player, int numItems = 1, string sound = "", int numQuality = 1, bool fixedQuality = false, int quality = -1)
+    {
+        GiveItem(itemValue, player, true, numItems, sound, numQuality, fixedQuality, quality);
+    }
+
+    /// <summary>
+    /// Gives numItems of the item (a single one for an item with quality, which stacks to one).
+    /// An item with quality gets numQuality when above 0, or quality with fixedQuality (the
+    /// starter tools: 1 for the first tier, 2 for the next). The sound, when named, plays once
+    /// the item is given.
+    /// </summary>
+    private static void GiveItem(ItemValue itemValue, EntityAlive player, bool toolbeltFirst, int numItems, string sound, int numQuality, bool fixedQuality, int quality)
+    {
+        ItemStack itemStack = new ItemStack(itemValue.Clone(), itemValue.HasQuality ? 1 : numItems);
+        int givenQuality = fixedQuality ? quality : numQuality;
+        if (itemValue.HasQuality && givenQuality > 0)
+        {
+            itemStack.itemValue.Quality = (ushort)givenQuality;
+        }
+        if (!(toolbeltFirst && player.inventory.AddItem(itemStack)) && !player.bag.AddItem(itemStack))
+        {
+            GameManager.Instance.ItemDropServer(itemStack, player.GetPosition(), Vector3.zero, player.entityId);
+        }
+        if (sound != "")
+        {
+            Audio.Manager.PlayInsidePlayerHead(sound, player.entityId);
+        }
+    }
+
+    /// <summary>The level of the progression with what buffs and items add (0 without one).</summary>
+    public static float GetCalculatedLevel(EntityAlive player, ProgressionValue progressionValue)
+    {
+        return progressionValue == null ? 0f : progressionValue.calculatedLevel;
+    }
 }

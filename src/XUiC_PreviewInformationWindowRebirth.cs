@@ -1,4 +1,3 @@
-using Twitch;
 using UnityEngine;
 
 /// <summary>

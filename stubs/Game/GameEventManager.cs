@@ -11,7 +11,7 @@ public class GameEventManager
 	public readonly List<(string name, EntityPlayer requester, Entity target)> Handled = new List<(string, EntityPlayer, Entity)>();
 
 	/// <summary>Runs the named sequence on the target; false when no sequence has that name.</summary>
-	public bool HandleAction(string _name, EntityPlayer _requester, Entity _entity, bool _twitchActivated, string _extraData = "", string _tag = "", bool _crateShare = false, bool _allowRefunds = true, string _sequenceLink = "", object _ownerSeq = null)
+	public bool HandleAction(string _name, EntityPlayer _requester, Entity _entity, bool _twitchActivated = false, string _extraData = "", string _tag = "", bool _crateShare = false, bool _allowRefunds = true, string _sequenceLink = "", object _ownerSeq = null)
 	{
 		if (!GameEventSequences.Contains(_name))
 		{

@@ -27,6 +27,8 @@ public class Inventory
 
 	public bool AddItem(ItemStack _itemStack) => ItemStack.AddTo(items, _itemStack);
 
+	public void SetItem(int _idx, ItemStack _itemStack) => items[_idx] = _itemStack;
+
 	public void Clear() => System.Array.Clear(items, 0, items.Length);
 
 	/// <summary>What the hand holds when its slot is empty.</summary>

@@ -12,4 +12,6 @@ public class NavObject
 	public bool UseOverrideColor;
 	public Color OverrideColor;
 	public bool usingLocalizationId;
+	/// <summary>Set to leave the marker off the compass.</summary>
+	public bool hiddenOnCompass;
 }

@@ -3,11 +3,4 @@
 /// <summary>A button: a click on its view raises OnPressed.</summary>
 public class XUiC_SimpleButton : XUiController
 {
-	public event XUiEvent_OnPressEventHandler OnPressed;
-
-	public override void Pressed(int _mouseButton)
-	{
-		base.Pressed(_mouseButton);
-		OnPressed?.Invoke(this, _mouseButton);
-	}
 }

@@ -18,8 +18,11 @@ public class XUiController
 	public XUiWindowGroup windowGroup;
 	public bool IsDirty;
 	public bool IsOpen;
+	/// <summary>A disabled controller's view ignores clicks.</summary>
+	public bool Enabled = true;
 
 	public event XUiEvent_OnPressEventHandler OnPress;
+	public event XUiEvent_OnPressEventHandler OnPressed;
 
 	public XUiView ViewComponent => viewComponent;
 
@@ -64,10 +67,14 @@ public class XUiController
 	/// <summary>Called for each attribute of the controller's element; true when it was the controller's.</summary>
 	public virtual bool ParseAttribute(string _name, string _value, XUiController _parent) => false;
 
-	/// <summary>A click on this controller's view.</summary>
-	public virtual void Pressed(int _mouseButton)
+	/// <summary>A click on this controller's view: OnPress, then OnPressed, unless the controller is disabled.</summary>
+	public void Pressed(int _mouseButton)
 	{
-		OnPress?.Invoke(this, _mouseButton);
+		if (Enabled)
+		{
+			OnPress?.Invoke(this, _mouseButton);
+			OnPressed?.Invoke(this, _mouseButton);
+		}
 	}
 
 	/// <summary>Sets every {binding} of this controller's views and its children's from GetBindingValue.</summary>

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 /// Loads a UI from its XML, as the host does: windows.xml holds the window layouts, xui.xml the
 /// window groups that name them, then XUi.Init runs. Each element becomes a view (XUiV_ + its element name) and a
 /// controller (the class its controller attribute names, with or without XUiC_, else a plain
-/// XUiController of the view's type); each group is registered with the window manager and its controllers' Init
+/// XUiController of the view's type; a generic one named, such as ComboBoxList, of text); each group is registered with the window manager and its controllers' Init
 /// runs.
 /// </summary>
 public static class XUiFromXml
@@ -63,6 +63,11 @@ public static class XUiFromXml
 	{
 		string name = (string)_element.Attribute("controller");
 		Type type = name == null ? _plain ?? typeof(XUiController) : FindType(name) ?? FindType("XUiC_" + name);
+		if (type == null && name != null && FindType("XUiC_" + name + "`1") is Type generic)
+		{
+			// A controller of values (ComboBoxList) holds text.
+			type = generic.MakeGenericType(typeof(string));
+		}
 		if (type == null)
 		{
 			throw new InvalidOperationException("No controller class " + name);

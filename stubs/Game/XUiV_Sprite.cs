@@ -3,16 +3,21 @@
 /// <summary>A picture from the UI's atlas, named by SpriteName.</summary>
 public class XUiV_Sprite : XUiView
 {
-	public string SpriteName = "";
+	public string spriteName = "";
 	public UnityEngine.Color Color = UnityEngine.Color.white;
-	public bool isDirty;
+
+	public string SpriteName
+	{
+		get => spriteName;
+		set => spriteName = value;
+	}
 
 	public override void SetAttribute(string _name, string _value)
 	{
 		base.SetAttribute(_name, _value);
 		if (_name == "sprite")
 		{
-			SpriteName = _value;
+			spriteName = _value;
 		}
 	}
 }

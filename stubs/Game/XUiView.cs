@@ -15,6 +15,8 @@ public class XUiView
 	public XUi xui;
 	public XUiController Controller;
 	public bool IsVisible = true;
+	/// <summary>Set when the view must be drawn again.</summary>
+	public bool isDirty;
 	public Vector2i Position;
 	public Vector2i Size;
 	/// <summary>The attributes as last set, from the XML or from a binding.</summary>
@@ -22,6 +24,12 @@ public class XUiView
 	readonly Dictionary<string, string> bound = new Dictionary<string, string>();
 
 	public string ID => id;
+
+	public bool IsDirty
+	{
+		get => isDirty;
+		set => isDirty = value;
+	}
 
 	/// <summary>The engine object that draws the view.</summary>
 	public UnityEngine.Transform UiTransform => uiTransform ?? (uiTransform = new UnityEngine.GameObject(id).transform);

@@ -174,4 +174,128 @@ public class XUiControllerTests
 			Directory.Delete(root, true);
 		}
 	}
+
+	static NavObject Marker(string _class)
+	{
+		var marker = new NavObject { NavObjectClass = new NavObjectClass { NavObjectClassName = _class } };
+		NavObjectManager.Instance.NavObjectList.Add(marker);
+		return marker;
+	}
+
+	[Fact]
+	public void MapArea_PurgeLayoutAndMarkerToggles()
+	{
+		XUi xui = TestUI.Load(out _);
+		NavObject tier1 = Marker("discovered_waypoint_1");
+		NavObject tier1Too = Marker("discovered_waypoint_1");
+		NavObject purged = Marker("purge_waypoint");
+		NavObjectManager.Instance.NavObjectList.Add(new NavObject());
+		xui.playerUI.windowManager.Open("mapArea", true);
+		XUiController map = xui.GetWindow("mapAreaView").Controller;
+		XUiView clip = map.GetChildById("mapClip").ViewComponent;
+
+		map.Update(0.1f);
+		Assert.Equal(("712", new Vector2i(0, -49), "0,-356", false), (clip.Attributes["height"], clip.Position, clip.Attributes["clip"], map.GetChildById("purgeLegend").ViewComponent.IsVisible));
+		RebirthVariables.customScenario = "purge";
+		map.Update(0.1f);
+		RebirthVariables.customScenario = "none";
+		Assert.Equal(("670", new Vector2i(0, -91), "0,-335", true), (clip.Attributes["height"], clip.Position, clip.Attributes["clip"], map.GetChildById("purgeLegend").ViewComponent.IsVisible));
+		Assert.Equal(("712", "780"), (map.GetChildById("mapBorder").ViewComponent.Attributes["height"], map.GetChildById("mapBackground").ViewComponent.Attributes["height"]));
+
+		map.GetChildById("tier1Icon").Pressed(0);
+		Assert.Equal((true, true, false), (tier1.hiddenOnCompass, tier1Too.hiddenOnCompass, purged.hiddenOnCompass));
+		map.GetChildById("purgedIcon").Pressed(0);
+		map.GetChildById("tier1Icon").Pressed(0);
+		Assert.Equal((false, false, true), (tier1.hiddenOnCompass, tier1Too.hiddenOnCompass, purged.hiddenOnCompass));
+		map.GetChildById("purgedIcon").Pressed(0);
+		Assert.False(XUiC_MapAreaRebirth.purgeIconToggle);
+	}
+
+	static void Carry(EntityPlayerLocal _player, string _item, int _count)
+	{
+		_player.bag.AddItem(new ItemStack(new ItemValue(TestWorld.Item(_item).Id), _count));
+	}
+
+	[Fact]
+	public void ImmunityMods_TradesCoinsAndRemainsForAResistMod()
+	{
+		Localization.texts["ttShock"] = "Shock";
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		GUIWindowManager windows = xui.playerUI.windowManager;
+		XUiController window = TestUI.Window(xui, "ImmunityModsRebirth");
+		var auraType = (XUiC_ComboBoxList<string>)window.GetChildById("cbxAuraType");
+		XUiController confirm = window.GetChildById("btnConfirm");
+		TestWorld.Item("ZalroDexModFireResist");
+		Carry(player, "casinoCoin", 10000);
+		Carry(player, "casinoCoin", 500);
+		Carry(player, "ZalroDexZombieRemainsFire", 150);
+
+		windows.Open("ImmunityModsRebirth", true);
+		Assert.Equal("", TestUI.Text(window, "lblTotalCash"));
+		windows.Close("ImmunityModsRebirth");
+
+		player.Buffs.SetCustomVar("CurrentNPC", 42f);
+		windows.Open("ImmunityModsRebirth", true);
+		Assert.Equal(5, auraType.Elements.Count);
+		Assert.Equal(("[ffffff]10000[-]", "[ffffff]150[-]", "ui_game_symbol_FireResistAura", true), (TestUI.Text(window, "lblTotalCash"), TestUI.Text(window, "lblTotalRemains"), ((XUiV_Sprite)window.GetChildById("AuraImage").ViewComponent).SpriteName, confirm.Enabled));
+
+		auraType.ChangeIndex(1);
+		Assert.Equal(("Shock", "[c79595]12500[-]", "[c79595]200[-]", false), (auraType.Value, TestUI.Text(window, "lblTotalCash"), TestUI.Text(window, "lblTotalRemains"), confirm.Enabled));
+		confirm.Pressed(0);
+		Assert.True(windows.IsWindowOpen("ImmunityModsRebirth"));
+
+		auraType.ChangeIndex(-1);
+		confirm.Pressed(0);
+		Assert.False(windows.IsWindowOpen("ImmunityModsRebirth"));
+		Assert.Equal((500, 0, 1), (RebirthUtilities.numItems(ItemClass.GetItem("casinoCoin"), player), RebirthUtilities.numItems(ItemClass.GetItem("ZalroDexZombieRemainsFire"), player), RebirthUtilities.numItems(ItemClass.GetItem("ZalroDexModFireResist"), player)));
+	}
+
+	[Fact]
+	public void PreviewInformation_GrantsKitQuestAndEvent()
+	{
+		QuestClass.s_Quests["quest_BasicSurvival1"] = new QuestClass { ID = "quest_BasicSurvival1" };
+		GameEventManager.Current = new GameEventManager();
+		GameEventManager.Current.GameEventSequences.Add("game_trader_intro");
+		TestWorld.Item("gunHandgunT1Pistol").HasQuality = true;
+		foreach (string tool in new[] { "meleeToolRepairT0StoneAxe", "meleeToolShovelT0StoneShovel", "meleeToolAxeT1IronFireaxe", "meleeToolPickT1IronPickaxe", "meleeToolShovelT1IronShovel", "meleeToolSalvageT1Wrench" })
+		{
+			TestWorld.Item(tool).HasQuality = true;
+		}
+		TestWorld.Item("ZalroDexClassBookGeneric");
+		TestWorld.Item("foodCanChili");
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		GUIWindowManager windows = xui.playerUI.windowManager;
+		var window = (XUiC_PreviewInformationWindowRebirth)TestUI.Window(xui, "PreviewInformationRebirth");
+		Assert.Equal("PreviewInformationRebirth", XUiC_PreviewInformationWindowRebirth.ID);
+		int Count(string _item) => RebirthUtilities.numItems(ItemClass.GetItem(_item), player);
+
+		windows.Open("PreviewInformationRebirth", true);
+		(window.windowX, window.windowY, window.imageHeight, window.previewIndex) = (40, 60, 300, 4);
+		window.IsDirty = true;
+		window.Update(0.1f);
+		Assert.Equal((new Vector2i(40, 60), "393", true), (window.ViewComponent.Position, window.GetChildById("descriptionText").ViewComponent.Attributes["height"], window.GetChildById("traderInfo").ViewComponent.IsVisible));
+		(window.items, window.quest, window.previewIndex) = ("foodCanChili,3~gunHandgunT1Pistol,1,4", "quest_BasicSurvival1", 2);
+		window.GetChildById("btnOk").Pressed(0);
+		Assert.False(windows.IsWindowOpen("PreviewInformationRebirth"));
+		Assert.Equal((3, 1, 1, 1), (Count("foodCanChili"), Count("gunHandgunT1Pistol"), Count("meleeToolRepairT0StoneAxe"), Count("meleeToolShovelT0StoneShovel")));
+		Assert.Equal(4, player.inventory.items.First(s => s != null && s.itemValue.ItemClass?.Name == "gunHandgunT1Pistol").itemValue.Quality);
+		Assert.Equal("quest_BasicSurvival1", Assert.Single(player.QuestJournal.quests).ID);
+
+		windows.Open("PreviewInformationRebirth", true);
+		Assert.Equal(-1, window.previewIndex);
+		(window.items, window.quest, window.previewIndex) = ("", "", 3);
+		RebirthVariables.customJumpstart = "classbookessentials";
+		player.Progression.SetLevel("ZalroDexMiningTools", 20);
+		window.GetChildById("btnOk").Pressed(0);
+		RebirthVariables.customJumpstart = "none";
+		Assert.Equal((1, 1, 1, 1), (Count("meleeToolRepairT0StoneAxe"), Count("ZalroDexClassBookGeneric"), Count("meleeToolAxeT1IronFireaxe"), Count("meleeToolSalvageT1Wrench")));
+		Assert.Equal(2, player.inventory.items.Concat(player.bag.items).First(s => s != null && s.itemValue.ItemClass?.Name == "meleeToolAxeT1IronFireaxe").itemValue.Quality);
+		Assert.Equal(50, player.Progression.GetProgressionValue("ZalroDexMiningTools").Level);
+
+		windows.Open("PreviewInformationRebirth", true);
+		window.gameevent = "game_trader_intro";
+		window.GetChildById("btnTrader").Pressed(0);
+		Assert.Equal("game_trader_intro", Assert.Single(GameEventManager.Current.Handled).name);
+		Assert.False(windows.IsWindowOpen("PreviewInformationRebirth"));
+	}
 }
