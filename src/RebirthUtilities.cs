@@ -1128,4 +1128,15 @@ public partial class RebirthUtilities
     {
         return progressionValue == null ? 0f : progressionValue.calculatedLevel;
     }
+
+    /// <summary>
+    /// The blocks players may still place and pick up in a protected trader area (the trader
+    /// area protection lets them through), by block or item name.
+    /// </summary>
+    public static HashSet<string> traderAllowedBlocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+    public static bool IsBlockTraderAllowed(string blockName)
+    {
+        return blockName != null && traderAllowedBlocks.Contains(blockName);
+    }
 }

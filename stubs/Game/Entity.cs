@@ -19,6 +19,8 @@ public class Entity : MonoBehaviour
 
 	public Vector3 GetPosition() => position;
 
+	public virtual bool IsAlive() => true;
+
 	public string GetDebugName() => GetType().Name + " " + entityId;
 
 	public EntityClass EntityClass => EntityClass.list.TryGetValue(entityClass, out EntityClass value) ? value : null;

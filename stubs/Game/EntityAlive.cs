@@ -91,6 +91,8 @@ public class EntityAlive : Entity
 
 	public bool IsDead() => Health <= 0;
 
+	public override bool IsAlive() => !IsDead();
+
 	public void RemoveParticle(string _name) => particles.Remove(_name);
 
 	public void RemovePart(string _name) => particles.Remove(_name);

@@ -64,7 +64,29 @@ public class World : WorldBase
 		return null;
 	}
 
-	public bool IsWithinTraderArea(Vector3i _pos) => GetTraderAreaAt(_pos) != null;
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public bool IsWithinTraderArea(Vector3i _worldBlockPos) => GetTraderAreaAt(_worldBlockPos) != null;
+
+	/// <summary>Blocks are placed outside trader areas only, unless the block is allowed there.</summary>
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public bool CanPlaceBlockAt(Vector3i blockPos, PersistentPlayerData lpRelative, bool traderAllowed = false) => traderAllowed || !IsWithinTraderArea(blockPos);
+
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public bool CanPickupBlockAt(Vector3i blockPos, PersistentPlayerData lpRelative) => !IsWithinTraderArea(blockPos);
+
+	/// <summary>The world goes away: every entity leaves it.</summary>
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public void UnloadWorld()
+	{
+		foreach (Entity entity in new List<Entity>(Entities.list))
+		{
+			RemoveEntity(entity.entityId, EnumRemoveEntityReason.Unloaded);
+		}
+	}
+
+	/// <summary>The tile entity an entity carries (its loot container), by the entity's id.</summary>
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public TileEntity GetTileEntity(int _entityId) => GetEntity(_entityId)?.lootContainer;
 
 	public void SpawnEntityInWorld(Entity _entity)
 	{

@@ -244,6 +244,64 @@ public class WorldPatchTests
 			}
 		}
 	}
+
+	[Fact]
+	public void TraderArea_AllowedBlocksPlaceAndPickUp_ProtectionOffOpensIt()
+	{
+		World world = TestWorld.Start();
+		world.TraderAreas.Add(new TraderArea(new Vector3i(0, 0, 0), new Vector3i(20, 20, 20)));
+		Block bench = TestWorld.Block<Block>("testTraderBench");
+		Block wall = TestWorld.Block<Block>("testTraderWall");
+		var player = world.Spawn<EntityPlayer>(3);
+		var data = new PersistentPlayerData { EntityId = 3 };
+		var inside = new Vector3i(5, 1, 5);
+		RebirthUtilities.traderAllowedBlocks.Add("testTraderBench");
+		try
+		{
+			player.inventory.items[0] = new ItemStack(new ItemValue(TestWorld.Item("testTraderBench").Id), 1);
+			Assert.True(world.CanPlaceBlockAt(inside, data));
+			player.inventory.items[0] = new ItemStack(new ItemValue(TestWorld.Item("testTraderWall").Id), 1);
+			Assert.False(world.CanPlaceBlockAt(inside, data));
+			Assert.True(world.CanPlaceBlockAt(new Vector3i(50, 1, 5), data));
+			Assert.False(world.CanPlaceBlockAt(inside, null));
+
+			world.SetBlockRPC(inside, new BlockValue(bench.blockID));
+			Assert.True(world.CanPickupBlockAt(inside, data));
+			Assert.False(world.IsWithinTraderArea(inside));
+			world.SetBlockRPC(inside, new BlockValue(wall.blockID));
+			Assert.False(world.CanPickupBlockAt(inside, data));
+			Assert.True(world.IsWithinTraderArea(inside));
+
+			RebirthVariables.customProtectTraderArea = false;
+			Assert.False(world.IsWithinTraderArea(inside));
+			Assert.True(world.CanPickupBlockAt(inside, data));
+		}
+		finally
+		{
+			RebirthVariables.customProtectTraderArea = true;
+			RebirthUtilities.traderAllowedBlocks.Remove("testTraderBench");
+		}
+	}
+
+	[Fact]
+	public void WorldTileEntityByEntity_LiveChickenAnswers_UnloadClearsManager()
+	{
+		World world = TestWorld.Start();
+		var chicken = world.Spawn<EntityAnimalChickenRebirth>(4);
+		var backpack = world.Spawn<EntityLootContainer>(5);
+		backpack.lootContainer = new TileEntityLootContainer(null);
+		Assert.Same(chicken.tileEntityAnimalChickenRebirth, world.GetTileEntity(4));
+		Assert.Same(backpack.lootContainer, world.GetTileEntity(5));
+		Assert.Null(world.GetTileEntity(99));
+		chicken.Health = 0;
+		Assert.Null(world.GetTileEntity(4));
+
+		RebirthManager.AddHire(1, 4, "hen", "npcHen", Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, 0, 0, 0, false);
+		Assert.True(RebirthManager.HasInstance);
+		world.UnloadWorld();
+		Assert.False(RebirthManager.HasInstance);
+		Assert.Null(world.GetEntity(4));
+	}
 }
 
 public class WanderingHordeTests
