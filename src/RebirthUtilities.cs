@@ -1123,10 +1123,32 @@ public partial class RebirthUtilities
         }
     }
 
-    /// <summary>The level of the progression with what buffs and items add (0 without one).</summary>
+    /// <summary>True when the tag names hold the tag.</summary>
+    public static bool hasTag(List<string> tags, string tag)
+    {
+        return tags.Contains(tag);
+    }
+
+    /// <summary>
+    /// The perk's level as the player has it now: its calculated level (with buffs and items)
+    /// plus the "level" of each worn armor piece whose bonus (active 2) is this perk, as quest
+    /// rewards give them.
+    /// </summary>
     public static float GetCalculatedLevel(EntityAlive player, ProgressionValue progressionValue)
     {
-        return progressionValue == null ? 0f : progressionValue.calculatedLevel;
+        if (progressionValue == null)
+        {
+            return 0f;
+        }
+        float level = progressionValue.calculatedLevel;
+        foreach (ItemValue item in player.equipment.GetItems())
+        {
+            if (item != null && item.GetMetadata("bonus") as string == progressionValue.Name && item.GetMetadata("active") is int active && active == 2 && item.GetMetadata("level") is int bonusLevel)
+            {
+                level += bonusLevel;
+            }
+        }
+        return level;
     }
 
     /// <summary>

@@ -8,4 +8,10 @@ public class BaseReward
 	public string Description = "";
 	public string ValueText = "";
 	public Quest OwnerQuest;
+	public string Icon = "";
+	public string IconAtlas = "";
+
+	public virtual void SetupReward()
+	{
+	}
 }

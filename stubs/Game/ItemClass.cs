@@ -21,6 +21,10 @@ public class ItemClass
 	/// <summary>The item (a recipe, a schematic) that reading this one unlocks; "" for none.</summary>
 	public string Unlocks = "";
 	public FastTags<TagGroup.Global> ItemTags;
+	/// <summary>The crafting and creative groups it is listed in (the first is its main group).</summary>
+	public string[] Groups = { "Basics" };
+
+	public string GetLocalizedItemName() => Localization.Get(Name);
 
 	/// <summary>Whether the item is a block in the hand; such an item's Id is its block's id.</summary>
 	public virtual bool IsBlock() => false;

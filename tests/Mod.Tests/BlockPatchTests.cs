@@ -238,4 +238,63 @@ public class BlockPatchTests
 		Assert.Equal(grid.flameOffColor, grid.flameIcon.ViewComponent.Color);
 		Assert.Equal(2, Audio.Manager.Played.Count);
 	}
+
+	static RewardLootItem Reward(EntityPlayer _player, int _tier, string _item, string _group, string _tags = "")
+	{
+		string id = "rewardQuestTier" + _tier;
+		QuestClass.s_Quests[id] = new QuestClass { ID = id, DifficultyTier = _tier };
+		var quest = new Quest(id);
+		_player.QuestJournal.AddQuest(quest);
+		ItemClass item = TestWorld.Item(_item);
+		item.Groups = new[] { _group };
+		item.ItemTags = FastTags<TagGroup.Global>.Parse(_tags);
+		var reward = new RewardLootItem { OwnerQuest = quest, Value = "40", Icon = "none", Item = new ItemStack(new ItemValue(item.Id), 1) };
+		reward.SetupReward();
+		return reward;
+	}
+
+	[Fact]
+	public void RewardLoot_PurgeGivesBonusesAndEveryRewardGetsItsIcon()
+	{
+		var player = new EntityPlayerLocal();
+		// 10 bought + 5 from a worn Daring Adventurer helmet: every bonus roll succeeds.
+		player.Progression.SetLevel("perkDaringAdventurer", 10);
+		var helmet = new ItemValue(TestWorld.Item("armorLuckyHat").Id);
+		helmet.SetMetadata("bonus", "perkDaringAdventurer", TypedMetadataValue.TypeTag.String);
+		helmet.SetMetadata("level", 5, TypedMetadataValue.TypeTag.Integer);
+		helmet.SetMetadata("active", 2, TypedMetadataValue.TypeTag.Integer);
+		player.equipment.SetSlotItem(0, helmet);
+		RebirthVariables.weaponAura.Add("auraFire");
+		RebirthVariables.customScenario = "purge";
+		try
+		{
+			RewardLootItem armor = Reward(player, 3, "armorClothHelmet", "Clothing");
+			var core = new[] { "perkMeleeDamage", "perkSexualTrex", "perkMiner69r", "perkMotherLode", "perkRuleOneCardio", "perkParkour", "perkDodge", "perkPackMule" };
+			string bonus = (string)armor.Item.itemValue.GetMetadata("bonus");
+			Assert.StartsWith("perk", bonus);
+			Assert.Equal(System.Array.IndexOf(core, bonus) >= 0 ? 2 : 1, armor.Item.itemValue.GetMetadata("level"));
+			Assert.Equal(2, armor.Item.itemValue.GetMetadata("active"));
+			Assert.Equal(("ui_game_symbol_shirt", "ItemIconAtlas", 40), (armor.Icon, armor.IconAtlas, armor.LootGameStage));
+
+			RewardLootItem pistol = Reward(player, 3, "gunPistolReward", "Ammo/Weapons", "ranged");
+			Assert.Equal(("auraFire", "aura", 2, 1), ((string)pistol.Item.itemValue.GetMetadata("bonus"), (string)pistol.Item.itemValue.GetMetadata("type"), (int)pistol.Item.itemValue.GetMetadata("level"), (int)pistol.Item.itemValue.GetMetadata("active")));
+			Assert.Equal("ui_game_symbol_knife", pistol.Icon);
+
+			// Tier 1 rewards, ammo and groups without an icon stay plain.
+			Assert.False(Reward(player, 1, "armorClothBoots", "Clothing").Item.itemValue.HasMetadata("bonus"));
+			RewardLootItem ammo = Reward(player, 3, "ammo9mmReward", "Odd", "ranged,ammo");
+			Assert.False(ammo.Item.itemValue.HasMetadata("bonus"));
+			Assert.Equal("none", ammo.Icon);
+
+			RebirthVariables.customScenario = "none";
+			RewardLootItem plain = Reward(player, 3, "armorClothGloves", "Clothing");
+			Assert.False(plain.Item.itemValue.HasMetadata("bonus"));
+			Assert.Equal("ui_game_symbol_shirt", plain.Icon);
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+			RebirthVariables.weaponAura.Remove("auraFire");
+		}
+	}
 }
