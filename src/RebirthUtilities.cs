@@ -1161,4 +1161,78 @@ public partial class RebirthUtilities
     {
         return blockName != null && traderAllowedBlocks.Contains(blockName);
     }
+
+    /// <summary>The level the player bought in the named perk (or skill); 0 when it has none.</summary>
+    public static float GetPerkLevel(EntityPlayer player, string perkName)
+    {
+        ProgressionValue progressionValue = player.Progression.GetProgressionValue(perkName);
+        return progressionValue == null ? 0f : progressionValue.Level;
+    }
+
+    /// <summary>True on the day whose night brings the blood moon horde.</summary>
+    public static bool IsHordeDay()
+    {
+        return GameUtils.WorldTimeToDays(GameManager.Instance.World.worldTime) == GameStats.GetInt(EnumGameStats.BloodMoonDay);
+    }
+
+    /// <summary>
+    /// Compares one of the mod's options, a RebirthVariables field named with or without its
+    /// "custom" prefix in any case, with a value. The comparisons are the dialog ones: "==" and
+    /// "!=" for any option (text compared case-insensitively), "&gt;", "&gt;=", "LT" and "LTE" for
+    /// numbers. An unknown option or comparison makes the option unavailable.
+    /// </summary>
+    public static bool IsOptionAvailable(string option, string comparison, string value)
+    {
+        const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase;
+        System.Reflection.FieldInfo field = typeof(RebirthVariables).GetField(option.Trim(), flags) ?? typeof(RebirthVariables).GetField("custom" + option.Trim(), flags);
+        if (field == null)
+        {
+            return false;
+        }
+        string current = Convert.ToString(field.GetValue(null), System.Globalization.CultureInfo.InvariantCulture);
+        value = value.Trim();
+        comparison = comparison.Trim();
+        if (comparison == "==" || comparison == "!=")
+        {
+            return current.EqualsCaseInsensitive(value) == (comparison == "==");
+        }
+        if (!float.TryParse(current, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float optionValue) || !float.TryParse(value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float number))
+        {
+            return false;
+        }
+        switch (comparison)
+        {
+            case ">": return optionValue > number;
+            case ">=": return optionValue >= number;
+            case "LT": return optionValue < number;
+            case "LTE": return optionValue <= number;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Whether a quest's giver is one of the game's own traders. The mod's NPCs (EntityAliveV2)
+    /// are not, and a quest without a giver (-1) has none; a giver that is not loaded is taken to
+    /// be a trader, since only traders hand out quests with a giver.
+    /// </summary>
+    public static bool IsVanillaTrader(int questGiverID)
+    {
+        if (questGiverID == -1)
+        {
+            return false;
+        }
+        return !(GameManager.Instance.World.GetEntity(questGiverID) is EntityAliveV2);
+    }
+
+    /// <summary>
+    /// Shows an NPC's inventory to the player the way the game shows a loot container: it is
+    /// marked opened and in use, the player's UI holds it, and the loot window opens.
+    /// </summary>
+    public static void lootContainerOpened(TileEntityLootContainer lootContainer, LocalPlayerUI playerUI, int entityIdThatOpenedIt)
+    {
+        lootContainer.bTouched = true;
+        lootContainer.SetUserAccessing(true);
+        playerUI.xui.lootContainer = lootContainer;
+        playerUI.windowManager.Open("looting", true, false, true);
+    }
 }

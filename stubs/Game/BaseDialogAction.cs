@@ -3,8 +3,15 @@
 /// <summary>A dialog action as the host loads it from dialogs.xml (ID and Value are its attributes).</summary>
 public abstract class BaseDialogAction
 {
+	public enum ActionTypes
+	{
+		AddBuff
+	}
+
 	public string ID = "";
 	public string Value = "";
+
+	public virtual ActionTypes ActionType => ActionTypes.AddBuff;
 
 	public abstract void PerformAction(EntityPlayer player);
 }

@@ -56,6 +56,10 @@ public class Entity : MonoBehaviour
 
 	public FastTags<TagGroup.Global> EntityTags;
 
+	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AnySet(_tags);
+
+	public bool HasAllTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AllSet(_tags);
+
 	/// <summary>Makes the entity of the class: takes the class's tags and properties.</summary>
 	public virtual void Init(int _entityClass)
 	{

@@ -218,8 +218,4 @@ public class EntityAlive : Entity
 	public int GetAttackTimeoutTicks() => attackTimeoutTicks;
 
 	public int GetMaxHealth() => (int)Stats.Health.BaseMax;
-
-	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AnySet(_tags);
-
-	public bool HasAllTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AllSet(_tags);
 }

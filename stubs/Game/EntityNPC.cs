@@ -2,4 +2,6 @@
 
 public class EntityNPC : EntityAlive
 {
+	/// <summary>What npcs.xml says of this NPC: for a trader, the faction its jobs count toward.</summary>
+	public NPCInfo NPCInfo;
 }

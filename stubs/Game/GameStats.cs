@@ -6,7 +6,9 @@ public enum EnumGameStats
 	GameModeId,
 	IsMultiplayer,
 	PlayerRespawnType,
-	GameState
+	GameState,
+	/// <summary>The day whose night brings the next blood moon.</summary>
+	BloodMoonDay
 }
 
 /// <summary>The running game's values, by name.</summary>

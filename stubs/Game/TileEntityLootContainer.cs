@@ -6,6 +6,8 @@ public class TileEntityLootContainer : TileEntity, ITileEntityLootable
 	public ItemStack[] items = ItemStack.CreateArray(0);
 	/// <summary>A container a player placed, as opposed to world loot.</summary>
 	public bool bPlayerStorage;
+	/// <summary>The loot list (loot.xml) it is filled from.</summary>
+	public string lootListName = "";
 	/// <summary>A player has opened it.</summary>
 	public bool bTouched { get; set; }
 

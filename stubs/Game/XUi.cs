@@ -13,6 +13,8 @@ public class XUi : MonoBehaviour
 	public XUiM_PlayerEquipment PlayerEquipment = new XUiM_PlayerEquipment();
 	/// <summary>The vehicle whose window is open.</summary>
 	public EntityVehicle vehicle;
+	/// <summary>The loot container whose window is open.</summary>
+	public TileEntityLootContainer lootContainer;
 
 	public float BackgroundGlobalOpacity = 1f;
 	public float ForegroundGlobalOpacity = 1f;

@@ -80,4 +80,24 @@ public class DialogHireTests
 		Assert.False(npc.Buffs.HasCustomVar("$other"));
 		Assert.False(player.Buffs.HasCustomVar("$other"));
 	}
+
+	[Fact]
+	public void OpenInventory_ShowsTheNpcsLootContainer()
+	{
+		var (player, npc) = HireWorld();
+		LocalPlayerUI ui = LocalPlayerUI.GetUIForPlayer(player);
+		Log.Lines.Clear();
+		Perform(new DialogActionExecuteCommandRebirth(), "OpenInventory", "", player);
+		Assert.Single(Log.Lines);
+		Assert.Empty(ui.windowManager.OpenWindows);
+
+		npc.lootContainer = new TileEntityLootContainer(null);
+		Perform(new DialogActionExecuteCommandRebirth(), "Dance", "", player);
+		Assert.Null(ui.xui.lootContainer);
+		Perform(new DialogActionExecuteCommandRebirth(), "OpenInventory", "", player);
+		Assert.Same(npc.lootContainer, ui.xui.lootContainer);
+		Assert.Equal("traderNPC", npc.lootContainer.lootListName);
+		Assert.True(npc.lootContainer.IsUserAccessing());
+		Assert.True(ui.windowManager.IsWindowOpen("looting"));
+	}
 }

@@ -1,0 +1,7 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System;
+
+public static class EnumUtils
+{
+	public static T Parse<T>(string _name, bool _ignoreCase = false) where T : struct => (T)Enum.Parse(typeof(T), _name, _ignoreCase);
+}
