@@ -4,5 +4,14 @@ using UnityEngine;
 /// <summary>A block's model; its rotation follows the block value's rotation.</summary>
 public class BlockShape
 {
+	/// <summary>What a model is made for.</summary>
+	public enum MeshPurpose
+	{
+		World,
+		Hold,
+		Drop,
+		Preview
+	}
+
 	public Quaternion GetRotation(BlockValue _blockValue) => Quaternion.AngleAxis(90f * (_blockValue.rotation & 3), Vector3.up);
 }

@@ -10,6 +10,7 @@ public class Entity : MonoBehaviour
 	public GameRandom rand = new GameRandom();
 	public World world;
 	public Vector3 position;
+	public bool bDead;
 	/// <summary>The vehicle (or other entity) this one rides on.</summary>
 	public Entity AttachedToEntity;
 	public Vector3 rotation;
@@ -20,6 +21,9 @@ public class Entity : MonoBehaviour
 	public Vector3 GetPosition() => position;
 
 	public virtual bool IsAlive() => true;
+
+	/// <summary>Marks the entity dead; the world then lets it go.</summary>
+	public void SetDead() => bDead = true;
 
 	public string GetDebugName() => GetType().Name + " " + entityId;
 

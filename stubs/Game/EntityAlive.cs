@@ -12,7 +12,6 @@ public class EntityAlive : Entity
 	public EntityAlive attackTarget;
 	public EntityAlive revengeEntity;
 	public byte factionId;
-	public bool bDead;
 	public bool Jumping;
 	public bool Climbing;
 	public bool Electrocuted;

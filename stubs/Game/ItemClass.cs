@@ -27,6 +27,31 @@ public class ItemClass
 	public string GetLocalizedItemName() => Localization.Get(Name);
 
 	/// <summary>Whether the item is a block in the hand; such an item's Id is its block's id.</summary>
+	/// <summary>How a dropped item's model is turned to lie right.</summary>
+	public UnityEngine.Vector3 DroppedCorrectionRotation;
+
+	public UnityEngine.Vector3 GetDroppedCorrectionRotation() => DroppedCorrectionRotation;
+
+	/// <summary>The item's model, a new object under _parent (the stand-in's models are empty objects named after the item).</summary>
+	public UnityEngine.Transform CloneModel(World _world, ItemValue _itemValue, UnityEngine.Vector3 _position, UnityEngine.Transform _parent, BlockShape.MeshPurpose _purpose, long _textureFull = 0L)
+	{
+		var model = new UnityEngine.GameObject(Name);
+		model.transform.parent = _parent;
+		_parent?.children.Add(model.transform);
+		return model.transform;
+	}
+
+	/// <summary>A block item's model: the model of the block it places.</summary>
+	public UnityEngine.Transform CloneModel(UnityEngine.GameObject _reuseThisGO, World _world, BlockValue _blockValue, UnityEngine.Vector3[] _vertices, UnityEngine.Vector3 _position, UnityEngine.Transform _parent, BlockShape.MeshPurpose _purpose, long _textureFull = 0L)
+	{
+		return CloneModel(_world, new ItemValue(Id), _position, _parent, _purpose, _textureFull);
+	}
+
+	/// <summary>Called once the model of one of the item's world items is made.</summary>
+	public virtual void OnMeshCreated(ItemWorldData _data)
+	{
+	}
+
 	public virtual bool IsBlock() => false;
 	/// <summary>A modification, to be installed in other items.</summary>
 	public bool IsMod;

@@ -31,6 +31,9 @@ public class ItemValue
 
 	public bool IsEmpty() => type == 0;
 
+	/// <summary>The block a block item places (its item class has the block's name); air for other items.</summary>
+	public BlockValue ToBlockValue() => ItemClass is ItemClassBlock ? Block.GetBlockValue(ItemClass.Name) : BlockValue.Air;
+
 	public float PercentUsesLeft => MaxUseTimes > 0 ? 1f - UseTimes / MaxUseTimes : 0f;
 
 	/// <summary>A modification (the item class is one).</summary>

@@ -192,4 +192,54 @@ public class EntityPatchTests
 			RebirthVariables.localVehicleParts.Remove(RepairableVehicleSlotsEnum.Engine);
 		}
 	}
+
+	static EntityItem Dropped(World world, int id, ItemValue itemValue, int count, int ownerId = -1)
+	{
+		var item = new GameObject("item" + id).AddComponent<EntityItem>();
+		item.gameObject.AddComponent<Collider>().enabled = false;
+		item.entityId = id;
+		item.itemStack = new ItemStack(itemValue, count);
+		item.OwnerId = ownerId;
+		world.SpawnEntityInWorld(item);
+		return item;
+	}
+
+	[Fact]
+	public void ItemMesh_ArrowsGoBackToTheShooter_BlocksTakeDropScale_UnknownItemsDie()
+	{
+		World world = TestWorld.Start();
+		var player = world.Spawn<EntityPlayer>(1);
+		ItemValue arrow = new ItemValue(TestWorld.Item("ammoArrowStone").Id);
+
+		EntityItem nothing = Dropped(world, 10, ItemValue.None, 1);
+		nothing.createMesh();
+		Assert.True(nothing.bDead);
+		Assert.Contains("Could not create item with id 0", Log.Lines);
+
+		ConnectionManager.Instance.IsSinglePlayer = true;
+		EntityItem shot = Dropped(world, 11, arrow, 3, 1);
+		shot.createMesh();
+		Assert.True(shot.bDead);
+		Assert.Equal(3, player.bag.GetItemCount(arrow));
+
+		ConnectionManager.Instance.IsSinglePlayer = false;
+		EntityItem served = Dropped(world, 12, arrow, 3, 1);
+		served.createMesh();
+		Assert.Contains(ConnectionManager.Instance.Sent, sent => sent.package is NetPackageAddPlayerItem);
+		Assert.Equal(4, player.bag.GetItemCount(arrow));
+
+		EntityItem lying = Dropped(world, 13, arrow, 2);
+		lying.createMesh();
+		Assert.False(lying.bDead);
+		Assert.True(lying.bMeshCreated);
+		Assert.Same(lying.itemTransform.gameObject, lying.meshGameObject);
+		Assert.True(lying.GetComponent<Collider>().enabled);
+
+		Block crate = TestWorld.Block<Block>("testDropCrate");
+		crate.Properties.Values["DropScale"] = "0.5";
+		ItemClass crateItem = ItemClass.GetItemClass("testDropCrate") ?? ItemClass.Register("testDropCrate", new ItemClassBlock());
+		EntityItem block = Dropped(world, 14, new ItemValue(crateItem.Id), 1);
+		block.createMesh();
+		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), block.itemTransform.localScale);
+	}
 }

@@ -21,6 +21,8 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class => GetComponentsInChildren<T>();
+
 		static void Collect<T>(Transform _transform, List<T> _found) where T : class
 		{
 			foreach (Component component in _transform.gameObject.components)

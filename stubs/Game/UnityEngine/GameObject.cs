@@ -10,6 +10,7 @@ namespace UnityEngine
 		public readonly List<Component> components = new List<Component>();
 		public Transform transform;
 		public bool activeSelf = true;
+		public int layer;
 		public string tag = "Untagged";
 
 		public GameObject() : this("GameObject")

@@ -8,6 +8,7 @@ namespace UnityEngine
 		public Vector3 position;
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
+		public Vector3 localEulerAngles;
 		public Transform parent;
 		public readonly List<Transform> children = new List<Transform>();
 
