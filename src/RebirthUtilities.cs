@@ -1235,4 +1235,62 @@ public partial class RebirthUtilities
         playerUI.xui.lootContainer = lootContainer;
         playerUI.windowManager.Open("looting", true, false, true);
     }
+
+    /// <summary>The tier in an item's name ("gunHandgunT1Pistol" is 1); 0 for a name without one.</summary>
+    public static int GetTier(ItemClass itemClass)
+    {
+        System.Text.RegularExpressions.Match tier = System.Text.RegularExpressions.Regex.Match(itemClass.Name, "T(\\d)");
+        return tier.Success ? int.Parse(tier.Groups[1].Value) : 0;
+    }
+
+    /// <summary>The genetic whose blueprints ("geneticBlueprint" + name) pay for a weapon: Strength for melee, Dexterity for the rest.</summary>
+    public static string GetBlueprint(ItemClass itemClass)
+    {
+        return isMeleeWeapon(itemClass.ItemTags.GetTagNames()) ? "Strength" : "Dexterity";
+    }
+
+    /// <summary>The time left ("mm:ss") of a period of tick seconds that started at Time.time check; "00:00" once over.</summary>
+    public static string GetTimeRemainingMS(float tick, float check)
+    {
+        int seconds = Math.Max(0, (int)(tick - (Time.time - check)));
+        return (seconds / 60).ToString("00") + ":" + (seconds % 60).ToString("00");
+    }
+
+    /// <summary>
+    /// Rolls the purge traders' weapon offers anew: randomWeaponOffers weapons drawn from the item
+    /// classes tagged melee (not tools) or ranged (not ammo), each with an aura from
+    /// RebirthVariables.weaponAura (type "aura") at the level of the player's trader tier, as quest
+    /// rewards carry it; the buyer's purchase makes it active.
+    /// </summary>
+    public static void RefreshRandomWeapons(EntityPlayerLocal player)
+    {
+        var weapons = new List<RebirthVariables.RandomWeapon>();
+        foreach (ItemClass itemClass in ItemClass.list)
+        {
+            List<string> tags = itemClass == null ? new List<string>() : itemClass.ItemTags.GetTagNames();
+            if (isMeleeWeapon(tags) && !tags.Contains("tool"))
+            {
+                weapons.Add(new RebirthVariables.RandomWeapon(new ItemValue(itemClass.Id), RebirthVariables.WeaponType.Melee));
+            }
+            else if (tags.Contains("ranged") && !tags.Contains("ammo"))
+            {
+                weapons.Add(new RebirthVariables.RandomWeapon(new ItemValue(itemClass.Id), RebirthVariables.WeaponType.Ranged));
+            }
+        }
+        RebirthVariables.randomWeapons.Clear();
+        for (int i = 0; i < randomWeaponOffers && weapons.Count > 0; i++)
+        {
+            RebirthVariables.RandomWeapon pick = weapons[UnityEngine.Random.Range(0, weapons.Count)];
+            ItemValue weapon = pick.Weapon.Clone();
+            string aura = RebirthVariables.weaponAura.Count > 0 ? RebirthVariables.weaponAura[UnityEngine.Random.Range(0, RebirthVariables.weaponAura.Count)] : "";
+            weapon.SetMetadata("bonus", aura, TypedMetadataValue.TypeTag.String);
+            weapon.SetMetadata("type", "aura", TypedMetadataValue.TypeTag.String);
+            weapon.SetMetadata("level", player.QuestJournal.GetCurrentFactionTier(1), TypedMetadataValue.TypeTag.Integer);
+            RebirthVariables.randomWeapons.Add(new RebirthVariables.RandomWeapon(weapon, pick.Type));
+        }
+        RebirthVariables.randomWeaponInitiated = true;
+    }
+
+    /// <summary>How many weapons the purge traders offer at once.</summary>
+    public static int randomWeaponOffers = 5;
 }

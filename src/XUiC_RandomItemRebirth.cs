@@ -515,9 +515,9 @@ internal class XUiC_RandomItemRebirth : XUiController
         }
         this.barterPerc = barterPerc * barterPercUnit;
 
-        // Shows the discount as a whole percent. For example, 0.2 is shown as "20%", and fractions
-        // are truncated.
-        this.LabelDescription.Text = Localization.Get("xuiItemsToPurchaseDescription", false).Replace("{0}", ((int)(this.barterPerc * 100f)).ToString() + "%");
+        // Shows the discount as a whole percent. For example, 0.2 is shown as "20%". Rounded: in
+        // floats 5 * 0.04 lies just below 0.2, and truncating showed "19%".
+        this.LabelDescription.Text = Localization.Get("xuiItemsToPurchaseDescription", false).Replace("{0}", Mathf.RoundToInt(this.barterPerc * 100f).ToString() + "%");
 
         this.Reset();
         this.updateItem();

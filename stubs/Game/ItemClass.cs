@@ -17,6 +17,8 @@ public class ItemClass
 
 	public string GetItemName() => Name;
 	public bool ShowQualityBar;
+	/// <summary>What the item adds to each stat, untagged ("") or for an action tag ("primary", "secondary").</summary>
+	public readonly Dictionary<(PassiveEffects effect, string tag), float> Effects = new Dictionary<(PassiveEffects, string), float>();
 	public string DescriptionKey = "";
 	/// <summary>The item (a recipe, a schematic) that reading this one unlocks; "" for none.</summary>
 	public string Unlocks = "";
@@ -53,6 +55,9 @@ public class ItemClass
 	}
 
 	public virtual bool IsBlock() => false;
+
+	/// <summary>The icon's name: the CustomIcon property, else the item's name.</summary>
+	public string GetIconName() => Properties.Contains("CustomIcon") ? Properties.GetString("CustomIcon") : Name;
 	/// <summary>A modification, to be installed in other items.</summary>
 	public bool IsMod;
 	public DataItem<int> RepairAmount = new DataItem<int>(0);

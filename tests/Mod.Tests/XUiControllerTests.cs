@@ -298,4 +298,75 @@ public class XUiControllerTests
 		Assert.Equal("game_trader_intro", Assert.Single(GameEventManager.Current.Handled).name);
 		Assert.False(windows.IsWindowOpen("PreviewInformationRebirth"));
 	}
+
+	static RebirthVariables.RandomWeapon Offer(string _name, string _tags, RebirthVariables.WeaponType _type, params (PassiveEffects, string, float)[] _effects)
+	{
+		ItemClass weapon = TestWorld.Item(_name);
+		weapon.ItemTags = FastTags<TagGroup.Global>.Parse(_tags);
+		foreach ((PassiveEffects effect, string tag, float value) in _effects)
+		{
+			weapon.Effects[(effect, tag)] = value;
+		}
+		var item = new ItemValue(weapon.Id);
+		item.SetMetadata("bonus", "bleed", TypedMetadataValue.TypeTag.String);
+		item.SetMetadata("level", 2, TypedMetadataValue.TypeTag.Integer);
+		return new RebirthVariables.RandomWeapon(item, _type);
+	}
+
+	[Fact]
+	public void RandomItem_ShowsPricesBuysAndRefreshesOffers()
+	{
+		foreach ((string key, string text) in new[] { ("xuiItemsToPurchaseDescription", "Discount {0}"), ("xuibleed", "Bleeding"), ("ttLevelFull", "Level"), ("xuiExpiresIn", "Expires in") })
+		{
+			Localization.texts[key] = text;
+		}
+		RebirthVariables.randomWeapons.Clear();
+		RebirthVariables.randomWeapons.Add(Offer("meleeWpnClubT1BaseballBat", "melee", RebirthVariables.WeaponType.Melee, (PassiveEffects.DamageModifier, "", 30f), (PassiveEffects.DamageModifier, "primary", 40f), (PassiveEffects.DamageModifier, "secondary", 60f), (PassiveEffects.BlockDamageModifier, "", 10f), (PassiveEffects.Speed, "", 80f)));
+		RebirthVariables.randomWeapons.Add(Offer("gunHandgunT1Pistol", "ranged", RebirthVariables.WeaponType.Ranged, (PassiveEffects.DamageModifier, "", 35f), (PassiveEffects.MagazineSize, "", 15f)));
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		GUIWindowManager windows = xui.playerUI.windowManager;
+		XUiController window = TestUI.Window(xui, "RandomItemRebirth");
+		XUiController purchase = window.GetChildById("btnPurchase");
+		Carry(player, "casinoCoin", 3700);
+		Carry(player, "geneticBlueprintStrength", 32);
+		Carry(player, "geneticBlueprintCharisma", 15);
+		float time = Time.time;
+		try
+		{
+			windows.Open("RandomItemRebirth", true);
+			Assert.Equal(new[] { "1", "2" }, ((XUiC_ComboBoxList<string>)window.GetChildById("cbxItem")).Elements);
+			Assert.Equal(("Discount 0%", "40 (60)", "10", "80", false), (TestUI.Text(window, "lblDescription"), TestUI.Text(window, "lblEntityDamage"), TestUI.Text(window, "lblBlockDamage"), TestUI.Text(window, "lblAttacksPerMinute"), window.GetChildById("lblMagazineSize").ViewComponent.IsVisible));
+			Assert.Equal("Bleeding [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]", TestUI.Text(window, "lblBonus"));
+			Assert.Equal(("[ffffff]3645[-]", "[ffffff]32[-]", true), (TestUI.Text(window, "lblTotalCash"), TestUI.Text(window, "lblTotalBlueprints"), purchase.Enabled));
+
+			purchase.Pressed(0);
+			ItemStack bought = player.bag.items.First(s => s != null && s.itemValue.ItemClass?.Name == "meleeWpnClubT1BaseballBat");
+			Assert.Equal(1, bought.itemValue.GetMetadata("active"));
+			Assert.Equal((55, 0), (RebirthUtilities.numItems(ItemClass.GetItem("casinoCoin"), player), RebirthUtilities.numItems(ItemClass.GetItem("geneticBlueprintStrength"), player)));
+			Assert.Equal(("35", "15", true, "[c79595]32[-]", false), (TestUI.Text(window, "lblEntityDamage"), TestUI.Text(window, "lblMagazineSize"), window.GetChildById("lblMagazineSize").ViewComponent.IsVisible, TestUI.Text(window, "lblTotalBlueprints"), purchase.Enabled));
+
+			Time.time += 5f;
+			RebirthVariables.randomWeaponUpdateCheck = Time.time;
+			window.Update(0.1f);
+			Assert.Equal("Expires in: [c98181]30:00[-]", TestUI.Text(window, "lblRefreshTime"));
+
+			TestUI.OwnRandom(() => window.GetChildById("btnRefresh").Pressed(0));
+			Assert.Equal(0, RebirthUtilities.numItems(ItemClass.GetItem("geneticBlueprintCharisma"), player));
+			Assert.Equal(RebirthUtilities.randomWeaponOffers, RebirthVariables.randomWeapons.Count);
+			Assert.All(RebirthVariables.randomWeapons, w => Assert.Equal((1, "aura"), (w.Weapon.GetMetadata("level"), w.Weapon.GetMetadata("type"))));
+			Assert.False(window.GetChildById("btnRefresh").Enabled);
+
+			windows.Close("RandomItemRebirth");
+			player.Progression.SetLevel("perkBetterBarter", 5);
+			windows.Open("RandomItemRebirth", true);
+			Assert.Equal("Discount 20%", TestUI.Text(window, "lblDescription"));
+			window.GetChildById("btnCancel").Pressed(0);
+			Assert.False(windows.IsWindowOpen("RandomItemRebirth"));
+		}
+		finally
+		{
+			Time.time = time;
+			RebirthVariables.randomWeapons.Clear();
+		}
+	}
 }

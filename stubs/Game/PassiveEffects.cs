@@ -1,0 +1,15 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>The stats that items, buffs and progression modify.</summary>
+public enum PassiveEffects
+{
+	BlockDamageModifier,
+	DamageModifier,
+	DegradationMax,
+	MagazineSize,
+	MaxRange,
+	MaxUseTimes,
+	ModSlots,
+	Speed,
+	StaminaLossPerSecond
+}
