@@ -1293,4 +1293,11 @@ public partial class RebirthUtilities
 
     /// <summary>How many weapons the purge traders offer at once.</summary>
     public static int randomWeaponOffers = 5;
+
+    /// <summary>After the delay, shows the player the localized message on the HUD.</summary>
+    public static IEnumerator messageHUD(EntityPlayerLocal player, float delay, string message)
+    {
+        yield return new WaitForSeconds(delay);
+        GameManager.ShowTooltip(player, Localization.Get(message));
+    }
 }
