@@ -13,3 +13,16 @@ public class CachedStringFormatter<T>
 
 	public string Format(T _value) => format(_value);
 }
+
+/// <summary>Turns two values into the text a binding shows.</summary>
+public class CachedStringFormatter<T1, T2>
+{
+	readonly Func<T1, T2, string> format;
+
+	public CachedStringFormatter(Func<T1, T2, string> _format)
+	{
+		format = _format;
+	}
+
+	public string Format(T1 _value1, T2 _value2) => format(_value1, _value2);
+}

@@ -17,6 +17,6 @@ public static class Utils
 
 	public static float FastMax(float _a, float _b) => _a > _b ? _a : _b;
 
-	/// <summary>The number written with the format in the invariant culture.</summary>
-	public static string ToCultureInvariantString(this float _f, string _format) => _f.ToString(_format, System.Globalization.CultureInfo.InvariantCulture);
+	/// <summary>The number written (with the format, if one is given) in the invariant culture.</summary>
+	public static string ToCultureInvariantString(this float _f, string _format = null) => _f.ToString(_format, System.Globalization.CultureInfo.InvariantCulture);
 }

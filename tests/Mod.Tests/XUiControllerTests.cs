@@ -369,4 +369,51 @@ public class XUiControllerTests
 			RebirthVariables.randomWeapons.Clear();
 		}
 	}
+
+	[Fact]
+	public void ClassHud_ShowsClassPerksBiomeAndCounters()
+	{
+		foreach ((string key, string text) in new[] { ("ttHunter", "Hunter"), ("ttSpears", "Spears"), ("ttBows", "Bows"), ("ttLongRangeRifles", "Rifles"), ("ttThug", "Thug"), ("ttClubs", "Clubs"), ("ttShotguns", "Shotguns"), ("ttClassNotActive", "No class"), ("biome_desert", "Desert"), ("NaturalSelectionLabel", "Natural selection"), ("PurgedLabel", "Purged") })
+		{
+			Localization.texts[key] = text;
+		}
+		var variables = new Dictionary<string, float> { ["$varZalroDexHunterPercUnit"] = 3.5f, ["$varZalroDexThugPercUnit"] = 1.25f, ["$varZalroDexStrengthPercUnit"] = 4.5f };
+		var constants = new Dictionary<string, float> { ["$varZalroDexPerk1PercUnit"] = 2.5f, ["$varZalroDexPerk3PercUnit"] = 1.75f };
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		XUiController hud = TestUI.Window(xui, "ClassHUDRebirth");
+		string Shown(string _binding) => TestUI.Text(hud, _binding);
+		player.Buffs.SetCustomVar("$varZalroDexRampageMax_Cst", 25f);
+		player.Buffs.SetCustomVar("$varZalroDexTheyGrowStrongerKills_Cst", 100f);
+		player.Buffs.SetCustomVar("$ActiveClass_FR", 1f);
+		player.biomeStandingOn = new BiomeDefinition { m_sBiomeName = "desert" };
+		RebirthVariables.RefreshConstants(player);
+		foreach (var pair in variables) RebirthVariables.localVariables[pair.Key] = pair.Value;
+		foreach (var pair in constants) RebirthVariables.localConstants[pair.Key] = pair.Value;
+		try
+		{
+			xui.playerUI.windowManager.Open("ClassHUDRebirth", false);
+			Assert.Equal(new[] { "HUNTER", "3", "true", "50%", "0.5" }, new[] { "className", "classLevel", "classSet", "classPerc", "classBackgroundFill" }.Select(Shown));
+			Assert.Equal(new[] { "SPEARS", "2", "0.5", "true", "RIFLES", "0.75", "true" }, new[] { "perk1Name", "perk1Level", "perk1Perc", "perk1Visible", "perk3Name", "perk3Perc", "perk3Visible" }.Select(Shown));
+			Assert.Equal(new[] { "DESERT", "184, 181, 140", "4", "0.5", "25", "Natural selection", "100", "ui_game_symbol_fetch_loot" }, new[] { "biomeName", "purgeBackgroundColor", "strengthLvl", "strengthPerc", "rampageNum", "naturalSelectionLabel", "naturalSelectionNum", "scenarioIcon" }.Select(Shown));
+
+			player.Buffs.SetCustomVar("$ActiveClass_FR", 2f);
+			player.Buffs.SetCustomVar("$totalPurgeKills", 7f);
+			RebirthVariables.customScenario = "purge";
+			hud.Update(0.1f);
+			RebirthVariables.customScenario = "none";
+			Assert.Equal(new[] { "THUG", "1", "25%", "", "0", "false" }, new[] { "className", "classLevel", "classPerc", "perk3Name", "perk3Perc", "perk3Visible" }.Select(Shown));
+			Assert.Equal(new[] { "Purged", "7", "ui_game_symbol_purgesupplies" }, new[] { "naturalSelectionLabel", "naturalSelectionNum", "scenarioIcon" }.Select(Shown));
+
+			player.Buffs.SetCustomVar("$ActiveClass_FR", 0f);
+			hud.Update(0.1f);
+			Assert.Equal(new[] { "No class", "", "false", "", "false" }, new[] { "className", "classLevel", "classSet", "perk1Name", "perk1Visible" }.Select(Shown));
+		}
+		finally
+		{
+			foreach (string key in variables.Keys) RebirthVariables.localVariables.Remove(key);
+			foreach (string key in constants.Keys) RebirthVariables.localConstants[key] = 0f;
+			RebirthVariables.localConstants.Remove("$varZalroDexRampageMax_Cst");
+			RebirthVariables.localConstants.Remove("$varZalroDexTheyGrowStrongerKills_Cst");
+		}
+	}
 }
