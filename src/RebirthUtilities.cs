@@ -1300,4 +1300,17 @@ public partial class RebirthUtilities
         yield return new WaitForSeconds(delay);
         GameManager.ShowTooltip(player, Localization.Get(message));
     }
+
+    /// <summary>
+    /// True during the blood moon horde: from 22:00 on the blood moon day until dawn of the next
+    /// day (22:00 less the server's hours of daylight, 4:00 with 18 of them).
+    /// </summary>
+    public static bool IsHordeNight()
+    {
+        ulong worldTime = GameManager.Instance.World.worldTime;
+        int day = GameUtils.WorldTimeToDays(worldTime);
+        int hour = GameUtils.WorldTimeToElements(worldTime).Hours;
+        int bloodMoonDay = GameStats.GetInt(EnumGameStats.BloodMoonDay);
+        return (day == bloodMoonDay && hour >= 22) || (day == bloodMoonDay + 1 && hour < 22 - RebirthVariables.DayLightLength);
+    }
 }

@@ -302,6 +302,65 @@ public class WorldPatchTests
 		Assert.False(RebirthManager.HasInstance);
 		Assert.Null(world.GetEntity(4));
 	}
+
+	[Fact]
+	public void EntityGroups_EnemyGroupByFirstEntry_PickSkipsDemosAndKamikazesAsSet()
+	{
+		World world = TestWorld.Start();
+		var ids = new System.Collections.Generic.Dictionary<string, int> { ["zombieDemolition"] = 9301, ["zombieBoe"] = 9302, ["animalStag"] = 9303, ["zalrodexKamikaze1"] = 9304 };
+		foreach (var pair in ids)
+		{
+			EntityClass.list.Add(pair.Value, new EntityClass { entityClassName = pair.Key, bIsEnemyEntity = !pair.Key.StartsWith("animal") });
+		}
+		SEntityClassAndProb Entry(string name, float prob) => new SEntityClassAndProb { entityClassId = ids[name], prob = prob };
+		EntityGroups.list["testZombies"] = new System.Collections.Generic.List<SEntityClassAndProb> { Entry("zombieBoe", 1f), Entry("animalStag", 1f) };
+		EntityGroups.list["testAnimals"] = new System.Collections.Generic.List<SEntityClassAndProb> { Entry("animalStag", 1f), Entry("zombieBoe", 1f) };
+		EntityGroups.list["testEmpty"] = new System.Collections.Generic.List<SEntityClassAndProb>();
+		EntityGroups.list["testBroken"] = new System.Collections.Generic.List<SEntityClassAndProb> { new SEntityClassAndProb { entityClassId = 9399, prob = 1f } };
+		string demos = RebirthVariables.customDemos, kamikaze = RebirthVariables.customKamikaze;
+		var random = new GameRandom(5);
+		int Pick(params SEntityClassAndProb[] entries) => EntityGroups.GetRandomFromGroupList(new System.Collections.Generic.List<SEntityClassAndProb>(entries), random);
+		GameStats.Values[EnumGameStats.BloodMoonDay] = 7;
+		world.worldTime = 12000UL;
+		try
+		{
+			Assert.True(EntityGroups.IsEnemyGroup("testZombies"));
+			Assert.False(EntityGroups.IsEnemyGroup("testAnimals"));
+			Assert.False(EntityGroups.IsEnemyGroup("testEmpty"));
+			Assert.False(EntityGroups.IsEnemyGroup("testBroken"));
+			Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => EntityGroups.IsEnemyGroup("testMissing"));
+
+			Assert.Equal(ids["zombieDemolition"], Pick(Entry("zombieDemolition", 1f), Entry("zombieBoe", 1f)));
+			RebirthVariables.customDemos = "never";
+			Assert.Equal(ids["zombieBoe"], Pick(Entry("zombieDemolition", 1f), Entry("zombieBoe", 1f)));
+			RebirthVariables.customDemos = "nothordenight";
+			Assert.Equal(ids["zombieDemolition"], Pick(Entry("zombieDemolition", 1f), Entry("zombieBoe", 1f)));
+			world.worldTime = 6 * 24000UL + 23000UL;
+			Assert.Equal(ids["zombieBoe"], Pick(Entry("zombieDemolition", 1f), Entry("zombieBoe", 1f)));
+			world.worldTime = 7 * 24000UL + 3000UL;
+			Assert.Equal(ids["zombieBoe"], Pick(Entry("zombieDemolition", 1f), Entry("zombieBoe", 1f)));
+			world.worldTime = 7 * 24000UL + 5000UL;
+			Assert.Equal(ids["zombieDemolition"], Pick(Entry("zombieDemolition", 1f), Entry("zombieBoe", 1f)));
+
+			RebirthVariables.customKamikaze = "nothordenightpoi";
+			Assert.Equal(-1, Pick(Entry("zalrodexKamikaze1", 1f)));
+			Assert.Equal(-1, Pick(Entry("zombieBoe", 0f)));
+		}
+		finally
+		{
+			RebirthVariables.customDemos = demos;
+			RebirthVariables.customKamikaze = kamikaze;
+			GameStats.Values.Remove(EnumGameStats.BloodMoonDay);
+			foreach (string group in new[] { "testZombies", "testAnimals", "testEmpty", "testBroken" })
+			{
+				EntityGroups.list.Remove(group);
+			}
+			foreach (int id in ids.Values)
+			{
+				EntityClass.list.Remove(id);
+			}
+		}
+	}
 }
 
 public class WanderingHordeTests
