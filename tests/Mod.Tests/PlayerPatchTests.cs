@@ -1,8 +1,125 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class PlayerPatchTests
 {
+	/// <summary>A world with a local player standing at the position and its move controller.</summary>
+	static PlayerMoveController StartPlayer(Vector3 _position)
+	{
+		World world = TestWorld.Start();
+		GameEventManager.Current = new GameEventManager();
+		GameStats.Values.Clear();
+		Time.deltaTime = 0.05f;
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		player.gameObject = new GameObject("player");
+		player.position = _position;
+		return new PlayerMoveController(player, GameManager.Instance);
+	}
+
+	[Fact]
+	public void Respawn_TeleportWaitsItsDelay_LiftsTheVehicleToTheSurface()
+	{
+		PlayerMoveController controller = StartPlayer(new Vector3(10f, 50f, 10f));
+		EntityPlayerLocal player = controller.entityPlayerLocal;
+		World world = player.world;
+		world.blocks[new Vector3i(10, 4, 10)] = new BlockValue(1);
+		var vehicle = world.Spawn<EntityVehicle>(2);
+		vehicle.position = new Vector3(10.5f, 50f, 10.5f);
+		player.AttachedToEntity = vehicle;
+		controller.Respawn(RespawnType.Teleport, 0.06f);
+
+		controller.updateRespawn();
+		Assert.False(player.Spawned);
+
+		controller.updateRespawn();
+		Assert.True(player.Spawned);
+		Assert.Equal(new Vector3(10.5f, 7.05f, 10.5f), vehicle.position);
+		Assert.Equal((RespawnType.Teleport, new Vector3i(10, 5, 10), 1), GameManager.Instance.PlayersSpawned[0]);
+		Assert.Contains(ConnectionManager.Instance.Sent, s => s.package is NetPackagePlayerSpawnedInWorld);
+
+		// Once spawned, Cancel ends a running unstuck routine.
+		controller.unstuckCoState = ERoutineState.Active;
+		controller.playerInput.GUIActions.Cancel.UpdateWithValue(1f);
+		controller.updateRespawn();
+		Assert.Equal(ERoutineState.Success, controller.unstuckCoState);
+	}
+
+	[Fact]
+	public void Respawn_AfterDeath_WindowFirst_ThenAboveTheBody_FailsQuestsAndRunsTheRespawnEvent()
+	{
+		PlayerMoveController controller = StartPlayer(new Vector3(3f, 60f, 3f));
+		EntityPlayerLocal player = controller.entityPlayerLocal;
+		player.world.blocks[new Vector3i(3, 9, 3)] = new BlockValue(1);
+		player.SpawnPoints.Add(new Vector3i(40, 5, 40));
+		player.QuestJournal.AddQuest(new Quest("quest_clear"));
+		player.Health = 0;
+		player.bDead = true;
+		GameStats.Set(EnumGameStats.PlayerRespawnType, 1);
+		GameEventManager.Current.GameEventSequences.Add("game_on_respawn_default");
+		controller.Respawn(RespawnType.Died);
+
+		controller.updateRespawn();
+		controller.updateRespawn();
+		Assert.True(XUiC_SpawnSelectionWindow.IsOpenInUI(controller.playerUI));
+		Assert.False(player.Spawned);
+
+		XUiC_SpawnSelectionWindow.Close(controller.playerUI);
+		controller.updateRespawn();
+		Assert.True(player.Spawned);
+		Assert.Equal(new Vector3(3f, 10.05f, 3f), player.position);
+		Assert.Empty(player.SpawnPoints);
+		Assert.Equal(100, player.Health);
+		Assert.False(player.bDead);
+		Assert.Equal(Quest.QuestState.Failed, player.QuestJournal.quests[0].CurrentState);
+		Assert.Equal(1, player.Progression.respawnsFromDeath);
+		Assert.Equal("game_on_respawn_default", GameEventManager.Current.Handled[0].name);
+		Assert.False(controller.bLastRespawnActive);
+	}
+
+	[Fact]
+	public void Respawn_NewGameInThePurge_FreshCharacterKeepsTheIntroLock_ReturningOneGetsControl()
+	{
+		PlayerMoveController controller = StartPlayer(new Vector3(0f, 20f, 0f));
+		EntityPlayerLocal player = controller.entityPlayerLocal;
+		player.QuestJournal.quests.Add(new Quest("quest_shared") { SharedOwnerID = 7 });
+		player.QuestJournal.quests.Add(new Quest("quest_intro"));
+		GameEventManager.Current.GameEventSequences.Add("game_first_spawn");
+		RebirthVariables.customScenario = "purge";
+		try
+		{
+			controller.Respawn(RespawnType.NewGame);
+			controller.updateRespawn();
+			XUiC_SpawnSelectionWindow.Close(controller.playerUI);
+			controller.updateRespawn();
+
+			Assert.True(player.Spawned);
+			Assert.Equal(new[] { "quest_intro" }, player.QuestJournal.quests.ConvertAll(q => q.ID));
+			Assert.Equal(Quest.QuestState.InProgress, player.QuestJournal.quests[0].CurrentState);
+			Assert.Equal("game_first_spawn", GameEventManager.Current.Handled[0].name);
+			Assert.False(player.cameraEnabled);
+			Assert.False(player.isControllable);
+			Assert.True(player.bIntroAnimActive);
+			Assert.True(controller.windowManager.hudDisabled);
+
+			player.Buffs.SetCustomVar("$spawnedIn", 1f);
+			controller.Respawn(RespawnType.NewGame);
+			controller.updateRespawn();
+			XUiC_SpawnSelectionWindow.Close(controller.playerUI);
+			controller.updateRespawn();
+
+			Assert.True(player.cameraEnabled);
+			Assert.True(player.isControllable);
+			Assert.False(player.bIntroAnimActive);
+			Assert.False(controller.windowManager.hudDisabled);
+			Assert.Equal(1, player.inventory.holdingItemUpdates);
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+		}
+	}
+
 	static List<string> Messages(EntityPlayerLocal _player)
 	{
 		GameManager.Instance.RunCoroutines();
