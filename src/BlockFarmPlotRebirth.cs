@@ -256,7 +256,7 @@ EntityAlive _entityFocusing)
             // update.
             if (this.Properties.Values.ContainsKey("WaterMax"))
             {
-                this.Properties.ParseInt(this.Properties.Values["WaterMax"], ref this.waterMax);
+                this.Properties.ParseInt("WaterMax", ref this.waterMax);
                 _te.waterMax = waterMax;
             }
             float _hot = WeatherManager.Instance.GetCurrentTemperatureValue();

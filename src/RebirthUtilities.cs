@@ -789,6 +789,90 @@ public partial class RebirthUtilities
         GameManager.Instance.World.RemoveEntity(entity.entityId, EnumRemoveEntityReason.Despawned);
     }
 
+    /// <summary>A tile entity window closed: nobody has the tile entity at that position open any more.</summary>
+    public static void removeTileEntityAccess(Vector3i location)
+    {
+        RebirthVariables.accessedTileEntities.RemoveAll(access => access.location == location);
+    }
+
+    /// <summary>A player left: the tile entities they had open are free again.</summary>
+    public static void removeTileEntityAccess(int playerId)
+    {
+        RebirthVariables.accessedTileEntities.RemoveAll(access => access.owner == playerId);
+    }
+
+    /// <summary>
+    /// Opens the window group of a tile entity (NetPackageOpenTileEntityRebirth) on the player's
+    /// screen, with its sound ("" for none). The tile entity must be there and the window group
+    /// known to the player's UI; then the tile entity is marked as in use and the result is true.
+    /// </summary>
+    public static bool OpenTileWindow(EntityPlayerLocal player, TileEntity tileEntity, string windowGroup, string window, string sound)
+    {
+        LocalPlayerUI playerUI = LocalPlayerUI.GetUIForPlayer(player);
+        if (tileEntity == null || playerUI == null || !playerUI.windowManager.HasWindow(windowGroup))
+        {
+            return false;
+        }
+        tileEntity.SetUserAccessing(true);
+        playerUI.windowManager.Open(windowGroup, true);
+        if (sound != "")
+        {
+            Audio.Manager.PlayInsidePlayerHead(sound);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Picking up a hired NPC, the server's part: the hire's record and its chunk observer go, and
+    /// the owner's client is told (NetPackagePickUpNPCRebirth, CollectEntityClient). On a client it
+    /// asks the server to do it.
+    /// </summary>
+    public static void CollectEntityServer(int entityId, int playerId)
+    {
+        if (!SingletonMonoBehaviour<ConnectionManager>.Instance.IsServer)
+        {
+            SingletonMonoBehaviour<ConnectionManager>.Instance.SendToServer(NetPackageManager.GetPackage<NetPackagePickUpNPCRebirth>().Setup(entityId, playerId));
+            return;
+        }
+        RebirthManager.RemoveHire(entityId, true);
+        SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackagePickUpNPCRebirth>().Setup(entityId, playerId), false, playerId);
+    }
+
+    /// <summary>Picking up a hired NPC, the owner's part: it is no longer one of the player's companions.</summary>
+    public static void CollectEntityClient(int entityId, int playerId)
+    {
+        EntityPlayer player = GameManager.Instance.World.GetEntity(playerId) as EntityPlayer;
+        EntityAlive entity = GameManager.Instance.World.GetEntity(entityId) as EntityAlive;
+        if (player != null && entity != null)
+        {
+            player.Companions.Remove(entity);
+        }
+    }
+
+    /// <summary>
+    /// How many living enemies (zombies and enemy animals) are within rangeXZ blocks of the player
+    /// across and rangeY up or down.
+    /// </summary>
+    public static int EnnemiesAround(EntityAlive player, int rangeXZ = 50, int rangeY = 50)
+    {
+        Vector3 position = player.position;
+        Bounds bounds = BoundsUtils.BoundsForMinMax(position.x - rangeXZ, position.y - rangeY, position.z - rangeXZ, position.x + rangeXZ, position.y + rangeY, position.z + rangeXZ);
+        List<Entity> enemies = player.world.GetEntitiesInBounds(typeof(EntityEnemy), bounds, new List<Entity>());
+        player.world.GetEntitiesInBounds(typeof(EntityEnemyAnimal), bounds, enemies);
+        return enemies.FindAll(enemy => !((EntityAlive)enemy).IsDead()).Count;
+    }
+
+    /// <summary>
+    /// The weather at a block, one world-wide weather: "wet" is the rain (0 to 1), "cloudy" the
+    /// clouds and "windy" the wind, as the mod forces them (MinEventActionChangeWeatherRebirth);
+    /// 0 where it forces none, and for any other kind.
+    /// </summary>
+    public static float GetWeatherInfo(Vector3i blockPos, string info)
+    {
+        float value = info == "wet" ? WeatherManager.forceRain : info == "cloudy" ? WeatherManager.forceClouds : info == "windy" ? WeatherManager.forceWind : 0f;
+        return Math.Max(0f, value);
+    }
+
     /// <summary>The id of the faction of that name (npcs.xml); 0, the entity's own faction, for an unknown name.</summary>
     public static int GetFactionID(string factionName)
     {

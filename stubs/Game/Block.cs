@@ -29,6 +29,15 @@ public class Block
 	}
 	public bool IsTerrainDecoration;
 	public UnityEngine.Color MapColor;
+	/// <summary>What the block turns into when triggered or destroyed (air: nothing).</summary>
+	public BlockValue DowngradeBlock;
+	public sbyte Density;
+	public FastTags<TagGroup.Global> Tags;
+	/// <summary>Whether a player can pick the block up, and the item they get (or the block they take).</summary>
+	public bool CanPickup;
+	public string PickedUpItemValue;
+	public string PickupTarget;
+	public MultiBlockArray multiBlockPos = new MultiBlockArray();
 
 	public virtual bool AllowBlockTriggers => false;
 
@@ -51,6 +60,21 @@ public class Block
 
 	/// <summary>Ticks between random updates of this block.</summary>
 	public virtual ulong GetTickRate() => 10UL;
+
+	/// <summary>Adds the damage to the block; at its MaxDamage the block is gone. Returns the damage it has.</summary>
+	public virtual int OnBlockDamaged(WorldBase _world, int _clrIdx, Vector3i _blockPos, BlockValue _blockValue, int _damagePoints, int _entityIdThatDamaged, ItemActionAttack.AttackHitInfo _attackHitInfo, bool _bUseHarvestTool, bool _bBypassMaxDamage, int _recDepth = 0)
+	{
+		_blockValue.damage += _damagePoints;
+		_world.SetBlockRPC(_clrIdx, _blockPos, _blockValue.damage >= MaxDamage ? BlockValue.Air : _blockValue);
+		return _blockValue.damage;
+	}
+
+	/// <summary>Called when a trigger the block listens to fires (AllowBlockTriggers).</summary>
+	public virtual void OnTriggered(EntityPlayer _player, WorldBase _world, int _cIdx, Vector3i _blockPos, BlockValue _blockValue, List<BlockChangeInfo> _blockChanges, BlockTrigger _triggeredBy)
+	{
+	}
+
+	public virtual bool IsWaterBlocked(IBlockAccess _world, Vector3i _blockPos, BlockValue _blockValue, BlockFaceFlag _sides) => false;
 
 	public virtual DestroyedResult OnBlockDestroyedByExplosion(WorldBase _world, int _clrIdx, Vector3i _pos, BlockValue _blockValue, int _playerIdx)
 	{

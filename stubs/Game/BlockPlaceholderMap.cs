@@ -12,4 +12,9 @@ public class BlockPlaceholderMap
 	{
 		return placeholders.TryGetValue(_blockValue.type, out BlockValue replacement) ? replacement : _blockValue;
 	}
+
+	public BlockValue Replace(BlockValue _blockValue, GameRandom _random, int _x, int _z, bool _allowEmpty = false)
+	{
+		return Replace(_blockValue, _random, null, _x, 0, _z, FastTags<TagGroup.Global>.none, false, _allowEmpty);
+	}
 }

@@ -9,6 +9,9 @@ public struct BlockValue
 	public byte rotation;
 	public byte meta;
 	public int damage;
+	/// <summary>A child cell of a multi-block, and where its parent stands relative to it.</summary>
+	public bool ischild;
+	public Vector3i parent;
 
 	public BlockValue(int _type)
 	{
@@ -16,6 +19,8 @@ public struct BlockValue
 		rotation = 0;
 		meta = 0;
 		damage = 0;
+		ischild = false;
+		parent = Vector3i.zero;
 	}
 
 	public Block Block => Block.list[type];

@@ -5,6 +5,8 @@ using UnityEngine;
 public class EntityAlive : Entity
 {
 	public EntityBuffs Buffs;
+	/// <summary>What its buffs or effects add to each passive effect.</summary>
+	public readonly System.Collections.Generic.Dictionary<PassiveEffects, float> passiveEffects = new System.Collections.Generic.Dictionary<PassiveEffects, float>();
 	public Progression Progression;
 	public EntityStats Stats = new EntityStats();
 	public MinEventParams MinEventContext = new MinEventParams();

@@ -77,6 +77,11 @@ public class GameManager : MonoBehaviour
 
 	public bool IsEditMode() => editMode;
 
+	/// <summary>The saved data of the player on this machine.</summary>
+	public PersistentPlayerData persistentLocalPlayer = new PersistentPlayerData();
+
+	public PersistentPlayerData GetPersistentLocalPlayer() => persistentLocalPlayer;
+
 	public bool IsPaused() => gamePaused;
 
 	public void PlaySoundAtPositionServer(Vector3 _pos, string _audioClipName, AudioRolloffMode _mode, int _distance)

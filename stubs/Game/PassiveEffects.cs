@@ -4,8 +4,10 @@
 public enum PassiveEffects
 {
 	BlockDamageModifier,
+	CanPickupSpecialBlocks,
 	DamageModifier,
 	DegradationMax,
+	HealthMax,
 	MagazineSize,
 	MaxRange,
 	MaxUseTimes,

@@ -21,4 +21,10 @@ public static class StringParsers
 	}
 
 	public static bool ParseBool(string _input) => bool.Parse(_input.Trim());
+
+	public static bool TryParseBool(string _input, out bool _result, int _startIndex = 0, int _endIndex = -1, bool _trim = true)
+	{
+		string part = _endIndex < 0 ? _input.Substring(_startIndex) : _input.Substring(_startIndex, _endIndex - _startIndex + 1);
+		return bool.TryParse(_trim ? part.Trim() : part, out _result);
+	}
 }

@@ -34,6 +34,13 @@ public class TileEntity
 	/// <summary>Its block's position in the world: the chunk's corner plus its place in the chunk.</summary>
 	public Vector3i ToWorldPos() => chunk == null ? localChunkPos : chunk.ToWorldPos(localChunkPos);
 
+	/// <summary>Whether a player has it open.</summary>
+	public bool userAccessing;
+
+	public bool IsUserAccessing() => userAccessing;
+
+	public void SetUserAccessing(bool _bUserAccessing) => userAccessing = _bUserAccessing;
+
 	public void setModified()
 	{
 	}

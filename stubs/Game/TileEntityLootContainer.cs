@@ -34,15 +34,6 @@ public class TileEntityLootContainer : TileEntity, ITileEntityLootable
 
 	/// <summary>Slots across and rows.</summary>
 	public Vector2i containerSize;
-	bool userAccessing;
-
-	public bool IsUserAccessing() => userAccessing;
-
-	public void SetUserAccessing(bool _bUserAccessing)
-	{
-		userAccessing = _bUserAccessing;
-	}
-
 	public ItemStack[] GetItems() => items;
 
 	public bool HasItem(ItemValue _item) => ItemStack.CountIn(items, _item) > 0;

@@ -106,7 +106,7 @@ public class World : WorldBase
 		return entity;
 	}
 
-	public Entity GetEntity(int _entityId) => Entities.dict.TryGetValue(_entityId, out Entity entity) ? entity : null;
+	public override Entity GetEntity(int _entityId) => Entities.dict.TryGetValue(_entityId, out Entity entity) ? entity : null;
 
 	public int GetPrimaryPlayerId() => GetPrimaryPlayer()?.entityId ?? -1;
 

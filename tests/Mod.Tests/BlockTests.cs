@@ -71,4 +71,92 @@ public class BlockTests
 		Assert.Equal("ZalroDexWoodStick", feeder.strNestResource);
 		Assert.Equal(100UL, Register("feederDefault", new BlockFeedRebirth()).GetTickRate());
 	}
+
+	static EntityPlayerLocal Player(World world)
+	{
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		player.inventory = new Inventory();
+		return player;
+	}
+
+	[Fact]
+	public void FarmPlot_CollectsRainUpToItsMaximum_AndIsTaken()
+	{
+		World world = TestWorld.Start();
+		WeatherManager.Instance = new WeatherManager();
+		WeatherManager.forceRain = -1f;
+		var plot = Register("farmPlotTest", new BlockFarmPlotRebirth(), ("TickRate", "3"), ("WaterMax", "2"), ("TakeDelay", "1"));
+		var item = ItemClass.Register("farmPlotTest", new ItemClass());
+		var player = Player(world);
+		var pos = new Vector3i(3, 2, 3);
+		world.SetBlockRPC(pos, new BlockValue(plot.blockID));
+		var te = Assert.IsType<TileEntityFarmPlotRebirth>(world.GetTileEntity(pos));
+
+		world.GetWBT().Advance(60);
+		Assert.Equal(0, te.waterCount);
+		WeatherManager.forceRain = 0.3f;
+		world.GetWBT().Advance(60);
+		Assert.Equal(1, te.waterCount);
+		WeatherManager.forceRain = -1f;
+		WeatherManager.Instance.temperature = 20f;
+		WeatherManager.Instance.rainfall = 0.5f;
+		world.GetWBT().Advance(120);
+		Assert.Equal(2, te.waterCount);
+		Assert.Equal(3, ConnectionManager.Instance.Sent.Count(p => p.package is NetPackageUpdateFarmPlotRebirth));
+
+		Assert.False(plot.OnBlockActivated("cancel", world, 0, pos, world.GetBlock(pos), player));
+		Assert.True(plot.OnBlockActivated("take", world, 0, pos, world.GetBlock(pos), player));
+		GameManager.Instance.RunCoroutines();
+		Assert.True(world.GetBlock(pos).isair);
+		Assert.Null(world.GetTileEntity(pos));
+		Assert.Equal(1, player.inventory.GetItemCount(new ItemValue(item.Id)));
+	}
+
+	[Fact]
+	public void HamRadio_OpensFollowers_TakenOutsideTraderAreas_TurnsIntoItsDowngrade()
+	{
+		World world = TestWorld.Start();
+		var radio = Register("hamRadioTest", new BlockHamRadio(), ("canPickUpBlock", "false"), ("TakeDelay", "2"));
+		var broken = Register("hamRadioBrokenTest", new Block());
+		var player = Player(world);
+		var pos = new Vector3i(40, 2, 40);
+		world.SetBlockRPC(pos, new BlockValue(radio.blockID));
+		var cmds = radio.GetBlockActivationCommands(world, world.GetBlock(pos), 0, pos, player);
+		Assert.True(cmds[0].enabled);
+		Assert.False(cmds[1].enabled);
+
+		Assert.True(radio.OnBlockActivated("TeleportHires", world, 0, pos, world.GetBlock(pos), player));
+		Assert.Contains("ManageNPCs", LocalPlayerUI.GetUIForPlayer(player).windowManager.OpenWindows);
+
+		world.TraderAreas.Add(new TraderArea(new Vector3i(30, 0, 30), new Vector3i(20, 20, 20)));
+		Assert.False(radio.OnBlockActivated("take", world, 0, pos, world.GetBlock(pos), player));
+		world.TraderAreas.Clear();
+		Assert.True(radio.OnBlockActivated("take", world, 0, pos, world.GetBlock(pos), player));
+		GameManager.Instance.RunCoroutines();
+		Assert.True(world.GetBlock(pos).isair);
+
+		world.SetBlockRPC(pos, new BlockValue(radio.blockID) { rotation = 2 });
+		radio.DowngradeBlock = new BlockValue(broken.blockID);
+		radio.OnTriggered(player, world, 0, pos, world.GetBlock(pos), new System.Collections.Generic.List<BlockChangeInfo>(), new BlockTrigger());
+		Assert.Equal(broken.blockID, world.GetBlock(pos).type);
+		Assert.Equal(2, world.GetBlock(pos).rotation);
+	}
+
+	[Fact]
+	public void ElectricWire_TakenOnlyOnOwnLand_FromAnyOfItsCells()
+	{
+		World world = TestWorld.Start();
+		var wire = Register("wireTest", new BlockElectricWireSDX(), ("TakeDelay", "1"));
+		var player = Player(world);
+		var pos = new Vector3i(8, 4, 8);
+		world.SetBlockRPC(pos, new BlockValue(wire.blockID));
+		Assert.False(wire.GetBlockActivationCommands(world, world.GetBlock(pos), 0, pos, player)[1].enabled);
+		world.landClaims.Add((new Vector3i(0, 4, 0), GameManager.Instance.GetPersistentLocalPlayer()));
+		Assert.True(wire.GetBlockActivationCommands(world, world.GetBlock(pos), 0, pos, player)[1].enabled);
+
+		var child = new BlockValue(wire.blockID) { ischild = true, parent = new Vector3i(0, -1, 0) };
+		Assert.True(wire.OnBlockActivated("take", world, 0, pos + Vector3i.up, child, player));
+		GameManager.Instance.RunCoroutines();
+		Assert.True(world.GetBlock(pos).isair);
+	}
 }

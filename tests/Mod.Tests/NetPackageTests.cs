@@ -169,4 +169,127 @@ public class NetPackageTests
 		Assert.Equal(3.5f, hot.Buffs.GetCustomVar("$ModHeatMapDetectionCooldown"));
 		Assert.Equal(0f, cold.Buffs.GetCustomVar("$ModHeatMapDetectionValue", -1f));
 	}
+
+	[Fact]
+	public void SpawnEntity_JunkTurretsAroundTheEntity()
+	{
+		World world = TestWorld.Start();
+		EntityClass.list.Add(9301, new EntityClass { entityClassName = "ZalroDexJunkTurretSledgeGun", classname = typeof(EntityAlive) });
+		var player = world.Spawn<EntityPlayer>(1);
+		player.position = new Vector3(10f, 5f, 10f);
+		Net.SendToServer(new NetPackageRebirthUtilitiesSpawnEntity().Setup(1, 4, 5));
+		Net.SendToServer(new NetPackageRebirthUtilitiesSpawnEntity().Setup(1, 4, 6));
+		Net.SendToServer(new NetPackageRebirthUtilitiesSpawnEntity().Setup(99, 4, 5));
+		var turrets = world.Entities.list.FindAll(e => e.entityClass == 9301);
+		EntityClass.list.Remove(9301);
+		Assert.Equal(2, turrets.Count);
+		Assert.All(turrets, t => Assert.Equal(2f, Vector3.Distance(t.position, player.position), 3));
+		Assert.All(turrets, t => Assert.Equal(1f, ((EntityAlive)t).Buffs.GetCustomVar("$faction")));
+	}
+
+	[Fact]
+	public void CheckSleeperVolumes_RedeemsKillsForSupplyDrops_HidesPurgeDisplayOutsidePois()
+	{
+		World world = TestWorld.Start();
+		RebirthManager.Cleanup();
+		RebirthVariables.purgeDisplay = true;
+		var player = world.Spawn<EntityPlayer>(1);
+		RebirthManager.ClearedPrefabs.Add(new RebirthManager.PrefabInfo { Name = "house", Kills = 125, Players = new System.Collections.Generic.Dictionary<int, string> { [1] = "p" } });
+		Net.SendToServer(new NetPackageCheckSleeperVolumes().Setup(1, 10));
+		Net.SendToServer(new NetPackageCheckSleeperVolumes().Setup(1, 10));
+		RebirthManager.Cleanup();
+		Assert.Equal(125f, player.Buffs.GetCustomVar("$totalPurgeKills"));
+		Assert.Equal(25f, player.Buffs.GetCustomVar("$purgeKills"));
+		Assert.Equal(1f, player.Buffs.GetCustomVar("$purgeKillsIncrement"));
+		Assert.Equal(1f, player.Buffs.GetCustomVar("$numSupplyDrops"));
+		Assert.False(RebirthVariables.purgeDisplay);
+	}
+
+	[Fact]
+	public void PurgePrefabs_ClientGetsAnIconPerClearedAndDiscoveredPrefab()
+	{
+		World world = TestWorld.Start();
+		RebirthManager.Cleanup();
+		world.Spawn<EntityPlayerLocal>(1);
+		RebirthManager.ClearedPrefabs.Add(new RebirthManager.PrefabInfo { Name = "house", Position = new Vector3(100f, 40f, 200f), Size = new Vector3(20f, 10f, 30f) });
+		RebirthManager.DiscoveredPrefabs.Add(new RebirthManager.PrefabInfo { Name = "shop", Position = new Vector3(0f, 40f, 0f), Size = new Vector3(10f, 10f, 10f), Difficulty = 3 });
+		Net.SendToServer(new NetPackageGetPurgePrefabs().Setup(1));
+		Net.SendToServer(new NetPackageGetPurgePrefabs().Setup(1));
+		RebirthManager.Cleanup();
+		var icons = NavObjectManager.Instance.NavObjectList;
+		Assert.Equal(2, icons.Count);
+		Assert.Equal("purge_waypoint", icons[0].NavObjectClass.NavObjectClassName);
+		Assert.Equal((110f, 215f), (icons[0].position.x, icons[0].position.z));
+		Assert.Equal("discovered_waypoint_3", icons[1].NavObjectClass.NavObjectClassName);
+	}
+
+	[Fact]
+	public void PurgeSupplyDrops_DropComesAndThePlayerIsTold()
+	{
+		World world = TestWorld.Start();
+		RebirthVariables.playerAirDrops.Clear();
+		GameManager.TooltipsShown.Clear();
+		var drops = new AIDirectorAirDropComponent();
+		world.aiDirector = new AIDirector();
+		world.aiDirector.components.Add(drops);
+		var info = ItemClass.Register("ZalroDexInfo_Purge3SuppliesUpdate", new ItemClass());
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		player.position = new Vector3(5f, 1f, 5f);
+		world.Spawn<EntityZombie>(2).position = new Vector3(30f, 1f, 5f);
+		player.Buffs.SetCustomVar("$numSupplyDrops", 2f);
+		Net.SendToServer(new NetPackageCheckPurgeSupplyDrops().Setup(1));
+		drops.canSpawn = false;
+		Net.SendToServer(new NetPackageCheckPurgeSupplyDrops().Setup(1));
+		Assert.Equal(1, drops.dropsSpawned);
+		Assert.Equal(new[] { player.position }, RebirthVariables.playerAirDrops);
+		Assert.Equal(1f, player.Buffs.GetCustomVar("$numSupplyDrops"));
+		Assert.Equal(1f, player.Buffs.GetCustomVar("$numTotalSupplyDrops"));
+		Assert.Equal(1, player.bag.GetItemCount(new ItemValue(info.Id)));
+		Assert.True(RebirthVariables.skipSupplyDrops);
+		Assert.Contains(GameManager.TooltipsShown, t => t.player == player && t.text.Contains("SUPPLIES"));
+		RebirthVariables.playerAirDrops.Clear();
+	}
+
+	[Fact]
+	public void OpenAndCloseTileEntity_OnePlayerAtATime()
+	{
+		World world = TestWorld.Start();
+		RebirthVariables.accessedTileEntities.Clear();
+		GameManager.TooltipsShown.Clear();
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		var windows = LocalPlayerUI.GetUIForPlayer(player).windowManager;
+		windows.Add("looting", new GUIWindow());
+		var pos = new Vector3i(20, 3, -7);
+		var chest = world.Place(new TileEntityLootContainer(null), pos);
+		Net.SendToServer(new NetPackageOpenTileEntityRebirth().Setup(1, pos.x, pos.y, pos.z, "windowLooting", "looting", "open_chest"));
+		Assert.True(windows.IsWindowOpen("looting"));
+		Assert.True(chest.IsUserAccessing());
+		Assert.Single(RebirthVariables.accessedTileEntities, a => a.location == pos && a.owner == 1);
+
+		windows.Close("looting");
+		Net.SendToServer(new NetPackageOpenTileEntityRebirth().Setup(2, pos.x, pos.y, pos.z, "windowLooting", "looting", "open_chest"));
+		Assert.False(windows.IsWindowOpen("looting"));
+		Assert.Contains(GameManager.TooltipsShown, t => t.text == "ttNoInteractItem");
+
+		Net.SendToServer(new NetPackageCloseTileEntityRebirth().Setup(pos.x, pos.y, pos.z));
+		Assert.Empty(RebirthVariables.accessedTileEntities);
+		Net.SendToServer(new NetPackageOpenTileEntityRebirth().Setup(1, 0, 0, 0, "windowLooting", "looting", ""));
+		Assert.Empty(RebirthVariables.accessedTileEntities);
+	}
+
+	[Fact]
+	public void PickUpNpc_ServerDropsTheHireAndTheOwnerItsCompanion()
+	{
+		World world = TestWorld.Start();
+		RebirthManager.Cleanup();
+		var player = world.Spawn<EntityPlayer>(1);
+		var npc = world.Spawn<EntityNPC>(42);
+		player.Companions.Add(npc);
+		RebirthManager.AddHire(1, 42, "Bob", "npcBob", Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, 0, 0, 0, true);
+		Net.SendToServer(new NetPackagePickUpNPCRebirth().Setup(42, 1));
+		Net.SendToServer(new NetPackagePickUpNPCRebirth().Setup(43, 1));
+		Assert.False(RebirthManager.hasHire(1, 42));
+		Assert.Equal(0, player.Companions.Count);
+		RebirthManager.Cleanup();
+	}
 }

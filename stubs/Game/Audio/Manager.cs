@@ -18,5 +18,10 @@ namespace Audio
 		{
 			Played.Add(_soundGroupName);
 		}
+
+		public static void BroadcastPlayByLocalPlayer(UnityEngine.Vector3 _position, string _soundGroupName)
+		{
+			Played.Add(_soundGroupName);
+		}
 	}
 }

@@ -1,0 +1,9 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+/// <summary>One block change: where, and the block set there.</summary>
+public class BlockChangeInfo
+{
+	public int clrIdx;
+	public Vector3i pos;
+	public BlockValue blockValue;
+}
