@@ -1152,6 +1152,236 @@ public partial class RebirthUtilities
         return "";
     }
 
+    /// <summary>How far around the player, in blocks each way, quick stack looks for containers.</summary>
+    public static int quickStackRange = 10;
+
+    /// <summary>
+    /// Quick stack: each stack of the player's backpack that a nearby container already holds goes
+    /// there, whole, when it fits. The containers are the player-placed ones within quickStackRange
+    /// that nobody has open and that are not locked against the player; with mine, only those the
+    /// player owns. Runs where the containers are (single player, or the server for a client's
+    /// NetPackageQuickStack); a remote player is told which of its backpack slots were emptied.
+    /// </summary>
+    public static void QuickStackOnClick(EntityPlayer player, bool mine)
+    {
+        PlatformUserIdentifierAbs playerId = GameManager.Instance.persistentPlayers.GetPlayerDataFromEntityID(player.entityId)?.UserIdentifier;
+        foreach (TileEntityLootContainer container in GetContainersNear(player.world, player.position, quickStackRange))
+        {
+            ILockable lockable = container as ILockable;
+            if (!container.bPlayerStorage || container.IsUserAccessing() || (lockable != null && lockable.IsLocked() && !lockable.IsUserAllowed(playerId)) || (mine && (lockable == null || !lockable.IsOwner(playerId))))
+            {
+                continue;
+            }
+            List<int> emptied = MoveItems(player.bag.GetSlots(), container.items, true);
+            if (emptied.Count == 0)
+            {
+                continue;
+            }
+            container.setModified();
+            if (!(player is EntityPlayerLocal))
+            {
+                foreach (int slot in emptied)
+                {
+                    ConnectionManager.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageClearBagSlot>().Setup(player.entityId, slot), false, player.entityId);
+                }
+            }
+        }
+    }
+
+    /// <summary>The loot containers whose blocks lie within range blocks of the position, each way.</summary>
+    static List<TileEntityLootContainer> GetContainersNear(World world, Vector3 position, int range)
+    {
+        var containers = new List<TileEntityLootContainer>();
+        Vector3i center = new Vector3i(position);
+        for (int x = (center.x - range) >> 4; x <= (center.x + range) >> 4; x++)
+        {
+            for (int z = (center.z - range) >> 4; z <= (center.z + range) >> 4; z++)
+            {
+                if (!(world.GetChunkFromWorldPos(new Vector3i(x << 4, 0, z << 4)) is Chunk chunk))
+                {
+                    continue;
+                }
+                foreach (TileEntity tileEntity in chunk.GetTileEntities().list)
+                {
+                    Vector3i pos = tileEntity.ToWorldPos();
+                    if (tileEntity is TileEntityLootContainer container && Math.Abs(pos.x - center.x) <= range && Math.Abs(pos.y - center.y) <= range && Math.Abs(pos.z - center.z) <= range)
+                    {
+                        containers.Add(container);
+                    }
+                }
+            }
+        }
+        return containers;
+    }
+
+    /// <summary>
+    /// Moves the stacks of from into to: onto to's stacks of the same item up to a full stack, then
+    /// into its free slots; a slot of from that empties becomes an empty stack. With onlyHeld (quick
+    /// stack), only items to already holds move, and only stacks that fit whole. Returns the slots
+    /// of from that were emptied.
+    /// </summary>
+    static List<int> MoveItems(ItemStack[] from, ItemStack[] to, bool onlyHeld)
+    {
+        var emptied = new List<int>();
+        for (int i = 0; i < from.Length; i++)
+        {
+            ItemStack stack = from[i];
+            if (stack.IsEmpty())
+            {
+                continue;
+            }
+            int max = stack.itemValue.ItemClass.Stacknumber.Value;
+            if (onlyHeld)
+            {
+                int room = 0;
+                bool held = false;
+                foreach (ItemStack slot in to)
+                {
+                    bool same = !slot.IsEmpty() && slot.itemValue.type == stack.itemValue.type;
+                    held |= same;
+                    room += slot.IsEmpty() ? max : same ? Math.Max(0, max - slot.count) : 0;
+                }
+                if (!held || room < stack.count)
+                {
+                    continue;
+                }
+            }
+            // The same items' stacks are topped up first, then free slots are taken.
+            for (int pass = 0; pass < 2 && stack.count > 0; pass++)
+            {
+                for (int j = 0; j < to.Length && stack.count > 0; j++)
+                {
+                    bool free = to[j].IsEmpty();
+                    if (pass == 0 ? free || to[j].itemValue.type != stack.itemValue.type : !free)
+                    {
+                        continue;
+                    }
+                    if (free)
+                    {
+                        to[j] = new ItemStack(stack.itemValue.Clone(), 0);
+                    }
+                    int move = Math.Min(Math.Max(0, max - to[j].count), stack.count);
+                    to[j].count += move;
+                    stack.count -= move;
+                }
+            }
+            if (stack.count == 0)
+            {
+                from[i] = ItemStack.Empty.Clone();
+                emptied.Add(i);
+            }
+        }
+        return emptied;
+    }
+
+    /// <summary>Moves the backpack's items into each storage in turn (down), or each storage's items into the backpack (up).</summary>
+    static void Dump(EntityPlayerLocal player, IEnumerable<ItemStack[]> storages, bool down)
+    {
+        foreach (ItemStack[] storage in storages)
+        {
+            if (down)
+            {
+                MoveItems(player.bag.GetSlots(), storage, false);
+            }
+            else
+            {
+                MoveItems(storage, player.bag.GetSlots(), false);
+            }
+        }
+    }
+
+    /// <summary>The box around the entity, side blocks each way horizontally, below and above it vertically.</summary>
+    static Bounds Around(Entity entity, float side, float below, float above)
+    {
+        Vector3 pos = entity.position;
+        return BoundsUtils.BoundsForMinMax(pos.x - side, pos.y - below, pos.z - side, pos.x + side, pos.y + above, pos.z + side);
+    }
+
+    /// <summary>The vehicles the player owns within 50 blocks around, 50 below and 30 above (where the backpack offers them).</summary>
+    static List<EntityVehicle> GetOwnedVehiclesNear(EntityPlayer player)
+    {
+        return player.world.GetEntitiesInBounds(typeof(EntityVehicleRebirth), Around(player, 50, 50, 30), new List<Entity>()).Cast<EntityVehicle>()
+            .Where(vehicle => GameManager.Instance.persistentPlayers.GetPlayerData(vehicle.GetOwner())?.EntityId == player.entityId).ToList();
+    }
+
+    /// <summary>
+    /// Moves the backpack into the storage of the vehicles the player owns nearby (down), or their
+    /// storage into the backpack (up). In multiplayer each vehicle's storage then goes to the
+    /// server (NetPackageVehicleUpdateBag).
+    /// </summary>
+    static void DumpVehicle(EntityPlayerLocal player, bool isMultiplayer, bool down)
+    {
+        foreach (EntityVehicle vehicle in GetOwnedVehiclesNear(player))
+        {
+            Dump(player, new[] { vehicle.bag.GetSlots() }, down);
+            if (isMultiplayer)
+            {
+                ConnectionManager.Instance.SendToServer(NetPackageManager.GetPackage<NetPackageVehicleUpdateBag>().Setup(vehicle.entityId, vehicle.bag.GetSlots()));
+            }
+        }
+    }
+
+    public static void DumpVehicleDown(EntityPlayerLocal player, bool isMultiplayer)
+    {
+        DumpVehicle(player, isMultiplayer, true);
+    }
+
+    public static void DumpVehicleUp(EntityPlayerLocal player, bool isMultiplayer)
+    {
+        DumpVehicle(player, isMultiplayer, false);
+    }
+
+    /// <summary>
+    /// Moves the backpack into the packs (loot containers) of the given followers or drones (down),
+    /// or their packs into the backpack (up). In multiplayer the packs are marked changed, to be
+    /// sent on.
+    /// </summary>
+    static void DumpCarriers(EntityPlayerLocal player, IEnumerable<Entity> carriers, bool isMultiplayer, bool down)
+    {
+        List<TileEntityLootContainer> packs = carriers.Where(carrier => carrier.lootContainer != null).Select(carrier => carrier.lootContainer).ToList();
+        Dump(player, packs.Select(pack => pack.items), down);
+        if (isMultiplayer)
+        {
+            packs.ForEach(pack => pack.setModified());
+        }
+    }
+
+    /// <summary>
+    /// The player's followers within 30 blocks that carry a pack: shown (not hidden or respawning)
+    /// and not tagged noinventory, where the backpack offers them.
+    /// </summary>
+    static IEnumerable<Entity> GetFollowersNear(EntityPlayer player)
+    {
+        Bounds near = Around(player, 30, 30, 30);
+        return player.Companions.MemberList.Where(follower => near.Contains(follower.position) && follower.Buffs.GetCustomVar("$FR_NPC_Hidden") == 0 && follower.Buffs.GetCustomVar("$FR_NPC_Respawn") == 0 && !follower.HasAnyTags(FastTags<TagGroup.Global>.Parse("noinventory")));
+    }
+
+    public static void DumpFollowerDown(EntityPlayerLocal player, bool isMultiplayer)
+    {
+        DumpCarriers(player, GetFollowersNear(player), isMultiplayer, true);
+    }
+
+    public static void DumpFollowerUp(EntityPlayerLocal player, bool isMultiplayer)
+    {
+        DumpCarriers(player, GetFollowersNear(player), isMultiplayer, false);
+    }
+
+    /// <summary>The player's drones that are loaded in the world, wherever they are.</summary>
+    static IEnumerable<Entity> GetOwnedDrones(EntityPlayer player)
+    {
+        return player.GetOwnedEntities().Select(owned => GameManager.Instance.World.GetEntity(owned.entityId)).OfType<EntityDrone>();
+    }
+
+    public static void DumpDroneDown(EntityPlayerLocal player, bool isMultiplayer)
+    {
+        DumpCarriers(player, GetOwnedDrones(player), isMultiplayer, true);
+    }
+
+    public static void DumpDroneUp(EntityPlayerLocal player, bool isMultiplayer)
+    {
+        DumpCarriers(player, GetOwnedDrones(player), isMultiplayer, false);
+    }
+
     /// <summary>How many of the item the player carries, in the toolbelt and the backpack.</summary>
     public static int numItems(ItemValue itemValue, EntityAlive player)
     {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>A player's or vehicle's backpack: its slots.</summary>
 public class Bag
 {
-	public ItemStack[] items = new ItemStack[45];
+	public ItemStack[] items = ItemStack.CreateArray(45);
 
 	public int GetItemCount(ItemValue _itemValue, int _seed = -1, int _meta = -1, bool _countModdedItems = true) => ItemStack.CountIn(items, _itemValue);
 

@@ -55,6 +55,20 @@ public class Chunk
 		bMapDirty = false;
 	}
 
+	/// <summary>The tile entities of the blocks in this chunk.</summary>
+	public DictionaryList<Vector3i, TileEntity> GetTileEntities()
+	{
+		var found = new DictionaryList<Vector3i, TileEntity>();
+		foreach (KeyValuePair<Vector3i, TileEntity> pair in world.tileEntities)
+		{
+			if (pair.Value.chunk == this)
+			{
+				found.Add(pair.Key, pair.Value);
+			}
+		}
+		return found;
+	}
+
 	public void AddTileEntity(TileEntity _te)
 	{
 		_te.chunk = this;

@@ -31,4 +31,9 @@ public class EntityPlayer : EntityAlive
 	public bool CheckSpawnPointStillThere() => SpawnPoints.TrueForAll(pos => !world.GetBlock(pos).isair);
 
 	public void RemoveSpawnPoints(bool _showTooltip = true) => SpawnPoints.Clear();
+
+	/// <summary>The entities the player owns (drones, turrets): by entity id.</summary>
+	public readonly List<OwnedEntityData> ownedEntities = new List<OwnedEntityData>();
+
+	public OwnedEntityData[] GetOwnedEntities() => ownedEntities.ToArray();
 }

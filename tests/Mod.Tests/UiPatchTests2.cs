@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class UiPatchTests2
@@ -64,5 +67,98 @@ public class UiPatchTests2
 				RebirthVariables.localConstants.Remove("$varZalroDex" + key + "Lvl");
 			}
 		}
+	}
+
+	static ItemStack Stack(string _item, int _count) => new ItemStack(new ItemValue(TestWorld.Item(_item).Id), _count);
+
+	static int Count(ItemStack[] _slots, string _item) => ItemStack.CountIn(_slots, new ItemValue(TestWorld.Item(_item).Id));
+
+	static T Container<T>(T _container, int _x, params ItemStack[] _items) where T : TileEntityLootContainer
+	{
+		_container.bPlayerStorage = true;
+		_container.SetContainerSize(new Vector2i(2, 1));
+		_items.CopyTo(_container.items, 0);
+		return GameManager.Instance.World.Place(_container, new Vector3i(_x, 0, 3));
+	}
+
+	static void Press(XUiController _window, string _button) => _window.GetChildById(_button).Pressed(0);
+
+	[Fact]
+	public void ContainerControls_QuickStackFillsTheNearbyContainersThatHoldTheItem()
+	{
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		XUiController window = TestUI.Window(xui, "backpack");
+		var me = new PlatformUserIdentifierAbs();
+		GameManager.Instance.persistentPlayers.Players[me] = new PersistentPlayerData { UserIdentifier = me, EntityId = player.entityId };
+		var mine = Container(new TileEntitySecureLootContainer(null) { ownerID = me, isLocked = true }, 3, Stack("resourceWood", 1));
+		var shared = Container(new TileEntityLootContainer(null), -4, Stack("resourceRockSmall", 1), Stack("resourceWood", 490));
+		var locked = Container(new TileEntitySecureLootContainer(null) { ownerID = new PlatformUserIdentifierAbs(), isLocked = true }, 5, Stack("resourceNail", 1));
+		var far = Container(new TileEntityLootContainer(null), 40, Stack("resourceIron", 1));
+		player.bag.items[0] = Stack("resourceWood", 30);
+		player.bag.items[1] = Stack("resourceRockSmall", 10);
+		player.bag.items[2] = Stack("resourceNail", 7);
+		player.bag.items[3] = Stack("resourceIron", 5);
+
+		Press(window, "btnMoveQuickStackMine");
+		Assert.Equal(31, Count(mine.items, "resourceWood"));
+		Assert.Equal(new[] { 0, 10, 7, 5 }, new[] { "resourceWood", "resourceRockSmall", "resourceNail", "resourceIron" }.Select(item => Count(player.bag.items, item)));
+
+		ConnectionManager.Instance.isServer = false;
+		player.bag.items[0] = Stack("resourceWood", 20);
+		Press(window, "btnMoveQuickStack");
+		Assert.IsType<NetPackageQuickStack>(Assert.Single(ConnectionManager.Instance.Sent).package);
+		Assert.Equal(51, Count(mine.items, "resourceWood"));
+		Assert.Equal((11, 490), (Count(shared.items, "resourceRockSmall"), Count(shared.items, "resourceWood")));
+		Assert.Equal(new[] { 0, 0, 7, 5 }, new[] { "resourceWood", "resourceRockSmall", "resourceNail", "resourceIron" }.Select(item => Count(player.bag.items, item)));
+		Assert.Equal((1, 1), (Count(locked.items, "resourceNail"), Count(far.items, "resourceIron")));
+	}
+
+	[Fact]
+	public void ContainerControls_DumpTheBackpackIntoVehiclesFollowersAndDronesAndBack()
+	{
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		XUiController window = TestUI.Window(xui, "backpack");
+		World world = GameManager.Instance.World;
+		var me = new PlatformUserIdentifierAbs();
+		GameManager.Instance.persistentPlayers.Players[me] = new PersistentPlayerData { UserIdentifier = me, EntityId = player.entityId };
+		var jeep = world.Spawn<EntityVehicleRebirth>(300);
+		jeep.owner = me;
+		jeep.position = new Vector3(20, 0, 0);
+		var stranger = world.Spawn<EntityVehicleRebirth>(301);
+		stranger.owner = new PlatformUserIdentifierAbs();
+		var follower = world.Spawn<EntityAlive>(302);
+		var hidden = world.Spawn<EntityAlive>(303);
+		hidden.Buffs.SetCustomVar("$FR_NPC_Hidden", 1);
+		var drone = world.Spawn<EntityDrone>(304);
+		foreach (EntityAlive carrier in new[] { follower, hidden, drone })
+		{
+			carrier.lootContainer = new TileEntityLootContainer(null);
+			carrier.lootContainer.SetContainerSize(new Vector2i(1, 1));
+		}
+		player.Companions.Add(follower);
+		player.Companions.Add(hidden);
+		player.ownedEntities.Add(new OwnedEntityData { entityId = drone.entityId });
+		ConnectionManager.Instance.IsSinglePlayer = true;
+
+		player.bag.items[0] = Stack("resourceWood", 30);
+		player.bag.items[1] = Stack("resourceRockSmall", 10);
+		player.bag.items[2] = Stack("resourceNail", 7);
+		Press(window, "btnMoveFollowerDown");
+		Assert.Equal((30, 10), (Count(follower.lootContainer.items, "resourceWood"), Count(drone.lootContainer.items, "resourceRockSmall")));
+		Assert.Equal(7, Count(player.bag.items, "resourceNail"));
+		Assert.True(hidden.lootContainer.IsEmpty());
+		Press(window, "btnMoveFollowerUp");
+		Assert.Equal((30, 10), (Count(player.bag.items, "resourceWood"), Count(player.bag.items, "resourceRockSmall")));
+		Assert.True(follower.lootContainer.IsEmpty() && drone.lootContainer.IsEmpty());
+
+		ConnectionManager.Instance.IsSinglePlayer = false;
+		Press(window, "btnMoveVehicleDown");
+		Assert.Equal(new[] { 30, 10, 7 }, new[] { "resourceWood", "resourceRockSmall", "resourceNail" }.Select(item => Count(jeep.bag.items, item)));
+		Assert.True(Array.TrueForAll(player.bag.items, stack => stack.IsEmpty()));
+		Assert.True(Array.TrueForAll(stranger.bag.items, stack => stack.IsEmpty()));
+		Assert.IsType<NetPackageVehicleUpdateBag>(Assert.Single(ConnectionManager.Instance.Sent).package);
+		Press(window, "btnMoveVehicleUp");
+		Assert.Equal(new[] { 30, 10, 7 }, new[] { "resourceWood", "resourceRockSmall", "resourceNail" }.Select(item => Count(player.bag.items, item)));
+		Assert.True(Array.TrueForAll(jeep.bag.items, stack => stack.IsEmpty()));
 	}
 }

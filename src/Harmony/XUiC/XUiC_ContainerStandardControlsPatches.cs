@@ -1,12 +1,8 @@
-using AwesomeTechnologies.VegetationStudio.Types;
-using LogLibrary;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 using Platform;
-using Resource;
 
 namespace Harmony.XUiC
 {
