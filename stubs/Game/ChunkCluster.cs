@@ -26,6 +26,9 @@ public class ChunkCluster
 	public void AddChunkSync(Chunk _chunk) => chunks[_chunk.Key] = _chunk;
 
 	public bool ContainsChunkSync(long _key) => chunks.ContainsKey(_key);
+
+	/// <summary>The loaded chunk that holds the block; null when it is not loaded.</summary>
+	public Chunk GetChunkFromWorldPos(Vector3i _blockPos) => chunks.TryGetValue(WorldChunkCache.MakeChunkKey(_blockPos.x >> 4, _blockPos.z >> 4, 0), out Chunk chunk) ? chunk : null;
 }
 
 /// <summary>Loads or generates chunks; keeps the keys of the chunks asked for.</summary>

@@ -103,6 +103,15 @@ public class Entity : MonoBehaviour
 		position = new Vector3(_br.ReadSingle(), _br.ReadSingle(), _br.ReadSingle());
 	}
 
+	/// <summary>What spawned the entity.</summary>
+	public EnumSpawnerSource spawnerSource;
+	/// <summary>Set when the entity is to be unloaded from the world.</summary>
+	public bool markedForUnload;
+
+	public void SetSpawnerSource(EnumSpawnerSource _spawnerSource) => spawnerSource = _spawnerSource;
+
+	public void MarkToUnload() => markedForUnload = true;
+
 	public virtual void SetRotation(Vector3 _rot)
 	{
 		rotation = _rot;

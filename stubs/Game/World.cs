@@ -122,6 +122,9 @@ public class World : WorldBase
 		return null;
 	}
 
+	/// <summary>The entities inside the box, but for the one excluded.</summary>
+	public List<Entity> GetEntitiesInBounds(Entity _excludeEntity, Bounds _bb) => Entities.list.FindAll(entity => entity != _excludeEntity && _bb.Contains(entity.position));
+
 	public List<Entity> GetEntitiesInBounds(Type _class, Bounds _bb, List<Entity> _list)
 	{
 		foreach (Entity entity in Entities.list)

@@ -361,6 +361,69 @@ public class WorldPatchTests
 			}
 		}
 	}
+
+	[Fact]
+	public void TraderSpawner_SpawnsSnapsBackAndUnloadsCopies_ScenarioPicksTraders()
+	{
+		World world = TestWorld.Start();
+		EntityClass.list.Add(9401, new EntityClass { entityClassName = "testTraderJoel", classname = typeof(EntityNPC) });
+		EntityClass.list.Add(9402, new EntityClass { entityClassName = "testPoppy_POI_1", classname = typeof(EntityNPC) });
+		var spawner = TestWorld.Block<BlockSpawnEntity>("spawnTraderRebirth");
+		spawner.spawnClasses = new[] { "testTraderJoel" };
+		var custom = TestWorld.Block<BlockSpawnEntity>("spawnCustomTraderRebirth");
+		custom.spawnClasses = new[] { "testPoppy_POI_1" };
+		var pos = new Vector3i(32, 10, 32);
+		var spot = new Vector3(32.5f, 10.25f, 32.5f);
+		var value = new BlockValue(spawner.blockID) { rotation = 1 };
+		string scenario = RebirthVariables.customScenario;
+		System.Collections.Generic.List<Entity> Traders(int classId) => world.Entities.list.FindAll(e => e.entityClass == classId);
+		bool Tick(BlockSpawnEntity block, BlockValue blockValue) => block.UpdateTick(world, 0, pos, blockValue, false, 0UL, world.GetGameRandom());
+		try
+		{
+			Tick(spawner, value);
+			Assert.Empty(Traders(9401));
+			Assert.Empty(world.GetWBT().Scheduled);
+
+			world.GetChunkFromWorldPos(pos);
+			Tick(spawner, value);
+			Entity joel = Assert.Single(Traders(9401));
+			Assert.Equal(spot, joel.position);
+			Assert.Equal(new Vector3(0f, 90f, 0f), joel.rotation);
+			Assert.Equal(EnumSpawnerSource.StaticSpawner, joel.spawnerSource);
+			Assert.Equal(world.worldTime + 320UL, world.GetWBT().Scheduled[0].dueTick);
+
+			joel.position = spot + new Vector3(5f, 0f, 0f);
+			Tick(spawner, value);
+			Assert.Equal(spot, joel.position);
+			var copy = EntityFactory.CreateEntity(9401, spot + new Vector3(4f, 0f, 0f));
+			world.SpawnEntityInWorld(copy);
+			Tick(spawner, value);
+			Assert.True(copy.markedForUnload);
+			Assert.False(joel.markedForUnload);
+
+			Tick(custom, new BlockValue(custom.blockID));
+			Assert.Empty(Traders(9402));
+			RebirthVariables.customScenario = "purge";
+			Tick(custom, new BlockValue(custom.blockID));
+			Assert.Single(Traders(9402));
+			world.RemoveEntity(joel.entityId, EnumRemoveEntityReason.Killed);
+			world.RemoveEntity(copy.entityId, EnumRemoveEntityReason.Killed);
+			Tick(spawner, value);
+			Assert.Empty(Traders(9401));
+
+			spawner.spawnClasses = new string[0];
+			int scheduled = world.GetWBT().Scheduled.Count;
+			Assert.False(Tick(spawner, value));
+			Assert.Equal(scheduled, world.GetWBT().Scheduled.Count);
+			Assert.Contains(Log.Lines, line => line.Contains("'spawnTraderRebirth' missing property SpawnClass"));
+		}
+		finally
+		{
+			RebirthVariables.customScenario = scenario;
+			EntityClass.list.Remove(9401);
+			EntityClass.list.Remove(9402);
+		}
+	}
 }
 
 public class WanderingHordeTests
