@@ -8,6 +8,9 @@ public class BaseReward
 	public string Description = "";
 	public string ValueText = "";
 	public Quest OwnerQuest;
+	/// <summary>Where it stands in the quest's rewards; a chosen reward is one the player may pick.</summary>
+	public int RewardIndex;
+	public bool isChosenReward;
 	public string Icon = "";
 	public string IconAtlas = "";
 

@@ -11,6 +11,7 @@ public enum PassiveEffects
 	MagazineSize,
 	MaxRange,
 	MaxUseTimes,
+	QuestTierMaxTurnIn,
 	ModSlots,
 	Speed,
 	StaminaLossPerSecond

@@ -13,6 +13,8 @@ public class QuestClass
 	/// <summary>Scales the sleepers spawned in the POI the quest sends the player to.</summary>
 	public float SpawnMultiplier = 1f;
 	public int DifficultyTier;
+	/// <summary>How many of the chosen rewards the player may pick.</summary>
+	public int RewardChoicesCount = 1;
 
 	/// <summary>A new quest of the declared class with this ID, or null when none is declared.</summary>
 	public static Quest CreateQuest(string _id) => _id != null && s_Quests.TryGetValue(_id, out QuestClass questClass) ? new Quest(questClass.ID) : null;

@@ -15,6 +15,8 @@ public class XUi : MonoBehaviour
 	public EntityVehicle vehicle;
 	/// <summary>The loot container whose window is open.</summary>
 	public TileEntityLootContainer lootContainer;
+	/// <summary>The controller the gamepad cursor is on.</summary>
+	public XUiController CursorElement;
 
 	public float BackgroundGlobalOpacity = 1f;
 	public float ForegroundGlobalOpacity = 1f;

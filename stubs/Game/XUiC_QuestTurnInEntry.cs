@@ -5,6 +5,17 @@ using System.Runtime.CompilerServices;
 public class XUiC_QuestTurnInEntry : XUiController
 {
 	public ItemStack Item;
+	public BaseReward Reward;
+	public bool Chosen;
+
+	/// <summary>Shows the reward in this entry (an item reward shows its item); null empties it.</summary>
+	public void SetBaseReward(BaseReward _reward)
+	{
+		Reward = _reward;
+		Item = (_reward as RewardLootItem)?.Item;
+		Chosen = false;
+		IsDirty = true;
+	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public override bool GetBindingValue(ref string value, string bindingName)

@@ -64,6 +64,9 @@ public class XUiController
 
 	public virtual bool GetBindingValue(ref string value, string bindingName) => false;
 
+	/// <summary>Puts the gamepad cursor on this controller.</summary>
+	public void SelectCursorElement(bool _withDelay = false, bool _overrideCursorMode = false) => xui.CursorElement = this;
+
 	/// <summary>Called for each attribute of the controller's element; true when it was the controller's.</summary>
 	public virtual bool ParseAttribute(string _name, string _value, XUiController _parent) => false;
 

@@ -297,4 +297,57 @@ public class BlockPatchTests
 			RebirthVariables.weaponAura.Remove("auraFire");
 		}
 	}
+
+	[Fact]
+	public void TurnInRewards_LevelGatesChoicesAndPreselectsASingleOne()
+	{
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		var window = (XUiC_QuestTurnInRewardsWindow)TestUI.Window(xui, "questTurnIn");
+		player.Progression.SetLevel("perkDaringAdventurer", 1);
+		QuestClass.s_Quests["turnInQuest"] = new QuestClass { ID = "turnInQuest", RewardChoicesCount = 3 };
+		var quest = new Quest("turnInQuest");
+		BaseReward Add(string _id, int _index, bool _chosen)
+		{
+			var reward = new BaseReward { ID = _id, RewardIndex = _index, isChosenReward = _chosen };
+			quest.Rewards.Add(reward);
+			return reward;
+		}
+		BaseReward xp = Add("xp", 0, false);
+		BaseReward perks = Add("groupFRPerks", 1, true);
+		BaseReward expertise = Add("groupExpertiseXPQuestBundle", 2, true);
+		BaseReward blueprint = Add("ZalroDexGeneticBlueprintTier1", 4, true);
+		BaseReward dukes = Add("dukes", 3, true);
+		window.currentQuest = quest;
+		System.Func<BaseReward[]> bound = () => System.Array.ConvertAll(window.entryList, e => e.Reward);
+
+		// Level 1: the expertise bundle (2) and the perk group (3) stay hidden; sorted by index.
+		window.SetupOptions();
+		Assert.Equal(new[] { xp, dukes, blueprint }, window.rewardList);
+		Assert.Equal(new[] { dukes, blueprint, null }, bound());
+		Assert.Equal(2, window.optionCount);
+		Assert.Null(window.SelectedEntry);
+		Assert.Same(window.entryList[0], xui.CursorElement);
+
+		// In the purge the perk group opens at level 2 and the bundle has no gate; only 3 fit.
+		player.Progression.SetLevel("perkDaringAdventurer", 2);
+		RebirthVariables.customScenario = "purge";
+		try
+		{
+			window.SetupOptions();
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+		}
+		Assert.Equal(new[] { perks, expertise, dukes }, bound());
+		window.entryList[1].Pressed(0);
+		Assert.Equal(new[] { window.entryList[1] }, window.selectedEntryList);
+
+		// One choice is picked for the player.
+		QuestClass.s_Quests["turnInQuest"].RewardChoicesCount = 1;
+		window.SetupOptions();
+		Assert.Equal(1, window.optionCount);
+		Assert.Same(window.entryList[0], window.SelectedEntry);
+		Assert.True(window.entryList[0].Chosen);
+	}
 }
