@@ -1627,4 +1627,27 @@ public partial class RebirthUtilities
         int bloodMoonDay = GameStats.GetInt(EnumGameStats.BloodMoonDay);
         return (day == bloodMoonDay && hour >= 22) || (day == bloodMoonDay + 1 && hour < 22 - RebirthVariables.DayLightLength);
     }
+
+    /// <summary>
+    /// True when the source may attack the target by their standing: both exist, neither is the
+    /// other's leader ($Leader), they do not follow the same leader, and they belong to different
+    /// factions. Hires thus never turn on their leader or on each other, and an NPC of the players'
+    /// own faction is friendly. With debug the outcome is logged, with showDetails the factions too.
+    /// </summary>
+    public static bool VerifyFactionStanding(EntityAlive source, EntityAlive target, bool debug, bool showDetails = false)
+    {
+        bool hostile = false;
+        if (source != null && target != null && source != target)
+        {
+            float sourceLeader = GetLeader(source);
+            float targetLeader = GetLeader(target);
+            bool companions = sourceLeader == target.entityId || targetLeader == source.entityId || (sourceLeader > 0 && sourceLeader == targetLeader);
+            hostile = !companions && source.factionId != target.factionId;
+        }
+        if (debug)
+        {
+            Log.Out("RebirthUtilities-VerifyFactionStanding hostile: " + hostile + (showDetails && source != null && target != null ? " factions: " + source.factionId + "/" + target.factionId : ""));
+        }
+        return hostile;
+    }
 }

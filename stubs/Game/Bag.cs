@@ -54,4 +54,6 @@ public class Bag
 	public void OnUpdate()
 	{
 	}
+
+	public bool CanTakeItem(ItemStack _itemStack) => ItemStack.HasRoomIn(items);
 }

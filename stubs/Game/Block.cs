@@ -166,4 +166,27 @@ public class Block
 	public bool isElevator;
 
 	public bool IsElevator(int _rotation) => isElevator;
+
+	public enum EnumDisplayInfo
+	{
+		None,
+		Name,
+		Description,
+		Custom
+	}
+
+	/// <summary>What the prompt shows for a block without commands.</summary>
+	public EnumDisplayInfo DisplayInfo;
+	public bool IsCollideMovement = true;
+	public bool CanBlocksReplace;
+	public bool isMultiBlock;
+	public bool isOversized;
+	/// <summary>How far a player may be to use the block.</summary>
+	public int activationDistance = 4;
+
+	public int GetActivationDistanceSq() => activationDistance * activationDistance;
+
+	public string GetLocalizedBlockName() => Localization.Get(blockName);
+
+	public virtual string GetCustomDescription(Vector3i _blockPos, BlockValue _bv) => "";
 }

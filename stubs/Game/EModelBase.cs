@@ -6,4 +6,9 @@ public class EModelBase : MonoBehaviour
 {
 	/// <summary>The pelvis bone of a two-legged model, in scene space.</summary>
 	public Transform bipedPelvisTransform;
+
+	public bool IsRagdollActive;
+	public Transform headTransform;
+
+	public Transform GetHeadTransform() => headTransform;
 }

@@ -20,7 +20,7 @@ public class Entity : MonoBehaviour
 
 	public Vector3 GetPosition() => position;
 
-	public virtual bool IsAlive() => true;
+	public virtual bool IsAlive() => !IsDead();
 
 	/// <summary>Marks the entity dead; the world then lets it go.</summary>
 	public void SetDead() => bDead = true;
@@ -118,4 +118,17 @@ public class Entity : MonoBehaviour
 	}
 
 	public Vector3i GetBlockPosition() => World.worldToBlockPos(position);
+
+	/// <summary>The loot list of the entity's container while alive, and the one it gets on death.</summary>
+	public string lootListAlive = "";
+	public string lootListOnDeath = "";
+
+	public virtual bool IsDead() => bDead;
+
+	public virtual string GetLootList() => IsDead() && !string.IsNullOrEmpty(lootListOnDeath) ? lootListOnDeath : lootListAlive;
+
+	/// <summary>The commands a player looking at the entity may choose (talk, loot, ...); none by default.</summary>
+	public virtual EntityActivationCommand[] GetActivationCommands(Vector3i _tePos, EntityAlive _entityFocusing) => new EntityActivationCommand[0];
+
+	public float GetDistance(Entity _other) => Vector3.Distance(position, _other.position);
 }

@@ -30,7 +30,6 @@ public class EntityAlive : Entity
 	/// <summary>The buffs this entity was told have started.</summary>
 	public readonly List<BuffValue> BuffsAdded = new List<BuffValue>();
 	public string entityName = "";
-	public string lootListOnDeath = "";
 	/// <summary>Every event fired to this entity's buffs and items, in order.</summary>
 	public readonly List<MinEventTypes> FiredEvents = new List<MinEventTypes>();
 	public BiomeDefinition biomeStandingOn;
@@ -90,7 +89,7 @@ public class EntityAlive : Entity
 
 	public virtual int Health { get; set; } = 100;
 
-	public bool IsDead() => Health <= 0;
+	public override bool IsDead() => Health <= 0;
 
 	public override bool IsAlive() => !IsDead();
 
@@ -219,4 +218,10 @@ public class EntityAlive : Entity
 	public int GetAttackTimeoutTicks() => attackTimeoutTicks;
 
 	public int GetMaxHealth() => (int)Stats.Health.BaseMax;
+
+	/// <summary>Whether aim assist slows the look over this entity.</summary>
+	public virtual bool IsValidAimAssistSlowdownTarget => true;
+
+	/// <summary>The middle of the body, where aim snaps: a metre up from the feet.</summary>
+	public Vector3 GetChestTransformPosition() => position + new Vector3(0f, 1f, 0f);
 }

@@ -11,4 +11,12 @@ public class EntityDrone : EntityAlive
 	{
 		return _target.entityId == belongsPlayerId;
 	}
+
+	/// <summary>A locked drone lets only its allowed users in.</summary>
+	public bool isLocked;
+	public readonly System.Collections.Generic.List<PlatformUserIdentifierAbs> allowedUsers = new System.Collections.Generic.List<PlatformUserIdentifierAbs>();
+
+	public bool IsLocked() => isLocked;
+
+	public bool IsUserAllowed(PlatformUserIdentifierAbs _userIdentifier) => allowedUsers.Contains(_userIdentifier);
 }

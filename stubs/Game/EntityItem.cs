@@ -31,4 +31,7 @@ public class EntityItem : Entity
 	public void VisiblityCheck(float _distanceSqr, bool _masterIsZooming)
 	{
 	}
+
+	/// <summary>Whether it can be picked up now (it lies on the ground).</summary>
+	public bool CanCollect() => onGround;
 }

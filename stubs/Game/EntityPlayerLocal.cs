@@ -64,4 +64,37 @@ public class EntityPlayerLocal : EntityPlayer
 	public void ReassignEquipmentTransforms()
 	{
 	}
+
+	public MovementInput movementInput = new MovementInput();
+	/// <summary>What the player looks at, from the move controller's rays this frame.</summary>
+	public WorldRayHitInfo HitInfo = new WorldRayHitInfo();
+	/// <summary>The camera: where the player looks from and which way (its forward).</summary>
+	public Transform cameraTransform = new Transform();
+	public Camera playerCamera = new Camera();
+	public bool AimingGun;
+	public bool bFirstPersonView = true;
+	public float Stamina = 100f;
+	public float DropTimeDelay;
+	public float GodModeSpeedModifier = 1f;
+	public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
+	public DataItem<bool> IsGodMode = new DataItem<bool>(false);
+	public ThreatLevel ThreatLevel;
+	public bool swimming;
+
+	/// <summary>The ray the player looks along, from the camera, in world space.</summary>
+	public Ray GetLookRay() => new Ray(cameraTransform.position + Origin.position, cameraTransform.forward);
+
+	public bool IsMoveStateStill() => movementInput.moveForward == 0f && movementInput.moveStrafe == 0f;
+
+	public bool IsSwimming() => swimming;
+
+	/// <summary>Moves the body as movementInput asks: physics, which the stand-in does not run.</summary>
+	public void MoveByInput()
+	{
+	}
+
+	public void SwitchFirstPersonViewFromInput() => bFirstPersonView = !bFirstPersonView;
+
+	/// <summary>Gets off what the player rides.</summary>
+	public void SendDetach() => AttachedToEntity = null;
 }

@@ -24,4 +24,18 @@ public class EntityVehicle : EntityAlive
 	public virtual void Update()
 	{
 	}
+
+	/// <summary>A locked vehicle opens only for its owner.</summary>
+	public bool isLocked;
+	public bool hasHeadlight;
+	public bool headlightOn;
+	public int hornsUsed;
+
+	public bool IsLockedForLocalPlayer(EntityPlayerLocal _player) => isLocked && owner != Platform.PlatformManager.InternalLocalUserIdentifier;
+
+	public bool HasHeadlight() => hasHeadlight;
+
+	public void ToggleHeadlight() => headlightOn = !headlightOn;
+
+	public void UseHorn() => hornsUsed++;
 }

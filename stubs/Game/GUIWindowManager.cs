@@ -53,4 +53,20 @@ public class GUIWindowManager
 	public void TempHUDDisable() => hudDisabled = true;
 
 	public void ReEnableHUD() => hudDisabled = false;
+
+	/// <summary>The windows that take the cursor, or hold the game (modal), while open; and a text field with input.</summary>
+	public readonly HashSet<string> cursorWindows = new HashSet<string>();
+	public readonly HashSet<string> modalWindows = new HashSet<string>();
+	public bool inputActive;
+
+	public bool IsCursorWindowOpen() => OpenWindows.Exists(cursorWindows.Contains);
+
+	public bool IsModalWindowOpen() => OpenWindows.Exists(modalWindows.Contains);
+
+	public bool IsInputActive() => inputActive;
+
+	public bool IsFullHUDDisabled() => hudDisabled;
+
+	public T GetWindow<T>(string _windowName) where T : GUIWindow => GetWindow(_windowName) as T;
+
 }

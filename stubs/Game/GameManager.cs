@@ -122,4 +122,21 @@ public class GameManager : MonoBehaviour
 	public void ClearTooltips(NGUIWindowManager _nguiWindowManager)
 	{
 	}
+
+	public static bool bVolumeBlocksEditing;
+	public GameStateManager gameStateManager = new GameStateManager();
+	BlockTool blockTool = new BlockTool();
+
+	public BlockTool GetActiveBlockTool() => blockTool;
+
+	/// <summary>The player picks up the entity (an item lying around, a turret): it goes to the player's toolbelt or backpack and leaves the world.</summary>
+	public void CollectEntityServer(int _entityId, int _playerId)
+	{
+		EntityPlayer player = World.GetEntity(_playerId) as EntityPlayer;
+		ItemStack stack = World.GetEntity(_entityId) is EntityItem item ? item.itemStack : World.GetEntity(_entityId) is EntityTurret turret ? new ItemStack(turret.OriginalItemValue, 1) : null;
+		if (player != null && stack != null && (player.inventory.AddItem(stack) || player.bag.AddItem(stack)))
+		{
+			World.RemoveEntity(_entityId, EnumRemoveEntityReason.Despawned);
+		}
+	}
 }

@@ -10,7 +10,9 @@ public enum EnumGamePrefs
 	OptionsUiHudOpacity,
 	OptionsOverallAudioVolumeLevel,
 	OptionsMenuMusicVolumeLevel,
-	GameWorld
+	GameWorld,
+	SelectionOperationMode,
+	DebugMenuEnabled
 }
 
 /// <summary>The game's settings, by name.</summary>
@@ -19,6 +21,8 @@ public static class GamePrefs
 	public static readonly Dictionary<EnumGamePrefs, object> Values = new Dictionary<EnumGamePrefs, object>();
 
 	public static int GetInt(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (int)value : 0;
+
+	public static bool GetBool(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) && (bool)value;
 
 	public static float GetFloat(EnumGamePrefs _pref) => Values.TryGetValue(_pref, out object value) ? (float)value : 0f;
 

@@ -68,4 +68,22 @@ public static class GameUtils
 			value.Write(_bw);
 		}
 	}
+
+	/// <summary>The root of the model a hit belongs to: for an entity's part (tag E_...) the top of its transforms, else the transform itself.</summary>
+	public static Transform GetHitRootTransform(string _tag, Transform _hitTransform)
+	{
+		if (_hitTransform == null || _tag == null || !_tag.StartsWith("E_"))
+		{
+			return _hitTransform;
+		}
+		Transform root = _hitTransform;
+		while (root.parent != null)
+		{
+			root = root.parent;
+		}
+		return root;
+	}
+
+	/// <summary>Whether the hit's tag is a block's (B_...) or the terrain's (T_...).</summary>
+	public static bool IsBlockOrTerrain(string _tag) => _tag != null && (_tag.StartsWith("B_") || _tag.StartsWith("T_"));
 }

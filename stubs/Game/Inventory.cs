@@ -47,4 +47,88 @@ public class Inventory
 	public int holdingItemUpdates;
 
 	public void ForceHoldingItemUpdate() => holdingItemUpdates++;
+
+	/// <summary>The shift key with a slot key picks the slot this far on (a second row of the toolbelt).</summary>
+	public int SHIFT_KEY_SLOT_OFFSET = 10;
+	public int focusedItemIdx;
+	public bool holsterDelayActive;
+	public bool unholsterDelayActive;
+	/// <summary>Every item action run from the toolbelt, in order: (action index, released).</summary>
+	public readonly List<(int actionIdx, bool released)> Executed = new List<(int, bool)>();
+	readonly Dictionary<int, ItemInventoryData> slotData = new Dictionary<int, ItemInventoryData>();
+
+	/// <summary>The slots a player can pick: all but the last, the empty hand's slot.</summary>
+	public int PUBLIC_SLOTS => items.Length - 1;
+	public int DUMMY_SLOT_IDX => items.Length - 1;
+	public ItemStack holdingItemStack => items[holdingItemIdx] ?? ItemStack.Empty;
+	public int holdingCount => items[holdingItemIdx]?.count ?? 0;
+
+	/// <summary>The held slot's item state: its hit info and its actions' state.</summary>
+	public ItemInventoryData holdingItemData
+	{
+		get
+		{
+			if (!slotData.TryGetValue(holdingItemIdx, out ItemInventoryData data))
+			{
+				data = new ItemInventoryData();
+				data.actionData.Add(GetItemActionDataInSlot(holdingItemIdx, 0));
+				data.actionData.Add(GetItemActionDataInSlot(holdingItemIdx, 1));
+				slotData[holdingItemIdx] = data;
+			}
+			return data;
+		}
+	}
+
+	public bool CanTakeItem(ItemStack _itemStack) => ItemStack.HasRoomIn(items);
+
+	public int GetFocusedItemIdx() => focusedItemIdx;
+
+	public int SetFocusedItemIdx(int _idx) => focusedItemIdx = _idx;
+
+	public void SetHoldingItemIdx(int _idx)
+	{
+		holdingItemIdx = _idx;
+		focusedItemIdx = _idx;
+	}
+
+	public void DecHoldingItem(int _count)
+	{
+		ItemStack stack = items[holdingItemIdx];
+		if (stack != null)
+		{
+			stack.count -= _count;
+			if (stack.count <= 0)
+			{
+				items[holdingItemIdx] = ItemStack.Empty.Clone();
+			}
+		}
+	}
+
+	public bool IsHoldingGun() => holdingItem.IsGun();
+
+	public bool IsHoldingDynamicMelee() => holdingItem.Actions[0] is ItemActionDynamicMelee;
+
+	public ItemAction GetHoldingGun() => IsHoldingGun() ? holdingItem.Actions[0] : null;
+
+	public ItemAction GetHoldingPrimary() => holdingItem.Actions[0];
+
+	public ItemAction GetHoldingSecondary() => holdingItem.Actions[1];
+
+	public ItemClass GetHoldingBlock() => holdingItem.IsBlock() ? holdingItem : null;
+
+	public bool IsHoldingItemActionRunning() => holdingItemData.actionData.Exists(data => data.running);
+
+	public bool IsHolsterDelayActive() => holsterDelayActive;
+
+	public bool IsUnholsterDelayActive() => unholsterDelayActive;
+
+	/// <summary>What using the held item on nothing does (e.g. drink from water); null when nothing.</summary>
+	public string CanInteract() => null;
+
+	public void Interact()
+	{
+	}
+
+	/// <summary>Runs the held item's action (0 primary, 1 secondary) as pressed or released.</summary>
+	public void Execute(int _actionIdx, bool bReleased, PlayerActionsLocal _playerActions = null) => Executed.Add((_actionIdx, bReleased));
 }

@@ -7,4 +7,17 @@ public class ItemAction
 	public virtual bool IsActionRunning(ItemActionData _actionData) => _actionData != null && _actionData.running;
 	/// <summary>How far the action reaches.</summary>
 	public float Range;
+
+	public void CancelAction(ItemActionData _actionData)
+	{
+		_actionData.running = false;
+	}
+
+	public virtual bool AllowConcurrentActions() => false;
+
+	public virtual bool HasRadial() => false;
+
+	public virtual void SetupRadial(XUiC_Radial _xuiRadialWindow, EntityPlayerLocal _epl)
+	{
+	}
 }

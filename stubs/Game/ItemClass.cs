@@ -26,8 +26,6 @@ public class ItemClass
 	/// <summary>The crafting and creative groups it is listed in (the first is its main group).</summary>
 	public string[] Groups = { "Basics" };
 
-	public string GetLocalizedItemName() => Localization.Get(Name);
-
 	/// <summary>Whether the item is a block in the hand; such an item's Id is its block's id.</summary>
 	/// <summary>How a dropped item's model is turned to lie right.</summary>
 	public UnityEngine.Vector3 DroppedCorrectionRotation;
@@ -107,4 +105,28 @@ public class ItemClass
 	public DataItem<int> Stacknumber = new DataItem<int>(500);
 
 	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => ItemTags.Test_AnySet(_tags);
+
+	public bool IsSticky;
+	public bool canDrop = true;
+	public bool focusBlockInside;
+
+	public static ItemClass GetForId(int _id) => _id >= 0 && _id < list.Length ? list[_id] : null;
+
+	public string GetLocalizedItemName() => Localization.Get(Name);
+
+	public bool IsGun() => Actions[0] is ItemActionRanged;
+
+	public bool IsFocusBlockInside() => focusBlockInside;
+
+	public bool CanDrop(ItemValue _iv = null) => canDrop;
+
+	/// <summary>How long the item lies in the world once dropped, in seconds.</summary>
+	public float GetLifetimeOnDrop() => 60f;
+
+	/// <summary>Whether the held item uses the scroll wheel itself (zoom, ammo); plain items do not.</summary>
+	public virtual bool ConsumeScrollWheel(ItemInventoryData _data, float _scrollWheelInput, PlayerActionsLocal _playerInput) => false;
+
+	public virtual void CheckKeys(ItemInventoryData _data, WorldRayHitInfo _hitInfo)
+	{
+	}
 }

@@ -84,6 +84,9 @@ public class ItemStack
 		return false;
 	}
 
+	/// <summary>Whether AddTo would find a slot for a stack: an empty one.</summary>
+	public static bool HasRoomIn(ItemStack[] _slots) => System.Array.Exists(_slots, slot => slot == null || slot.IsEmpty());
+
 	public static ItemStack[] CreateArray(int _size)
 	{
 		var stacks = new ItemStack[_size];

@@ -9,4 +9,8 @@ public class PlayerAutoPilotControllor
 	public bool IsEnabled() => enabled;
 
 	public float GetForwardMovement() => forwardMovement;
+
+	public void Update()
+	{
+	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
+using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -30,6 +31,58 @@ public class PlayerMoveController : MonoBehaviour
 	public bool spawnWindowOpened;
 	public bool waitingForSpawnPointSelection;
 	public SpawnPosition spawnPosition = SpawnPosition.Undef;
+	public static bool useScaledMouseLook;
+	public static float mouseDeltaTimeScale = 1f;
+	public static float lookDeltaTimeScale = 1f;
+	/// <summary>Items a player may take out of another living player (a bow's arrows are not).</summary>
+	public static FastTags<TagGroup.Global> BowTag = FastTags<TagGroup.Global>.Parse("bow");
+	public bool bCanControlOverride = true;
+	public bool bAllowPlayerInput = true;
+	public bool IsGUICancelPressed;
+	public bool bIgnoreLeftMouseUntilReleased;
+	public int drawChunkMode;
+	/// <summary>The run key: held time, whether its press is still to be released, the tap toggle and the sprint lock.</summary>
+	public float runInputTime;
+	public bool runPressedWhileActive;
+	public bool runToggleActive;
+	public bool sprintLockEnabled;
+	public Action toggleGodMode = () => { };
+	public Action teleportPlayer = () => { };
+	/// <summary>Look: sensitivities, inversion (1 or -1), acceleration, aim assist and camera snap.</summary>
+	public Vector2 mouseLookSensitivity = Vector2.one;
+	public Vector2 controllerLookSensitivity = Vector2.one;
+	public float mouseZoomSensitivity = 1f;
+	public float controllerZoomSensitivity = 1f;
+	public float controllerVehicleSensitivity = 1f;
+	public float vehicleLookSensitivity = 1f;
+	public float invertMouse = 1f;
+	public float invertController = 1f;
+	public float zoomAccel;
+	public float lookAccelerationRate;
+	public float currentLookAcceleration;
+	public AnimationCurve lookAccelerationCurve = new AnimationCurve();
+	public Vector2 previousMouseInput;
+	public int skipMouseLookNextFrame;
+	public float aimAssistSlowAmount = 1f;
+	public bool bAimAssistTargetingItem;
+	public bool controllerAimAssistsEnabled;
+	public EntityAlive cameraSnapTargetEntity;
+	public float cameraSnapTime;
+	public bool snapTargetingHead;
+	public eCameraSnapMode cameraSnapMode;
+	public bool wasCameraChangeUsedWithWheel;
+	/// <summary>The prompt shown for what the player looks at, and the item interaction waiting to be offered.</summary>
+	public string strTextLabelPointingTo = "";
+	public string InteractName;
+	public float InteractWaitTime;
+	public float timeActivatePressed;
+	public Vector3i FocusBoxPosition;
+	public FocusBoxScript focusBoxScript = new FocusBoxScript();
+	/// <summary>Toolbelt switching: the slot to take once the timeout ends (int.MinValue: none), and the wheel's pick.</summary>
+	public int inventoryItemToSetAfterTimeout = int.MinValue;
+	public float inventoryItemSwitchTimeout;
+	public bool inventoryScrollPressed;
+	public int inventoryScrollIdxToSelect = -1;
 
 	public PlayerMoveController(EntityPlayerLocal _player, GameManager _gameManager)
 	{
@@ -51,6 +104,41 @@ public class PlayerMoveController : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void updateRespawn()
 	{
+	}
+
+	/// <summary>The frame's input handling: the stand-in leaves it all to the mod's patch.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Update()
+	{
+	}
+
+	/// <summary>No movement this frame.</summary>
+	public void stopMoving() => entityPlayerLocal.movementInput.Clear();
+
+	/// <summary>The debug keys (fly, god mode, ...); none are bound here.</summary>
+	public void updateDebugKeys()
+	{
+	}
+
+	public void DrawChunkBoundary()
+	{
+	}
+
+	public void DrawChunkDensities()
+	{
+	}
+
+	/// <summary>Holding activate pulls the items lying near the player in: the nearest other one is collected.</summary>
+	public void suckItemsNearby(EntityItem _focusedItem)
+	{
+		foreach (Entity entity in gameManager.World.Entities.list)
+		{
+			if (entity is EntityItem item && item != _focusedItem && item.CanCollect() && entityPlayerLocal.GetDistance(item) <= Constants.cCollectItemDistance)
+			{
+				gameManager.CollectEntityServer(item.entityId, entityPlayerLocal.entityId);
+				return;
+			}
+		}
 	}
 
 	/// <summary>Opens the spawn selection window; entering the game for every reason but death and teleport.</summary>

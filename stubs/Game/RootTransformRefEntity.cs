@@ -1,7 +1,6 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
-using UnityEngine;
 
-/// <summary>Put on a collider's object so a hit on it finds its entity.</summary>
-public class RootTransformRefEntity : MonoBehaviour
+/// <summary>Put on a collider's object (a child of an entity's model) so a hit on it finds its entity: RootTransform is the entity's root.</summary>
+public class RootTransformRefEntity : RootTransformRef
 {
 }

@@ -1,7 +1,7 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 
 /// <summary>The state a block keeps at its position (containers, workstations, growing plants ...).</summary>
-public class TileEntity
+public class TileEntity : ITileEntity
 {
 	public Chunk chunk;
 	public Vector3i localChunkPos;

@@ -10,6 +10,7 @@ public class TileEntityLootContainer : TileEntity, ITileEntityLootable
 	public string lootListName = "";
 	/// <summary>A player has opened it.</summary>
 	public bool bTouched { get; set; }
+	public bool bWasTouched { get; set; }
 
 	public TileEntityLootContainer(Chunk _chunk) : base(_chunk)
 	{

@@ -19,4 +19,6 @@ public static class Utils
 
 	/// <summary>The number written (with the format, if one is given) in the invariant culture.</summary>
 	public static string ToCultureInvariantString(this float _f, string _format = null) => _f.ToString(_format, System.Globalization.CultureInfo.InvariantCulture);
+
+	public static float FastMin(float _a, float _b) => _a < _b ? _a : _b;
 }

@@ -36,4 +36,6 @@ public class XUi : MonoBehaviour
 	public XUiM_PlayerInventory PlayerInventory => playerInventory ?? (playerInventory = new XUiM_PlayerInventory(playerUI.entityPlayer) { xui = this });
 
 	public XUiV_Window GetWindow(string _name) => windows.Find(w => w.id == _name);
+
+	public XUiC_Radial RadialWindow = new XUiC_Radial();
 }

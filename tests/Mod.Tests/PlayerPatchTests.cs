@@ -11,9 +11,12 @@ public class PlayerPatchTests
 		GameEventManager.Current = new GameEventManager();
 		GameStats.Values.Clear();
 		Time.deltaTime = 0.05f;
-		var player = world.Spawn<EntityPlayerLocal>(1);
-		player.gameObject = new GameObject("player");
+		Time.time = 10f;
+		GameStats.Set(EnumGameStats.GameState, 1);
+		var player = world.Spawn<EntityPlayerLocal>(1).WithModel();
+		player.emodel = new EModelBase();
 		player.position = _position;
+		player.cameraTransform.position = _position + new Vector3(0f, 1.6f, 0f);
 		return new PlayerMoveController(player, GameManager.Instance);
 	}
 
@@ -118,6 +121,106 @@ public class PlayerPatchTests
 		{
 			RebirthVariables.customScenario = "none";
 		}
+	}
+
+	/// <summary>One frame of input: each action gets its value (the rest are let go), then the controller's update runs.</summary>
+	static void Frame(PlayerMoveController _controller, params (InControl.PlayerAction action, float value)[] _pressed)
+	{
+		foreach (InControl.PlayerAction action in new[] { _controller.playerInput.Run, _controller.playerInput.MoveForward, _controller.playerInput.Activate, _controller.playerInput.Map, _controller.playerInput.InventoryActions[2] })
+		{
+			action.UpdateWithValue(System.Array.Find(_pressed, p => p.action == action).value);
+		}
+		_controller.Update();
+	}
+
+	[Fact]
+	public void Update_RunTapTogglesOnlyWithTheRunToggleOption_UntilForwardIsLetGo()
+	{
+		PlayerMoveController controller = StartPlayer(Vector3.zero);
+		PlayerActionsLocal input = controller.playerInput;
+		MovementInput movement = controller.entityPlayerLocal.movementInput;
+		try
+		{
+			Frame(controller, (input.Run, 1f), (input.MoveForward, 1f));
+			Frame(controller, (input.MoveForward, 1f));
+			Assert.False(movement.running);
+
+			RebirthVariables.customRunToggle = true;
+			Frame(controller, (input.Run, 1f), (input.MoveForward, 1f));
+			Frame(controller, (input.MoveForward, 1f));
+			Frame(controller, (input.MoveForward, 1f));
+			Assert.True(movement.running);
+			Frame(controller);
+			Assert.False(movement.running);
+		}
+		finally
+		{
+			RebirthVariables.customRunToggle = false;
+		}
+	}
+
+	[Fact]
+	public void Update_ShiftWithASlotKeyTakesTheSecondRowOnlyWithTheOption_WindowKeysToggle()
+	{
+		PlayerMoveController controller = StartPlayer(Vector3.zero);
+		PlayerActionsLocal input = controller.playerInput;
+		Inventory inventory = controller.entityPlayerLocal.inventory;
+		inventory.items = new ItemStack[21];
+		Input.keysDown.Add(KeyCode.LeftShift);
+		try
+		{
+			Frame(controller, (input.InventoryActions[2], 1f));
+			Assert.Equal(2, inventory.holdingItemIdx);
+
+			RebirthVariables.customShiftToolbelt = true;
+			Frame(controller);
+			Frame(controller, (input.InventoryActions[2], 1f));
+			Assert.Equal(12, inventory.holdingItemIdx);
+		}
+		finally
+		{
+			RebirthVariables.customShiftToolbelt = false;
+			Input.keysDown.Clear();
+		}
+
+		Frame(controller, (input.Map, 1f));
+		Assert.True(controller.windowManager.IsWindowOpen("map"));
+		Frame(controller);
+		Frame(controller, (input.Map, 1f));
+		Assert.False(controller.windowManager.IsWindowOpen("map"));
+	}
+
+	[Fact]
+	public void Update_LookingAtNpcs_TalkPromptUnlessHostile_ChickenCaughtWithBareHandsOnly()
+	{
+		PlayerMoveController controller = StartPlayer(Vector3.zero);
+		EntityPlayerLocal player = controller.entityPlayerLocal;
+		World world = player.world;
+		Localization.texts["npcTooltipTalk"] = "{0} Talk to {1}";
+		var npc = world.Spawn<EntityAliveV2>(2).WithModel();
+		npc.position = new Vector3(0f, 0f, 2f);
+		npc.SetEntityName("Jen");
+		npc.lootContainer = new TileEntityLootContainer(null) { entityId = 2 };
+
+		Frame(controller);
+		Assert.Equal("[action:Activate][action:Permanent Activate] Talk to Jen", XUiC_InteractionPrompt.GetText(controller.playerUI));
+
+		npc.factionId = 3;
+		Frame(controller);
+		Assert.Equal("", XUiC_InteractionPrompt.GetText(controller.playerUI));
+
+		// A chicken right ahead: the radial opens with bare hands; with something in hand it is denied.
+		world.RemoveEntity(2, EnumRemoveEntityReason.Despawned);
+		var chicken = world.Spawn<EntityAnimalChickenRebirth>(3).WithModel();
+		chicken.position = new Vector3(0f, 0f, 1.5f);
+		Frame(controller, (controller.playerInput.Activate, 1f));
+		Assert.Equal(new object[] { chicken }, controller.playerUI.xui.RadialWindow.Shown);
+
+		player.inventory.items[0] = new ItemStack(new ItemValue(TestWorld.Item("gunPistol").Id), 1);
+		Frame(controller);
+		Frame(controller, (controller.playerInput.Activate, 1f));
+		Assert.Single(controller.playerUI.xui.RadialWindow.Shown);
+		Assert.Contains(GameManager.TooltipsShown, t => t.player == player && t.text == "ttBareHands");
 	}
 
 	static List<string> Messages(EntityPlayerLocal _player)

@@ -36,4 +36,12 @@ public static class TestWorld
 	{
 		return ItemClass.GetItemClass(_name) ?? ItemClass.Register(_name, new ItemClass());
 	}
+
+	/// <summary>Gives the entity its model: a scene object that holds it, as the host does on spawn.</summary>
+	public static T WithModel<T>(this T _entity) where T : Entity
+	{
+		_entity.gameObject = new UnityEngine.GameObject(typeof(T).Name);
+		_entity.gameObject.components.Add(_entity);
+		return _entity;
+	}
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 using Platform;
 using System.Xml.Linq;
 using System.Linq;
-using UnityEngine.Rendering;
 
 namespace Harmony.PlayerMoveControllerPatches
 {

@@ -23,5 +23,7 @@ namespace Audio
 		{
 			Played.Add(_soundGroupName);
 		}
+
+		public static void BroadcastPlay(Entity _entity, string _soundGroupName) => Played.Add(_soundGroupName);
 	}
 }

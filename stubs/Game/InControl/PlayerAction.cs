@@ -8,6 +8,8 @@ namespace InControl
 		public string Name;
 		public float thisValue;
 		public float lastValue;
+		/// <summary>What gave the last input: a key, the mouse or a controller.</summary>
+		public BindingSourceType LastInputType = BindingSourceType.KeyBindingSource;
 
 		public PlayerAction(string _name)
 		{
@@ -25,5 +27,8 @@ namespace InControl
 			lastValue = thisValue;
 			thisValue = _value;
 		}
+
+		/// <summary>The action's binding on a controller or on keyboard and mouse: both read the action.</summary>
+		public BindingSource GetBindingOfType(bool _isController) => new BindingSource(this);
 	}
 }

@@ -7,6 +7,8 @@ namespace Platform
 	{
 		public static PlatformServices MultiPlatform = new PlatformServices();
 		public static PlatformServices NativePlatform = new PlatformServices();
+		/// <summary>The local user as the game knows it.</summary>
+		public static PlatformUserIdentifierAbs InternalLocalUserIdentifier => MultiPlatform.User.PlatformUserId;
 	}
 
 	public class PlatformServices

@@ -11,6 +11,19 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class => gameObject?.GetComponent<T>();
 
+		public bool TryGetComponent<T>(out T component) where T : class
+		{
+			component = GetComponent<T>();
+			return component != null;
+		}
+
+		/// <summary>The first component of type T on this object or on an object below it.</summary>
+		public T GetComponentInChildren<T>() where T : class
+		{
+			T[] found = GetComponentsInChildren<T>();
+			return found.Length > 0 ? found[0] : null;
+		}
+
 		public bool CompareTag(string _tag) => gameObject != null && gameObject.tag == _tag;
 
 		/// <summary>The components of type T on this object and on every object below it.</summary>

@@ -10,8 +10,8 @@ namespace UnityEngine
 		public readonly List<Component> components = new List<Component>();
 		public Transform transform;
 		public bool activeSelf = true;
-		public int layer;
 		public string tag = "Untagged";
+		public int layer;
 
 		public GameObject() : this("GameObject")
 		{

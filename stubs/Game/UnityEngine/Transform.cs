@@ -11,6 +11,10 @@ namespace UnityEngine
 		public Vector3 localEulerAngles;
 		public Transform parent;
 		public readonly List<Transform> children = new List<Transform>();
+		/// <summary>Which ways the transform faces.</summary>
+		public Vector3 forward = Vector3.forward;
+		public Vector3 right = Vector3.right;
+		public Vector3 up = Vector3.up;
 
 		public int childCount => children.Count;
 

@@ -1,0 +1,8 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+public class GameStateManager
+{
+	public bool gameStarted = true;
+
+	public bool IsGameStarted() => gameStarted;
+}

@@ -1,0 +1,17 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+namespace InControl
+{
+	public enum InputDeviceClass
+	{
+		Unknown,
+		Keyboard,
+		Mouse,
+		Controller
+	}
+
+	public class InputDevice
+	{
+		public InputDeviceClass DeviceClass = InputDeviceClass.Keyboard;
+	}
+}
