@@ -18,6 +18,40 @@ public class EntityPlayer : EntityAlive
 	public List<Vector3i> GetDroppedBackpackPositions() => droppedBackpackPositions;
 
 	public bool IsSpectator;
+	public bool IsAdmin;
+	public int KilledZombies;
+	public int KilledPlayers;
+	public int Died;
+	public int pingToServer;
+	/// <summary>The players who asked this one into their party.</summary>
+	public List<EntityPlayer> partyInvites = new List<EntityPlayer>();
+
+	public enum TwitchActionsStates
+	{
+		Enabled,
+		Disabled,
+		TempDisabled
+	}
+
+	public bool TwitchEnabled;
+	public TwitchActionsStates TwitchActionsEnabled = TwitchActionsStates.Enabled;
+	public bool TwitchSafe;
+
+	public bool IsInParty() => Party != null;
+
+	public bool IsPartyLead() => Party != null && Party.Leader == this;
+
+	public bool IsInPartyOfLocalPlayer => world?.GetPrimaryPlayer()?.Party?.MemberList.Contains(this) == true;
+
+	/// <summary>The local player's allies (ACL) hold this player's id.</summary>
+	public bool IsFriendOfLocalPlayer
+	{
+		get
+		{
+			PersistentPlayerData data = GameManager.Instance?.persistentPlayers.GetPlayerDataFromEntityID(entityId);
+			return data != null && GameManager.Instance.persistentLocalPlayer.ACL.Contains(data.PrimaryId);
+		}
+	}
 	public int LootStage;
 
 	/// <summary>The highest loot stage of the player's party near the position; the player's own here.</summary>

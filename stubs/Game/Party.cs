@@ -4,7 +4,14 @@ using System.Collections.Generic;
 /// <summary>A group of players playing together.</summary>
 public class Party
 {
+	public const int MaxPartySize = 8;
+
 	public List<EntityPlayer> MemberList = new List<EntityPlayer>();
+
+	/// <summary>The party's first member leads it.</summary>
+	public EntityPlayer Leader => MemberList.Count > 0 ? MemberList[0] : null;
+
+	public bool IsFull() => MemberList.Count >= MaxPartySize;
 
 	/// <summary>Puts the player in the party of another player in the world, if any has one.</summary>
 	public static void ServerHandleAutoJoinParty(EntityPlayer _player)

@@ -6,6 +6,18 @@ public class PersistentPlayerList
 {
 	public readonly Dictionary<PlatformUserIdentifierAbs, PersistentPlayerData> Players = new Dictionary<PlatformUserIdentifierAbs, PersistentPlayerData>();
 
+	public PersistentPlayerData GetPlayerDataFromEntityID(int _entityId)
+	{
+		foreach (PersistentPlayerData data in Players.Values)
+		{
+			if (data.EntityId == _entityId)
+			{
+				return data;
+			}
+		}
+		return null;
+	}
+
 	public PersistentPlayerData GetPlayerData(PlatformUserIdentifierAbs _userIdentifier) => _userIdentifier != null && Players.TryGetValue(_userIdentifier, out PersistentPlayerData data) ? data : null;
 
 	public PersistentPlayerData GetPlayerDataFromEntityID(int _entityId)

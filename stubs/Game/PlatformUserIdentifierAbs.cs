@@ -5,5 +5,7 @@ public class PlatformUserIdentifierAbs
 {
 	public string ReadablePlatformUserIdentifier;
 
+	public string CombinedString => ReadablePlatformUserIdentifier;
+
 	public override string ToString() => ReadablePlatformUserIdentifier;
 }

@@ -14,6 +14,8 @@ public class Quest
 	}
 
 	public string ID;
+	/// <summary>Set once the player has activated the quest's rally marker.</summary>
+	public bool RallyMarkerActivated;
 	public QuestState CurrentState = QuestState.NotStarted;
 	public int QuestGiverID = -1;
 	public int SharedOwnerID = -1;

@@ -19,6 +19,7 @@ public class XUiView
 	public bool isDirty;
 	public Vector2i Position;
 	public Vector2i Size;
+	public string ToolTip = "";
 	/// <summary>The attributes as last set, from the XML or from a binding.</summary>
 	public readonly Dictionary<string, string> Attributes = new Dictionary<string, string>();
 	readonly Dictionary<string, string> bound = new Dictionary<string, string>();

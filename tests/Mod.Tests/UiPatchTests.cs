@@ -443,4 +443,48 @@ public class UiPatchTests
 		Assert.Equal(new Vector2i(5, 100), list.viewComponent.Position);
 		Assert.All(list.entryList, e => Assert.Null(e.companion));
 	}
+
+	static PersistentPlayerData Stored(string _id, int _entityId, string _name)
+	{
+		var data = new PersistentPlayerData { UserIdentifier = new PlatformUserIdentifierAbs { ReadablePlatformUserIdentifier = _id }, EntityId = _entityId };
+		data.PlayerName.DisplayName = _name;
+		GameManager.Instance.persistentPlayers.Players[data.UserIdentifier] = data;
+		return data;
+	}
+
+	[Fact]
+	public void PlayersList_RowsForPlayersAndOfflineAlliesAndNoGamestageDuringARally()
+	{
+		XUi xui = Xui(out EntityPlayerLocal player);
+		World world = GameManager.Instance.World;
+		var ally = new EntityPlayer { entityId = 172, position = new UnityEngine.Vector3(3f, 0f, 4f), KilledZombies = 12, pingToServer = 40, gameStage = 9 };
+		var stranger = new EntityPlayer { entityId = 173 };
+		world.SpawnEntityInWorld(ally);
+		world.SpawnEntityInWorld(stranger);
+		player.gameStage = 7;
+		Stored("Local_1", 171, "Me");
+		GameManager.Instance.persistentLocalPlayer.ACL.Add(Stored("Steam_2", 172, "Ally").PrimaryId);
+		Stored("Steam_4", 173, "Stranger");
+		GameManager.Instance.persistentLocalPlayer.ACL.Add(Stored("Steam_3", 999, "Gone").PrimaryId);
+		player.Party = ally.Party = new Party { MemberList = { player, ally } };
+		player.QuestJournal.AddQuest(new Quest("quest_infested") { RallyMarkerActivated = true });
+		var list = new XUiC_PlayersList { xui = xui };
+		XUiC_PlayersListEntry Row(int _entityId) => list.playerEntries.Single(e => e.EntityId == _entityId);
+
+		RebirthVariables.customInfested = "hidesurprise";
+		list.updatePlayersList();
+		RebirthVariables.customInfested = "default";
+		Assert.Equal("3", list.numberOfPlayers.Text);
+		Assert.Equal(player.entityId, list.playerEntries[0].EntityId);
+		XUiC_PlayersListEntry me = Row(171), friend = Row(172), other = Row(173);
+		Assert.Equal(("Me", "N/A", "--", XUiC_PlayersListEntry.EnumPartyStatus.IsLeader, XUiC_PlayersListEntry.EnumAllyInviteStatus.Unknown), (me.PlayerName.Name, me.GamestageText.Text, me.PingText.Text, me.PartyStatus, me.AllyStatus));
+		Assert.Equal(("Ally", "12", "40", "N/A", "5 m", XUiC_PlayersListEntry.EnumPartyStatus.CanKick, XUiC_PlayersListEntry.EnumAllyInviteStatus.MyFriend), (friend.PlayerName.Name, friend.ZombieKillsText.Text, friend.PingText.Text, friend.GamestageText.Text, friend.DistanceToFriend.Text, friend.PartyStatus, friend.AllyStatus));
+		Assert.Equal(("--", XUiC_PlayersListEntry.EnumPartyStatus.CanInvite, XUiC_PlayersListEntry.EnumAllyInviteStatus.NotFriend), (other.DistanceToFriend.Text, other.PartyStatus, other.AllyStatus));
+		XUiC_PlayersListEntry offline = list.playerEntries[3];
+		Assert.Equal((true, -1, "Gone", "--", XUiC_PlayersListEntry.EnumPartyStatus.GetInParty, XUiC_PlayersListEntry.EnumAllyInviteStatus.MyFriend), (offline.IsOffline, offline.EntityId, offline.PlayerName.Name, offline.ZombieKillsText.Text, offline.PartyStatus, offline.AllyStatus));
+		Assert.All(list.playerEntries.Skip(4), e => Assert.Equal((-1, XUiC_PlayersListEntry.EnumAllyInviteStatus.Empty), (e.EntityId, e.AllyStatus)));
+
+		list.updatePlayersList();
+		Assert.Equal(("7", "9"), (Row(171).GamestageText.Text, Row(172).GamestageText.Text));
+	}
 }

@@ -15,6 +15,8 @@ namespace Platform
 	{
 		public PlatformUser User = new PlatformUser();
 		public GameplayNotifier GameplayNotifier;
+		/// <summary>Where players can be reported; null on a platform without it.</summary>
+		public object PlayerReporting;
 	}
 
 	/// <summary>The local user on the platform.</summary>
