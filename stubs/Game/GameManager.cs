@@ -100,8 +100,6 @@ public class GameManager : MonoBehaviour
 
 	public LootManager lootManager = new LootManager();
 	public PersistentPlayerList persistentPlayers = new PersistentPlayerList();
-	/// <summary>The local player's stored data (its allies in ACL).</summary>
-	public PersistentPlayerData persistentLocalPlayer = new PersistentPlayerData();
 
 	public PersistentPlayerList GetPersistentPlayerList() => persistentPlayers;
 	public static bool bRecordNextSession;

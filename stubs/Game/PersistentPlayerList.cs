@@ -19,16 +19,4 @@ public class PersistentPlayerList
 	}
 
 	public PersistentPlayerData GetPlayerData(PlatformUserIdentifierAbs _userIdentifier) => _userIdentifier != null && Players.TryGetValue(_userIdentifier, out PersistentPlayerData data) ? data : null;
-
-	public PersistentPlayerData GetPlayerDataFromEntityID(int _entityId)
-	{
-		foreach (PersistentPlayerData data in Players.Values)
-		{
-			if (data.EntityId == _entityId)
-			{
-				return data;
-			}
-		}
-		return null;
-	}
 }
