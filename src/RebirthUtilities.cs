@@ -1009,7 +1009,7 @@ public partial class RebirthUtilities
 
     /// <summary>
     /// "take" on a block: after _takeDelay seconds the block goes and the player gets
-    /// _numBlocks of its item. With _isReplacementItem the player gets the item named
+    /// _numBlocks of its item (toolbelt, backpack, else at the player's feet). With _isReplacementItem the player gets the item named
     /// _replacementBlockName instead; otherwise a named replacement block is set where the
     /// taken one stood.
     /// </summary>
@@ -1029,11 +1029,7 @@ public partial class RebirthUtilities
         string itemName = _isReplacementItem ? _replacementBlockName : _blockValue.Block.GetBlockName();
         BlockValue replacement = _isReplacementItem || _replacementBlockName == "" ? BlockValue.Air : Block.GetBlockValue(_replacementBlockName);
         _world.SetBlockRPC(_cIdx, _blockPos, replacement);
-        ItemStack itemStack = new ItemStack(ItemClass.GetItem(itemName), _numBlocks);
-        if (!LocalPlayerUI.GetUIForPlayer(_player).xui.PlayerInventory.AddItem(itemStack))
-        {
-            GameManager.Instance.ItemDropServer(itemStack, _player.GetDropPosition(), Vector3.zero, _player.entityId);
-        }
+        addToPlayerInventory(ItemClass.GetItem(itemName), _player, _numBlocks);
     }
 
     /// <summary>True for an item tagged "melee" (given its tag names).</summary>
@@ -1649,5 +1645,30 @@ public partial class RebirthUtilities
             Log.Out("RebirthUtilities-VerifyFactionStanding hostile: " + hostile + (showDetails && source != null && target != null ? " factions: " + source.factionId + "/" + target.factionId : ""));
         }
         return hostile;
+    }
+
+    /// <summary>
+    /// The items a recipe gives besides its own, for one craft: its item's "OutputItems"
+    /// property, names comma separated, each with an optional ":count" (an empty jar back,
+    /// scraps). They go to the output slots (what does not fit is lost), or with toPlayer to
+    /// the player's inventory (dropped at the player's feet when full).
+    /// </summary>
+    public static void AddOutputItems(Recipe recipe, ItemStack[] output, bool toPlayer, EntityPlayerLocal player)
+    {
+        string outputItems = recipe.GetOutputItemClass().Properties.GetString("OutputItems");
+        foreach (string entry in outputItems.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] parts = entry.Split(':');
+            ItemValue itemValue = ItemClass.GetItem(parts[0].Trim());
+            int count = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+            if (toPlayer)
+            {
+                addToPlayerInventory(itemValue, player, count);
+            }
+            else
+            {
+                ItemStack.AddToItemStackArray(output, new ItemStack(itemValue, count));
+            }
+        }
     }
 }

@@ -70,6 +70,28 @@ public class ItemStack
 		return taken;
 	}
 
+	/// <summary>Adds the stack to a stack of the same item (items without quality), else to the first free slot; the slot's index, or -1 when it does not fit.</summary>
+	public static int AddToItemStackArray(ItemStack[] _itemStackArr, ItemStack _itemStack, int _idxToIgnore = -1)
+	{
+		for (int i = 0; i < _itemStackArr.Length; i++)
+		{
+			if (i != _idxToIgnore && _itemStackArr[i] != null && !_itemStackArr[i].IsEmpty() && _itemStackArr[i].itemValue.type == _itemStack.itemValue.type && !_itemStack.itemValue.HasQuality)
+			{
+				_itemStackArr[i].count += _itemStack.count;
+				return i;
+			}
+		}
+		for (int i = 0; i < _itemStackArr.Length; i++)
+		{
+			if (i != _idxToIgnore && (_itemStackArr[i] == null || _itemStackArr[i].IsEmpty()))
+			{
+				_itemStackArr[i] = _itemStack.Clone();
+				return i;
+			}
+		}
+		return -1;
+	}
+
 	/// <summary>Puts the stack in the first free slot; false when none is free.</summary>
 	public static bool AddTo(ItemStack[] _slots, ItemStack _stack)
 	{

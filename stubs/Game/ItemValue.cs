@@ -25,6 +25,13 @@ public class ItemValue
 		type = _type;
 	}
 
+	/// <summary>An item of a random quality between the two; the stand-in installs no mods.</summary>
+	public ItemValue(int _type, int minQuality, int maxQuality, bool _bCreateDefaultModItems = false, string[] modsToInstall = null, float modInstallDescendingChance = 1f)
+	{
+		type = _type;
+		Quality = (ushort)(minQuality + new System.Random().Next(maxQuality - minQuality + 1));
+	}
+
 	public ItemClass ItemClass => type >= 0 && type < ItemClass.list.Length ? ItemClass.list[type] : null;
 
 	public bool HasQuality => ItemClass != null && ItemClass.HasQuality;

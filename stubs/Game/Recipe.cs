@@ -4,6 +4,8 @@
 public class Recipe
 {
 	public int itemValueType;
+	/// <summary>How many items one craft makes.</summary>
+	public int count = 1;
 
 	public string GetName() => ItemClass.list[itemValueType].Name;
 

@@ -350,4 +350,46 @@ public class BlockPatchTests
 		Assert.Same(window.entryList[0], window.SelectedEntry);
 		Assert.True(window.entryList[0].Chosen);
 	}
+
+	static RecipeQueueItem Queued(string _item, int _count, short _multiplier, float _craftTime)
+	{
+		return new RecipeQueueItem { Recipe = new Recipe { itemValueType = TestWorld.Item(_item).Id, count = _count }, Multiplier = _multiplier, OneItemCraftTime = _craftTime, CraftingTimeLeft = _craftTime };
+	}
+
+	[Fact]
+	public void RecipeQueue_OwedTimeMakesSeveralAndCarriesOver()
+	{
+		TestWorld.Start();
+		TestWorld.Item("resourceWood");
+		TestWorld.Item("plankQueue").Properties.SetValue("OutputItems", "resourceWood:2");
+		var station = new TileEntityWorkstation(null);
+		station.queue = new[] { Queued("nailQueue", 1, 1, 4f), Queued("plankQueue", 2, 3, 5f) };
+		int Count(string _item) => ItemStack.CountIn(station.output, ItemClass.GetItem(_item));
+
+		// 12 seconds on a 5 second plank: -7 makes one (-2), which makes another (3 left).
+		station.HandleRecipeQueue(12f);
+		Assert.Equal((4, 4, 1, 3f), (Count("plankQueue"), Count("resourceWood"), (int)station.queue[1].Multiplier, station.queue[1].CraftingTimeLeft));
+		// The last plank leaves 4 over, which is dropped: the nails start on their full time.
+		station.HandleRecipeQueue(4f);
+		Assert.Equal(6, Count("plankQueue"));
+		Assert.Equal(("nailQueue", 4f), (station.queue[1].Recipe.GetName(), station.queue[1].CraftingTimeLeft));
+
+		// Open, or needing its fire (module 3) while cold: nothing is made.
+		station.bUserAccessing = true;
+		station.HandleRecipeQueue(10f);
+		station.bUserAccessing = false;
+		station.isModuleUsed[3] = true;
+		station.HandleRecipeQueue(10f);
+		Assert.Equal(0, Count("nailQueue"));
+		station.isBurning = true;
+		station.HandleRecipeQueue(5f);
+		Assert.Equal(1, Count("nailQueue"));
+		Assert.Null(station.queue[1].Recipe);
+
+		// With the output full the item waits, its time still owed.
+		station.output = new[] { new ItemStack(ItemClass.GetItem("resourceWood"), 1) };
+		station.queue = new[] { Queued("plankQueue", 2, 1, 5f) };
+		station.HandleRecipeQueue(6f);
+		Assert.Equal((1, -1f), ((int)station.queue[0].Multiplier, station.queue[0].CraftingTimeLeft));
+	}
 }
