@@ -1,6 +1,4 @@
-using InControl;
 using Rebirth.RemoteCrafting;
-using Rebirth.Utilities.UI.NPCInteract;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -718,6 +718,170 @@ public partial class RebirthUtilities
         return GetLeader(entity) > 0;
     }
 
+    /// <summary>The player's primary class (the $ActiveClass_FR cvar) is the one with that id.</summary>
+    public static bool IsPrimaryClass(EntityAlive player, int classID)
+    {
+        return player != null && player.Buffs.GetCustomVar("$ActiveClass_FR") == classID;
+    }
+
+    /// <summary>One of the entity's active buffs has a name containing the text (ZalroDexRage matches ZalroDexRage3).</summary>
+    public static bool HasBuffLike(EntityAlive entity, string buffName)
+    {
+        foreach (BuffValue buff in entity.Buffs.ActiveBuffs)
+        {
+            if (buff.BuffName.Contains(buffName))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>The player's bedroll, where the player and its hires come back; Undef without one.</summary>
+    public static SpawnPosition GetSpawnPoint(EntityPlayer player)
+    {
+        if (player == null || player.SpawnPoints.Count == 0)
+        {
+            return SpawnPosition.Undef;
+        }
+        return new SpawnPosition(player.SpawnPoints[0].ToVector3(), 0f);
+    }
+
+    /// <summary>A number property of the entity's class (EyeHeight ...); 0 when the entity or the property is missing.</summary>
+    public static float GetFloatValue(int entityId, string property)
+    {
+        Entity entity = GameManager.Instance.World.GetEntity(entityId);
+        if (entity == null || entity.EntityClass == null || !entity.EntityClass.Properties.Values.ContainsKey(property))
+        {
+            return 0f;
+        }
+        return StringParsers.ParseFloat(entity.EntityClass.Properties.Values[property]);
+    }
+
+    /// <summary>
+    /// The name an NPC had as someone's hire (its hire record), marked as a literal name so it is
+    /// not looked up in the localization; "" for an NPC nobody hired, which draws from its class.
+    /// </summary>
+    public static string GetRandomName(EntityAlive entity)
+    {
+        foreach (RebirthManager.hireInfo hire in RebirthManager.playerHires)
+        {
+            if (hire.hireID == entity.entityId && !string.IsNullOrEmpty(hire.name))
+            {
+                return hire.name + "REBIRTHREBIRTH";
+            }
+        }
+        return "";
+    }
+
+    /// <summary>
+    /// The size of the magazine of the NPC's ranged weapon (its secondary action), with the
+    /// effects of its level and buffs; 0 for an NPC without one.
+    /// </summary>
+    public static int GetNPCMagazineSize(EntityAlive entity)
+    {
+        ItemActionRanged ranged = entity.inventory.holdingItem.Actions[1] as ItemActionRanged;
+        if (ranged == null)
+        {
+            return 0;
+        }
+        return (int)EffectManager.GetValue(PassiveEffects.MagazineSize, entity.inventory.holdingItemItemValue, ranged.BulletsPerMagazine, entity, null, default(FastTags<TagGroup.Global>), true, true, true, true, true);
+    }
+
+    /// <summary>
+    /// Runs on the next frame, once the NPC's buffs are loaded: gives it the health staged in
+    /// $tempHealth (by a load or by the item it was restored from), then clears the stage.
+    /// </summary>
+    public static IEnumerator adjustNPCStats(EntityAlive entity)
+    {
+        yield return null;
+        float tempHealth = entity.Buffs.GetCustomVar("$tempHealth");
+        if (tempHealth > 0f)
+        {
+            entity.Health = (int)tempHealth;
+            entity.Buffs.CVars.Remove("$tempHealth");
+        }
+    }
+
+    /// <summary>
+    /// A hire's comeback after a fatal hit: it lies where it fell for a moment, then is moved to
+    /// its respawn point with full health, where it waits for its leader.
+    /// </summary>
+    public static IEnumerator delayRespawn(EntityAlive entity, Vector3 spawnPosition, Vector3 spawnRotation)
+    {
+        yield return new WaitForSeconds(2f);
+        if (entity == null || entity.world == null)
+        {
+            yield break;
+        }
+        entity.SetPosition(spawnPosition, true);
+        entity.rotation = spawnRotation;
+        entity.Health = entity.GetMaxHealth();
+    }
+
+    /// <summary>Turns the entity's colliders on or off (a hidden or teleporting NPC has none).</summary>
+    public static void toggleCollisions(bool enable, EntityAlive entity)
+    {
+        if (entity.transform == null)
+        {
+            return;
+        }
+        foreach (Collider collider in entity.GetComponentsInChildren<Collider>())
+        {
+            collider.enabled = enable;
+        }
+    }
+
+    /// <summary>Takes one of the item out of the entity's own container (its first stack of it).</summary>
+    public static void takeFromEntityContainer(EntityAlive entity, string itemName)
+    {
+        ItemStack[] items = entity.lootContainer.GetItems();
+        for (int i = 0; i < items.Length; i++)
+        {
+            if (items[i] != null && !items[i].IsEmpty() && items[i].itemValue.ItemClass.GetItemName() == itemName)
+            {
+                items[i].count--;
+                entity.lootContainer.UpdateSlot(i, items[i].count == 0 ? ItemStack.Empty.Clone() : items[i]);
+                return;
+            }
+        }
+    }
+
+    /// <summary>The containers hold at least count of the item between them.</summary>
+    public static bool ContainersHaveItem(List<TileEntity> containers, int count, ItemValue itemValue)
+    {
+        int found = 0;
+        foreach (TileEntity tileEntity in containers)
+        {
+            if (tileEntity is TileEntityLootContainer container)
+            {
+                found += ItemStack.CountIn(container.items, itemValue);
+            }
+        }
+        return found >= count;
+    }
+
+    /// <summary>Takes count of the item out of the containers, from the first on.</summary>
+    public static void RemoveContainerItems(List<TileEntity> containers, int count, ItemValue itemValue)
+    {
+        foreach (TileEntity tileEntity in containers)
+        {
+            if (count <= 0)
+            {
+                break;
+            }
+            if (tileEntity is TileEntityLootContainer container)
+            {
+                int taken = ItemStack.DecIn(container.items, itemValue, count);
+                if (taken > 0)
+                {
+                    count -= taken;
+                    container.setModified();
+                }
+            }
+        }
+    }
+
     /// <summary>
     /// True in the purge scenario, which plays without classes, crafting progression and
     /// traders, and with its own spawns.

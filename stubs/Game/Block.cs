@@ -189,4 +189,12 @@ public class Block
 	public string GetLocalizedBlockName() => Localization.Get(blockName);
 
 	public virtual string GetCustomDescription(Vector3i _blockPos, BlockValue _bv) => "";
+	/// <summary>What repairing the block fully costs.</summary>
+	public List<SItemNameCount> RepairItems;
+
+	public struct SItemNameCount
+	{
+		public string ItemName;
+		public int Count;
+	}
 }

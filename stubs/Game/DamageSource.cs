@@ -11,6 +11,8 @@ public class DamageSource
 {
 	public EnumDamageSource damageSource;
 	public EnumDamageTypes damageType;
+	/// <summary>The item that dealt the damage, if any.</summary>
+	public ItemValue AttackingItem;
 
 	public DamageSource(EnumDamageSource _damageSource, EnumDamageTypes _damageType)
 	{

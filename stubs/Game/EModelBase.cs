@@ -11,4 +11,28 @@ public class EModelBase : MonoBehaviour
 	public Transform headTransform;
 
 	public Transform GetHeadTransform() => headTransform;
+	public AvatarController avatarController = new AvatarController();
+	public bool visible = true;
+	public bool hasRagdoll;
+	/// <summary>Set once the model fell as a ragdoll.</summary>
+	public bool ragdolled;
+	/// <summary>What the right hand holds.</summary>
+	public Transform rightHandItem;
+
+	public void SetVisible(bool _bVisible, bool _isKeepColliders = false)
+	{
+		visible = _bVisible;
+	}
+
+	public bool HasRagdoll() => hasRagdoll;
+
+	public void DoRagdoll(DamageResponse _dr, float _stunTime = 999999f)
+	{
+		ragdolled = true;
+	}
+
+	public void SetInRightHand(Transform _transform)
+	{
+		rightHandItem = _transform;
+	}
 }

@@ -30,13 +30,17 @@ public class Entity : MonoBehaviour
 	public EntityClass EntityClass => EntityClass.list.TryGetValue(entityClass, out EntityClass value) ? value : null;
 
 	/// <summary>The size set by SetScale.</summary>
-	public float scale = 1f;
+	public Vector3 scale = Vector3.one;
 	/// <summary>The render layer set by SetModelLayer.</summary>
 	public int modelLayer;
 
 	public virtual void SetScale(float _scale)
 	{
-		scale = _scale;
+		scale = new Vector3(_scale, _scale, _scale);
+		if (transform != null)
+		{
+			transform.localScale = scale;
+		}
 	}
 
 	public virtual void SetModelLayer(int _layerId, bool _force = false)
@@ -110,7 +114,7 @@ public class Entity : MonoBehaviour
 
 	public void SetSpawnerSource(EnumSpawnerSource _spawnerSource) => spawnerSource = _spawnerSource;
 
-	public void MarkToUnload() => markedForUnload = true;
+	public virtual void MarkToUnload() => markedForUnload = true;
 
 	public virtual void SetRotation(Vector3 _rot)
 	{
@@ -131,4 +135,33 @@ public class Entity : MonoBehaviour
 	public virtual EntityActivationCommand[] GetActivationCommands(Vector3i _tePos, EntityAlive _entityFocusing) => new EntityActivationCommand[0];
 
 	public float GetDistance(Entity _other) => Vector3.Distance(position, _other.position);
+	/// <summary>The entity's marker on the map and compass, if it has one.</summary>
+	public NavObject NavObject;
+
+	/// <summary>Whether the world removes the entity when it falls out of the world.</summary>
+	public virtual bool IsDeadIfOutOfWorld() => true;
+
+	public virtual float GetEyeHeight() => 0f;
+
+	/// <summary>The way the entity faces, flat on the ground (from its yaw).</summary>
+	public Vector3 GetForwardVector()
+	{
+		float yaw = rotation.y * Mathf.Deg2Rad;
+		return new Vector3(Mathf.Sin(yaw), 0f, Mathf.Cos(yaw));
+	}
+
+	public bool IsSpawned() => Spawned;
+
+	/// <summary>The root of the entity's model.</summary>
+	public Transform RootTransform => transform;
+
+	/// <summary>Gives the entity a marker of the nav object class on the map and compass.</summary>
+	public void AddNavObject(string _navObjectClass, string _spriteName, string _displayName)
+	{
+		NavObject = NavObjectManager.Instance.RegisterNavObject(_navObjectClass, this, _spriteName);
+		if (_displayName != "")
+		{
+			NavObject.name = _displayName;
+		}
+	}
 }

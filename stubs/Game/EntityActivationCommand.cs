@@ -1,16 +1,18 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 
-/// <summary>One command an entity offers when a player looks at it (its name, icon and whether it can be chosen now).</summary>
+/// <summary>One thing a player can do to an entity they look at (talk, loot ...).</summary>
 public struct EntityActivationCommand
 {
 	public string text;
 	public string icon;
 	public bool enabled;
+	public bool isMainCommand;
 
-	public EntityActivationCommand(string _text, string _icon, bool _enabled)
+	public EntityActivationCommand(string _text, string _icon, bool _enabled = true, bool _isMainCommand = false)
 	{
 		text = _text;
 		icon = _icon;
 		enabled = _enabled;
+		isMainCommand = _isMainCommand;
 	}
 }

@@ -125,7 +125,6 @@ public class EntityAlive : Entity
 	public PathNavigate navigator;
 	public EntityMoveHelper moveHelper;
 	public BodyDamage bodyDamage = new BodyDamage();
-	public GameRandom rand = new GameRandom(3);
 	/// <summary>Ticks the attack target is kept.</summary>
 	public int attackTargetTime;
 	/// <summary>The entity this one last hurt, and the one that hurt it this tick.</summary>
@@ -142,7 +141,7 @@ public class EntityAlive : Entity
 	public Vector3 ChaseReturnLocation;
 	public Vector3 lookPosition;
 	public float moveSpeedAggro = 1f;
-	public float eyeHeight = 1.6f;
+	public float flEyeHeight = 1.6f;
 	public int attackTimeoutTicks = 20;
 	/// <summary>Attacks carried out (Attack(true)).</summary>
 	public int attacksDone;
@@ -185,7 +184,9 @@ public class EntityAlive : Entity
 		lookPosition = _pos;
 	}
 
-	public Vector3 getHeadPosition() => position + new Vector3(0f, eyeHeight, 0f);
+	public Vector3 getHeadPosition() => position + new Vector3(0f, GetEyeHeight(), 0f);
+
+	public override float GetEyeHeight() => flEyeHeight;
 
 	/// <summary>Turns to face the point (yaw only here).</summary>
 	public void RotateTo(float _x, float _y, float _z, float _dYaw, float _dPitch)
@@ -224,4 +225,102 @@ public class EntityAlive : Entity
 
 	/// <summary>The middle of the body, where aim snaps: a metre up from the feet.</summary>
 	public Vector3 GetChestTransformPosition() => position + new Vector3(0f, 1f, 0f);
+	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AnySet(_tags);
+
+	public bool HasAllTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AllSet(_tags);
+
+	public float speedForward;
+	public float speedStrafe;
+	public bool Crouching;
+	/// <summary>Sleepers of this kind wake at once.</summary>
+	public bool isAlwaysAwake;
+	public bool IsSleeping;
+	/// <summary>The sleeper pose taken (TriggerSleeperPose), -1 for none.</summary>
+	public int sleeperPose = -1;
+	public float OverrideSize = 1f;
+	public string soundDeath = "";
+	/// <summary>The text shown over the entity while debugging, and whether it is shown.</summary>
+	public string DebugNameInfo = "";
+	public bool debugNameShown;
+	public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
+	public DataItem<bool> IsNoCollisionMode = new DataItem<bool>(false);
+	/// <summary>Set when the entity is thrown to the ground as a ragdoll.</summary>
+	public bool ragdolled;
+	/// <summary>The hits the entity took (ProcessDamageResponseLocal), in order.</summary>
+	public readonly List<DamageResponse> damageResponses = new List<DamageResponse>();
+
+	/// <summary>Whether the entity with that id may hurt this one; any may here.</summary>
+	public virtual bool CanDamageEntity(int _sourceEntityId) => true;
+
+	/// <summary>Where the entity looks and aims: along its yaw.</summary>
+	public virtual Vector3 GetLookVector() => GetForwardVector();
+
+	/// <summary>Ticks the entity lived (OnUpdateLive).</summary>
+	public int liveUpdates;
+
+	/// <summary>The entity's update each tick while it lives (moving and animating, which isn't simulated here).</summary>
+	public virtual void OnUpdateLive()
+	{
+		liveUpdates++;
+	}
+
+	/// <summary>Takes a hit: remembers who gave it and dies of a fatal one.</summary>
+	public virtual void ProcessDamageResponseLocal(DamageResponse _dmResponse)
+	{
+		damageResponses.Add(_dmResponse);
+		EntityAlive source = world?.GetEntity(_dmResponse.Source.getEntityId()) as EntityAlive;
+		if (source != null && source != this)
+		{
+			attackedNowBy = source;
+			source.damagedTarget = this;
+		}
+		Health -= _dmResponse.Strength;
+		if (Health <= 0)
+		{
+			bDead = true;
+		}
+	}
+
+	public void DoRagdoll(DamageResponse _dmResponse)
+	{
+		ragdolled = true;
+	}
+
+	public void SetupDebugNameHUD(bool _show)
+	{
+		debugNameShown = _show;
+	}
+
+	/// <summary>Wakes a sleeping entity.</summary>
+	public void ConditionalTriggerSleeperWakeUp()
+	{
+		IsSleeping = false;
+		sleeperPose = -1;
+	}
+
+	public void TriggerSleeperPose(int _pose)
+	{
+		sleeperPose = _pose;
+	}
+
+	public float GetCVar(string _name) => Buffs.GetCustomVar(_name);
+
+	/// <summary>Ends a stun: the _stunned cvar goes back to 0.</summary>
+	public void ClearStun()
+	{
+		Buffs.SetCustomVar("_stunned", 0f);
+	}
+
+	public bool IsInElevator() => false;
+
+	public bool IsAlwaysAwake => isAlwaysAwake;
+
+	/// <summary>The player the entity belongs to (a drone, a turret ...), -1 for none.</summary>
+	public int belongsPlayerId = -1;
+
+	/// <summary>Drops the entity's loot container (a looted corpse's bag).</summary>
+	public void KillLootContainer()
+	{
+		lootContainer = null;
+	}
 }

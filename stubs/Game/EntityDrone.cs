@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 /// <summary>A player's drone: its owner is its ally.</summary>
 public class EntityDrone : EntityAlive
 {
-	public int belongsPlayerId = -1;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool isAlly(EntityAlive _target)

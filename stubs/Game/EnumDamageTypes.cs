@@ -6,5 +6,7 @@ public enum EnumDamageTypes
 	Piercing,
 	Bashing,
 	Slashing,
-	Suicide
+	Suicide,
+	Falling,
+	Heat
 }

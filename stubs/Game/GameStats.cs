@@ -8,7 +8,9 @@ public enum EnumGameStats
 	PlayerRespawnType,
 	GameState,
 	/// <summary>The day whose night brings the next blood moon.</summary>
-	BloodMoonDay
+	BloodMoonDay,
+	/// <summary>World time ticks per real second.</summary>
+	TimeOfDayIncPerSec
 }
 
 /// <summary>The running game's values, by name.</summary>

@@ -11,14 +11,30 @@ public class Inventory
 	public ItemValue holdingItemItemValue => items[holdingItemIdx]?.itemValue ?? ItemValue.None;
 
 	/// <summary>The state of the item action (0 primary, 1 secondary) of the item in the slot.</summary>
+	/// <summary>The state of one action of the item in the slot, made by the action when first asked.</summary>
 	public ItemActionData GetItemActionDataInSlot(int _slotIdx, int _actionIdx)
 	{
 		if (!actionData.TryGetValue((_slotIdx, _actionIdx), out ItemActionData data))
 		{
-			data = new ItemActionData { indexInEntityOfAction = _actionIdx };
+			ItemStack stack = items[_slotIdx];
+			ItemClass itemClass = stack == null || stack.IsEmpty() || stack.itemValue.ItemClass == null ? bareHandItem : stack.itemValue.ItemClass;
+			var invData = new ItemInventoryData { itemValue = stack?.itemValue ?? ItemValue.None, slotIdx = _slotIdx };
+			ItemAction action = itemClass.Actions[_actionIdx];
+			data = action != null ? action.CreateModifierData(invData, _actionIdx) : new ItemActionData { invData = invData, indexInEntityOfAction = _actionIdx };
 			actionData[(_slotIdx, _actionIdx)] = data;
 		}
 		return data;
+	}
+
+	/// <summary>Puts the stack in the slot; its actions start afresh.</summary>
+	public void SetItem(int _idx, ItemStack _itemStack)
+	{
+		items[_idx] = _itemStack;
+		slotData.Remove(_idx);
+		for (int i = 0; i < 3; i++)
+		{
+			actionData.Remove((_idx, i));
+		}
 	}
 
 	public int GetItemCount(ItemValue _itemValue, bool _bConsiderTexture = false, int _seed = -1, int _meta = -1, bool _ignoreModdedItems = true) => ItemStack.CountIn(items, _itemValue);
@@ -26,8 +42,6 @@ public class Inventory
 	public int DecItem(ItemValue _itemValue, int _count, bool _ignoreModdedItems = false, IList<ItemStack> _removedItems = null) => ItemStack.DecIn(items, _itemValue, _count);
 
 	public bool AddItem(ItemStack _itemStack) => ItemStack.AddTo(items, _itemStack);
-
-	public void SetItem(int _idx, ItemStack _itemStack) => items[_idx] = _itemStack;
 
 	public void Clear() => System.Array.Clear(items, 0, items.Length);
 
@@ -70,7 +84,7 @@ public class Inventory
 		{
 			if (!slotData.TryGetValue(holdingItemIdx, out ItemInventoryData data))
 			{
-				data = new ItemInventoryData();
+				data = new ItemInventoryData { itemValue = holdingItemItemValue, slotIdx = holdingItemIdx };
 				data.actionData.Add(GetItemActionDataInSlot(holdingItemIdx, 0));
 				data.actionData.Add(GetItemActionDataInSlot(holdingItemIdx, 1));
 				slotData[holdingItemIdx] = data;

@@ -20,4 +20,10 @@ public class ItemAction
 	public virtual void SetupRadial(XUiC_Radial _xuiRadialWindow, EntityPlayerLocal _epl)
 	{
 	}
+
+	/// <summary>The state one use of this action keeps.</summary>
+	public virtual ItemActionData CreateModifierData(ItemInventoryData _invData, int _indexInEntityOfAction)
+	{
+		return new ItemActionData { invData = _invData, indexInEntityOfAction = _indexInEntityOfAction };
+	}
 }

@@ -3,6 +3,7 @@
 /// <summary>The state of one item action of a held item.</summary>
 public class ItemActionData
 {
+	public ItemInventoryData invData;
 	public int indexInEntityOfAction;
 	public bool running;
 }

@@ -8,4 +8,19 @@ public class ItemActionRanged : ItemActionAttack
 	{
 		_actionData.running = false;
 	}
+
+	public int BulletsPerMagazine = 1;
+	/// <summary>Seconds between shots.</summary>
+	public float Delay = 1f;
+
+	public class ItemActionDataRanged : ItemActionData
+	{
+		/// <summary>The delay between shots before any effect changes it.</summary>
+		public float OriginalDelay;
+	}
+
+	public override ItemActionData CreateModifierData(ItemInventoryData _invData, int _indexInEntityOfAction)
+	{
+		return new ItemActionDataRanged { invData = _invData, indexInEntityOfAction = _indexInEntityOfAction, OriginalDelay = Delay };
+	}
 }

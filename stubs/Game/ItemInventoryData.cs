@@ -5,5 +5,7 @@ using System.Collections.Generic;
 public class ItemInventoryData
 {
 	public WorldRayHitInfo hitInfo;
+	public ItemValue itemValue;
+	public int slotIdx;
 	public List<ItemActionData> actionData = new List<ItemActionData>();
 }

@@ -132,4 +132,7 @@ public class ItemStack
 		count = _br.ReadInt32();
 		return this;
 	}
+
+	/// <summary>One of the item of that name.</summary>
+	public static ItemStack FromString(string _name) => new ItemStack(ItemClass.GetItem(_name), 1);
 }

@@ -46,7 +46,7 @@ public class ItemValue
 	/// <summary>A modification (the item class is one).</summary>
 	public bool IsMod => ItemClass != null && ItemClass.IsMod;
 
-	public bool HasMetadata(string _key) => Metadata.ContainsKey(_key);
+	public bool HasMetadata(string _key, TypedMetadataValue.TypeTag _typeTag = TypedMetadataValue.TypeTag.None) => Metadata.ContainsKey(_key);
 
 	public object GetMetadata(string _key) => Metadata.TryGetValue(_key, out object value) ? value : null;
 

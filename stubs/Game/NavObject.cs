@@ -6,6 +6,7 @@ public class NavObject
 {
 	public NavObjectClass NavObjectClass;
 	public Vector3 position;
+	public Entity TrackedEntity;
 	public string name;
 	public string spriteName;
 	public bool IsActive;

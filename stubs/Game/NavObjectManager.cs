@@ -22,4 +22,12 @@ public class NavObjectManager
 	{
 		NavObjectList.RemoveAll(n => n.NavObjectClass?.NavObjectClassName == _navObjectClass && n.position == _position);
 	}
+
+	/// <summary>A marker that follows the entity.</summary>
+	public NavObject RegisterNavObject(string _className, Entity _trackedEntity, string _spriteName = "", bool _hiddenOnCompass = false)
+	{
+		NavObject navObject = RegisterNavObject(_className, _trackedEntity.position, _spriteName, _hiddenOnCompass, _trackedEntity);
+		navObject.TrackedEntity = _trackedEntity;
+		return navObject;
+	}
 }

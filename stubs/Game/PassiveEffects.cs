@@ -14,5 +14,6 @@ public enum PassiveEffects
 	QuestTierMaxTurnIn,
 	ModSlots,
 	Speed,
-	StaminaLossPerSecond
+	StaminaLossPerSecond,
+	RoundsPerMinute
 }

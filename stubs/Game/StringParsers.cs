@@ -20,7 +20,7 @@ public static class StringParsers
 		return float.Parse(part.Trim(), _style, CultureInfo.InvariantCulture);
 	}
 
-	public static bool ParseBool(string _input) => bool.Parse(_input.Trim());
+	public static bool ParseBool(string _input, int _startIndex = 0, int _endIndex = -1, bool _caseInsensitive = true) => bool.Parse(_input.Trim());
 
 	public static bool TryParseBool(string _input, out bool _result, int _startIndex = 0, int _endIndex = -1, bool _trim = true)
 	{

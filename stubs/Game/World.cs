@@ -236,4 +236,27 @@ public class World : WorldBase
 
 	/// <summary>How far the terrain surface sits below the top of its block; the stand-in's blocks are whole.</summary>
 	public float GetTerrainOffset(int _clrIdx, Vector3i _blockPos) => 0f;
+
+	/// <summary>Sets a block's state where it stands, telling nobody (SetBlockRPC sends it out).</summary>
+	public void SetBlock(int _clrIdx, Vector3i _pos, BlockValue _blockValue, bool _isChangeDensity, bool _isChangeTexture)
+	{
+		blocks[_pos] = _blockValue;
+	}
+
+	public void SetBlockRPC(int _clrIdx, Vector3i _blockPos, BlockValue _blockValue, sbyte _density) => SetBlockRPC(_blockPos, _blockValue);
+
+	/// <summary>The top of the highest block at the x/z position (0 where there is none).</summary>
+	public float GetHeightAt(float _x, float _z)
+	{
+		int x = Mathf.FloorToInt(_x), z = Mathf.FloorToInt(_z);
+		float height = 0f;
+		foreach (Vector3i pos in blocks.Keys)
+		{
+			if (pos.x == x && pos.z == z && pos.y + 1 > height)
+			{
+				height = pos.y + 1;
+			}
+		}
+		return height;
+	}
 }

@@ -80,9 +80,9 @@ public class MinEventActionTests
 		var action = new MinEventActionChangeSizeRebirth();
 		Fire(action, On(big), "target", "selfAOE", "range", "5", "value", "1.5");
 		Fire(action, On(big));
-		Assert.Equal(1.8f, big.scale, 4);
-		Assert.Equal(1.5f, small.scale, 4);
-		Assert.Equal(1f, far.scale);
+		Assert.Equal(1.8f, big.scale.x, 4);
+		Assert.Equal(1.5f, small.scale.x, 4);
+		Assert.Equal(1f, far.scale.x);
 	}
 
 	[Fact]

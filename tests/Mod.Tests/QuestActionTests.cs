@@ -51,7 +51,7 @@ public class QuestActionTests
 			Assert.Equal(1f, boss.Buffs.GetCustomVar("$varZalroDexBoss"));
 			Assert.Equal("ZalroDexEventLootContainerAmmoMachine", boss.lootListOnDeath);
 			Assert.True(boss.Buffs.HasBuff("ZalroDexBossBuffTier1B"));
-			Assert.Equal(1.2f, boss.scale);
+			Assert.Equal(1.2f, boss.scale.x);
 			List<EntityZombie> minions = wave.FindAll(e => e.entityClass == 703);
 			Assert.Equal(new[] { "ZalroDexKamikazeDecayTier3", "ZalroDexKamikazeDecayTier4", "ZalroDexKamikazeDecayTier4", "ZalroDexKamikazeDecayTier5" }, minions.ConvertAll(e => e.Buffs.ActiveBuffs[0].BuffName));
 			Assert.All(minions, e => Assert.False(e.Buffs.HasCustomVar("$varZalroDexBoss")));

@@ -14,6 +14,11 @@ namespace Audio
 			Played.Add(_soundGroupName);
 		}
 
+		public static void BroadcastPlay(UnityEngine.Vector3 _position, string _soundGroupName, float _delay = 0f)
+		{
+			Played.Add(_soundGroupName);
+		}
+
 		public static void BroadcastPlay(string _soundGroupName)
 		{
 			Played.Add(_soundGroupName);
