@@ -1037,6 +1037,47 @@ public partial class RebirthUtilities
         return Math.Max(0f, value);
     }
 
+    /// <summary>The turn, in degrees about the vertical, of a block's rotation (0 to 3, a quarter turn each).</summary>
+    public static float GetBlockAngle(byte rotation)
+    {
+        return (rotation & 3) * 90f;
+    }
+
+    /// <summary>
+    /// Turns a vehicle block into its vehicle: a frame later the vehicle entity of className
+    /// stands at the block's centre, turned by angle degrees, with the parts, health, fuel
+    /// (gasPerc, a fraction of a full tank), oil, body durability and its maximum, owned by the
+    /// player ownerID; the block is gone. An unknown class leaves the block as it is.
+    /// </summary>
+    public static IEnumerator SpawnVehicleCoroutine(Vector3i blockPos, ItemValue[] itemValues, float health, float gasPerc, float oilPerc, float bodyDurability, float maxBodyDurability, float angle, string className, int ownerID)
+    {
+        yield return null;
+        int classID = EntityClass.FromString(className);
+        if (classID == -1)
+        {
+            yield break;
+        }
+        World world = GameManager.Instance.World;
+        EntityVehicle vehicle = EntityFactory.CreateEntity(classID, blockPos.ToVector3() + new Vector3(0.5f, 0f, 0.5f), new Vector3(0f, angle, 0f)) as EntityVehicle;
+        if (vehicle == null)
+        {
+            yield break;
+        }
+        vehicle.owner = GameManager.Instance.GetPersistentPlayerList().GetPlayerDataFromEntityID(ownerID)?.UserIdentifier;
+        vehicle.Health = (int)health;
+        vehicle.GetVehicle().SetFuelLevel(gasPerc * vehicle.GetVehicle().GetMaxFuelLevel());
+        if (vehicle is EntityVehicleRebirth rebirthVehicle)
+        {
+            rebirthVehicle.itemValues = itemValues;
+            rebirthVehicle.OilPerc = oilPerc;
+            rebirthVehicle.bodyDurability = bodyDurability;
+            rebirthVehicle.baseBodyDurability = bodyDurability;
+            rebirthVehicle.maxBodyDurability = maxBodyDurability;
+        }
+        world.SpawnEntityInWorld(vehicle);
+        world.SetBlockRPC(blockPos, BlockValue.Air);
+    }
+
     /// <summary>The id of the faction of that name (npcs.xml); 0, the entity's own faction, for an unknown name.</summary>
     public static int GetFactionID(string factionName)
     {

@@ -7,6 +7,7 @@ public class GameManager : MonoBehaviour
 {
 	public static GameManager Instance;
 	public static bool IsDedicatedServer;
+	public static int frameCount => Time.frameCount;
 	/// <summary>Every tooltip shown, in order.</summary>
 	public static readonly List<(EntityPlayerLocal player, string text)> TooltipsShown = new List<(EntityPlayerLocal, string)>();
 

@@ -3,9 +3,14 @@ using System;
 
 public class GameRandom
 {
-	readonly Random random;
+	Random random;
 
 	public GameRandom(int _seed = 0)
+	{
+		random = new Random(_seed);
+	}
+
+	public void SetSeed(int _seed)
 	{
 		random = new Random(_seed);
 	}

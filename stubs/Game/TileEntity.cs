@@ -24,6 +24,8 @@ public class TileEntity : ITileEntity
 	{
 	}
 
+	public virtual TileEntityType GetTileEntityType() => TileEntityType.None;
+
 	public virtual void OnDestroy()
 	{
 	}

@@ -28,6 +28,8 @@ public class TileEntityLootContainer : TileEntity, ITileEntityLootable
 		return true;
 	}
 
+	public override TileEntityType GetTileEntityType() => TileEntityType.Loot;
+
 	public void UpdateSlot(int _idx, ItemStack _item)
 	{
 		items[_idx] = _item;

@@ -11,6 +11,14 @@ public class Vehicle
 	/// <summary>How bright the headlights shine, from the vehicle's effects (1: as made).</summary>
 	public float EffectLightIntensity = 1f;
 
+	/// <summary>The fuel in the tank, and what the tank holds.</summary>
+	public float fuelLevel;
+	public float maxFuelLevel = 100f;
+
+	public float GetMaxFuelLevel() => maxFuelLevel;
+
+	public void SetFuelLevel(float _fuel) => fuelLevel = UnityEngine.Mathf.Clamp(_fuel, 0f, maxFuelLevel);
+
 	public int GetHealth() => health;
 
 	public string GetName() => name;

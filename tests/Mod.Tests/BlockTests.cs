@@ -159,4 +159,49 @@ public class BlockTests
 		GameManager.Instance.RunCoroutines();
 		Assert.True(world.GetBlock(pos).isair);
 	}
+
+	/// <summary>A vehicle wreck block of type "testVan" (battery and engine slots) whose placeable item gives 1000 health.</summary>
+	internal static BlockVehicleRebirth VanBlock()
+	{
+		RebirthVariables.localVehicleTypes["testVan"] = new System.Collections.Generic.List<RepairableVehicleSlotsEnum> { RepairableVehicleSlotsEnum.Battery, RepairableVehicleSlotsEnum.Engine };
+		foreach (var (slot, name) in new[] { (RepairableVehicleSlotsEnum.Battery, "testVanBattery"), (RepairableVehicleSlotsEnum.Engine, "testVanEngine") })
+		{
+			RebirthVariables.localVehicleParts[slot] = new vehiclePartData(name, true, 1f);
+			ItemClass.GetItemClass(name)?.Properties.SetValue("VehicleSlot", slot.ToString());
+			if (ItemClass.GetItemClass(name) == null)
+			{
+				ItemClass.Register(name, new ItemClass()).Properties.SetValue("VehicleSlot", slot.ToString());
+			}
+		}
+		(ItemClass.GetItemClass("vehicleTestVanPlaceable") ?? ItemClass.Register("vehicleTestVanPlaceable", new ItemClass())).Effects[(PassiveEffects.HealthMax, "")] = 1000f;
+		return Block.GetBlockByName("vehicleTestVanBlock") as BlockVehicleRebirth ?? Register("vehicleTestVanBlock", new BlockVehicleRebirth(), ("VehicleType", "testVan"), ("vehicle_entity_class", "vehicleTestVan"), ("spawn_min_repaired_percent", "0.25"), ("spawn_max_repaired_percent", "0.75"));
+	}
+
+	[Fact]
+	public void VehicleBlock_ItsContainerKeepsTheVehiclesPartsDurabilityAndHealth()
+	{
+		World world = TestWorld.Start();
+		var pos = new Vector3i(12, 1, 30);
+		world.SetBlockRPC(pos, new BlockValue(VanBlock().blockID));
+		var te = Assert.IsType<TileEntityDriveableLootContainer>(world.GetTileEntity(pos));
+		Assert.Equal(1000f, te.vehicleHealth);
+		Assert.Equal(1000f, te.maxDurability);
+		Assert.InRange(te.Durability, 250f, 750f);
+		Assert.Equal(2, te.GetRepairableVehicleParts().Length);
+
+		te.GasPerc = 0.4f;
+		te.RRTirePerc = 0.9f;
+		te.SetRepairableVehicleParts(new[] { new ItemValue(ItemClass.GetItemClass("testVanBattery").Id) { Quality = 3 }, ItemValue.None });
+		var stream = new System.IO.MemoryStream();
+		te.write(new PooledBinaryWriter(stream), TileEntity.StreamModeWrite.Persistency);
+		stream.Position = 0;
+		var copy = new TileEntityDriveableLootContainer(null);
+		copy.read(new PooledBinaryReader(stream), TileEntity.StreamModeRead.Persistency);
+		Assert.Equal((te.Durability, te.vehicleHealth, 0.4f, 0.9f), (copy.Durability, copy.vehicleHealth, copy.GasPerc, copy.RRTirePerc));
+		Assert.Equal(3, copy.itemValues[0].Quality);
+
+		var broken = new TileEntityDriveableLootContainer(null);
+		broken.read(new PooledBinaryReader(new System.IO.MemoryStream(new byte[0])), TileEntity.StreamModeRead.Persistency);
+		Assert.Equal(0f, broken.vehicleHealth);
+	}
 }

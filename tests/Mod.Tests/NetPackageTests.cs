@@ -292,4 +292,62 @@ public class NetPackageTests
 		Assert.Equal(0, player.Companions.Count);
 		RebirthManager.Cleanup();
 	}
+
+	static EntityVehicleRebirth Van(World world, int id)
+	{
+		var van = new EntityVehicleRebirth { entityId = id };
+		world.SpawnEntityInWorld(van);
+		return van;
+	}
+
+	[Fact]
+	public void SpawnVehicle_TheWreckBecomesItsVehicle()
+	{
+		World world = TestWorld.Start();
+		EntityClass.list.Add(9401, new EntityClass { entityClassName = "vehicleTestVan", classname = typeof(EntityVehicleRebirth) });
+		var pos = new Vector3i(12, 1, 30);
+		world.SetBlockRPC(pos, new BlockValue(BlockTests.VanBlock().blockID) { rotation = 1 });
+		var wreck = (TileEntityDriveableLootContainer)world.GetTileEntity(pos);
+		wreck.GasPerc = 0.5f;
+		var parts = new[] { new ItemValue(ItemClass.GetItemClass("testVanEngine").Id), ItemValue.None };
+		Net.SendToServer(new NetPackageSpawnVehicleRebirth().Setup("vehicleTestVan", parts, pos.x, pos.y, pos.z, 0f, 1));
+		Net.SendToServer(new NetPackageSpawnVehicleRebirth().Setup("vehicleTestVan", parts, 0, 0, 0, 0f, 1));
+		GameManager.Instance.RunCoroutines();
+		var van = (EntityVehicleRebirth)world.Entities.list.Find(e => e.entityClass == 9401);
+		EntityClass.list.Remove(9401);
+		Assert.Equal(new Vector3(12.5f, 1f, 30.5f), van.position);
+		Assert.Equal(90f, van.rotation.y);
+		Assert.Equal(1000, van.Health);
+		Assert.Equal(50f, van.GetVehicle().fuelLevel);
+		Assert.Equal(parts[0].type, van.itemValues[0].type);
+		Assert.True(world.GetBlock(pos).isair);
+		Assert.Null(world.GetTileEntity(pos));
+	}
+
+	[Fact]
+	public void VehicleBag_SetsTheVehiclesSlots()
+	{
+		World world = TestWorld.Start();
+		var van = Van(world, 30);
+		Net.SendPackage(new NetPackageVehicleUpdateBag().Setup(30, new[] { Stack(3, 2), ItemStack.Empty.Clone(), Stack(5, 1) }));
+		Net.SendPackage(new NetPackageVehicleUpdateBag().Setup(31, new[] { Stack(3, 2) }));
+		Assert.Equal(new[] { 2, 0, 1 }, System.Array.ConvertAll(van.bag.GetSlots(), s => s.count));
+	}
+
+	[Fact]
+	public void VehiclePart_ServerSetsTheSlotAndTellsTheOtherClients()
+	{
+		World world = TestWorld.Start();
+		var engine = ItemClass.Register("testVanEngineV8", new ItemClass());
+		var van = Van(world, 30);
+		van.itemValues = new[] { ItemValue.None, ItemValue.None };
+		Net.SendToServer(new NetPackageVehicleUpdatePartRebirth().Setup(1, 30, 1, 12.5f, 4, "testVanEngineV8"));
+		Assert.Equal((engine.Id, (ushort)4, 12.5f), (van.itemValues[1].type, van.itemValues[1].Quality, van.itemValues[1].UseTimes));
+		Assert.Equal(2, Net.Sent.Count);
+
+		Net.SendToServer(new NetPackageVehicleUpdatePartRebirth().Setup(1, 30, 1, 0f, 0, " "));
+		Net.SendToServer(new NetPackageVehicleUpdatePartRebirth().Setup(1, 30, 5, 0f, 0, "testVanEngineV8"));
+		Assert.Same(ItemValue.None, van.itemValues[1]);
+		Assert.Equal(5, Net.Sent.Count);
+	}
 }
