@@ -1876,4 +1876,18 @@ public partial class RebirthUtilities
             }
         }
     }
+
+    /// <summary>
+    /// The same check by faction names (the "Faction" properties): the source may fight the
+    /// target when they name different factions, in any case; two missing names ("") match.
+    /// </summary>
+    public static bool VerifyFactionStandingDetails(string sourceFaction, string targetFaction, bool log)
+    {
+        bool hostile = !string.Equals(sourceFaction, targetFaction, StringComparison.OrdinalIgnoreCase);
+        if (log)
+        {
+            Log.Out("RebirthUtilities-VerifyFactionStandingDetails " + sourceFaction + " / " + targetFaction + ": " + hostile);
+        }
+        return hostile;
+    }
 }

@@ -18,6 +18,9 @@ public class EntityVehicle : EntityAlive
 
 	public bool HasDriver => driver != null;
 
+	/// <summary>The entity in control of the vehicle: its driver.</summary>
+	public Entity AttachedMainEntity => driver;
+
 	public PlatformUserIdentifierAbs GetOwner() => owner;
 
 	/// <summary>The vehicle's per-frame update.</summary>

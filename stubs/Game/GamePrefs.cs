@@ -12,7 +12,8 @@ public enum EnumGamePrefs
 	OptionsMenuMusicVolumeLevel,
 	GameWorld,
 	SelectionOperationMode,
-	DebugMenuEnabled
+	DebugMenuEnabled,
+	PlayerKillingMode
 }
 
 /// <summary>The game's settings, by name.</summary>

@@ -6,6 +6,23 @@ public class PersistentPlayerList
 {
 	public readonly Dictionary<PlatformUserIdentifierAbs, PersistentPlayerData> Players = new Dictionary<PlatformUserIdentifierAbs, PersistentPlayerData>();
 
+	/// <summary>The players in the world, by their entity id.</summary>
+	public Dictionary<int, PersistentPlayerData> EntityToPlayerMap
+	{
+		get
+		{
+			var map = new Dictionary<int, PersistentPlayerData>();
+			foreach (PersistentPlayerData data in Players.Values)
+			{
+				if (data.EntityId != -1)
+				{
+					map[data.EntityId] = data;
+				}
+			}
+			return map;
+		}
+	}
+
 	public PersistentPlayerData GetPlayerDataFromEntityID(int _entityId)
 	{
 		foreach (PersistentPlayerData data in Players.Values)

@@ -242,4 +242,84 @@ public class EntityPatchTests
 		block.createMesh();
 		Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), block.itemTransform.localScale);
 	}
+
+	[Fact]
+	public void TurretTargets_ConeDeadAndKinds_PlayersByKillingMode_ThenFactionStanding()
+	{
+		World world = TestWorld.Start();
+		Block turretBlock = TestWorld.Block<Block>("testTurretBlock");
+		turretBlock.Properties.Values["Faction"] = "whiteriver";
+		world.SetBlockRPC(Vector3i.zero, new BlockValue(turretBlock.blockID));
+		var owner = new PlatformUserIdentifierAbs { ReadablePlatformUserIdentifier = "owner" };
+		var friend = new PlatformUserIdentifierAbs { ReadablePlatformUserIdentifier = "friend" };
+		var players = GameManager.Instance.GetPersistentPlayerList();
+		players.Players[owner] = new PersistentPlayerData { UserIdentifier = owner, EntityId = 1, ACL = { friend } };
+		players.Players[friend] = new PersistentPlayerData { UserIdentifier = friend, EntityId = 2 };
+		var turret = new GameObject("turret").AddComponent<AutoTurretFireController>();
+		turret.Cone = new GameObject("cone").transform;
+		turret.TileEntity = world.Place(new TileEntityAutoTurret(null) { ownerID = owner }, Vector3i.zero);
+		T Spawn<T>(int id, float z = -5f) where T : Entity, new()
+		{
+			T entity = world.Spawn<T>(id);
+			entity.position = new Vector3(0f, 0f, z);
+			return entity;
+		}
+		var ownerEntity = Spawn<EntityPlayer>(1);
+		var friendEntity = Spawn<EntityPlayer>(2);
+		var stranger = Spawn<EntityPlayer>(3);
+		var zombie = Spawn<EntityZombieSDX>(4);
+		zombie.factionId = 2;
+		try
+		{
+			var behind = Spawn<EntityZombieSDX>(5, 5f);
+			turret.currentEntityTarget = behind;
+			Assert.True(turret.shouldIgnoreTarget(behind));
+			Assert.Null(turret.currentEntityTarget);
+			Assert.True(turret.shouldIgnoreTarget(Spawn<EntityZombieSDX>(6)));
+			((EntityAlive)world.GetEntity(6)).factionId = 2;
+			Assert.False(turret.shouldIgnoreTarget(world.GetEntity(6)));
+			Assert.True(turret.shouldIgnoreTarget(Spawn<EntitySupplyCrate>(7)));
+			var car = Spawn<EntityVehicle>(8);
+			Assert.True(turret.shouldIgnoreTarget(car));
+			car.driver = zombie;
+			Assert.False(turret.shouldIgnoreTarget(car));
+			Assert.False(turret.shouldIgnoreTarget(zombie));
+			((EntityAlive)world.GetEntity(6)).Health = 0;
+			Assert.True(turret.shouldIgnoreTarget(world.GetEntity(6)));
+
+			var hire = Spawn<EntityNPC>(9);
+			hire.factionId = 3;
+			Assert.False(turret.shouldIgnoreTarget(hire));
+			hire.Buffs.SetCustomVar("$Leader", 1f);
+			Assert.True(turret.shouldIgnoreTarget(hire));
+
+			turret.TileEntity.TargetZombies = false;
+			Assert.True(turret.shouldIgnoreTarget(zombie));
+			turret.TileEntity.TargetZombies = true;
+
+			GamePrefs.Values[EnumGamePrefs.PlayerKillingMode] = (int)EnumPlayerKillingMode.KillEveryone;
+			Assert.True(turret.shouldIgnoreTarget(ownerEntity));
+			Assert.True(turret.shouldIgnoreTarget(friendEntity));
+			Assert.True(turret.shouldIgnoreTarget(stranger));
+			stranger.factionId = 5;
+			Assert.False(turret.shouldIgnoreTarget(stranger));
+			turret.TileEntity.TargetStrangers = false;
+			Assert.True(turret.shouldIgnoreTarget(stranger));
+			GamePrefs.Values[EnumGamePrefs.PlayerKillingMode] = (int)EnumPlayerKillingMode.NoKilling;
+			Assert.True(turret.shouldIgnoreTarget(stranger));
+
+			world.RemoveEntity(1, EnumRemoveEntityReason.Unloaded);
+			EntityClass.list.Add(9501, new EntityClass { entityClassName = "testScout" });
+			EntityClass.list[9501].Properties.Values["Faction"] = "WhiteRiver";
+			zombie.entityClass = 9501;
+			Assert.True(turret.shouldIgnoreTarget(zombie));
+			EntityClass.list[9501].Properties.Values["Faction"] = "undead";
+			Assert.False(turret.shouldIgnoreTarget(zombie));
+		}
+		finally
+		{
+			GamePrefs.Values.Remove(EnumGamePrefs.PlayerKillingMode);
+			EntityClass.list.Remove(9501);
+		}
+	}
 }
