@@ -1890,4 +1890,58 @@ public partial class RebirthUtilities
         }
         return hostile;
     }
+
+    /// <summary>
+    /// Hands out one finished item of a crafting queue slot (XUiC_RecipeStack) to the player who
+    /// crafts: a repair gives back the repaired item with amountToRepair of its uses restored,
+    /// a craft the item made at the output quality, recipe count of it (one of an item with
+    /// quality). Toolbelt first, then backpack; when neither has room nothing is given,
+    /// isInventoryFull is set and the result is false. The recipe's extra items (AddOutputItems)
+    /// follow it, and the finish sound plays when the slot asks for one.
+    /// </summary>
+    public static bool outputStack(XUiC_RecipeStack recipeStack, Recipe recipe, ref ItemValue originalItem, ref ItemValue outputItemValue, int outputQuality, int startingEntityId, ref int amountToRepair, bool playSound, XUiWindowGroup windowGroup, int recipeCount,
+        ref bool isCrafting, ref float craftingTimeLeft, float oneItemCraftTime, ref bool isInventoryFull, ref XUiController lockIcon, ref XUiController overlay, ref XUiController itemIcon, ref XUiController timer, ref XUiController count, ref XUiController cancel, bool isOver, XUiController background,
+        float totalCraftTimeLeft)
+    {
+        if (recipe == null)
+        {
+            return false;
+        }
+        EntityPlayerLocal player = recipeStack.xui.playerUI.entityPlayer;
+        bool isRepair = amountToRepair > 0 && originalItem != null && !originalItem.IsEmpty();
+        ItemValue itemValue;
+        if (isRepair)
+        {
+            itemValue = originalItem.Clone();
+            itemValue.UseTimes = Math.Max(0f, itemValue.UseTimes - amountToRepair);
+        }
+        else
+        {
+            itemValue = outputItemValue != null ? outputItemValue.Clone() : new ItemValue(recipe.itemValueType);
+            if (itemValue.HasQuality && outputQuality > 0)
+            {
+                itemValue.Quality = (ushort)outputQuality;
+            }
+        }
+        ItemStack itemStack = new ItemStack(itemValue, itemValue.HasQuality ? 1 : recipe.count);
+        isInventoryFull = !player.inventory.AddItem(itemStack) && !player.bag.AddItem(itemStack);
+        if (isInventoryFull)
+        {
+            return false;
+        }
+        if (isRepair)
+        {
+            amountToRepair = 0;
+            originalItem = ItemValue.None.Clone();
+        }
+        else
+        {
+            AddOutputItems(recipe, null, true, player);
+        }
+        if (playSound)
+        {
+            Audio.Manager.PlayInsidePlayerHead("craft_complete_item", player.entityId);
+        }
+        return true;
+    }
 }

@@ -392,4 +392,42 @@ public class BlockPatchTests
 		station.HandleRecipeQueue(6f);
 		Assert.Equal((1, -1f), ((int)station.queue[0].Multiplier, station.queue[0].CraftingTimeLeft));
 	}
+
+	[Fact]
+	public void RecipeStackOutput_CraftsRepairsAndStopsWhenFull()
+	{
+		World world = TestWorld.Start();
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		TestWorld.Item("resourceClothOut");
+		TestWorld.Item("bandageOut").Properties.SetValue("OutputItems", "resourceClothOut");
+		ItemClass axe = TestWorld.Item("toolAxeOut");
+		axe.HasQuality = true;
+		var stack = new XUiC_RecipeStack { xui = LocalPlayerUI.GetUIForPlayer(player).xui, recipe = new Recipe { itemValueType = TestWorld.Item("bandageOut").Id, count = 2 } };
+		Audio.Manager.Played.Clear();
+
+		Assert.True(stack.outputStack());
+		Assert.Equal((2, 1), (player.inventory.GetItemCount(ItemClass.GetItem("bandageOut")), player.inventory.GetItemCount(ItemClass.GetItem("resourceClothOut"))));
+		Assert.Equal(new[] { "craft_complete_item" }, Audio.Manager.Played);
+
+		stack.recipe = new Recipe { itemValueType = axe.Id };
+		stack.outputQuality = 3;
+		stack.playSound = false;
+		Assert.True(stack.outputStack());
+		Assert.Equal(3, System.Array.Find(player.inventory.items, i => i != null && i.itemValue.type == axe.Id).itemValue.Quality);
+
+		// A repair gives the item back with its uses restored.
+		player.inventory.Clear();
+		stack.originalItem = new ItemValue(axe.Id) { UseTimes = 50f };
+		stack.amountToRepair = 30;
+		Assert.True(stack.outputStack());
+		Assert.Equal(20f, player.inventory.items[0].itemValue.UseTimes);
+		Assert.Equal((0, true), (stack.amountToRepair, stack.originalItem.IsEmpty()));
+
+		// No room anywhere: nothing is given.
+		System.Array.Fill(player.inventory.items, new ItemStack(ItemClass.GetItem("resourceClothOut"), 1));
+		System.Array.Fill(player.bag.items, new ItemStack(ItemClass.GetItem("resourceClothOut"), 1));
+		Assert.False(stack.outputStack());
+		Assert.True(stack.isInventoryFull);
+		Assert.Equal(0, player.inventory.GetItemCount(ItemClass.GetItem("toolAxeOut")));
+	}
 }
