@@ -23,6 +23,16 @@ public class ConnectionManager : SingletonMonoBehaviour<ConnectionManager>
 	/// <summary>How many times the send queue to the server was flushed.</summary>
 	public int Flushes;
 
+	/// <summary>The clients disconnected, in order.</summary>
+	public readonly List<ClientInfo> Disconnected = new List<ClientInfo>();
+
+	/// <summary>Drops a client's connection (_bShutdown: the server is shutting down).</summary>
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public void DisconnectClient(ClientInfo _cInfo, bool _bShutdown = false, bool _clientDisconnect = false)
+	{
+		Disconnected.Add(_cInfo);
+	}
+
 	public ConnectionManager()
 	{
 		connectionToServer = new INetConnection[] { new ServerConnection(this), new ServerConnection(this) };

@@ -322,4 +322,44 @@ public class EntityPatchTests
 			EntityClass.list.Remove(9501);
 		}
 	}
+
+	[Fact]
+	public void ClientDisconnect_FreesTileEntitiesAndResetsTheLeavingPlayersHires()
+	{
+		World world = TestWorld.Start();
+		RebirthManager.Cleanup();
+		EntityNPCRebirth Hire(int id, int playerId, int order)
+		{
+			var npc = new EntityNPCRebirth { entityId = id, gameObject = new GameObject("hire" + id), emodel = new EModelBase() };
+			npc.gameObject.components.Add(npc);
+			world.SpawnEntityInWorld(npc);
+			npc.guardPosition = new Vector3(1f, 2f, 3f);
+			RebirthManager.AddHire(playerId, id, "hire" + id, "npcTest", Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, order, 0, 0, true);
+			RebirthManager.observers.Add(new RebirthManager.chunkObservers(id, GameManager.Instance.AddChunkObserver(Vector3.zero, false, 3, -1)));
+			return npc;
+		}
+		var guard = Hire(20, 7, 1);
+		var stay = Hire(21, 7, 2);
+		var follow = Hire(22, 7, 0);
+		var other = Hire(23, 8, 1);
+		RebirthVariables.accessedTileEntities.Add(new TileEntityOwners { location = new Vector3i(1, 1, 1), owner = 7 });
+		RebirthVariables.accessedTileEntities.Add(new TileEntityOwners { location = new Vector3i(2, 1, 1), owner = 8 });
+		RebirthVariables.purgePrefabsLoaded = true;
+		var leaving = new ClientInfo { entityId = 7 };
+
+		ConnectionManager.Instance.DisconnectClient(leaving);
+
+		Assert.Same(leaving, ConnectionManager.Instance.Disconnected[0]);
+		Assert.Equal(new[] { 8 }, RebirthVariables.accessedTileEntities.ConvertAll(access => access.owner));
+		Assert.False(RebirthVariables.purgePrefabsLoaded);
+		Assert.Equal(Vector3.zero, guard.guardPosition);
+		Assert.Equal(10f, guard.Buffs.GetCustomVar("CurrentOrder"));
+		Assert.Equal(7f, guard.Buffs.GetCustomVar("$Leader"));
+		Assert.Equal(new Vector3(1f, 2f, 3f), other.guardPosition);
+		Assert.Equal(new[] { 22, 23 }, RebirthManager.observers.ConvertAll(observer => observer.entityID));
+		Assert.Equal(2, GameManager.Instance.chunkObservers.Count);
+		Assert.All(RebirthManager.playerHires, hire => Assert.Equal(hire.playerID != 7, hire.playerSpawned));
+		RebirthVariables.accessedTileEntities.Clear();
+		RebirthManager.Cleanup();
+	}
 }
