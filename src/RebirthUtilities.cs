@@ -1037,6 +1037,24 @@ public partial class RebirthUtilities
         return Math.Max(0f, value);
     }
 
+    /// <summary>
+    /// Shows again the hired NPCs hidden for a job ($FR_NPC_Hidden) that stand at the position
+    /// (in its block): with parameter "mine" or "repair" only the ones on that job, with any other
+    /// value every hidden one there.
+    /// </summary>
+    public static void UnhideNPC(string parameter, Vector3 position)
+    {
+        Vector3i block = World.worldToBlockPos(position);
+        foreach (Entity entity in GameManager.Instance.World.Entities.list.ToArray())
+        {
+            if (entity is EntityNPCRebirth npc && npc.Buffs.GetCustomVar("$FR_NPC_Hidden") == 1f && World.worldToBlockPos(npc.position) == block
+                && (parameter == "mine" ? npc.bMine : parameter == "repair" ? npc.bRepair : true))
+            {
+                npc.HideNPC(false);
+            }
+        }
+    }
+
     /// <summary>The turn, in degrees about the vertical, of a block's rotation (0 to 3, a quarter turn each).</summary>
     public static float GetBlockAngle(byte rotation)
     {

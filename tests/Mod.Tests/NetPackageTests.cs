@@ -350,4 +350,31 @@ public class NetPackageTests
 		Assert.Same(ItemValue.None, van.itemValues[1]);
 		Assert.Equal(5, Net.Sent.Count);
 	}
+
+	static EntityNPCRebirth HiddenNpc(World world, int id, Vector3 position, bool mining)
+	{
+		var npc = new EntityNPCRebirth { entityId = id, position = position, emodel = new EModelBase(), gameObject = new GameObject("npc" + id) };
+		npc.gameObject.components.Add(npc);
+		npc.gameObject.AddComponent<BoxCollider>();
+		world.SpawnEntityInWorld(npc);
+		npc.HideNPC(true);
+		npc.bMine = mining;
+		npc.bRepair = !mining;
+		return npc;
+	}
+
+	[Fact]
+	public void UnhideNpc_ShowsTheHiddenNpcsThereForThatJob()
+	{
+		World world = TestWorld.Start();
+		var miner = HiddenNpc(world, 61, new Vector3(3.5f, 60f, 3.5f), true);
+		var repairer = HiddenNpc(world, 62, new Vector3(3.2f, 60f, 3.9f), false);
+		var away = HiddenNpc(world, 63, new Vector3(9f, 60f, 3f), true);
+		Net.SendPackage(new NetPackageUnhideNPC().Setup("mine", new Vector3(3.7f, 60f, 3.1f)));
+		Assert.False(miner.Buffs.HasCustomVar("$FR_NPC_Hidden"));
+		Assert.Equal(1f, repairer.Buffs.GetCustomVar("$FR_NPC_Hidden"));
+		Net.SendPackage(new NetPackageUnhideNPC().Setup("", new Vector3(3f, 60f, 3f)));
+		Assert.False(repairer.Buffs.HasCustomVar("$FR_NPC_Hidden"));
+		Assert.Equal(1f, away.Buffs.GetCustomVar("$FR_NPC_Hidden"));
+	}
 }
