@@ -9,6 +9,9 @@ public class BiomeDefinition
 	public byte m_Id;
 	public uint m_uiColor;
 	public string m_sBiomeName;
+	/// <summary>How the biome raises the game stage: by a share of it, and by a bonus.</summary>
+	public float GameStageMod;
+	public float GameStageBonus;
 
 	public enum BiomeType
 	{

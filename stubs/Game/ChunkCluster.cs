@@ -37,4 +37,8 @@ public class ChunkProvider
 	readonly HashSetList<long> requestedChunks = new HashSetList<long>();
 
 	public HashSetList<long> GetRequestedChunks() => requestedChunks;
+
+	public BiomeProvider biomeProvider = new BiomeProvider();
+
+	public BiomeProvider GetBiomeProvider() => biomeProvider;
 }

@@ -6,6 +6,12 @@ public enum EnumDamageSource
 	External
 }
 
+public enum EnumDamageBonusType
+{
+	None,
+	Sneak
+}
+
 /// <summary>Where damage comes from and of what type.</summary>
 public class DamageSource
 {
@@ -13,6 +19,13 @@ public class DamageSource
 	public EnumDamageTypes damageType;
 	/// <summary>The item that dealt the damage, if any.</summary>
 	public ItemValue AttackingItem;
+	/// <summary>The item that dealt it (null for none), the entity that made the source (-1: the dealer itself), and bonuses.</summary>
+	public ItemClass ItemClass;
+	public int CreatorEntityId = -1;
+	public float DamageMultiplier = 1f;
+	public EnumDamageBonusType BonusDamageType;
+	/// <summary>Whether a second hit of the source right after the first is ignored.</summary>
+	public bool ignoreConsecutiveDamages;
 
 	public DamageSource(EnumDamageSource _damageSource, EnumDamageTypes _damageType)
 	{
@@ -25,6 +38,8 @@ public class DamageSource
 	public EnumDamageTypes GetDamageType() => damageType;
 
 	public EnumDamageSource GetSource() => damageSource;
+
+	public bool IsIgnoreConsecutiveDamages() => ignoreConsecutiveDamages;
 }
 
 /// <summary>Damage dealt by an entity.</summary>

@@ -164,4 +164,7 @@ public class Entity : MonoBehaviour
 			NavObject.name = _displayName;
 		}
 	}
+
+	/// <summary>Flags that sort entities into groups; attackers that share some with the target do not hurt it.</summary>
+	public EntityFlags entityFlags;
 }

@@ -12,6 +12,8 @@ public class EntityClass
 	public DynamicProperties Properties = new DynamicProperties();
 	public float SizeScale = 1f;
 	public bool bIsEnemyEntity;
+	/// <summary>The experience a kill of the class is worth.</summary>
+	public int ExperienceValue;
 
 	/// <summary>The id of the declared class of that name; -1 when none is declared.</summary>
 	public static int FromString(string _entityClassName)

@@ -1,5 +1,7 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
 
 public class EntityPlayer : EntityAlive
 {
@@ -7,7 +9,6 @@ public class EntityPlayer : EntityAlive
 	public QuestJournal QuestJournal;
 	public Party Party;
 	public CompanionGroup Companions = new CompanionGroup();
-	public int gameStage;
 	public List<Vector3i> droppedBackpackPositions = new List<Vector3i>();
 
 	public EntityPlayer()
@@ -38,6 +39,7 @@ public class EntityPlayer : EntityAlive
 	public bool TwitchSafe;
 
 	public bool IsInParty() => Party != null;
+
 
 	public bool IsPartyLead() => Party != null && Party.Leader == this;
 
@@ -70,4 +72,63 @@ public class EntityPlayer : EntityAlive
 	public readonly List<OwnedEntityData> ownedEntities = new List<OwnedEntityData>();
 
 	public OwnedEntityData[] GetOwnedEntities() => ownedEntities.ToArray();
+
+	public DataItem<bool> IsGodMode = new DataItem<bool>(false);
+	/// <summary>When the player's game stage started counting (world time).</summary>
+	public ulong gameStageBornAtWorldTime;
+
+	/// <summary>The player's game stage, which the spawns follow: here its level, which the mod works out anew.</summary>
+	public int gameStage
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		get => Progression.GetLevel();
+	}
+
+	/// <summary>The game stage without the quest's and biome's share.</summary>
+	public int unModifiedGameStage
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		get => Progression.GetLevel();
+	}
+
+	/// <summary>The last time (timer ticks) each source of damage hit the player.</summary>
+	public Dictionary<EnumDamageSource, ulong> damageSourceTimeouts = new Dictionary<EnumDamageSource, ulong>();
+	/// <summary>The fraction of resisted damage not yet taken off a hit.</summary>
+	public float accumulatedDamageResisted;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public virtual void Teleport(Vector3 _pos, float _dir = float.MinValue)
+	{
+		SetPosition(_pos);
+		if (_dir != float.MinValue)
+		{
+			rotation.y = _dir;
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override int DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
+	{
+		return damageEntityLocal(_damageSource, _strength, _criticalHit, _impulseScale).ModStrength;
+	}
+
+	/// <summary>Takes the hit here: health goes down by the strength (no further than 0).</summary>
+	public DamageResponse damageEntityLocal(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
+	{
+		int dealt = IsDead() ? 0 : System.Math.Min(_strength, Health);
+		var response = new DamageResponse { Source = _damageSource, Strength = dealt, ModStrength = dealt, Fatal = dealt > 0 && dealt >= Health, Critical = _criticalHit };
+		ProcessDamageResponseLocal(response);
+		return response;
+	}
+
+	/// <summary>Players of one party do not hurt each other.</summary>
+	public bool FriendlyFireCheck(EntityAlive _other) => !(_other is EntityPlayer other && other != this && Party != null && Party.MemberList.Contains(other));
+
+
+	/// <summary>The experience for killing the entity: its class's value.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public virtual void AddKillXP(EntityAlive killedEntity, float xpModifier = 1f)
+	{
+		Progression.AddLevelExp((int)(EntityClass.list[killedEntity.entityClass].ExperienceValue * xpModifier), "_xpFromKill", Progression.XPTypes.Kill);
+	}
 }

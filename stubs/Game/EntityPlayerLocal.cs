@@ -77,7 +77,6 @@ public class EntityPlayerLocal : EntityPlayer
 	public float DropTimeDelay;
 	public float GodModeSpeedModifier = 1f;
 	public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
-	public DataItem<bool> IsGodMode = new DataItem<bool>(false);
 	public ThreatLevel ThreatLevel;
 	public bool swimming;
 

@@ -140,4 +140,9 @@ public class GameManager : MonoBehaviour
 			World.RemoveEntity(_entityId, EnumRemoveEntityReason.Despawned);
 		}
 	}
+
+	/// <summary>The kills the server shared with the killer's party: (killed entity, killer).</summary>
+	public readonly List<(int killedEntityId, int killerEntityId)> SharedKills = new List<(int, int)>();
+
+	public void SharedKillServer(int _entityIdKilled, int _entityIdThatKilled, float _xpModifier = 1f) => SharedKills.Add((_entityIdKilled, _entityIdThatKilled));
 }

@@ -10,7 +10,9 @@ public enum EnumGameStats
 	/// <summary>The day whose night brings the next blood moon.</summary>
 	BloodMoonDay,
 	/// <summary>World time ticks per real second.</summary>
-	TimeOfDayIncPerSec
+	TimeOfDayIncPerSec,
+	/// <summary>How much game stage each player level gives.</summary>
+	GameStageAdd
 }
 
 /// <summary>The running game's values, by name.</summary>
@@ -19,6 +21,8 @@ public static class GameStats
 	public static readonly Dictionary<EnumGameStats, object> Values = new Dictionary<EnumGameStats, object>();
 
 	public static int GetInt(EnumGameStats _stat) => Values.TryGetValue(_stat, out object value) ? (int)value : 0;
+
+	public static float GetFloat(EnumGameStats _stat) => Values.TryGetValue(_stat, out object value) ? System.Convert.ToSingle(value) : 0f;
 
 	public static bool GetBool(EnumGameStats _stat) => Values.TryGetValue(_stat, out object value) && (bool)value;
 

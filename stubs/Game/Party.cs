@@ -26,4 +26,7 @@ public class Party
 			}
 		}
 	}
+
+	/// <summary>A member's share of the kill experience: split evenly among the members.</summary>
+	public int GetPartyXP(EntityPlayer _player, int _xp) => _xp / System.Math.Max(1, MemberList.Count);
 }

@@ -15,5 +15,9 @@ public enum PassiveEffects
 	ModSlots,
 	Speed,
 	StaminaLossPerSecond,
-	RoundsPerMinute
+	RoundsPerMinute,
+	GameStage,
+	DamageBonus,
+	GeneralDamageResist,
+	ExpGain
 }

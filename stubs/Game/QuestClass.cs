@@ -13,6 +13,9 @@ public class QuestClass
 	/// <summary>Scales the sleepers spawned in the POI the quest sends the player to.</summary>
 	public float SpawnMultiplier = 1f;
 	public int DifficultyTier;
+	/// <summary>How doing the quest raises the player's game stage: by a share of it, and by a bonus.</summary>
+	public float GameStageMod;
+	public float GameStageBonus;
 	/// <summary>How many of the chosen rewards the player may pick.</summary>
 	public int RewardChoicesCount = 1;
 

@@ -6,6 +6,8 @@ public class QuestJournal
 {
 	public EntityPlayer OwnerPlayer;
 	public List<Quest> quests = new List<Quest>();
+	/// <summary>The quest the player has started at its spot (a POI job), if any.</summary>
+	public Quest ActiveQuest;
 	/// <summary>The faction points earned with each faction (trader) by its jobs, and the tier reached with it (1 until set).</summary>
 	public readonly Dictionary<byte, int> questFactionPoints = new Dictionary<byte, int>();
 	public readonly Dictionary<byte, int> factionTiers = new Dictionary<byte, int>();

@@ -259,4 +259,6 @@ public class World : WorldBase
 		}
 		return height;
 	}
+
+	public NetEntityDistribution entityDistributer = new NetEntityDistribution();
 }

@@ -274,4 +274,127 @@ public class PlayerPatchTests
 			}
 		}
 	}
+
+	[Fact]
+	public void Teleport_PutsTheDelayBuffOnThePlayer()
+	{
+		var player = TestWorld.Start().Spawn<EntityPlayer>(1);
+		player.Teleport(new Vector3(5f, 10f, 5f), 90f);
+		Assert.True(player.Buffs.HasBuff("ZalroDexDelay-5"));
+		Assert.Equal(new Vector3(5f, 10f, 5f), player.position);
+	}
+
+	/// <summary>The world clock at that hour of the day, with the blood moon on day 1.</summary>
+	static void SetHour(World _world, int _day, int _hour)
+	{
+		GameStats.Set(EnumGameStats.BloodMoonDay, 1);
+		_world.worldTime = (ulong)((_day - 1) * 24000 + _hour * 1000);
+	}
+
+	[Fact]
+	public void GameStage_LevelLessTheDecrease_QuestAndBiomeShareOnlyOutsideHordeNight()
+	{
+		World world = TestWorld.Start();
+		GameStats.Values.Clear();
+		GameStats.Set(EnumGameStats.GameStageAdd, 1f);
+		SetHour(world, 1, 12);
+		var player = world.Spawn<EntityPlayer>(1);
+		player.Progression.Level = 10;
+		player.Buffs.SetCustomVar("$GamestageDecrease", 0.25f);
+		QuestClass.s_Quests["testQuestStage"] = new QuestClass { ID = "testQuestStage", GameStageMod = 0.5f, GameStageBonus = 3f };
+		player.QuestJournal.ActiveQuest = new Quest("testQuestStage");
+		world.ChunkCache.ChunkProvider.GetBiomeProvider().biomes[(0, 0)] = new BiomeDefinition { GameStageMod = 0.25f, GameStageBonus = 2f };
+		try
+		{
+			// 10 less a quarter is 7.5; with the quest and biome 7.5 * 1.75 + 5 = 18.125.
+			Assert.Equal(18, player.gameStage);
+			Assert.Equal(7, player.unModifiedGameStage);
+
+			player.QuestJournal.ActiveQuest = null;
+			player.position = new Vector3(40f, 0f, 40f);
+			Assert.Equal(7, player.gameStage);
+
+			player.QuestJournal.ActiveQuest = new Quest("testQuestStage");
+			SetHour(world, 1, 23);
+			Assert.Equal(7, player.gameStage);
+		}
+		finally
+		{
+			QuestClass.s_Quests.Remove("testQuestStage");
+		}
+	}
+
+	[Fact]
+	public void DamageEntity_NpcsHurtOnlyWhenHostile_MountShieldsTheRider_ExplosionsAndRepeatsIgnored_KillerRecorded()
+	{
+		World world = TestWorld.Start();
+		GameTimer.Instance.ticks = 1000;
+		Audio.Manager.Played.Clear();
+		var player = world.Spawn<EntityPlayer>(1);
+		var npc = world.Spawn<EntityAliveV2>(2);
+		DamageSource Hit(int _entityId) => new DamageSourceEntity(EnumDamageSource.External, EnumDamageTypes.Bashing, _entityId);
+
+		Assert.Equal(0, player.DamageEntity(Hit(2), 10, false, 1f));
+		npc.factionId = 3;
+		Assert.Equal(10, player.DamageEntity(Hit(2), 10, false, 1f));
+		Assert.Equal(90, player.Health);
+		Assert.Contains(ConnectionManager.Instance.Sent, s => s.package is NetPackageDamageEntity);
+		Assert.Equal(0, player.DamageEntity(new DamageSourceEntity(EnumDamageSource.External, EnumDamageTypes.None, 2) { ItemClass = TestWorld.Item("auraExplosion") }, 10, false, 1f));
+
+		// A repeated hit of the same source within 30 ticks does nothing.
+		Assert.Equal(5, player.DamageEntity(new DamageSourceEntity(EnumDamageSource.External, EnumDamageTypes.Bashing, 2) { ignoreConsecutiveDamages = true }, 5, false, 1f));
+		Assert.Equal(-1, player.DamageEntity(new DamageSourceEntity(EnumDamageSource.External, EnumDamageTypes.Bashing, 2) { ignoreConsecutiveDamages = true }, 5, false, 1f));
+
+		// Mounted, the mount takes the hit tenfold and a hostile NPC's ranged weapon sounds on metal.
+		ItemClass gun = TestWorld.Item("testGunRanged");
+		gun.ItemTags = FastTags<TagGroup.Global>.Parse("ranged");
+		npc.inventory.items[0] = new ItemStack(new ItemValue(gun.Id), 1);
+		var mount = world.Spawn<EntityAlive>(3);
+		player.AttachedToEntity = mount;
+		player.DamageEntity(Hit(2), 5, false, 1f);
+		Assert.Equal(50, mount.Health);
+		Assert.Equal(85, player.Health);
+		Assert.Equal(new[] { "bullethitmetal" }, Audio.Manager.Played);
+		player.AttachedToEntity = null;
+
+		var zombie = world.Spawn<EntityZombie>(4);
+		zombie.EntityTags = FastTags<TagGroup.Global>.Parse("radiated");
+		player.DamageEntity(Hit(4), 100, false, 1f);
+		Assert.Equal(3f, player.Buffs.GetCustomVar("$ZombieKilledMe"));
+	}
+
+	[Fact]
+	public void AddKillXP_SharedWithTheParty_MoreOnHordeNight_ClientGetsItByPackage()
+	{
+		World world = TestWorld.Start();
+		GameStats.Values.Clear();
+		SetHour(world, 1, 12);
+		EntityClass.list[9301] = new EntityClass { entityClassName = "testZombieXP", ExperienceValue = 100 };
+		try
+		{
+			var player = world.Spawn<EntityPlayer>(1);
+			var zombie = world.Spawn<EntityZombie>(2);
+			zombie.entityClass = 9301;
+			player.Party = new Party { MemberList = { player, new EntityPlayer() } };
+
+			player.AddKillXP(zombie);
+			Assert.Equal(50f, player.Buffs.GetCustomVar("_xpFromKill"));
+			Assert.Equal(new[] { (2, 1) }, GameManager.Instance.SharedKills);
+
+			SetHour(world, 1, 23);
+			player.AddKillXP(zombie);
+			Assert.Equal(125f, player.Buffs.GetCustomVar("_xpFromKill"));
+
+			// A shared kill (another modifier) on a client: 100 * 0.5 / 2 * 1.5 = 37, not shared again.
+			player.isEntityRemote = true;
+			player.AddKillXP(zombie, 0.5f);
+			Assert.Equal(162f, player.Buffs.GetCustomVar("_xpFromKill"));
+			Assert.Contains(ConnectionManager.Instance.Sent, s => s.package is NetPackageEntityAddExpClient);
+			Assert.Equal(2, GameManager.Instance.SharedKills.Count);
+		}
+		finally
+		{
+			EntityClass.list.Remove(9301);
+		}
+	}
 }

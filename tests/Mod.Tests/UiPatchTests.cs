@@ -457,11 +457,13 @@ public class UiPatchTests
 	{
 		XUi xui = Xui(out EntityPlayerLocal player);
 		World world = GameManager.Instance.World;
-		var ally = new EntityPlayer { entityId = 172, position = new UnityEngine.Vector3(3f, 0f, 4f), KilledZombies = 12, pingToServer = 40, gameStage = 9 };
+		var ally = new EntityPlayer { entityId = 172, position = new UnityEngine.Vector3(3f, 0f, 4f), KilledZombies = 12, pingToServer = 40, Progression = { Level = 9 } };
 		var stranger = new EntityPlayer { entityId = 173 };
 		world.SpawnEntityInWorld(ally);
 		world.SpawnEntityInWorld(stranger);
-		player.gameStage = 7;
+		// The game stage is the mod's: the level times the stage each level adds.
+		GameStats.Set(EnumGameStats.GameStageAdd, 1f);
+		player.Progression.Level = 7;
 		Stored("Local_1", 171, "Me");
 		GameManager.Instance.persistentLocalPlayer.ACL.Add(Stored("Steam_2", 172, "Ally").PrimaryId);
 		Stored("Steam_4", 173, "Stranger");

@@ -499,7 +499,7 @@ public class WanderingHordeTests
 	public void GetStage_WanderingHordeGetsLowestStage_OthersTheirOwn()
 	{
 		var def = Definition("WanderingHorde", 0, 10);
-		var targets = new System.Collections.Generic.List<AIDirectorPlayerState> { new AIDirectorPlayerState(new EntityPlayer { gameStage = 20 }) };
+		var targets = new System.Collections.Generic.List<AIDirectorPlayerState> { new AIDirectorPlayerState(new EntityPlayer { Progression = { Level = 20 } }) };
 		AIWanderingHordeSpawner Horde() => new AIWanderingHordeSpawner(new AIDirector(), AIWanderingHordeSpawner.SpawnType.Horde, null, targets, 0UL, default, default, default);
 		try
 		{
