@@ -1566,13 +1566,13 @@ public partial class RebirthUtilities
     }
 
     /// <summary>
-    /// The player's followers within 30 blocks that carry a pack: shown (not hidden or respawning)
-    /// and not tagged noinventory, where the backpack offers them.
+    /// The NPCs the player leads within 30 blocks that carry a pack: shown (not hidden or
+    /// respawning) and not tagged noinventory, as the backpack offers them.
     /// </summary>
     static IEnumerable<Entity> GetFollowersNear(EntityPlayer player)
     {
-        Bounds near = Around(player, 30, 30, 30);
-        return player.Companions.MemberList.Where(follower => near.Contains(follower.position) && follower.Buffs.GetCustomVar("$FR_NPC_Hidden") == 0 && follower.Buffs.GetCustomVar("$FR_NPC_Respawn") == 0 && !follower.HasAnyTags(FastTags<TagGroup.Global>.Parse("noinventory")));
+        return player.world.GetEntitiesInBounds(typeof(EntityNPCRebirth), Around(player, 30, 30, 30), new List<Entity>()).Cast<EntityNPCRebirth>()
+            .Where(follower => follower.LeaderUtils.Owner == player && follower.Buffs.GetCustomVar("$FR_NPC_Hidden") == 0 && follower.Buffs.GetCustomVar("$FR_NPC_Respawn") == 0 && !follower.HasAnyTags(FastTags<TagGroup.Global>.Parse("noinventory")));
     }
 
     public static void DumpFollowerDown(EntityPlayerLocal player, bool isMultiplayer)

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 
 /// <summary>A player's or vehicle's backpack: its slots.</summary>
-public class Bag
+public class Bag : IInventory
 {
 	public ItemStack[] items = ItemStack.CreateArray(45);
 

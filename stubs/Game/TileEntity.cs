@@ -7,6 +7,13 @@ public class TileEntity : ITileEntity
 	public Vector3i localChunkPos;
 	public int entityId = -1;
 
+	/// <summary>The entity the tile entity belongs to (a backpack, an NPC's pack); -1 for a block's.</summary>
+	public int EntityId
+	{
+		get => entityId;
+		set => entityId = value;
+	}
+
 	public TileEntity(Chunk _chunk)
 	{
 		chunk = _chunk;

@@ -1,7 +1,7 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 
 /// <summary>A container's tile entity: its item slots.</summary>
-public class TileEntityLootContainer : TileEntity, ITileEntityLootable
+public class TileEntityLootContainer : TileEntity, ITileEntityLootable, IInventory
 {
 	public ItemStack[] items = ItemStack.CreateArray(0);
 	/// <summary>A container a player placed, as opposed to world loot.</summary>

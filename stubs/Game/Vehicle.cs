@@ -19,6 +19,11 @@ public class Vehicle
 
 	public void SetFuelLevel(float _fuel) => fuelLevel = UnityEngine.Mathf.Clamp(_fuel, 0f, maxFuelLevel);
 
+	/// <summary>The vehicle has a storage box.</summary>
+	public bool hasStorage;
+
+	public bool HasStorage() => hasStorage;
+
 	public int GetHealth() => health;
 
 	public string GetName() => name;

@@ -15,6 +15,11 @@ public class XUi : MonoBehaviour
 	public EntityVehicle vehicle;
 	/// <summary>The loot container whose window is open.</summary>
 	public TileEntityLootContainer lootContainer;
+	public XUiM_AssembleItem AssembleItem = new XUiM_AssembleItem();
+
+	/// <summary>The controller of the window group of that name; null when there is none.</summary>
+	public XUiController FindWindowGroupByName(string _name) => (playerUI.windowManager.GetWindow(_name) as XUiWindowGroup)?.Controller;
+
 	/// <summary>The controller the gamepad cursor is on.</summary>
 	public XUiController CursorElement;
 

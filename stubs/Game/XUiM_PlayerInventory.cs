@@ -19,6 +19,9 @@ public class XUiM_PlayerInventory
 
 	public Inventory Toolbelt => player.inventory;
 
+	/// <summary>How much of the traders' currency the player carries.</summary>
+	public int CurrencyAmount => Backpack.GetItemCount(ItemClass.GetItem(TraderInfo.CurrencyItem)) + Toolbelt.GetItemCount(ItemClass.GetItem(TraderInfo.CurrencyItem));
+
 	/// <summary>Puts the stack in the toolbelt, else the backpack; false when both are full.</summary>
 	public bool AddItem(ItemStack _itemStack) => Toolbelt.AddItem(_itemStack) || Backpack.AddItem(_itemStack);
 

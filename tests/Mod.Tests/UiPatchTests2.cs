@@ -126,17 +126,16 @@ public class UiPatchTests2
 		jeep.position = new Vector3(20, 0, 0);
 		var stranger = world.Spawn<EntityVehicleRebirth>(301);
 		stranger.owner = new PlatformUserIdentifierAbs();
-		var follower = world.Spawn<EntityAlive>(302);
-		var hidden = world.Spawn<EntityAlive>(303);
+		var follower = world.Spawn<EntityNPCRebirth>(302);
+		var hidden = world.Spawn<EntityNPCRebirth>(303);
 		hidden.Buffs.SetCustomVar("$FR_NPC_Hidden", 1);
 		var drone = world.Spawn<EntityDrone>(304);
-		foreach (EntityAlive carrier in new[] { follower, hidden, drone })
+		foreach (EntityAlive carrier in new EntityAlive[] { follower, hidden, drone })
 		{
 			carrier.lootContainer = new TileEntityLootContainer(null);
 			carrier.lootContainer.SetContainerSize(new Vector2i(1, 1));
 		}
-		player.Companions.Add(follower);
-		player.Companions.Add(hidden);
+		follower.LeaderUtils.Owner = hidden.LeaderUtils.Owner = player;
 		player.ownedEntities.Add(new OwnedEntityData { entityId = drone.entityId });
 		ConnectionManager.Instance.IsSinglePlayer = true;
 
@@ -160,5 +159,59 @@ public class UiPatchTests2
 		Press(window, "btnMoveVehicleUp");
 		Assert.Equal(new[] { 30, 10, 7 }, new[] { "resourceWood", "resourceRockSmall", "resourceNail" }.Select(item => Count(player.bag.items, item)));
 		Assert.True(Array.TrueForAll(jeep.bag.items, stack => stack.IsEmpty()));
+	}
+
+	[Fact]
+	public void BackpackWindow_ShowsRowsCoinsAndMoveButtonsAndMovesItemsToTheOpenPack()
+	{
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		var window = (XUiC_BackpackWindow)TestUI.Window(xui, "backpack");
+		World world = GameManager.Instance.World;
+		player.Buffs.SetCustomVar("$BackpackCapacityIncrease", 2.7f);
+		player.bag.items[0] = Stack("casinoCoin", 250);
+		var mule = new ProgressionValue("perkPackMule", 3);
+		player.Progression.ProgressionValues["perkPackMule"] = mule;
+		var me = new PlatformUserIdentifierAbs();
+		GameManager.Instance.persistentPlayers.Players[me] = new PersistentPlayerData { UserIdentifier = me, EntityId = player.entityId };
+		var jeep = world.Spawn<EntityVehicleRebirth>(300);
+		jeep.owner = me;
+		jeep.position = new Vector3(40, 0, 0);
+		var npc = world.Spawn<EntityNPCRebirth>(302);
+		npc.LeaderUtils.Owner = player;
+		npc.lootContainer = new TileEntityLootContainer(null) { EntityId = npc.entityId };
+		string Shown(string _id) => window.GetChildById(_id).ViewComponent.IsVisible ? _id : "";
+		string[] Buttons() => new[] { "btnMoveAll", "btnMoveQuickStack", "btnMoveVehicleDown", "btnMoveFollowerDown" }.Select(Shown).Where(id => id != "").ToArray();
+
+		window.RefreshBindings();
+		Assert.Equal(("12", "250"), (window.GetChildById("inventory").ViewComponent.Attributes["rows"], TestUI.Text(window, "currency")));
+		Assert.Equal(new[] { "btnMoveQuickStack", "btnMoveFollowerDown" }, Buttons());
+		mule.calculatedLevel = 5;
+		window.RefreshBindings();
+		Assert.Equal(new[] { "btnMoveQuickStack", "btnMoveVehicleDown", "btnMoveFollowerDown" }, Buttons());
+		RebirthVariables.customQualityOfLife = "quickstackonly";
+		window.RefreshBindings();
+		RebirthVariables.customQualityOfLife = "all";
+		Assert.Equal(new[] { "btnMoveQuickStack" }, Buttons());
+
+		Assert.False(window.TryGetMoveDestinationInventory(out IInventory destination));
+		xui.lootContainer = npc.lootContainer;
+		window.RefreshBindings();
+		Assert.Equal(new[] { "btnMoveAll" }, Buttons());
+		Assert.True(window.TryGetMoveDestinationInventory(out destination));
+		Assert.Same(npc.lootContainer, destination);
+		xui.lootContainer = new TileEntityLootContainer(null) { lootListName = "ZalroDexLootGatherer" };
+		window.RefreshBindings();
+		Assert.Empty(Buttons());
+		Assert.True(window.TryGetMoveDestinationInventory(out destination));
+		Assert.Same(xui.lootContainer, destination);
+		xui.lootContainer = null;
+		xui.vehicle = jeep;
+		jeep.vehicle.hasStorage = true;
+		Assert.True(window.TryGetMoveDestinationInventory(out destination));
+		Assert.Same(jeep.bag, destination);
+		xui.AssembleItem.CurrentItem = Stack("gunPistol", 1);
+		Assert.False(window.TryGetMoveDestinationInventory(out destination));
+		Assert.Null(destination);
+		Assert.Equal("kept", UiPatchTests.Binding(window, "notABinding", "kept"));
 	}
 }

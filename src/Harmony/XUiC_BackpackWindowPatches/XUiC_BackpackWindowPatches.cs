@@ -1,14 +1,10 @@
-using AwesomeTechnologies.VegetationStudio.Types;
-using LogLibrary;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using UnityEngine;
 using UnityEngine.Scripting;
-using XMLData.Parsers;
 using HarmonyLib;
 using RebirthUtils.Classes;
 using Platform;
-using Resource;
 
 namespace Harmony.XUiC_BackpackWindowPatches
 {
