@@ -21,11 +21,11 @@ public class NetPackageGetPurgePrefabs : NetPackage {
 	public override void ProcessPackage(World _world, GameManager _callbacks) {
 		foreach (RebirthManager.PrefabInfo prefabInfo in RebirthManager.ClearedPrefabs) {
 			Vector3 targetPosition = new Vector3(prefabInfo.Position.x + prefabInfo.Size.x / 2f, prefabInfo.Position.y, prefabInfo.Position.z + prefabInfo.Size.z / 2f);
-			SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageRegisterPrefabNavIcon>().Setup("purge_waypoint", targetPosition.x, targetPosition.x, targetPosition.z, "", ""), _onlyClientsAttachedToAnEntity: false, entityPlayerID, -1, -1, null, 192);
+			SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageRegisterPrefabNavIcon>().Setup("purge_waypoint", targetPosition.x, targetPosition.y, targetPosition.z, "", ""), _onlyClientsAttachedToAnEntity: false, entityPlayerID, -1, -1, null, 192);
 		}
 		foreach (RebirthManager.PrefabInfo prefabInfo in RebirthManager.DiscoveredPrefabs) {
 			Vector3 targetPosition = new Vector3(prefabInfo.Position.x + prefabInfo.Size.x / 2f, prefabInfo.Position.y, prefabInfo.Position.z + prefabInfo.Size.z / 2f);
-			SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageRegisterPrefabNavIcon>().Setup("discovered_waypoint_" + prefabInfo.Difficulty, targetPosition.x, targetPosition.x, targetPosition.z, "", ""), _onlyClientsAttachedToAnEntity: false, entityPlayerID, -1, -1, null, 192);
+			SingletonMonoBehaviour<ConnectionManager>.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageRegisterPrefabNavIcon>().Setup("discovered_waypoint_" + prefabInfo.Difficulty, targetPosition.x, targetPosition.y, targetPosition.z, "", ""), _onlyClientsAttachedToAnEntity: false, entityPlayerID, -1, -1, null, 192);
 		}
 	}
 

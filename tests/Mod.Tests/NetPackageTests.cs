@@ -219,7 +219,7 @@ public class NetPackageTests
 		var icons = NavObjectManager.Instance.NavObjectList;
 		Assert.Equal(2, icons.Count);
 		Assert.Equal("purge_waypoint", icons[0].NavObjectClass.NavObjectClassName);
-		Assert.Equal((110f, 215f), (icons[0].position.x, icons[0].position.z));
+		Assert.Equal((110f, 40f, 215f), (icons[0].position.x, icons[0].position.y, icons[0].position.z));
 		Assert.Equal("discovered_waypoint_3", icons[1].NavObjectClass.NavObjectClassName);
 	}
 
