@@ -1962,4 +1962,26 @@ public partial class RebirthUtilities
         }
         return true;
     }
+
+    /// <summary>
+    /// Calls a screamer to the position: one of the mod's screamers (the first entity class made
+    /// as EntityZombieScreamerRebirth) spawns spawnDistance blocks from it in a random direction
+    /// (0: on it) and goes to look at it. Nothing without such a class.
+    /// </summary>
+    public static void SpawnScreamer(Vector3 position, int spawnDistance)
+    {
+        foreach (KeyValuePair<int, EntityClass> entityClass in EntityClass.list.Dict)
+        {
+            if (entityClass.Value.classname == typeof(EntityZombieScreamerRebirth))
+            {
+                World world = GameManager.Instance.World;
+                float angle = world.GetGameRandom().RandomRange(0f, 360f) * Mathf.Deg2Rad;
+                Vector3 spawnPosition = position + new Vector3(Mathf.Sin(angle), 0f, Mathf.Cos(angle)) * spawnDistance;
+                EntityAlive screamer = (EntityAlive)EntityFactory.CreateEntity(entityClass.Key, spawnPosition);
+                world.SpawnEntityInWorld(screamer);
+                screamer.SetInvestigatePosition(position, 6000);
+                return;
+            }
+        }
+    }
 }

@@ -19,6 +19,13 @@ public class TileEntityWorkstation : TileEntity
 	{
 	}
 
+	/// <summary>The world's tick of the workstation; crafting goes on in HandleRecipeQueue.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override void UpdateTick(World world)
+	{
+		base.UpdateTick(world);
+	}
+
 	public bool IsBurning
 	{
 		get => isBurning;

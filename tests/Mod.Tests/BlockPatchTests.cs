@@ -430,4 +430,52 @@ public class BlockPatchTests
 		Assert.True(stack.isInventoryFull);
 		Assert.Equal(0, player.inventory.GetItemCount(ItemClass.GetItem("toolAxeOut")));
 	}
+
+	[Fact]
+	public void Workstation_SixteenOutputSlots_BurningSignalCallsAScreamerAndMarksWhoIsNear()
+	{
+		World world = TestWorld.Start();
+		Assert.Equal(16, new TileEntityWorkstation(null).output.Length);
+		EntityClass.list.Add(9900, new EntityClass { entityClassName = "zombieScreamerSignal", classname = typeof(EntityZombieScreamerRebirth) });
+		try
+		{
+			BlockWorkstation signal = TestWorld.Block<BlockWorkstation>("ZalroDexScreamerSignalTier1");
+			BlockWorkstation forge = TestWorld.Block<BlockWorkstation>("forgeNoSignal");
+			var pos = new Vector3i(200, 50, 200);
+			world.SetBlockRPC(pos, new BlockValue(signal.blockID));
+			world.SetBlockRPC(new Vector3i(0, 50, 0), new BlockValue(forge.blockID));
+			var station = world.Place(new TileEntityWorkstation(null), pos);
+			var other = world.Place(new TileEntityWorkstation(null) { isBurning = true }, new Vector3i(0, 50, 0));
+			var near = world.Spawn<EntityPlayerLocal>(1);
+			near.position = new Vector3(300f, 60f, 250f);
+			var far = world.Spawn<EntityPlayer>(2);
+			far.position = new Vector3(400f, 50f, 200f);
+			var npc = world.Spawn<EntityNPCRebirth>(3);
+			npc.position = new Vector3(150f, 40f, 150f);
+			RebirthVariables.screamerCheck = -100f;
+			Time.time = 0f;
+
+			// Cold, or not a signal: nothing.
+			station.UpdateTick(world);
+			other.UpdateTick(world);
+			Assert.Empty(world.Entities.list.FindAll(e => e is EntityZombieScreamerRebirth));
+
+			station.isBurning = true;
+			station.UpdateTick(world);
+			var screamer = (EntityZombieScreamerRebirth)Assert.Single(world.Entities.list, e => e is EntityZombieScreamerRebirth);
+			Assert.Equal(new Vector3(200f, 50f, 200f), screamer.investigatePos);
+			Assert.True(near.Buffs.HasBuff("ZalroDexScreamerSignalActive") && npc.Buffs.HasBuff("ZalroDexScreamerSignalActive"));
+			Assert.False(far.Buffs.HasBuff("ZalroDexScreamerSignalActive"));
+
+			// At most once in 10 seconds.
+			Time.time = 5f;
+			station.UpdateTick(world);
+			Assert.Single(world.Entities.list, e => e is EntityZombieScreamerRebirth);
+		}
+		finally
+		{
+			EntityClass.list.Dict.Remove(9900);
+			Time.time = 0f;
+		}
+	}
 }
