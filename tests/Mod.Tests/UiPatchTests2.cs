@@ -81,6 +81,17 @@ public class UiPatchTests2
 		return GameManager.Instance.World.Place(_container, new Vector3i(_x, 0, 3));
 	}
 
+	/// <summary>A jeep the player owns, at x along the axis.</summary>
+	static EntityVehicleRebirth OwnJeep(EntityPlayer _player, float _x)
+	{
+		var me = new PlatformUserIdentifierAbs();
+		GameManager.Instance.persistentPlayers.Players[me] = new PersistentPlayerData { UserIdentifier = me, EntityId = _player.entityId };
+		var jeep = _player.world.Spawn<EntityVehicleRebirth>(300);
+		jeep.owner = me;
+		jeep.position = new Vector3(_x, 0, 0);
+		return jeep;
+	}
+
 	static void Press(XUiController _window, string _button) => _window.GetChildById(_button).Pressed(0);
 
 	[Fact]
@@ -119,11 +130,7 @@ public class UiPatchTests2
 		XUi xui = TestUI.Load(out EntityPlayerLocal player);
 		XUiController window = TestUI.Window(xui, "backpack");
 		World world = GameManager.Instance.World;
-		var me = new PlatformUserIdentifierAbs();
-		GameManager.Instance.persistentPlayers.Players[me] = new PersistentPlayerData { UserIdentifier = me, EntityId = player.entityId };
-		var jeep = world.Spawn<EntityVehicleRebirth>(300);
-		jeep.owner = me;
-		jeep.position = new Vector3(20, 0, 0);
+		EntityVehicleRebirth jeep = OwnJeep(player, 20);
 		var stranger = world.Spawn<EntityVehicleRebirth>(301);
 		stranger.owner = new PlatformUserIdentifierAbs();
 		var follower = world.Spawn<EntityNPCRebirth>(302);
@@ -171,11 +178,7 @@ public class UiPatchTests2
 		player.bag.items[0] = Stack("casinoCoin", 250);
 		var mule = new ProgressionValue("perkPackMule", 3);
 		player.Progression.ProgressionValues["perkPackMule"] = mule;
-		var me = new PlatformUserIdentifierAbs();
-		GameManager.Instance.persistentPlayers.Players[me] = new PersistentPlayerData { UserIdentifier = me, EntityId = player.entityId };
-		var jeep = world.Spawn<EntityVehicleRebirth>(300);
-		jeep.owner = me;
-		jeep.position = new Vector3(40, 0, 0);
+		EntityVehicleRebirth jeep = OwnJeep(player, 40);
 		var npc = world.Spawn<EntityNPCRebirth>(302);
 		npc.LeaderUtils.Owner = player;
 		npc.lootContainer = new TileEntityLootContainer(null) { EntityId = npc.entityId };
