@@ -424,6 +424,48 @@ public class WorldPatchTests
 			EntityClass.list.Remove(9402);
 		}
 	}
+
+	[Fact]
+	public void SleeperVolumeTouch_CompanionsTouchForTheirOwner()
+	{
+		World world = TestWorld.Start();
+		var player = world.Spawn<EntityPlayer>(1);
+		player.position = new Vector3(-50f, 0f, 0f);
+		var companion = world.Spawn<EntityNPCRebirth>(2);
+		companion.position = new Vector3(5f, 0f, 5f);
+		player.Companions.Add(companion);
+		player.Companions.Add(world.Spawn<EntityNPC>(3));
+		var volume = new SleeperVolume { BoxMin = new Vector3i(0, 0, 0), BoxMax = new Vector3i(10, 4, 10), flags = (int)SleeperVolume.ETriggerType.Attack };
+
+		volume.CheckTouching(world, player);
+		Assert.Equal(new[] { (player, true) }, volume.Touches);
+
+		companion.position = new Vector3(9.95f, 0f, 5f);
+		volume.Touches.Clear();
+		volume.CheckTouching(world, player);
+		Assert.Empty(volume.Touches);
+
+		volume.triggerBounds.Add(new Bounds(new Vector3(9.95f, 0.8f, 5f), Vector3.one));
+		volume.CheckTouching(world, player);
+		Assert.Empty(volume.Touches);
+		volume.playerTouchedToUpdate = null;
+		volume.CheckTouching(world, player);
+		Assert.Equal(new[] { (player, false) }, volume.Touches);
+
+		volume.Touches.Clear();
+		volume.TriggeredByIndices.Add(0);
+		volume.CheckTouching(world, player);
+		Assert.Empty(volume.Touches);
+		volume.respawnMap[4] = new SleeperVolume.RespawnData { className = "zombieBoe", spawnPointIndex = 4 };
+		volume.playerTouchedToUpdate = null;
+		volume.CheckTouching(world, player);
+		Assert.Single(volume.Touches);
+
+		volume.Touches.Clear();
+		player.IsSpectator = true;
+		volume.CheckTouching(world, player);
+		Assert.Empty(volume.Touches);
+	}
 }
 
 public class WanderingHordeTests
