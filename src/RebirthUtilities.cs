@@ -1984,4 +1984,45 @@ public partial class RebirthUtilities
             }
         }
     }
+
+    /// <summary>The name of the biome at a world position; "" where none lies.</summary>
+    public static string GetBiomeName(Vector3i position)
+    {
+        BiomeDefinition biome = GameManager.Instance.World.ChunkCache.ChunkProvider.GetBiomeProvider().GetBiomeAt(position.x, position.z);
+        return biome == null ? "" : biome.m_sBiomeName;
+    }
+
+    /// <summary>The biomes by rising danger: a biome's id is its place here, from 1; 0 for any other.</summary>
+    public static List<string> biomesByDanger = new List<string> { "pine_forest", "burnt_forest", "desert", "snow", "wasteland" };
+
+    public static int GetCurrentBiomeID(string biomeName)
+    {
+        return biomesByDanger.IndexOf(biomeName) + 1;
+    }
+
+    /// <summary>
+    /// How much a prefab raises the gamestage it spawns for: a tenth of the gamestage for each
+    /// difficulty tier and for each step of the biome past the forest (biome id above 1). A tier
+    /// 2 prefab in the desert (id 3) at gamestage 20 adds 8.
+    /// </summary>
+    public static int AdjustGamestage(int gameStage, int tier, int biomeID)
+    {
+        return (int)(gameStage * 0.1f * (tier + Math.Max(0, biomeID - 1)));
+    }
+
+    /// <summary>
+    /// In the scenario the spawns draw from the fixed (1, 1) band; this fills that band with the
+    /// classes of the biome's hive, the entity group "hive_" + biome name. A biome without a hive
+    /// leaves the band as it was.
+    /// </summary>
+    public static void SetHiveSpawnGroup(string biomeName)
+    {
+        if (!EntityGroups.list.TryGetValue("hive_" + biomeName, out List<SEntityClassAndProb> hive))
+        {
+            return;
+        }
+        List<int> classes = hive.Where(entry => entry.prob > 0f).Select(entry => entry.entityClassId).ToList();
+        generalGroups[(1, 1)] = classes;
+        biomeGroups[(1, 1)] = classes;
+    }
 }

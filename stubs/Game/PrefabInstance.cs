@@ -10,6 +10,8 @@ public class PrefabInstance
 	public Vector3i boundingBoxSize;
 	public List<SleeperVolume> sleeperVolumes = new List<SleeperVolume>();
 	public QuestClass LastQuestClass;
+	/// <summary>The tags of the quest that last refreshed the prefab (infested, bandit ...).</summary>
+	public FastTags<TagGroup.Global> LastRefreshType;
 
 	public bool Contains(int _x, int _z) => _x >= boundingBoxPosition.x && _x < boundingBoxPosition.x + boundingBoxSize.x && _z >= boundingBoxPosition.z && _z < boundingBoxPosition.z + boundingBoxSize.z;
 }

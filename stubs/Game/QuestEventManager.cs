@@ -5,6 +5,8 @@ using System.Collections.Generic;
 public class QuestEventManager
 {
 	public static QuestEventManager Current;
+	public static FastTags<TagGroup.Global> infestedTag = FastTags<TagGroup.Global>.Parse("infested");
+	public static FastTags<TagGroup.Global> banditTag = FastTags<TagGroup.Global>.Parse("bandit");
 
 	public readonly List<Challenges.ChallengeClass> CompletedChallenges = new List<Challenges.ChallengeClass>();
 

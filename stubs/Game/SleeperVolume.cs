@@ -15,7 +15,22 @@ public class SleeperVolume
 	public bool isSpawned;
 	public short spawnCountMin;
 	public short spawnCountMax;
-	public List<Vector3i> spawnPointList = new List<Vector3i>();
+	public List<SpawnPoint> spawnPointList = new List<SpawnPoint>();
+	/// <summary>The entity group the sleepers come from.</summary>
+	public string groupName = "";
+	/// <summary>When the volume may spawn anew (world time); never until a time is set.</summary>
+	public ulong respawnTime = ulong.MaxValue;
+	public bool isSpawning;
+	public int gameStage;
+	public int spawnDelay;
+	/// <summary>The spawn points still free, by index, and the respawns to come, by spawn point.</summary>
+	public List<int> spawnsAvailable = new List<int>();
+	public List<int> respawnList;
+	public List<int> groupCountList = new List<int>();
+	/// <summary>The spawn counts asked for: (group, least, most).</summary>
+	public readonly List<(string group, float min, float max)> SpawnCounts = new List<(string, float, float)>();
+	/// <summary>The script the volume runs when woken; null for none.</summary>
+	public MinScript minScript;
 	/// <summary>The volume's box in the world, from BoxMin up to (not including) BoxMax.</summary>
 	public Vector3i BoxMin;
 	public Vector3i BoxMax;
@@ -57,6 +72,27 @@ public class SleeperVolume
 	/// <summary>Whether the point is in one of the trigger volumes that wake this one.</summary>
 	public bool CheckTrigger(World _world, Vector3 _position) => triggerBounds.Exists(bounds => bounds.Contains(_position));
 
+	public void AddSpawnCount(string _groupName, float _min, float _max) => SpawnCounts.Add((_groupName, _min, _max));
+
+	/// <summary>The game stage the volume spawns for: the touching player's.</summary>
+	public int GetGameStageAround(EntityPlayer _player) => _player.gameStage;
+
+	/// <summary>Makes the volume new: nothing spawned, nothing cleared, nothing to come back.</summary>
+	public void Reset()
+	{
+		isSpawned = false;
+		wasCleared = false;
+		numSpawned = 0;
+		respawnMap.Clear();
+	}
+
+	/// <summary>Spawns the next sleeper while the volume is spawning; the stand-in spawns none and ends the spawning.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void UpdateSpawn(World _world)
+	{
+		isSpawning = false;
+	}
+
 	/// <summary>A player came in: the volume spawns its sleepers (here it only marks itself spawned).</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdatePlayerTouched(World _world, EntityPlayer _playerTouched)
@@ -70,6 +106,15 @@ public class SleeperVolume
 		Passive,
 		Trigger,
 		Attack
+	}
+
+	/// <summary>A sleeper block of the volume: where a sleeper lies.</summary>
+	public struct SpawnPoint
+	{
+		public Vector3i pos;
+		public int blockID;
+
+		public BlockSleeper GetBlock() => Block.list[blockID] as BlockSleeper;
 	}
 
 	public struct RespawnData

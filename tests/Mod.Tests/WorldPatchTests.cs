@@ -466,6 +466,109 @@ public class WorldPatchTests
 		volume.CheckTouching(world, player);
 		Assert.Empty(volume.Touches);
 	}
+
+	static SleeperVolume Volume(int tier, out EntityPlayer player)
+	{
+		World world = TestWorld.Start();
+		player = world.Spawn<EntityPlayer>(1);
+		player.Progression.Level = 20;
+		player.biomeStandingOn = new BiomeDefinition { m_sBiomeName = "desert" };
+		var sleeper = TestWorld.Block<BlockSleeper>("testSleeper");
+		var infested = TestWorld.Block<BlockSleeper>("testSleeperInfested");
+		infested.spawnMode = BlockSleeper.eMode.Infested;
+		var volume = new SleeperVolume { groupName = "testSleepers", spawnCountMin = -1, spawnCountMax = 6, minScript = new MinScript() };
+		volume.prefabInstance = new PrefabInstance { prefab = new Prefab { PrefabName = "house_01", DifficultyTier = (byte)tier }, boundingBoxPosition = new Vector3i(40, 60, 40) };
+		foreach (Block block in new Block[] { sleeper, infested, sleeper })
+		{
+			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint { blockID = block.blockID });
+		}
+		return volume;
+	}
+
+	[Fact]
+	public void SleeperVolumeWakes_CountsScaleByTierAndQuest_GamestageByTierAndBiome()
+	{
+		SleeperVolume volume = Volume(2, out EntityPlayer player);
+		World world = player.world;
+		volume.respawnMap[2] = new SleeperVolume.RespawnData { className = "zombieBoe", spawnPointIndex = 2 };
+		int gameStage = RebirthVariables.gameStage;
+		GameStats.Values[EnumGameStats.GameStageAdd] = 1f;
+		try
+		{
+			volume.UpdatePlayerTouched(world, player);
+			Assert.True(volume.isSpawning && volume.isSpawned);
+			Assert.Equal(new[] { 0, 2 }, volume.spawnsAvailable);
+			Assert.Equal(new[] { 2 }, volume.respawnList);
+			Assert.Equal(("testSleepers", 5f * 1.4f, 6f * 1.4f), volume.SpawnCounts[0]);
+			Assert.Equal(20, volume.gameStage);
+			Assert.Equal(20 + 8, RebirthVariables.gameStage);
+			Assert.Equal(1.4f, volume.minScript.Runs[0].countScale, 4);
+
+			volume.UpdatePlayerTouched(world, player);
+			Assert.Single(volume.SpawnCounts);
+
+			volume = Volume(2, out player);
+			volume.prefabInstance.LastRefreshType = FastTags<TagGroup.Global>.Parse("infested,bandit");
+			volume.UpdatePlayerTouched(player.world, player);
+			Assert.Equal(new[] { 0, 1, 2 }, volume.spawnsAvailable);
+			Assert.Equal(0.2f, volume.minScript.Runs[0].countScale, 4);
+
+			volume = Volume(0, out player);
+			volume.wasCleared = true;
+			volume.numSpawned = 4;
+			volume.UpdatePlayerTouched(player.world, player);
+			Assert.Empty(volume.SpawnCounts);
+			volume.respawnTime = 0UL;
+			volume.prefabInstance = null;
+			volume.UpdatePlayerTouched(player.world, player);
+			Assert.False(volume.wasCleared);
+			Assert.Equal(20, RebirthVariables.gameStage);
+		}
+		finally
+		{
+			RebirthVariables.gameStage = gameStage;
+			GameStats.Values.Remove(EnumGameStats.GameStageAdd);
+		}
+	}
+
+	[Fact]
+	public void PurgeScenario_SleepersDrawFromTheBiomesHive()
+	{
+		SleeperVolume volume = Volume(1, out EntityPlayer player);
+		World world = player.world;
+		world.ChunkCache.ChunkProvider.GetBiomeProvider().biomes[(40, 40)] = new BiomeDefinition { m_sBiomeName = "snow" };
+		EntityGroups.list["hive_snow"] = new System.Collections.Generic.List<SEntityClassAndProb> { new SEntityClassAndProb { entityClassId = 11, prob = 1f }, new SEntityClassAndProb { entityClassId = 12, prob = 0f } };
+		EntityGroups.list["hive_desert"] = new System.Collections.Generic.List<SEntityClassAndProb> { new SEntityClassAndProb { entityClassId = 13, prob = 1f } };
+		string scenario = RebirthVariables.customScenario;
+		int difficulty = RebirthVariables.prefabDifficulty;
+		RebirthVariables.customScenario = "purge";
+		volume.wasCleared = true;
+		volume.respawnTime = 0UL;
+		try
+		{
+			volume.UpdateSpawn(world);
+			Assert.Equal(1, RebirthVariables.prefabDifficulty);
+			Assert.Equal(new[] { 11 }, RebirthUtilities.generalGroups[(1, 1)]);
+
+			volume.UpdatePlayerTouched(world, player);
+			Assert.Equal(new[] { 13 }, RebirthUtilities.biomeGroups[(1, 1)]);
+			Assert.True(volume.wasCleared);
+			Assert.Single(GameManager.Instance.coroutines);
+
+			volume.prefabInstance.boundingBoxPosition = new Vector3i(80, 60, 80);
+			volume.UpdateSpawn(world);
+			Assert.Equal(new[] { 13 }, RebirthUtilities.generalGroups[(1, 1)]);
+		}
+		finally
+		{
+			RebirthVariables.customScenario = scenario;
+			RebirthVariables.prefabDifficulty = difficulty;
+			EntityGroups.list.Remove("hive_snow");
+			EntityGroups.list.Remove("hive_desert");
+			RebirthUtilities.generalGroups.Remove((1, 1));
+			RebirthUtilities.biomeGroups.Remove((1, 1));
+		}
+	}
 }
 
 public class WanderingHordeTests
