@@ -2025,4 +2025,13 @@ public partial class RebirthUtilities
         generalGroups[(1, 1)] = classes;
         biomeGroups[(1, 1)] = classes;
     }
+
+    /// <summary>
+    /// The hive day: in the scenario the blood moon day is the hive's, and its sky stays at
+    /// midnight the whole day (SkyManager and WorldEnvironment patches).
+    /// </summary>
+    public static bool IsHiveDayActive()
+    {
+        return IsHordeDay();
+    }
 }

@@ -3,6 +3,9 @@ using UnityEngine;
 
 public class EntityPlayerLocal : EntityPlayer
 {
+	/// <summary>Whether the camera is under water, and whether the player is still spawning in.</summary>
+	public bool IsUnderwaterCamera;
+	public bool bPlayingSpawnIn;
 	public WaypointCollection Waypoints = new WaypointCollection();
 
 	public LocalPlayerUI PlayerUI => LocalPlayerUI.GetUIForPlayer(this);

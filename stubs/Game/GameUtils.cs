@@ -44,6 +44,10 @@ public static class GameUtils
 	/// <summary>World time runs 1000 ticks an hour, 24000 a day; day 1 starts at tick 0.</summary>
 	public static int WorldTimeToDays(ulong _worldTime) => (int)(_worldTime / 24000UL) + 1;
 
+	public static int WorldTimeToHours(ulong _worldTime) => (int)(_worldTime / 1000UL % 24UL);
+
+	public static int WorldTimeToMinutes(ulong _worldTime) => (int)(_worldTime % 1000UL * 60UL / 1000UL);
+
 	public static (int Days, int Hours, int Minutes) WorldTimeToElements(ulong _worldTime)
 	{
 		return ((int)(_worldTime / 24000UL) + 1, (int)(_worldTime / 1000UL % 24UL), (int)(_worldTime % 1000UL * 60UL / 1000UL));

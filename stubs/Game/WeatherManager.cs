@@ -8,10 +8,24 @@ public class WeatherManager
 	public static float forceRain = -1f;
 	public static float forceClouds = -1f;
 
+	/// <summary>The weather now: its fog.</summary>
+	public static WeatherPackage currentWeather = new WeatherPackage();
+
 	public float temperature;
 	public float rainfall;
 
 	public float GetCurrentTemperatureValue() => temperature;
 
 	public float GetCurrentRainfallValue() => rainfall;
+
+	/// <summary>How the weather tints a spectrum of the sky; the stand-in's weather leaves it as it is.</summary>
+	public UnityEngine.Color GetWeatherSpectrum(UnityEngine.Color _color, AtmosphereEffect.ESpecIdx _spectrum, float _dayTimeScalar) => _color;
+
+	public class WeatherPackage
+	{
+		/// <summary>How much fog (0 to 1) the weather adds.</summary>
+		public float fog;
+
+		public float FogPercent() => fog;
+	}
 }

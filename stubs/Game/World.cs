@@ -9,6 +9,8 @@ public class World : WorldBase
 	public GameManager gameManager;
 	public ulong worldTime;
 	public AIDirector aiDirector;
+	/// <summary>The sky's colours where the local player is.</summary>
+	public BiomeAtmosphereEffects BiomeAtmosphereEffects = new BiomeAtmosphereEffects();
 	/// <summary>The main chunk cluster (ChunkClusters[0]).</summary>
 	public ChunkCluster ChunkCache
 	{

@@ -569,6 +569,82 @@ public class WorldPatchTests
 			RebirthUtilities.biomeGroups.Remove((1, 1));
 		}
 	}
+
+	[Fact]
+	public void SkySpectrums_DarkerNightsDarkenByTheHour_FogBySettingBiomeAndWater()
+	{
+		World world = TestWorld.Start();
+		WeatherManager.Instance = new WeatherManager();
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		var environment = new GameObject("environment").AddComponent<WorldEnvironment>();
+		environment.localPlayer = player;
+		string biome = RebirthVariables.currentBiome, fog = RebirthVariables.customWeatherFog, scenario = RebirthVariables.customScenario;
+		void Frame(int hour, float dayTimeScalar)
+		{
+			world.worldTime = 24000UL + (ulong)hour * 1000UL;
+			environment.dayTimeScalar = dayTimeScalar;
+			environment.SpectrumsFrameUpdate();
+		}
+		try
+		{
+			environment.SpectrumsFrameUpdate();
+			Assert.Equal(0f, SkyManager.skyColor.r);
+			environment.world = world;
+
+			Frame(12, 1f);
+			Assert.Equal(Color.white, SkyManager.skyColor);
+			Assert.Equal(2f, SkyManager.sunIntensity);
+
+			RebirthVariables.customDarkerNights = true;
+			RebirthVariables.currentBiome = "burnt_forest";
+			Frame(20, 0.5f);
+			Assert.Equal(Color.Lerp(Color.Lerp(Color.black, Color.white, 0.5f), new Color(0.5882353f, 0f, 1f), 0.5f), SkyManager.skyColor);
+			Assert.Equal(Mathf.Lerp(2f, 0f, 0.5f), SkyManager.sunIntensity, 4);
+			Frame(23, 0.2f);
+			Assert.Equal(new Color(0.5882353f, 0f, 1f), SkyManager.skyColor);
+			Assert.Equal(0f, SkyManager.sunIntensity);
+			Assert.Equal(new Color(0.125f, 0.125f, 0.125f, 1f), SkyManager.moonLightColor);
+
+			RebirthVariables.customScenario = "purge";
+			GameStats.Values[EnumGameStats.BloodMoonDay] = 2;
+			Frame(12, 1f);
+			Assert.Equal(0f, SkyManager.sunIntensity);
+			GameStats.Values[EnumGameStats.BloodMoonDay] = 7;
+			Frame(12, 1f);
+			Assert.Equal(2f, SkyManager.sunIntensity);
+
+			RebirthVariables.customDarkerNights = false;
+			RebirthVariables.currentBiome = "wasteland";
+			RebirthVariables.customWeatherFog = "higher";
+			SkyManager.SetFogDensity(0.1f);
+			Frame(12, 1f);
+			Assert.Equal(Mathf.Lerp(0.1f, 0.35f, 0.01f), SkyManager.fogDensity, 5);
+			player.IsFlyMode.Value = true;
+			Frame(12, 1f);
+			Assert.Equal(0f, SkyManager.fogDensity);
+			player.IsFlyMode.Value = false;
+
+			RebirthVariables.currentBiome = "pine_forest";
+			RebirthVariables.customWeatherFog = "normal";
+			player.IsUnderwaterCamera = true;
+			Frame(12, 1f);
+			Assert.True(environment.isUnderWater);
+			Assert.Equal(0.5f, SkyManager.fogDensity, 5);
+			player.IsUnderwaterCamera = false;
+			Frame(12, 1f);
+			Assert.False(environment.isUnderWater);
+		}
+		finally
+		{
+			RebirthVariables.customDarkerNights = false;
+			RebirthVariables.currentBiome = biome;
+			RebirthVariables.customWeatherFog = fog;
+			RebirthVariables.customScenario = scenario;
+			GameStats.Values.Remove(EnumGameStats.BloodMoonDay);
+			SkyManager.SetSkyColor(default);
+			SkyManager.SetFogDensity(0f);
+		}
+	}
 }
 
 public class WanderingHordeTests

@@ -13,6 +13,16 @@ namespace UnityEngine
 
 		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1f);
 
+		public static Color black => new Color(0f, 0f, 0f, 1f);
+
+		public float grayscale => 0.299f * r + 0.587f * g + 0.114f * b;
+
+		public static Color Lerp(Color a, Color b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+
 		public Color(float _r, float _g, float _b, float _a = 1f)
 		{
 			r = _r;
