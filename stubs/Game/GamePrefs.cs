@@ -13,7 +13,8 @@ public enum EnumGamePrefs
 	GameWorld,
 	SelectionOperationMode,
 	DebugMenuEnabled,
-	PlayerKillingMode
+	PlayerKillingMode,
+	OptionsGfxBrightness
 }
 
 /// <summary>The game's settings, by name.</summary>

@@ -12,7 +12,9 @@ public enum EnumGameStats
 	/// <summary>World time ticks per real second.</summary>
 	TimeOfDayIncPerSec,
 	/// <summary>How much game stage each player level gives.</summary>
-	GameStageAdd
+	GameStageAdd,
+	/// <summary>The hours of daylight.</summary>
+	DayLightLength
 }
 
 /// <summary>The running game's values, by name.</summary>

@@ -5,6 +5,8 @@ public static class Utils
 {
 	public static int Fastfloor(float _f) => (int)System.Math.Floor(_f);
 
+	public static float FastLerp(float _a, float _b, float _t) => _a + (_b - _a) * Mathf.Clamp01(_t);
+
 	public static int FastMax(int _a, int _b) => _a > _b ? _a : _b;
 
 	/// <summary>A colour in 16 bits: five bits each of red, green and blue.</summary>

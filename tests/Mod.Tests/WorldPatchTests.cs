@@ -645,6 +645,82 @@ public class WorldPatchTests
 			SkyManager.SetFogDensity(0f);
 		}
 	}
+
+	[Fact]
+	public void SunAndMoon_TurnWithTheDay_HiveDayHeldAtMidnight_BloodMoonShowsInStorms()
+	{
+		World world = TestWorld.Start();
+		var sky = new GameObject("sky").AddComponent<SkyManager>();
+		string scenario = RebirthVariables.customScenario;
+		SkyManager.worldRotation = 0f;
+		SkyManager.worldRotationTime = -1f;
+		try
+		{
+			world.worldTime = 13000UL;
+			sky.UpdateSunMoonAngles();
+			Assert.Equal(0f, SkyManager.worldRotation);
+
+			SkyManager.sunLight = new GameObject("sun").AddComponent<Light>();
+			SkyManager.sunLightT = SkyManager.sunLight.transform;
+			SkyManager.moonLight = new GameObject("moon").AddComponent<Light>();
+			SkyManager.moonLightT = SkyManager.moonLight.transform;
+			SkyManager.mainCamera = new GameObject("camera").AddComponent<Camera>();
+			SkyManager.moonSpriteT = new GameObject("moonSprite").transform;
+			SkyManager.atmosphereSphere = new GameObject("atmosphere").transform;
+			SkyManager.cloudsSphereMtrl = new Material();
+			GameStats.Values[EnumGameStats.DayLightLength] = 18;
+			SkyManager.SetSunIntensity(1f);
+			sky.UpdateSunMoonAngles();
+			Assert.Equal((4f, 22f), (SkyManager.dawnTime, SkyManager.duskTime));
+			Assert.Equal(0.25f, SkyManager.worldRotationTarget, 4);
+			Assert.Equal(0.0125f, SkyManager.worldRotation, 4);
+			Assert.Equal(Quaternion.LookRotation(Quaternion.AngleAxis(14f, sky.sunAxis) * sky.sunStartV).eulerAngles, SkyManager.sunLightT.localEulerAngles);
+			Assert.Equal(LightShadows.Soft, SkyManager.sunLight.shadows);
+			Assert.False(SkyManager.moonLight.enabled);
+			Assert.Equal(6857.143f, SkyManager.moonSpriteT.localScale.x, 2);
+			Assert.Equal(SkyManager.sunDirV, SkyManager.cloudsSphereMtrl.vectors["_SunDir"]);
+			Assert.Equal(1, sky.sunShaftUpdates);
+
+			world.worldTime = 23000UL;
+			sky.UpdateSunMoonAngles();
+			Assert.Equal(0.25f, SkyManager.worldRotationTarget, 4);
+			SkyManager.bUpdateSunMoonNow = true;
+			SkyManager.SetSunIntensity(0f);
+			SkyManager.moonLightColor = Color.grey;
+			GamePrefs.Values[EnumGamePrefs.OptionsGfxBrightness] = 0.25f;
+			WeatherManager.forceRain = 0.6f;
+			WeatherManager.forceClouds = 0.7f;
+			sky.UpdateSunMoonAngles();
+			Assert.Equal((1f / 6f + 1f) * 0.5f, SkyManager.worldRotationTarget, 4);
+			Assert.True(SkyManager.moonLight.enabled);
+			Assert.Equal(0.6f, SkyManager.moonLight.intensity, 4);
+			Assert.Equal(6857.143f * 1.3f, SkyManager.moonSpriteT.localScale.x, 1);
+
+			RebirthVariables.customScenario = "purge";
+			GameStats.Values[EnumGameStats.BloodMoonDay] = 1;
+			world.worldTime = 12000UL;
+			Time.time = 5f;
+			sky.UpdateSunMoonAngles();
+			Assert.Equal((2f / 6f + 1f) * 0.5f, SkyManager.worldRotationTarget, 4);
+			Assert.Equal(0f, SkyManager.worldRotationTime);
+
+			Assert.True(SkyManager.IsBloodMoonVisible());
+			WeatherManager.forceClouds = 0.6f;
+			Assert.False(SkyManager.IsBloodMoonVisible());
+		}
+		finally
+		{
+			RebirthVariables.customScenario = scenario;
+			Time.time = 0f;
+			SkyManager.sunLight = SkyManager.moonLight = null;
+			SkyManager.SetSunIntensity(0f);
+			SkyManager.moonLightColor = default;
+			WeatherManager.forceRain = WeatherManager.forceClouds = -1f;
+			GameStats.Values.Remove(EnumGameStats.DayLightLength);
+			GameStats.Values.Remove(EnumGameStats.BloodMoonDay);
+			GamePrefs.Values.Remove(EnumGamePrefs.OptionsGfxBrightness);
+		}
+	}
 }
 
 public class WanderingHordeTests

@@ -7,5 +7,16 @@ namespace UnityEngine
 	{
 		public float intensity = 1f;
 		public float range = 10f;
+		public bool enabled = true;
+		public Color color = Color.white;
+		public float shadowStrength;
+		public LightShadows shadows;
+	}
+
+	public enum LightShadows
+	{
+		None,
+		Hard,
+		Soft
 	}
 }

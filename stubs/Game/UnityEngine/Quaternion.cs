@@ -40,6 +40,52 @@ namespace UnityEngine
 			return v + q.w * t + Cross(u, t);
 		}
 
+		/// <summary>The rotation that faces forward with up as near up as it can be.</summary>
+		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
+
+		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		{
+			Vector3 f = forward.normalized;
+			Vector3 r = Cross(upwards, f).normalized;
+			Vector3 u = Cross(f, r);
+			float trace = r.x + u.y + f.z;
+			if (trace > 0f)
+			{
+				float s = (float)Math.Sqrt(trace + 1f) * 2f;
+				return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, 0.25f * s);
+			}
+			if (r.x > u.y && r.x > f.z)
+			{
+				float s = (float)Math.Sqrt(1f + r.x - u.y - f.z) * 2f;
+				return new Quaternion(0.25f * s, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+			}
+			if (u.y > f.z)
+			{
+				float s = (float)Math.Sqrt(1f + u.y - r.x - f.z) * 2f;
+				return new Quaternion((u.x + r.y) / s, 0.25f * s, (f.y + u.z) / s, (f.x - r.z) / s);
+			}
+			float t = (float)Math.Sqrt(1f + f.z - r.x - u.y) * 2f;
+			return new Quaternion((f.x + r.z) / t, (f.y + u.z) / t, 0.25f * t, (r.y - u.x) / t);
+		}
+
+		/// <summary>The angles (degrees, 0 to 360) that Euler turns back into this rotation.</summary>
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				float pitch = (float)Math.Asin(Math.Max(-1f, Math.Min(1f, 2f * (w * x - y * z))));
+				float yaw = (float)Math.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y));
+				float roll = (float)Math.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z));
+				return new Vector3(Degrees(pitch), Degrees(yaw), Degrees(roll));
+			}
+		}
+
+		static float Degrees(float radians)
+		{
+			float degrees = radians * 180f / (float)Math.PI;
+			return degrees < 0f ? degrees + 360f : degrees;
+		}
+
 		static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)

@@ -10,6 +10,7 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Vector3 localEulerAngles;
 		public Transform parent;
+		public Quaternion rotation = Quaternion.identity;
 		public readonly List<Transform> children = new List<Transform>();
 		/// <summary>Which ways the transform faces.</summary>
 		public Vector3 forward = Vector3.forward;
@@ -17,6 +18,9 @@ namespace UnityEngine
 		public Vector3 up = Vector3.up;
 
 		public int childCount => children.Count;
+
+		/// <summary>Turns the transform by the angle (degrees) about the axis, in its own space.</summary>
+		public void Rotate(Vector3 axis, float angle) => rotation = rotation * Quaternion.AngleAxis(angle, axis);
 
 		public Transform GetChild(int index) => children[index];
 

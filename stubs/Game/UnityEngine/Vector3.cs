@@ -15,6 +15,7 @@ namespace UnityEngine
 		public static readonly Vector3 down = new Vector3(0f, -1f, 0f);
 		public static readonly Vector3 forward = new Vector3(0f, 0f, 1f);
 		public static readonly Vector3 right = new Vector3(1f, 0f, 0f);
+		public static readonly Vector3 left = new Vector3(-1f, 0f, 0f);
 
 		public Vector3(float _x, float _y, float _z)
 		{
