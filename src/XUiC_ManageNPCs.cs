@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.Remoting.Messaging;
-using Twitch;
 using Audio;
-using LogLibrary;
 
 /// <summary>
 /// Lists the local player's hires in the fixed set of XUiC_HiredNPC rows declared under this

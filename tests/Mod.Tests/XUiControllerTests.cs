@@ -416,4 +416,52 @@ public class XUiControllerTests
 			RebirthVariables.localConstants.Remove("$varZalroDexTheyGrowStrongerKills_Cst");
 		}
 	}
+
+	[Fact]
+	public void ManageNpcs_ListsThePlayersHiresInItsRows()
+	{
+		RebirthManager.Cleanup();
+		EntityClass.list.Add(9401, new EntityClass { entityClassName = "npcHireTest", Tags = FastTags<TagGroup.Global>.Parse("npc") });
+		EntityClass.list.Add(9402, new EntityClass { entityClassName = "npcTempTest", Tags = FastTags<TagGroup.Global>.Parse("npc,temp") });
+		XUi xui = TestUI.Load(out EntityPlayerLocal player);
+		World world = GameManager.Instance.World;
+		world.Spawn<EntityNPCRebirth>(301).entityClass = 9401;
+		world.Spawn<EntityNPCRebirth>(302).entityClass = 9402;
+		void Hire(int _playerId, int _id, string _name) => RebirthManager.AddHire(_playerId, _id, _name, "npcHireTest", new Vector3(_id, 60f, -20.5f), Vector3.zero, Vector3.zero, Vector3.zero, 0, 0, 0, true);
+		Hire(99, 401, "Someone else's");
+		Hire(171, 301, "Bob");
+		Hire(171, 302, "Temporary");
+		Hire(171, 303, "Alice");
+		Hire(171, 304, "Carl");
+		Hire(171, 305, "Dave");
+		GUIWindowManager windows = xui.playerUI.windowManager;
+		XUiController window = TestUI.Window(xui, "ManageNPCs");
+		XUiC_HiredNPC[] rows = window.GetChildrenByType<XUiC_HiredNPC>();
+		try
+		{
+			windows.Open("ManageNPCs", true);
+			window.RefreshBindings();
+			Assert.Equal(new[] { "Bob", "Alice", "Carl" }, new[] { 0, 1, 2 }.Select(i => TestUI.Text(window, "hireName" + i)));
+			Assert.Equal(new[] { "True", "False", "False" }, new[] { 0, 1, 2 }.Select(i => TestUI.Text(window, "hireLoaded" + i)));
+			Assert.Equal("301, 60, -21", TestUI.Text(window, "hirePosition0"));
+			Assert.Equal((301, true), (rows[0].EntityID, rows[0].ViewComponent.IsVisible));
+
+			windows.Add("dialog", new GUIWindow());
+			windows.Open("dialog", false, false, false);
+			window.GetChildById("btnCancel").Pressed(0);
+			Assert.False(windows.IsWindowOpen("dialog"));
+
+			windows.Close("ManageNPCs");
+			RebirthManager.RemoveHire(303, false);
+			RebirthManager.RemoveHire(304, false);
+			RebirthManager.RemoveHire(305, false);
+			windows.Open("ManageNPCs", true);
+			Assert.Equal(new[] { true, false, false }, rows.Select(r => r.ViewComponent.IsVisible));
+			Assert.Null(rows[1].companion);
+		}
+		finally
+		{
+			RebirthManager.Cleanup();
+		}
+	}
 }
