@@ -111,6 +111,7 @@ public class DialogRequirementTests
 		finally
 		{
 			SkyManager.BloodMoonVisible = false;
+			GamePrefs.Values.Remove(EnumGamePrefs.BloodMoonWarning);
 		}
 	}
 
