@@ -2034,4 +2034,239 @@ public partial class RebirthUtilities
     {
         return IsHordeDay();
     }
+
+    // ---- The local player's periodic checks (OnUpdateLivePatch) ----
+
+    /// <summary>
+    /// Brings a fresh character of the purge scenario into the game once: while its $spawnedIn
+    /// is 0 (camera off and control locked since it spawned), it is moved to a start point and
+    /// released (camera, control and HUD back) and $spawnedIn becomes 1. randomSpawn takes a
+    /// random spawn point of the world, else the player's bedroll; without either it stays
+    /// where it is. Outside the scenario nothing happens.
+    /// </summary>
+    public static void MoveToSpawnPoint(EntityPlayerLocal player, bool randomSpawn)
+    {
+        if (!ScenarioSkip() || player.Buffs.GetCustomVar("$spawnedIn") != 0f)
+        {
+            return;
+        }
+        SpawnPosition spawn = randomSpawn ? GameManager.Instance.GetSpawnPointList().GetRandomSpawnPosition(player.world) : GetSpawnPoint(player);
+        if (!spawn.IsUndef())
+        {
+            player.SetPosition(spawn.position);
+        }
+        player.Buffs.SetCustomVar("$spawnedIn", 1f);
+        player.bIntroAnimActive = false;
+        player.SetControllable(true);
+        player.EnableCamera(true);
+        player.PlayerUI.windowManager.ReEnableHUD();
+    }
+
+    /// <summary>
+    /// How many POIs of the biome there are to purge: those of the world with sleeper volumes,
+    /// not hidden from the UI, whose centre lies in the biome.
+    /// </summary>
+    public static int GetTotalSpawnedPrefab(string biome)
+    {
+        return GameManager.Instance.GetDynamicPrefabDecorator().GetDynamicPrefabs().Count(pi => pi.prefab.SleeperVolumes.Count > 0 && !pi.prefab.Tags.Test_AnySet(FastTags<TagGroup.Poi>.Parse("hideui")) && GetBiomeName(pi.boundingBoxPosition + new Vector3i(pi.boundingBoxSize.x / 2, 0, pi.boundingBoxSize.z / 2)) == biome);
+    }
+
+    /// <summary>The cleared POI count of the biome noted at the last purge check (0 before any).</summary>
+    public static int GetPurgeBiome(string biome)
+    {
+        return RebirthVariables.purgeBiomes.TryGetValue(biome, out int cleared) ? cleared : 0;
+    }
+
+    public static void ChangePurgeBiome(string biome, int cleared)
+    {
+        RebirthVariables.purgeBiomes[biome] = cleared;
+    }
+
+    /// <summary>
+    /// One frame on, checks the purge of the player's biome: once every POI of it is cleared
+    /// the biome counts as purged, which the cvar "$PurgeBiomeCleared_" + biome marks (once), and,
+    /// with notify, the player is told (tooltip ttPurgeBiomeCleared). The counts are the host's
+    /// (GetPurgeBiome as noted at the last check), so a client has them from the server.
+    /// </summary>
+    public static IEnumerator CheckPurgeProgress(EntityPlayerLocal player, bool notify)
+    {
+        yield return null;
+        string biome = GetBiomeName(player);
+        int total = GetTotalSpawnedPrefab(biome);
+        string cvar = "$PurgeBiomeCleared_" + biome;
+        if (biome == "" || total == 0 || GetPurgeBiome(biome) < total || player.Buffs.GetCustomVar(cvar) == 1f)
+        {
+            yield break;
+        }
+        player.Buffs.SetCustomVar(cvar, 1f);
+        if (notify)
+        {
+            GameManager.ShowTooltip(player, Localization.Get("ttPurgeBiomeCleared"));
+        }
+    }
+
+    /// <summary>
+    /// The HUD's crafting slot follows the held item: its name, icon (its CustomIcon, else its
+    /// name), quality and that quality's colour ("r,g,b,a"), and whether a recipe makes it. For a
+    /// craftable item holdingItemPerc is how far the skill that unlocks it (its UnlockedBy
+    /// progression) stands toward the skill's maximum (0 to 1), and holdingItemCraftIcon is "1"
+    /// while crafting one now would give a better quality than the one held (the skill's level
+    /// above it), else "0". Bare hands and items without quality clear the slot.
+    /// </summary>
+    public static void checkCraftingProgression(Inventory inventory, EntityPlayerLocal player)
+    {
+        ItemValue held = inventory.holdingItemItemValue;
+        ItemClass itemClass = held.ItemClass;
+        if (itemClass == null || !held.HasQuality)
+        {
+            RebirthVariables.holdingItem = "";
+            RebirthVariables.holdingItemIcon = "";
+            RebirthVariables.holdingItemCraftIcon = "0";
+            RebirthVariables.holdingItemPerc = 0f;
+            RebirthVariables.isCraftableItem = false;
+            return;
+        }
+        RebirthVariables.holdingItem = itemClass.Name;
+        RebirthVariables.holdingItemIcon = itemClass.Properties.Contains("CustomIcon") ? itemClass.Properties.GetString("CustomIcon") : itemClass.Name;
+        RebirthVariables.holdingItemQuality = held.Quality;
+        Color color = QualityInfo.GetTierColor(held.Quality);
+        RebirthVariables.holdingItemColor = (int)(color.r * 255f) + "," + (int)(color.g * 255f) + "," + (int)(color.b * 255f) + ",255";
+        RebirthVariables.isCraftableItem = CraftingManager.GetRecipe(itemClass.Name) != null;
+        ProgressionValue skill = player.Progression.GetProgressionValue(itemClass.Properties.GetString("UnlockedBy"));
+        bool skilled = RebirthVariables.isCraftableItem && skill != null && skill.ProgressionClass != null && skill.ProgressionClass.MaxLevel > 0;
+        RebirthVariables.holdingItemPerc = skilled ? (float)skill.Level / skill.ProgressionClass.MaxLevel : 0f;
+        RebirthVariables.holdingItemCraftIcon = skilled && skill.Level > held.Quality ? "1" : "0";
+    }
+
+    /// <summary>Inside a POI (or a town's): where the entity events look for the player.</summary>
+    public static bool IsIndoors(EntityPlayerLocal player)
+    {
+        return GetPrefabAtPosition(player.position) != null || player.world.GetPOIAtPosition(player.position) != null;
+    }
+
+    /// <summary>With a quest in progress.</summary>
+    public static bool IsQuesting(EntityPlayerLocal player)
+    {
+        return player.QuestJournal.quests.Exists(quest => quest.CurrentState == Quest.QuestState.InProgress);
+    }
+
+    /// <summary>Doing a POI job: a quest in progress whose rally marker was activated, with the player inside a POI.</summary>
+    public static bool IsQuestingInPOI(EntityPlayerLocal player)
+    {
+        return player.QuestJournal.quests.Exists(quest => quest.CurrentState == Quest.QuestState.InProgress && quest.RallyMarkerActivated) && IsIndoors(player);
+    }
+
+    /// <summary>
+    /// The player's class standing: the mean level of the classes it has levelled (their
+    /// zalrodexatt progressions), 0 without any. The entity events pick their bandit group by it.
+    /// </summary>
+    public static float ClassLevels(EntityPlayerLocal player)
+    {
+        List<int> levels = RebirthVariables.localClasses.Keys.Select(className => player.Progression.GetProgressionValue("zalrodexatt" + className.ToLower())).Where(pv => pv != null && pv.Level > 0).Select(pv => pv.Level).ToList();
+        return levels.Count == 0 ? 0f : (float)levels.Average();
+    }
+
+    /// <summary>While the player does a job in a POI, bandits come with a chance of 2 percent per difficulty tier at each check.</summary>
+    public static bool WillPOIBanditEventTrigger(int difficultyTier)
+    {
+        return GameManager.Instance.World.GetGameRandom().RandomRange(100) < difficultyTier * 2;
+    }
+
+    /// <summary>The sound that tells the player a group of NPCs (bandits with their boss) arrives.</summary>
+    public static void PlayCompanionSpawnSound(EntityPlayerLocal player)
+    {
+        Audio.Manager.PlayInsidePlayerHead("ZalroDexCompanionSpawn", player.entityId);
+    }
+
+    /// <summary>
+    /// The entity classes of the spawn pool band that holds the level and match: copied (with
+    /// their repeats, which weigh the draws), so the caller may change the list; none when no
+    /// band holds the level.
+    /// </summary>
+    static List<int> GroupAtLevel(Dictionary<(int, int), List<int>> groups, int level, Func<EntityClass, bool> match)
+    {
+        foreach (KeyValuePair<(int, int), List<int>> band in groups)
+        {
+            if (level >= band.Key.Item1 && level <= band.Key.Item2)
+            {
+                return band.Value.Where(id => EntityClass.list.TryGetValue(id, out EntityClass ec) && match(ec)).ToList();
+            }
+        }
+        return new List<int>();
+    }
+
+    static bool IsAnimalClass(EntityClass ec) => ec.Tags.Test_AnySet(FastTags<TagGroup.Global>.Parse("animal"));
+
+    static bool IsSupportClass(EntityClass ec) => ec.Tags.Test_AnySet(FastTags<TagGroup.Global>.Parse("support"));
+
+    static bool IsZombieAnimalClass(EntityClass ec) => ec.classname != null && typeof(EntityEnemyAnimal).IsAssignableFrom(ec.classname);
+
+    /// <summary>The zombies for an event at the level: the general pool's band without animals.</summary>
+    public static List<int> BuildEntityGroup(int level)
+    {
+        return GroupAtLevel(generalGroups, level, ec => !IsAnimalClass(ec));
+    }
+
+    /// <summary>The support zombies (tagged support) for an event at the level.</summary>
+    public static List<int> BuildZombieSupportGroup(int level)
+    {
+        return GroupAtLevel(generalGroups, level, ec => !IsAnimalClass(ec) && IsSupportClass(ec));
+    }
+
+    /// <summary>The zombie animals of the biome pool's band for the level: the pick of a boss.</summary>
+    public static List<int> BuildZombieAnimalBossGroup(int level)
+    {
+        return GroupAtLevel(biomeGroups, level, IsZombieAnimalClass);
+    }
+
+    /// <summary>The support zombie animals (tagged support) of the biome pool's band for the level.</summary>
+    public static List<int> BuildZombieAnimalSupportGroup(int level)
+    {
+        return GroupAtLevel(biomeGroups, level, ec => IsZombieAnimalClass(ec) && IsSupportClass(ec));
+    }
+
+    /// <summary>The zombie animals of the biome pool's band for the level, support ones left out: the pack.</summary>
+    public static List<int> BuildZombieAnimalGroup(int level)
+    {
+        return GroupAtLevel(biomeGroups, level, ec => IsZombieAnimalClass(ec) && !IsSupportClass(ec));
+    }
+
+    /// <summary>The entries without the support classes.</summary>
+    public static List<int> RemoveZombieSupportEntries(List<int> entityClassIDs)
+    {
+        return entityClassIDs.Where(id => !EntityClass.list.TryGetValue(id, out EntityClass ec) || !IsSupportClass(ec)).ToList();
+    }
+
+    /// <summary>
+    /// Up to count different classes drawn at random from the pool (repeats weigh the draw),
+    /// none of those in exclude. Without aboveGroundAllowed animal classes are left out, so only
+    /// an animal event draws animals.
+    /// </summary>
+    public static List<int> GetEntityListInt(List<int> entityClassIDs, int count, List<int> exclude, bool aboveGroundAllowed)
+    {
+        List<int> pool = entityClassIDs.Where(id => !exclude.Contains(id) && (aboveGroundAllowed || !EntityClass.list.TryGetValue(id, out EntityClass ec) || !IsAnimalClass(ec))).ToList();
+        var picked = new List<int>();
+        while (picked.Count < count && pool.Count > 0)
+        {
+            int id = pool[GameManager.Instance.World.GetGameRandom().RandomRange(pool.Count)];
+            picked.Add(id);
+            pool.RemoveAll(entry => entry == id);
+        }
+        return picked;
+    }
+
+    /// <summary>The names of GetEntityListInt's draw, as a comma list for SpawnEntity.</summary>
+    public static string GetEntityList(List<int> entityClassIDs, int count, List<int> exclude)
+    {
+        return string.Join(",", GetEntityListInt(entityClassIDs, count, exclude, true).Select(EntityClass.GetEntityClassName));
+    }
+
+    /// <summary>
+    /// The seconds before the next event may start: 900 less 3 per game stage (at least 300),
+    /// times the frequency multiplier. Stage 100 at the normal 0.75: 600 * 0.75 = 450.
+    /// </summary>
+    public static int GetEventCooldown(int gamestage, float gamestageMultiplier)
+    {
+        return (int)(Math.Max(300, 900 - gamestage * 3) * gamestageMultiplier);
+    }
 }

@@ -159,6 +159,8 @@ public partial class RebirthVariables {
     public static string purgePrefabName = "";
     public static Vector3 purgePrefabPosition = Vector3.zero;
     public static bool purgePrefabsLoaded = false;
+    // The cleared POI count of each biome at the last purge check.
+    public static Dictionary<string, int> purgeBiomes = new Dictionary<string, int>();
     public static bool skipSupplyDrops = false;
     public static List<Vector3> playerAirDrops = new List<Vector3>();
     public static List<TileEntityOwners> accessedTileEntities = new List<TileEntityOwners>();

@@ -4,5 +4,5 @@
 public class AIDirectorChunkData
 {
 	public float ActivityLevel;
-	public double cooldownDelay;
+	public float cooldownDelay;
 }

@@ -6,7 +6,7 @@ public class AIDirectorChunkEventComponent
 {
 	public readonly Dictionary<Vector3i, AIDirectorChunkData> activeChunks = new Dictionary<Vector3i, AIDirectorChunkData>();
 
-	public AIDirectorChunkData GetChunkDataFromPosition(Vector3i _position, bool _createIfNeeded)
+	public AIDirectorChunkData GetChunkDataFromPosition(Vector3i _position, bool _createIfNeeded = false)
 	{
 		Vector3i key = World.toChunkXZ(_position);
 		if (!activeChunks.TryGetValue(key, out AIDirectorChunkData data) && _createIfNeeded)

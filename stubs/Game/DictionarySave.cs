@@ -8,4 +8,20 @@ public class DictionarySave<TKey, TValue> : Dictionary<TKey, TValue>
 
 	/// <summary>Adds or replaces the value under the key.</summary>
 	public new void Add(TKey _key, TValue _value) => this[_key] = _value;
+
+	public DictionarySave()
+	{
+	}
+
+	public DictionarySave(IEqualityComparer<TKey> _comparer) : base(_comparer)
+	{
+	}
+
+	public void CopyValuesTo(IList<TValue> _list)
+	{
+		foreach (TValue value in Values)
+		{
+			_list.Add(value);
+		}
+	}
 }

@@ -35,4 +35,9 @@ public class EModelBase : MonoBehaviour
 	{
 		rightHandItem = _transform;
 	}
+
+	/// <summary>The root of the model's own transforms (the body the player sees).</summary>
+	public Transform modelTransform;
+
+	public Transform GetModelTransform() => modelTransform;
 }

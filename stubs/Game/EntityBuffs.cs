@@ -22,7 +22,7 @@ public class EntityBuffs
 	{
 		foreach (BuffValue buff in ActiveBuffs)
 		{
-			if (buff.BuffName == _name)
+			if (buff.BuffName == _name && !buff.Remove)
 			{
 				return buff;
 			}
@@ -46,9 +46,10 @@ public class EntityBuffs
 		return EBuffAddResult.Added;
 	}
 
+	/// <summary>Marks the buff removed: it is gone for HasBuff at once, and from ActiveBuffs at the next Update.</summary>
 	public void RemoveBuff(string _name, bool _netSync = true)
 	{
-		ActiveBuffs.RemoveAll(b => b.BuffName == _name);
+		ActiveBuffs.FindAll(b => b.BuffName == _name).ForEach(b => b.Remove = true);
 	}
 
 	public bool HasCustomVar(string _name) => _name != null && CVars.ContainsKey(_name);

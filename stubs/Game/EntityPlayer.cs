@@ -8,7 +8,8 @@ public class EntityPlayer : EntityAlive
 	public ChunkManager.ChunkObserver ChunkObserver;
 	public QuestJournal QuestJournal;
 	public Party Party;
-	public CompanionGroup Companions = new CompanionGroup();
+	public CompanionGroup companions = new CompanionGroup();
+	public CompanionGroup Companions { get => companions; set => companions = value; }
 	public List<Vector3i> droppedBackpackPositions = new List<Vector3i>();
 
 	public EntityPlayer()

@@ -99,4 +99,15 @@ public class EntityPlayerLocal : EntityPlayer
 
 	/// <summary>Gets off what the player rides.</summary>
 	public void SendDetach() => AttachedToEntity = null;
+
+	/// <summary>The POI the player is in, when the host has noted it.</summary>
+	public PrefabInstance prefab;
+
+	public int GetModelLayer() => modelLayer;
+
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	public override void OnUpdateLive()
+	{
+		base.OnUpdateLive();
+	}
 }

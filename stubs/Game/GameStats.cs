@@ -14,7 +14,11 @@ public enum EnumGameStats
 	/// <summary>How much game stage each player level gives.</summary>
 	GameStageAdd,
 	/// <summary>The hours of daylight.</summary>
-	DayLightLength
+	DayLightLength,
+	/// <summary>How near party members must be to share a kill (and the mod's auras).</summary>
+	PartySharedKillRange,
+	/// <summary>Whether the game is survival (not creative).</summary>
+	GameModeSurvival
 }
 
 /// <summary>The running game's values, by name.</summary>

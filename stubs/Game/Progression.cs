@@ -8,7 +8,9 @@ public class Progression
 {
 	public EntityAlive parent;
 	public int Level = 1;
-	public readonly Dictionary<string, ProgressionValue> ProgressionValues = new Dictionary<string, ProgressionValue>(StringComparer.OrdinalIgnoreCase);
+	public readonly DictionarySave<string, ProgressionValue> ProgressionValues = new DictionarySave<string, ProgressionValue>(StringComparer.OrdinalIgnoreCase);
+
+	public DictionarySave<string, ProgressionValue> GetDict() => ProgressionValues;
 	public bool bProgressionStatsChanged;
 	/// <summary>The experience each level takes, and what is still missing to the next one.</summary>
 	public int ExpPerLevel = 1000;

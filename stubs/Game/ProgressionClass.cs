@@ -6,6 +6,8 @@ public class ProgressionClass
 	public string Name;
 	public string NameKey;
 	public int MaxLevel;
+	/// <summary>The name of the class (attribute, skill) this one sits under.</summary>
+	public string ParentName;
 	/// <summary>Every crafting level change handed to HandleCheckCrafting: (player, from, to).</summary>
 	public readonly System.Collections.Generic.List<(EntityPlayerLocal player, int from, int to)> CraftingChecks = new System.Collections.Generic.List<(EntityPlayerLocal, int, int)>();
 

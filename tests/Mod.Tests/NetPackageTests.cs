@@ -162,7 +162,7 @@ public class NetPackageTests
 		cold.position = new Vector3(200f, 5f, 40f);
 		AIDirectorChunkData data = heat.GetChunkDataFromPosition(new Vector3i(20, 5, 40), true);
 		data.ActivityLevel = 42f;
-		data.cooldownDelay = 3.5;
+		data.cooldownDelay = 3.5f;
 		Net.SendToServer(new NetPackageGetHeatMapValue().Setup(1));
 		Net.SendToServer(new NetPackageGetHeatMapValue().Setup(2));
 		Assert.Equal(42f, hot.Buffs.GetCustomVar("$ModHeatMapDetectionValue"));

@@ -2,8 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class PlayerPatchTests
+public class PlayerPatchTests : System.IDisposable
 {
+	/// <summary>The clock these tests move goes back to the start for the tests after them.</summary>
+	public void Dispose() => Time.time = 0f;
+
 	/// <summary>A world with a local player standing at the position and its move controller.</summary>
 	static PlayerMoveController StartPlayer(Vector3 _position)
 	{
@@ -395,6 +398,259 @@ public class PlayerPatchTests
 		finally
 		{
 			EntityClass.list.Remove(9301);
+		}
+	}
+
+	/// <summary>A local player alive in a survival game, with every periodic check of the live update due.</summary>
+	static EntityPlayerLocal StartLive(string _biome)
+	{
+		World world = TestWorld.Start();
+		GameStats.Values.Clear();
+		GameStats.Set(EnumGameStats.GameModeSurvival, true);
+		GameStats.Set(EnumGameStats.GameStageAdd, 1f);
+		GameStats.Set(EnumGameStats.BloodMoonDay, 7);
+		GameEventManager.Current = new GameEventManager();
+		RebirthManager.Cleanup();
+		Audio.Manager.Played.Clear();
+		Time.time = 10000f;
+		RebirthVariables.auraCheck = RebirthVariables.biomeCheck = RebirthVariables.companionsCheck = RebirthVariables.craftingCheck = RebirthVariables.gamestageCheck = 0f;
+		RebirthVariables.modelLayerCheck = RebirthVariables.purgeProgressCheck = RebirthVariables.scenarioCheck = RebirthVariables.walkmanCheck = RebirthVariables.randomWeaponUpdateCheck = 0f;
+		// The local variables' refresh is not what these tests look at.
+		RebirthVariables.variablesCheck = Time.time;
+		var player = world.Spawn<EntityPlayerLocal>(1).WithModel();
+		player.emodel = new EModelBase();
+		player.biomeStandingOn = new BiomeDefinition { m_sBiomeName = _biome };
+		return player;
+	}
+
+	/// <summary>A POI with that many sleeper volumes, placed in the world and its prefab list, its centre in the biome.</summary>
+	static PrefabInstance PlacePoi(World _world, string _name, Vector3i _corner, int _volumes, string _biome, byte _tier = 1)
+	{
+		var poi = new PrefabInstance { name = _name, prefab = new Prefab { PrefabName = _name, DifficultyTier = _tier }, boundingBoxPosition = _corner, boundingBoxSize = new Vector3i(10, 5, 10) };
+		for (int i = 0; i < _volumes; i++)
+		{
+			poi.prefab.SleeperVolumes.Add(new Prefab.PrefabSleeperVolume());
+		}
+		_world.prefabInstances.Add(poi);
+		GameManager.Instance.GetDynamicPrefabDecorator().allPrefabs.Add(poi);
+		_world.ChunkCache.ChunkProvider.GetBiomeProvider().biomes[(_corner.x + 5, _corner.z + 5)] = new BiomeDefinition { m_sBiomeName = _biome };
+		return poi;
+	}
+
+	[Fact]
+	public void LiveUpdate_Purge_SpawnsInAtAStart_CountsTheBiome_KillsBringSupplyDrops_BiomePurged()
+	{
+		EntityPlayerLocal player = StartLive("desert");
+		World world = player.world;
+		player.position = new Vector3(50f, 0f, 50f);
+		GameManager.Instance.spawnPointList.Add(new SpawnPoint(new SpawnPosition(new Vector3(5f, 0f, 5f), 0f)));
+		PrefabInstance poiA = PlacePoi(world, "poiA", new Vector3i(0, 0, 0), 1, "desert");
+		PlacePoi(world, "poiB", new Vector3i(100, 0, 100), 2, "desert");
+		PlacePoi(world, "poiEmpty", new Vector3i(200, 0, 200), 0, "desert");
+		RebirthManager.AddPrefab("poiB", new Vector3(100f, 0f, 100f), Vector3.one, 1, 75, new System.Collections.Generic.Dictionary<int, string> { { 1, "Me" } }, "desert");
+		player.Buffs.SetCustomVar("$ModPurge", 7f);
+		var airDrops = new AIDirectorAirDropComponent();
+		world.aiDirector = new AIDirector();
+		world.aiDirector.components.Add(airDrops);
+		RebirthVariables.customScenario = "purge";
+		RebirthVariables.checkSleeperVolumes = true;
+		try
+		{
+			player.OnUpdateLive();
+			Assert.Equal(new Vector3(5f, 0f, 5f), player.position);
+			Assert.Equal(1f, player.Buffs.GetCustomVar("$spawnedIn"));
+			Assert.True(player.cameraEnabled && player.isControllable);
+			Assert.True(RebirthVariables.randomWeaponInitiated);
+			Assert.Equal(("1/2", 50f), (RebirthVariables.purgeLabel, RebirthVariables.purgeDisplayPercentage));
+			Assert.Equal(1, RebirthUtilities.GetPurgeBiome("desert"));
+			Assert.Equal("poiA", RebirthVariables.purgePrefabName);
+			// 75 kills with a goal of 100 - 7 * 10 = 30, then 40: two drops, 5 kills left.
+			Assert.Equal((75f, 2f, 5f), (player.Buffs.GetCustomVar("$totalPurgeKills"), player.Buffs.GetCustomVar("$numSupplyDrops"), player.Buffs.GetCustomVar("$purgeKills")));
+
+			// Next purge tick: one drop comes; poiA is cleared too, so the biome is purged.
+			RebirthManager.AddPrefab("poiA", new Vector3(0f, 0f, 0f), Vector3.one, 1, 0, new System.Collections.Generic.Dictionary<int, string>(), "desert");
+			Time.time += 4f;
+			player.OnUpdateLive();
+			GameManager.Instance.RunCoroutines();
+			Assert.Equal(1, airDrops.dropsSpawned);
+			Assert.Equal((1f, 1f), (player.Buffs.GetCustomVar("$numSupplyDrops"), player.Buffs.GetCustomVar("$numTotalSupplyDrops")));
+			Assert.Contains("purge_airdrop", Audio.Manager.Played);
+			Assert.Equal(("2/2", 100f), (RebirthVariables.purgeLabel, RebirthVariables.purgeDisplayPercentage));
+			Assert.Equal(1f, player.Buffs.GetCustomVar("$PurgeBiomeCleared_desert"));
+			Assert.Contains(GameManager.TooltipsShown, t => t.player == player && t.text == "ttPurgeBiomeCleared");
+
+			// A client asks the server for its biome's counts.
+			ConnectionManager.Instance.isServer = false;
+			RebirthVariables.purgeLabel = "";
+			player.Buffs.SetCustomVar("$numSupplyDrops", 0f);
+			Time.time += 4f;
+			player.OnUpdateLive();
+			Assert.Equal(("2/2", 100f), (RebirthVariables.purgeLabel, RebirthVariables.purgeDisplayPercentage));
+			Assert.Contains(ConnectionManager.Instance.Sent, s => s.package is NetPackageCheckPurgeProgress && s.toServer);
+			ConnectionManager.Instance.isServer = true;
+
+			// A POI without sleeper volumes has nothing to purge.
+			RebirthVariables.purgeDisplay = true;
+			player.position = new Vector3(205f, 0f, 205f);
+			Time.time += 4f;
+			player.OnUpdateLive();
+			Assert.False(RebirthVariables.purgeDisplay);
+			Assert.Equal("", RebirthVariables.purgePrefabName);
+		}
+		finally
+		{
+			RebirthVariables.customScenario = "none";
+			RebirthVariables.checkSleeperVolumes = false;
+			RebirthManager.Cleanup();
+		}
+	}
+
+	[Fact]
+	public void LiveUpdate_GamestageInAPoi_Biome_CraftingSlot_StaleCompanionDropped_AurasPassToThePartyAndRangedHires()
+	{
+		EntityPlayerLocal player = StartLive("burnt_forest");
+		World world = player.world;
+		player.position = new Vector3(5f, 0f, 5f);
+		player.Progression.Level = 40;
+		PlacePoi(world, "poiTier3", new Vector3i(0, 0, 0), 1, "burnt_forest", 3);
+
+		ItemClass gun = TestWorld.Item("testCraftGun");
+		gun.HasQuality = true;
+		gun.Properties.SetValue("CustomIcon", "gunIcon");
+		gun.Properties.SetValue("UnlockedBy", "craftingTestGuns");
+		player.inventory.items[0] = new ItemStack(new ItemValue(gun.Id) { Quality = 3 }, 1);
+		player.Progression.ProgressionValues["craftingTestGuns"] = new ProgressionValue("craftingTestGuns", 5) { ProgressionClass = new ProgressionClass { MaxLevel = 10 } };
+		var recipe = new Recipe { itemValueType = gun.Id };
+		CraftingManager.recipes.Add(recipe);
+
+		int changes = 0;
+		player.companions.OnGroupChanged = () => changes++;
+		player.companions.MemberList.Add(new EntityAlive { entityId = 55 });
+		var hire = world.Spawn<EntityNPCRebirth>(3);
+		hire.EntityTags = FastTags<TagGroup.Global>.Parse("ranged");
+		player.companions.MemberList.Add(hire);
+
+		RebirthVariables.localAuras["Test"] = new auraData { progressionName = "perkTestAura", modName = "modTestAura", allyAura = "buffTestAuraAlly" };
+		player.Buffs.AddBuff("ZalroDexBuffTestAura");
+		player.Progression.SetLevel("perkTestAura", 2);
+		player.equipment.SetSlotItem(0, new ItemValue(TestWorld.Item("testArmor").Id) { Modifications = new[] { new ItemValue(TestWorld.Item("modTestAura").Id) } });
+		BuffManager.AddBuff(new BuffClass("buffTestAuraAlly1"));
+		GameStats.Set(EnumGameStats.PartySharedKillRange, 100);
+		var ally = world.Spawn<EntityPlayer>(2);
+		ally.position = new Vector3(8f, 0f, 9f);
+		ally.Buffs.AddBuff("buffTestAuraAlly1");
+		player.Party = new Party { MemberList = { player, ally } };
+		RebirthVariables.customEventsFrequency = "0";
+		try
+		{
+			player.OnUpdateLive();
+
+			// Stage 40 in a tier 3 POI of the burnt forest (biome 2): 40 * (0.3 + 0.1) = 16 more.
+			Assert.Equal((56, "56"), (RebirthVariables.displayGamestage, RebirthVariables.displayGamestageLabel));
+			Assert.Equal("burnt_forest", RebirthVariables.currentBiome);
+			Assert.Equal(("testCraftGun", "gunIcon", 3, 0.5f, "1"), (RebirthVariables.holdingItem, RebirthVariables.holdingItemIcon, RebirthVariables.holdingItemQuality, RebirthVariables.holdingItemPerc, RebirthVariables.holdingItemCraftIcon));
+			Assert.True(RebirthVariables.isCraftableItem);
+			Assert.Equal(new EntityAlive[] { hire }, player.companions.MemberList);
+			Assert.Equal(1, changes);
+			Assert.True(ally.Buffs.HasBuff("buffTestAuraAlly2") && !ally.Buffs.HasBuff("buffTestAuraAlly1"));
+			Assert.True(hire.Buffs.HasBuff("buffTestAuraAlly2"));
+			Assert.False(player.Buffs.HasBuff("buffTestAuraAlly2"));
+
+			// During a rally in an infested game the stage is hidden; bare hands clear the crafting slot.
+			RebirthVariables.customInfested = "hidesurprise";
+			player.QuestJournal.quests.Add(new Quest("quest_rally") { CurrentState = Quest.QuestState.InProgress, RallyMarkerActivated = true });
+			player.inventory.holdingItemIdx = 1;
+			Time.time += 3f;
+			player.OnUpdateLive();
+			Assert.Equal("N/A", RebirthVariables.displayGamestageLabel);
+			Assert.Equal("", RebirthVariables.holdingItem);
+		}
+		finally
+		{
+			RebirthVariables.customEventsFrequency = "normal";
+			RebirthVariables.customInfested = "default";
+			RebirthVariables.localAuras.Remove("Test");
+			CraftingManager.recipes.Remove(recipe);
+		}
+	}
+
+	/// <summary>Declares entity classes of that C# class by name, with the tags; returns their ids.</summary>
+	static System.Collections.Generic.List<int> DeclareClasses(System.Type _type, string _tags, params string[] _names)
+	{
+		var ids = new System.Collections.Generic.List<int>();
+		foreach (string name in _names)
+		{
+			int id = 9400 + EntityClass.list.Count;
+			while (EntityClass.list.ContainsKey(id))
+			{
+				id++;
+			}
+			EntityClass.list[id] = new EntityClass { entityClassName = name, classname = _type, Tags = FastTags<TagGroup.Global>.Parse(_tags) };
+			ids.Add(id);
+		}
+		return ids;
+	}
+
+	[Fact]
+	public void LiveUpdate_EntityEvents_ZombieBossSupportAndMinions_BanditsByClassLevel_NoneWhenEventsAreOff()
+	{
+		EntityPlayerLocal player = StartLive("pine_forest");
+		World world = player.world;
+		player.Progression.Level = 25;
+		player.Progression.SetLevel("perkDaringAdventurer", 0);
+		var classes = DeclareClasses(typeof(EntityZombie), "zombie", "testZombieBossA", "testZombieMinionA", "testZombieMinionB");
+		classes.AddRange(DeclareClasses(typeof(EntityZombie), "zombie,support", "testZombieScreamer"));
+		var bandits = DeclareClasses(typeof(EntityBandit), "bandit", "ZalroDexBanditMan001cBat", "ZalroDexBanditMan002hSpear", "ZalroDexBanditMan002fKnife", "ZalroDexBanditMan001gMachete", "ZalroDexBanditMan002bBat", "ZalroDexBanditMan002dAxe");
+		RebirthUtilities.generalGroups[(0, 9999)] = classes;
+		System.Collections.Generic.List<EntityAlive> Spawned<T>() => world.Entities.list.FindAll(e => e is T).ConvertAll(e => (EntityAlive)e);
+		try
+		{
+			// A zombie event (test mode, first kind) at level 25: a boss, one support and ten minions.
+			RebirthVariables.testEvents = true;
+			RebirthVariables.testEventsCategory = 1;
+			RebirthVariables.testEventsPlayerLevel = 25;
+			player.Buffs.SetCustomVar("$ZalroDexEventCheckEntity", Time.time - 1f);
+			player.OnUpdateLive();
+			var zombies = Spawned<EntityZombie>();
+			Assert.Equal(12, zombies.Count);
+			Assert.Single(zombies, z => z.lootListOnDeath == "ZalroDexEventLootContainerEntityTier1" && z.Buffs.GetCustomVar("$StartScale") == 1.5f && z.Buffs.HasBuff("ZalroDexBossBuffTier1B"));
+			Assert.Single(zombies, z => z.EntityClass.entityClassName == "testZombieScreamer" && z.Buffs.HasBuff("ZalroDexSupportBuffTier1"));
+			Assert.Equal(10, zombies.FindAll(z => z.Buffs.HasBuff("ZalroDexMinionBuffTier1")).Count);
+			Assert.Equal((1f, 618f), (player.Buffs.GetCustomVar("$ZalroDexNumEvents"), player.Buffs.GetCustomVar("$ZalroDexEventTotalCooldown")));
+			Assert.False(RebirthVariables.testEvents);
+
+			// Bandits (test mode, second kind) need a class standing of 2.3: at 2 none come.
+			player.Buffs.SetCustomVar("$ZalroDexEventCheck", Time.time);
+			RebirthVariables.testEvents = true;
+			RebirthVariables.testEventsCategory = 2;
+			RebirthVariables.testEventsType = 7;
+			RebirthVariables.testEventsClassLevel = 2;
+			player.OnUpdateLive();
+			Assert.Empty(Spawned<EntityBandit>());
+			RebirthVariables.testEvents = true;
+			RebirthVariables.testEventsCategory = 2;
+			RebirthVariables.testEventsClassLevel = 3;
+			player.OnUpdateLive();
+			Assert.Equal(6, Spawned<EntityBandit>().Count);
+			Assert.Single(Spawned<EntityBandit>(), b => b.lootListOnDeath == "ZalroDexEventLootContainerEntityTier1" && b.Buffs.HasBuff("ZalroDexNPCBossBuffTier1"));
+			Assert.True(player.Buffs.HasBuff("ZalroDexBanditEvent") && player.Buffs.HasBuff("ZalroDexBanditEventInProgress"));
+			Assert.Contains("ZalroDexCompanionSpawn", Audio.Manager.Played);
+
+			// With the events' frequency at 0 nothing is rolled.
+			RebirthVariables.customEventsFrequency = "0";
+			RebirthVariables.testEvents = true;
+			RebirthVariables.testEventsCategory = 1;
+			player.OnUpdateLive();
+			Assert.Equal(12, Spawned<EntityZombie>().Count);
+		}
+		finally
+		{
+			RebirthVariables.customEventsFrequency = "normal";
+			RebirthVariables.testEvents = false;
+			RebirthVariables.testEventsCategory = RebirthVariables.testEventsType = RebirthVariables.testEventsClassLevel = RebirthVariables.testEventsPlayerLevel = 0;
+			RebirthUtilities.generalGroups.Remove((0, 9999));
+			classes.AddRange(bandits);
+			classes.ForEach(id => EntityClass.list.Remove(id));
 		}
 	}
 }

@@ -7,7 +7,6 @@ using System.Linq;
 using Challenges;
 using Platform;
 using GamePath;
-using Noemax.GZip;
 using UnityEngine.Scripting;
 using System.Runtime.InteropServices;
 using Harmony;

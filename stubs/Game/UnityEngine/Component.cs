@@ -36,8 +36,13 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class => GetComponentsInChildren<T>();
 
-		static void Collect<T>(Transform _transform, List<T> _found) where T : class
+		/// <summary>Every object's transform counts as one of its components.</summary>
+		internal static void Collect<T>(Transform _transform, List<T> _found) where T : class
 		{
+			if (_transform is T self)
+			{
+				_found.Add(self);
+			}
 			foreach (Component component in _transform.gameObject.components)
 			{
 				if (component is T match)

@@ -27,6 +27,8 @@ namespace UnityEngine
 
 		public void SetActive(bool value) => activeSelf = value;
 
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) where T : class => Component.Collect(transform, results);
+
 		public T AddComponent<T>() where T : Component, new()
 		{
 			var component = new T { gameObject = this };

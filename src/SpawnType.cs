@@ -1,0 +1,7 @@
+/// <summary>What an entity event spawns.</summary>
+public enum SpawnType
+{
+    None,
+    Zombies,
+    ZombieAnimals
+}
