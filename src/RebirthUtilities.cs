@@ -2269,4 +2269,10 @@ public partial class RebirthUtilities
     {
         return (int)(Math.Max(300, 900 - gamestage * 3) * gamestageMultiplier);
     }
+
+    /// <summary>The first whole number written in the text ("baseSpawnGS45" gives 45); throws when it holds none.</summary>
+    public static int GetIntegerFromString(string text)
+    {
+        return int.Parse(System.Text.RegularExpressions.Regex.Match(text, "\\d+").Value);
+    }
 }

@@ -28,6 +28,8 @@ public class EntityClass
 		return -1;
 	}
 
+	public static EntityClass GetEntityClass(int _entityClass) => list.TryGetValue(_entityClass, out EntityClass ec) ? ec : null;
+
 	public static string GetEntityClassName(int _entityClass) => list.TryGetValue(_entityClass, out EntityClass ec) ? ec.entityClassName : "";
 	public FastTags<TagGroup.Global> Tags;
 	public string NavObject = "";

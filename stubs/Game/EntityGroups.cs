@@ -21,6 +21,14 @@ public class EntityGroups
 		return list[_sEntityGroupName].Exists(entry => EntityClass.list[entry.entityClassId].bIsEnemyEntity);
 	}
 
+	/// <summary>A class of the named group, drawn by the entries' chances with the random given (the world's when none).</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public static int GetRandomFromGroup(string _sEntityGroupName, ref int lastClassId, GameRandom random = null)
+	{
+		lastClassId = GetRandomFromGroupList(list[_sEntityGroupName], random ?? GameManager.Instance.World.GetGameRandom());
+		return lastClassId;
+	}
+
 	/// <summary>A class of the group, drawn by the entries' chances (0: none).</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static int GetRandomFromGroupList(List<SEntityClassAndProb> grpList, GameRandom random)

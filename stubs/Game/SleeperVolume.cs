@@ -86,12 +86,43 @@ public class SleeperVolume
 		respawnMap.Clear();
 	}
 
-	/// <summary>Spawns the next sleeper while the volume is spawning; the stand-in spawns none and ends the spawning.</summary>
+	/// <summary>The class of the sleeper spawned last (-1: none yet).</summary>
+	public int lastClassId = -1;
+
+	/// <summary>Spawns the volume's sleepers, one on each free spawn point, then stops spawning.</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateSpawn(World _world)
 	{
+		while (isSpawning && spawnsAvailable.Count > 0)
+		{
+			SpawnNext(_world);
+		}
 		isSpawning = false;
 	}
+
+	/// <summary>Spawns a sleeper on the first free spawn point.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SpawnNext(World _world)
+	{
+		Spawn(_world, spawnsAvailable[0]);
+		spawnsAvailable.RemoveAt(0);
+	}
+
+	/// <summary>Spawns a sleeper of the volume's group at the spawn point.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Spawn(World _world, int _spawnIndex)
+	{
+		int classId = GetSpawnClass();
+		if (classId > 0)
+		{
+			_world.SpawnEntityInWorld(EntityFactory.CreateEntity(classId, spawnPointList[_spawnIndex].pos.ToVector3()));
+			numSpawned++;
+		}
+	}
+
+	/// <summary>The class of the next sleeper, drawn from the volume's group.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public int GetSpawnClass() => EntityGroups.GetRandomFromGroup(groupName, ref lastClassId);
 
 	/// <summary>A player came in: the volume spawns its sleepers (here it only marks itself spawned).</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]

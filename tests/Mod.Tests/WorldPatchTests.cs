@@ -556,6 +556,7 @@ public class WorldPatchTests
 			Assert.Single(GameManager.Instance.coroutines);
 
 			volume.prefabInstance.boundingBoxPosition = new Vector3i(80, 60, 80);
+			volume.spawnsAvailable.Clear();
 			volume.UpdateSpawn(world);
 			Assert.Equal(new[] { 13 }, RebirthUtilities.generalGroups[(1, 1)]);
 		}
@@ -652,6 +653,7 @@ public class WorldPatchTests
 		World world = TestWorld.Start();
 		var sky = new GameObject("sky").AddComponent<SkyManager>();
 		string scenario = RebirthVariables.customScenario;
+		Time.time = 0f;
 		SkyManager.worldRotation = 0f;
 		SkyManager.worldRotationTime = -1f;
 		try
@@ -719,6 +721,89 @@ public class WorldPatchTests
 			GameStats.Values.Remove(EnumGameStats.DayLightLength);
 			GameStats.Values.Remove(EnumGameStats.BloodMoonDay);
 			GamePrefs.Values.Remove(EnumGamePrefs.OptionsGfxBrightness);
+		}
+	}
+
+	[Fact]
+	public void GroupPicks_SleepersBiomesAndBloodMoonsDrawFromTheModsPools_OthersFromTheGroup()
+	{
+		World world = TestWorld.Start();
+		var ids = new System.Collections.Generic.Dictionary<string, int> { ["zombieBoe"] = 9701, ["zombieDemolition"] = 9702, ["zalrodexWindTornado"] = 9703, ["animalWolf"] = 9704, ["zombiePad"] = 9705, ["zombieJoe"] = 9706 };
+		foreach (var pair in ids)
+		{
+			EntityClass.list.Add(pair.Value, new EntityClass { entityClassName = pair.Key, classname = typeof(EntityZombie) });
+		}
+		System.Collections.Generic.List<SEntityClassAndProb> Group(string name) => new System.Collections.Generic.List<SEntityClassAndProb> { new SEntityClassAndProb { entityClassId = ids[name], prob = 1f } };
+		System.Collections.Generic.List<int> Pool(string name) => new System.Collections.Generic.List<int> { ids[name], ids["zombiePad"] };
+		EntityGroups.list["testSleepers"] = Group("zombieJoe");
+		EntityGroups.list["animalWolfPack"] = Group("animalWolf");
+		EntityGroups.list["bloodMoonOther"] = Group("zombieJoe");
+		var general = RebirthUtilities.generalGroups;
+		var biomes = RebirthUtilities.biomeGroups;
+		var bloodMoon = RebirthUtilities.bloodMoonGroups;
+		int gameStage = RebirthVariables.gameStage, biomeGameStage = RebirthVariables.biomeGameStage;
+		string tornados = RebirthVariables.customTornados, scenario = RebirthVariables.customScenario;
+		RebirthUtilities.generalGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zombieBoe"), [(1, 1)] = Pool("zombieDemolition") };
+		RebirthUtilities.biomeGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zalrodexWindTornado") };
+		RebirthUtilities.bloodMoonGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zombieDemolition") };
+		RebirthVariables.gameStage = 20;
+		RebirthVariables.biomeGameStage = 30;
+		System.Collections.Generic.List<int> Spawned() => world.Entities.list.ConvertAll(e => e.entityClass);
+		try
+		{
+			var volume = new SleeperVolume { groupName = "testSleepers", isSpawning = true, spawnsAvailable = { 0, 1 } };
+			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
+			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
+			volume.UpdateSpawn(world);
+			Assert.Equal(new[] { ids["zombieBoe"] }, Spawned());
+
+			RebirthVariables.customScenario = "purge";
+			volume = new SleeperVolume { groupName = "testSleepers", isSpawning = true, spawnsAvailable = { 0 } };
+			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
+			volume.UpdateSpawn(world);
+			Assert.Equal(ids["zombieDemolition"], Spawned()[1]);
+			RebirthVariables.customScenario = scenario;
+
+			volume = new SleeperVolume { groupName = "animalWolfPack", isSpawning = true, spawnsAvailable = { 0 } };
+			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
+			volume.UpdateSpawn(world);
+			Assert.Equal(ids["animalWolf"], Spawned()[2]);
+
+			var biomeSpawns = new SpawnManagerBiomes(world);
+			RebirthVariables.customTornados = "biomesonly";
+			biomeSpawns.Update("testSleepers", Vector3.zero);
+			Assert.Equal(ids["zalrodexWindTornado"], Spawned()[3]);
+			RebirthVariables.customTornados = "hordenightonly";
+			biomeSpawns.lastClassId = -1;
+			biomeSpawns.Update("testSleepers", Vector3.zero);
+			Assert.Equal(4, Spawned().Count);
+
+			var bloodMoonParty = new AIDirectorBloodMoonParty(world);
+			bloodMoonParty.Update("feralHordeStageGS30", Vector3.zero);
+			Assert.Equal(ids["zombieDemolition"], Spawned()[4]);
+			bloodMoonParty.Update("bloodMoonOther", Vector3.zero);
+			Assert.Equal(ids["zombieJoe"], Spawned()[5]);
+
+			int last = -1;
+			Assert.Equal(ids["zombieJoe"], EntityGroups.GetRandomFromGroup("testSleepers", ref last));
+		}
+		finally
+		{
+			RebirthUtilities.generalGroups = general;
+			RebirthUtilities.biomeGroups = biomes;
+			RebirthUtilities.bloodMoonGroups = bloodMoon;
+			RebirthVariables.gameStage = gameStage;
+			RebirthVariables.biomeGameStage = biomeGameStage;
+			RebirthVariables.customTornados = tornados;
+			RebirthVariables.customScenario = scenario;
+			foreach (string group in new[] { "testSleepers", "animalWolfPack", "bloodMoonOther" })
+			{
+				EntityGroups.list.Remove(group);
+			}
+			foreach (int id in ids.Values)
+			{
+				EntityClass.list.Remove(id);
+			}
 		}
 	}
 }
