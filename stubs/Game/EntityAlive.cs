@@ -116,10 +116,15 @@ public class EntityAlive : Entity
 		entityName = _name;
 	}
 
-	public void FireEvent(MinEventTypes _eventType, bool _useInventory = true)
+	public void FireEvent(MinEventTypes _eventType, bool _bOnClient = true)
 	{
 		FiredEvents.Add(_eventType);
 	}
+
+	public int GetModelLayer() => modelLayer;
+
+	/// <summary>Moves the model to the layer (its tagged parts only, when tags are given); change: the layer it left is kept to go back to.</summary>
+	public void SetModelLayer(int _layerId, bool change, string[] _tags) => SetModelLayer(_layerId);
 
 	public EAIManager aiManager;
 	public PathNavigate navigator;

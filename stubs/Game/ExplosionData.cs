@@ -4,6 +4,8 @@
 public class ExplosionData
 {
 	public DynamicProperties Properties;
+	/// <summary>The particle effect of the blast; 0: no explosion.</summary>
+	public int ParticleIndex;
 
 	public ExplosionData(DynamicProperties _properties, object _effects)
 	{

@@ -26,6 +26,15 @@ public struct FastTags<TTagGroup>
 		return tags != null && _other.tags != null && tags.Overlaps(_other.tags);
 	}
 
+	/// <summary>The tags of both.</summary>
+	public static FastTags<TTagGroup> operator |(FastTags<TTagGroup> a, FastTags<TTagGroup> b)
+	{
+		var both = new FastTags<TTagGroup> { tags = new HashSet<string>() };
+		both.tags.UnionWith(a.tags ?? new HashSet<string>());
+		both.tags.UnionWith(b.tags ?? new HashSet<string>());
+		return both;
+	}
+
 	public List<string> GetTagNames() => tags == null ? new List<string>() : new List<string>(tags);
 
 	public override string ToString() => tags == null ? "" : string.Join(",", tags);

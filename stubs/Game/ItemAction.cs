@@ -7,6 +7,12 @@ public class ItemAction
 	public virtual bool IsActionRunning(ItemActionData _actionData) => _actionData != null && _actionData.running;
 	/// <summary>How far the action reaches.</summary>
 	public float Range;
+	/// <summary>The experience a hit with it gives, and the multiplier for bonus experience.</summary>
+	public int ActionExp;
+	public float ActionExpBonusMultiplier = 1f;
+
+	/// <summary>The chance (percent) that a hit takes off a limb; the stand-in's actions take none.</summary>
+	public static int GetDismemberChance(ItemActionData _actionData, WorldRayHitInfo _hitInfo) => 0;
 
 	public void CancelAction(ItemActionData _actionData)
 	{

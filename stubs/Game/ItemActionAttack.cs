@@ -7,7 +7,22 @@ public class ItemActionAttack : ItemAction
 {
 	public class AttackHitInfo
 	{
+		public FastTags<TagGroup.Global> WeaponTypeTag;
 	}
+
+	public static FastTags<TagGroup.Global> RangedTag = FastTags<TagGroup.Global>.Parse("ranged");
+
+	/// <summary>The damage it deals to blocks and to entities, and the explosion it sets off (none: ParticleIndex 0).</summary>
+	public float damageBlock;
+	public float damageEntity;
+	public ExplosionData Explosion = new ExplosionData(new DynamicProperties(), null);
+	public DamageMultiplier damageMultiplier = new DamageMultiplier();
+
+	public float GetDamageBlock(ItemValue _itemValue, BlockValue _blockValue, EntityAlive _holdingEntity = null, int actionIndex = 0) => damageBlock;
+
+	public float GetDamageEntity(ItemValue _itemValue, EntityAlive _holdingEntity = null, int actionIndex = 0) => damageEntity;
+
+	public DamageMultiplier GetDamageMultiplier() => damageMultiplier;
 
 	public class Bonuses
 	{

@@ -6,4 +6,6 @@ public class ItemActionData
 	public ItemInventoryData invData;
 	public int indexInEntityOfAction;
 	public bool running;
+	/// <summary>How far a bow or crossbow was drawn (0 to 1) when it let go.</summary>
+	public float strainPercent = 1f;
 }

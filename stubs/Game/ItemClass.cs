@@ -107,6 +107,13 @@ public class ItemClass
 	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => ItemTags.Test_AnySet(_tags);
 
 	public bool IsSticky;
+	public DataItem<float> CritChance = new DataItem<float>(0f);
+	/// <summary>What the item is made of (its surface decides the sounds and particles of a hit).</summary>
+	public MaterialBlock MadeOfMaterial = new MaterialBlock();
+	/// <summary>Every event fired on the item class, in order.</summary>
+	public readonly System.Collections.Generic.List<MinEventTypes> FiredEvents = new System.Collections.Generic.List<MinEventTypes>();
+
+	public void FireEvent(MinEventTypes _eventType, MinEventParams _eventParms) => FiredEvents.Add(_eventType);
 	public bool canDrop = true;
 	public bool focusBlockInside;
 

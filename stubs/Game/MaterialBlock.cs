@@ -4,4 +4,6 @@
 public class MaterialBlock
 {
 	public int FertileLevel;
+	/// <summary>The kind of surface (wood, metal, stone ...) hits on it sound and splinter as.</summary>
+	public string SurfaceCategory = "";
 }

@@ -8,5 +8,9 @@ public class MinEventParams
 	public EntityAlive Other;
 	public Vector3 Position;
 	public BuffValue Buff;
+	public ItemValue ItemValue;
+
+	/// <summary>One set of parameters kept for firing events without making a new one each time.</summary>
+	public static MinEventParams CachedEventParam = new MinEventParams();
 	public bool IsLocal;
 }

@@ -7,5 +7,7 @@ public enum MinEventTypes
 	onSelfBuffStart,
 	onSelfBuffUpdate,
 	onSelfBuffFinish,
-	onSelfBuffRemove
+	onSelfBuffRemove,
+	onSelfPrimaryActionHit,
+	onSelfPrimaryActionEnd
 }

@@ -19,5 +19,7 @@ public enum PassiveEffects
 	GameStage,
 	DamageBonus,
 	GeneralDamageResist,
-	ExpGain
+	ExpGain,
+	CriticalChance,
+	ProjectileSticks
 }

@@ -7,6 +7,30 @@ public static class Utils
 
 	public static float FastLerp(float _a, float _b, float _t) => _a + (_b - _a) * Mathf.Clamp01(_t);
 
+	/// <summary>The rotation that turns a particle effect to face out of the block face.</summary>
+	public static Quaternion BlockFaceToRotation(BlockFace _blockFace)
+	{
+		switch (_blockFace)
+		{
+			case BlockFace.Bottom: return Quaternion.LookRotation(Vector3.down, Vector3.forward);
+			case BlockFace.North: return Quaternion.LookRotation(Vector3.forward);
+			case BlockFace.South: return Quaternion.LookRotation(-Vector3.forward);
+			case BlockFace.East: return Quaternion.LookRotation(Vector3.right);
+			case BlockFace.West: return Quaternion.LookRotation(Vector3.left);
+			default: return Quaternion.LookRotation(Vector3.up, Vector3.forward);
+		}
+	}
+
+	/// <summary>Puts the object and everything under it on the layer.</summary>
+	public static void SetLayerRecursively(GameObject _go, int _layer)
+	{
+		_go.layer = _layer;
+		foreach (Transform child in _go.transform.children)
+		{
+			SetLayerRecursively(child.gameObject, _layer);
+		}
+	}
+
 	public static int FastMax(int _a, int _b) => _a > _b ? _a : _b;
 
 	/// <summary>A colour in 16 bits: five bits each of red, green and blue.</summary>

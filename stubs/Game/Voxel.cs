@@ -55,6 +55,35 @@ public static class Voxel
 		voxelRayHitInfo.hit.distanceSq = _distance * _distance;
 		voxelRayHitInfo.hit.blockPos = _blockPos;
 		voxelRayHitInfo.hit.blockValue = _blockValue;
+		voxelRayHitInfo.fmcHit = voxelRayHitInfo.hit;
 		return true;
+	}
+
+	/// <summary>
+	/// Steps from the voxel along the direction into the next voxel: gives that voxel, the point
+	/// where the line from _origin enters it, and the face of it entered.
+	/// </summary>
+	public static Vector3i OneVoxelStep(Vector3i _voxelPos, Vector3 _origin, Vector3 _direction, out Vector3 hitPos, out BlockFace blockFace)
+	{
+		float Exit(float origin, float dir, int voxel) => dir > 0f ? (voxel + 1 - origin) / dir : dir < 0f ? (voxel - origin) / dir : float.MaxValue;
+		float tx = Exit(_origin.x, _direction.x, _voxelPos.x), ty = Exit(_origin.y, _direction.y, _voxelPos.y), tz = Exit(_origin.z, _direction.z, _voxelPos.z);
+		float t = Mathf.Min(tx, Mathf.Min(ty, tz));
+		hitPos = _origin + _direction * t;
+		if (t == tx)
+		{
+			_voxelPos.x += _direction.x > 0f ? 1 : -1;
+			blockFace = _direction.x > 0f ? BlockFace.West : BlockFace.East;
+		}
+		else if (t == ty)
+		{
+			_voxelPos.y += _direction.y > 0f ? 1 : -1;
+			blockFace = _direction.y > 0f ? BlockFace.Bottom : BlockFace.Top;
+		}
+		else
+		{
+			_voxelPos.z += _direction.z > 0f ? 1 : -1;
+			blockFace = _direction.z > 0f ? BlockFace.South : BlockFace.North;
+		}
+		return _voxelPos;
 	}
 }

@@ -10,6 +10,8 @@ public class WorldRayHitInfo
 	public Transform transform;
 	public Collider hitCollider;
 	public HitInfoDetails hit;
+	/// <summary>The block hit first (the same as hit for a block).</summary>
+	public HitInfoDetails fmcHit;
 	public Vector3i lastBlockPos;
 
 	public void Clear()
@@ -20,6 +22,7 @@ public class WorldRayHitInfo
 		hitCollider = null;
 		hit = default(HitInfoDetails);
 		hit.voxelData = new List<Vector3i>();
+		fmcHit = default(HitInfoDetails);
 		lastBlockPos = Vector3i.zero;
 	}
 
@@ -30,6 +33,7 @@ public class WorldRayHitInfo
 		transform = _other.transform;
 		hitCollider = _other.hitCollider;
 		hit = _other.hit;
+		fmcHit = _other.fmcHit;
 		lastBlockPos = _other.lastBlockPos;
 	}
 

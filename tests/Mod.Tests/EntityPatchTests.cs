@@ -362,4 +362,73 @@ public class EntityPatchTests
 		RebirthVariables.accessedTileEntities.Clear();
 		RebirthManager.Cleanup();
 	}
+
+	[Fact]
+	public void ProjectileCollision_BlocksAndEntitiesStopIt_StickyArrowsStick_ExplosivesBlow()
+	{
+		World world = TestWorld.Start();
+		ProjectileMoveScript.gameManager = GameManager.Instance;
+		var archer = world.Spawn<EntityPlayer>(1);
+		var wall = TestWorld.Block<Block>("testArrowWall");
+		wall.blockMaterial.SurfaceCategory = "wood";
+		ProjectileMoveScript Shoot(string item, Vector3 from, Vector3 to)
+		{
+			var arrow = new GameObject("arrow").AddComponent<ProjectileMoveScript>();
+			arrow.firingEntity = archer;
+			arrow.ProjectileOwnerID = archer.entityId;
+			arrow.itemProjectile = TestWorld.Item(item);
+			arrow.itemValueProjectile = new ItemValue(arrow.itemProjectile.Id);
+			arrow.itemActionProjectile = new ItemActionAttack { damageBlock = 10f, damageEntity = 20f };
+			arrow.previousPosition = from;
+			arrow.idealPosition = to;
+			return arrow;
+		}
+		var flying = Shoot("ammoArrowStone", new Vector3(0f, 1.5f, 0f), new Vector3(0.02f, 1.5f, 0f));
+		flying.checkCollision();
+		Assert.Equal(new Vector3(0f, 1.5f, 0f), flying.previousPosition);
+		flying.idealPosition = new Vector3(2f, 1.5f, 0f);
+		flying.checkCollision();
+		Assert.Equal(ProjectileMoveScript.State.flying, flying.state);
+		Assert.Equal(new Vector3(2f, 1.5f, 0f), flying.previousPosition);
+		Assert.Single(flying.waterCollisionParticles.Checked);
+
+		world.SetBlockRPC(new Vector3i(3, 1, 0), new BlockValue(wall.blockID));
+		flying.idealPosition = new Vector3(5f, 1.5f, 0f);
+		flying.checkCollision();
+		Assert.Equal(ProjectileMoveScript.State.hit, flying.state);
+		Assert.Contains(MinEventTypes.onSelfPrimaryActionEnd, flying.itemProjectile.FiredEvents);
+		Assert.Contains(MinEventTypes.onSelfPrimaryActionHit, archer.FiredEvents);
+		flying.checkCollision();
+		Assert.Equal(new Vector3(5f, 1.5f, 0f), flying.previousPosition);
+
+		TestWorld.Item("ammoArrowStone").IsSticky = true;
+		archer.passiveEffects[PassiveEffects.ProjectileSticks] = 1f;
+		var sticking = Shoot("ammoArrowStone", new Vector3(0f, 1.5f, 0f), new Vector3(5f, 1.5f, 0f));
+		world.SetBlockRPC(new Vector3i(3, 1, 0), new BlockValue(wall.blockID));
+		sticking.checkCollision();
+		Assert.Equal(ProjectileMoveScript.State.stuck, sticking.state);
+		Assert.InRange(ProjectileManager.GetProjectile(sticking.ProjectileID).position.x, 3f, 3.11f);
+
+		var bomb = Shoot("ammoArrowExploding", new Vector3(0f, 1.5f, 0f), new Vector3(5f, 1.5f, 0f));
+		bomb.itemActionProjectile.Explosion.ParticleIndex = 3;
+		world.SetBlockRPC(new Vector3i(3, 1, 0), new BlockValue(wall.blockID));
+		bomb.checkCollision();
+		Assert.Equal(ProjectileMoveScript.State.hit, bomb.state);
+		Vector3 blast = GameManager.Instance.Explosions[0].position;
+		Assert.InRange(blast.x, 2.89f, 3.01f);
+		Assert.True(world.GetBlock(World.worldToBlockPos(blast)).isair);
+
+		world.SetBlockRPC(new Vector3i(3, 1, 0), BlockValue.Air);
+		var zombie = world.Spawn<EntityZombie>(2);
+		zombie.gameObject = new GameObject("zombie");
+		zombie.gameObject.components.Add(zombie);
+		zombie.position = new Vector3(3f, 1f, 0f);
+		archer.Progression.SetLevel("ZalroDexPerkBows", 25);
+		var iron = Shoot("ammoArrowIron", new Vector3(0f, 1.5f, 0f), new Vector3(5f, 1.5f, 0f));
+		TestWorld.Item("ammoArrowIron").IsSticky = true;
+		iron.checkCollision();
+		Assert.Same(zombie, archer.MinEventContext.Other);
+		Assert.Equal(ProjectileMoveScript.State.stuck, iron.state);
+		Assert.Equal(14, ProjectileManager.GetProjectile(iron.ProjectileID).gameObject.layer);
+	}
 }
