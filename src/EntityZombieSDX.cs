@@ -7,4 +7,19 @@
 public class EntityZombieSDX : EntityZombie
 {
     public string otherTags = "";
+
+    /// <summary>
+    /// How high (in blocks) the zombie can jump, and how tall a free gap it needs above a wall to
+    /// jump into it (UpdateMoveHelperPatch): its class's MaxJumpHeight and MaxJumpSize, 1 and 2 by
+    /// default, which is the plain zombie's jump.
+    /// </summary>
+    public float flMaxJumpHeight = 1f;
+    public float flMaxJumpSize = 2f;
+
+    public override void Init(int _entityClass)
+    {
+        base.Init(_entityClass);
+        EntityClass.list[_entityClass].Properties.ParseFloat("MaxJumpHeight", ref flMaxJumpHeight);
+        EntityClass.list[_entityClass].Properties.ParseFloat("MaxJumpSize", ref flMaxJumpSize);
+    }
 }

@@ -9,6 +9,16 @@ public class AvatarController
 	public readonly List<string> triggered = new List<string>();
 	/// <summary>True while the stun animation plays.</summary>
 	public bool stunRunning;
+	/// <summary>Whether an animation moves the entity itself now, or holds it still.</summary>
+	public bool rootMotionForced;
+	public bool animationWithMotionRunning;
+	public bool locomotionPreempted;
+
+	public bool IsRootMotionForced() => rootMotionForced;
+
+	public bool IsAnimationWithMotionRunning() => animationWithMotionRunning;
+
+	public bool IsLocomotionPreempted() => locomotionPreempted;
 
 	public void UpdateInt(string _property, int _value, bool _netsync = true) => ints[_property] = _value;
 

@@ -83,6 +83,9 @@ public class Block
 
 	public string GetBlockName() => blockName;
 
+	/// <summary>Whether the block stands in the way of walking: any block but air and terrain decoration.</summary>
+	public bool IsMovementBlocked(WorldBase _world, Vector3i _blockPos, BlockValue _blockValue, BlockFace _face) => !_blockValue.isair && !IsTerrainDecoration;
+
 	/// <summary>The text shown when a player looks at the block; none by default.</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public virtual string GetActivationText(WorldBase _world, BlockValue _blockValue, int _clrIdx, Vector3i _blockPos, EntityAlive _entityFocusing)

@@ -5,4 +5,5 @@ public class BodyDamage
 {
 	/// <summary>False once the entity has lost its limbs (a crawler without arms ...).</summary>
 	public bool HasLimbs = true;
+	public EnumEntityStunType CurrentStun;
 }

@@ -19,6 +19,11 @@ public class EModelBase : MonoBehaviour
 	/// <summary>What the right hand holds.</summary>
 	public Transform rightHandItem;
 
+	/// <summary>Where the head looks; null: straight ahead.</summary>
+	public Vector3? lookAt;
+
+	public void ClearLookAt() => lookAt = null;
+
 	public void SetVisible(bool _bVisible, bool _isKeepColliders = false)
 	{
 		visible = _bVisible;

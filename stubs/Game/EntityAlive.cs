@@ -126,6 +126,45 @@ public class EntityAlive : Entity
 	/// <summary>Moves the model to the layer (its tagged parts only, when tags are given); change: the layer it left is kept to go back to.</summary>
 	public void SetModelLayer(int _layerId, bool change, string[] _tags) => SetModelLayer(_layerId);
 
+	/// <summary>The body that collides with the world.</summary>
+	public CharacterControllerAbstract m_characterController = new CharacterControllerAbstract();
+	public EntityType entityType;
+	public bool isSwimming;
+	public bool bCanClimbLadders = true;
+	public bool sleepingOrWakingUp;
+	public bool IsRunning;
+	/// <summary>Ticks since the entity was last hurt (0: not lately), and how much it ignores the pain (1: all).</summary>
+	public int hasBeenAttackedTime;
+	public float painResistPercent;
+	/// <summary>How many swim strokes a second it makes, from x to y.</summary>
+	public Vector2 swimStrokeRate = new Vector2(0f, 0f);
+	/// <summary>How far (up) a jump toward an unreachable target reaches.</summary>
+	public float jumpMaxDistance = 1f;
+	public float moveForward;
+	/// <summary>How tall the entity stands.</summary>
+	public float height = 1.8f;
+
+	/// <summary>Sets how fast the entity walks forward: the speed scaled by the forward share (0 to 1).</summary>
+	public void SetMoveForwardWithModifiers(float _speedModifier, float _speedForward, bool _climbing = false) => moveForward = _speedModifier * _speedForward;
+
+	public void SetMoveForward(float _moveForward) => moveForward = _moveForward;
+
+	/// <summary>Turns toward the yaw (degrees) at most _yawSpeed a tick.</summary>
+	public void SeekYaw(float _yaw, float _pitch, float _yawSpeed) => rotation.y = Mathf.MoveTowardsAngle(rotation.y, _yaw, _yawSpeed);
+
+	/// <summary>Pushes the entity the way of the yaw (degrees).</summary>
+	public void AddMotion(float _dir, float _speed) => motion += new Vector3(Mathf.Sin(_dir * Mathf.Deg2Rad), 0f, Mathf.Cos(_dir * Mathf.Deg2Rad)) * _speed;
+
+	/// <summary>Moves the entity's motion toward the direction (x, z), by at most _maxMotion a tick.</summary>
+	public void MakeMotionMoveToward(float _x, float _z, float _maxMotion, float _maxUpDown)
+	{
+		Vector3 target = new Vector3(_x, 0f, _z).normalized * _maxMotion;
+		motion = new Vector3(Mathf.MoveTowards(motion.x, target.x, _maxMotion), motion.y, Mathf.MoveTowards(motion.z, target.z, _maxMotion));
+	}
+
+	/// <summary>An entity jumps when it stands on the ground and is not jumping already.</summary>
+	public bool CanEntityJump() => onGround && !Jumping;
+
 	public EAIManager aiManager;
 	public PathNavigate navigator;
 	public EntityMoveHelper moveHelper;
@@ -208,13 +247,13 @@ public class EntityAlive : Entity
 
 	/// <summary>With false, whether an attack can start (a live entity with a primary action in hand);
 	/// with true, carries it out.</summary>
-	public virtual bool Attack(bool _bAttackReleased)
+	public virtual bool Attack(bool bDown)
 	{
 		if (IsDead() || inventory.holdingItem.Actions[0] == null)
 		{
 			return false;
 		}
-		if (_bAttackReleased)
+		if (bDown)
 		{
 			attacksDone++;
 		}

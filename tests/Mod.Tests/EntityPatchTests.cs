@@ -431,4 +431,65 @@ public class EntityPatchTests
 		Assert.Equal(ProjectileMoveScript.State.stuck, iron.state);
 		Assert.Equal(14, ProjectileManager.GetProjectile(iron.ProjectileID).gameObject.layer);
 	}
+
+	[Fact]
+	public void MoveHelperUpdate_WalksTurnsAndStops_TallJumpersJumpOnlyIntoAGap()
+	{
+		World world = TestWorld.Start();
+		Block wall = TestWorld.Block<Block>("testMoveWall");
+		EntityZombieSDX Zombie(int id)
+		{
+			var zombie = world.Spawn<EntityZombieSDX>(id);
+			zombie.position = new Vector3(0.5f, 1f, 0.5f);
+			zombie.onGround = true;
+			zombie.emodel = new EModelBase();
+			zombie.emodel.avatarController.animationWithMotionRunning = true;
+			zombie.moveHelper = new EntityMoveHelper(zombie) { IsActive = true, moveToPos = new Vector3(5.5f, 1f, 0.5f) };
+			return zombie;
+		}
+		var walker = Zombie(1);
+		EntityMoveHelper helper = walker.moveHelper;
+		helper.UpdateMoveHelper();
+		Assert.Equal(13f, helper.moveToDir, 3);
+		Assert.Equal(0.2f, walker.moveForward, 3);
+		helper.moveToDir = 90f;
+		helper.UpdateMoveHelper();
+		Assert.Equal(1f, walker.moveForward, 3);
+		Assert.True(walker.motion.x > 0f);
+
+		walker.bodyDamage.CurrentStun = EnumEntityStunType.Prone;
+		helper.UpdateMoveHelper();
+		Assert.Equal(0f, walker.moveForward);
+		walker.bodyDamage.CurrentStun = EnumEntityStunType.None;
+		walker.position = helper.moveToPos;
+		helper.UpdateMoveHelper();
+		Assert.False(helper.IsActive);
+		helper.IsActive = true;
+		helper.expiryTicks = 1;
+		helper.UpdateMoveHelper();
+		Assert.False(helper.IsActive);
+
+		var jumper = Zombie(2);
+		jumper.flMaxJumpHeight = 2f;
+		jumper.flMaxJumpSize = 2f;
+		foreach (int y in new[] { 1, 2, 3 })
+		{
+			world.SetBlockRPC(new Vector3i(1, y, 0), new BlockValue(wall.blockID));
+		}
+		EntityMoveHelper jump = jumper.moveHelper;
+		jump.moveToDir = 90f;
+		jump.BlockedTime = 0.2f;
+		jump.UpdateMoveHelper();
+		Assert.True(jump.IsBlocked);
+		Assert.Equal(3f, jump.blockedHeight);
+		Assert.False(jumper.Jumping);
+
+		world.SetBlockRPC(new Vector3i(1, 3, 0), BlockValue.Air);
+		world.SetBlockRPC(new Vector3i(1, 2, 0), BlockValue.Air);
+		jump.obstacleCheckTickDelay = 0;
+		jump.UpdateMoveHelper();
+		Assert.True(jumper.Jumping);
+		Assert.False(jump.IsBlocked);
+		Assert.Equal(0.9f, jumper.jumpHeightDiff, 3);
+	}
 }

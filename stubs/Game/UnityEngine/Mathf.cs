@@ -15,6 +15,19 @@ namespace UnityEngine
 		public static float MoveTowards(float current, float target, float maxDelta) => Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		/// <summary>The shortest turn (degrees, -180 to 180) from current to target.</summary>
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = (target - current) % 360f;
+			if (delta > 180f) delta -= 360f;
+			if (delta < -180f) delta += 360f;
+			return delta;
+		}
+		public static float MoveTowardsAngle(float current, float target, float maxDelta)
+		{
+			float delta = DeltaAngle(current, target);
+			return Math.Abs(delta) <= maxDelta ? current + delta : current + Math.Sign(delta) * maxDelta;
+		}
 		public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);

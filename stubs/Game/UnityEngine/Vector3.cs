@@ -42,6 +42,13 @@ namespace UnityEngine
 			}
 		}
 
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 toward = target - current;
+			float distance = toward.magnitude;
+			return distance <= maxDistanceDelta || distance == 0f ? target : current + toward / distance * maxDistanceDelta;
+		}
+
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)

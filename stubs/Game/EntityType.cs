@@ -1,0 +1,9 @@
+// Stand-in for the host game's API, written from the mod's calls, not the game's code.
+
+public enum EntityType
+{
+	Unknown,
+	Player,
+	Zombie,
+	Animal
+}
