@@ -8,6 +8,9 @@ public class EntityZombieSDX : EntityZombie
 {
     public string otherTags = "";
 
+    /// <summary>The player credited with the kill when the zombie died of a buff's damage over time (OnDeathPatch); -1 until then.</summary>
+    public int entityThatKilledMeID = -1;
+
     /// <summary>
     /// How high (in blocks) the zombie can jump, and how tall a free gap it needs above a wall to
     /// jump into it (UpdateMoveHelperPatch): its class's MaxJumpHeight and MaxJumpSize, 1 and 2 by

@@ -1836,7 +1836,8 @@ public partial class RebirthUtilities
 
     /// <summary>
     /// True during the blood moon horde: from 22:00 on the blood moon day until dawn of the next
-    /// day (22:00 less the server's hours of daylight, 4:00 with 18 of them).
+    /// day (22:00 less the server's hours of daylight, 4:00 with 18 of them). Without a blood
+    /// moon day (0: blood moons off) never.
     /// </summary>
     public static bool IsHordeNight()
     {
@@ -1844,7 +1845,7 @@ public partial class RebirthUtilities
         int day = GameUtils.WorldTimeToDays(worldTime);
         int hour = GameUtils.WorldTimeToElements(worldTime).Hours;
         int bloodMoonDay = GameStats.GetInt(EnumGameStats.BloodMoonDay);
-        return (day == bloodMoonDay && hour >= 22) || (day == bloodMoonDay + 1 && hour < 22 - RebirthVariables.DayLightLength);
+        return bloodMoonDay > 0 && ((day == bloodMoonDay && hour >= 22) || (day == bloodMoonDay + 1 && hour < 22 - RebirthVariables.DayLightLength));
     }
 
     /// <summary>
@@ -2274,5 +2275,64 @@ public partial class RebirthUtilities
     public static int GetIntegerFromString(string text)
     {
         return int.Parse(System.Text.RegularExpressions.Regex.Match(text, "\\d+").Value);
+    }
+
+    /// <summary>
+    /// Experience in a weapon's expertise for a blow by a player on an entity. The weapon is
+    /// weaponName when given, else heldItem, else what the player holds; its expertise is the one
+    /// whose name is among the weapon's tags (Bows, Knives ...). A kill (eventType 1) adds a
+    /// twentieth of a level to "$varZalroDex" + expertise + "PercUnit", any other blow a
+    /// hundredth, a head shot twice that; ProcessAttribute then raises the expertise. The progress
+    /// is kept on the player's own machine: for a remote player a server, with sendToClient, hands
+    /// it to that player's client (NetPackageProcessDamageXP). The biome and the target go along.
+    /// </summary>
+    public static void ProcessDamageXP(string heldItem, int biomeID, bool isHeadShot, int playerEntityID, int targetEntityID, int eventType, bool sendToClient, string weaponName = "")
+    {
+        EntityPlayer player = GameManager.Instance.World.GetEntity(playerEntityID) as EntityPlayer;
+        if (player == null)
+        {
+            return;
+        }
+        string weapon = weaponName != "" ? weaponName : heldItem != "" ? heldItem : player.inventory.holdingItem.GetItemName();
+        if (!(player is EntityPlayerLocal))
+        {
+            if (sendToClient && ConnectionManager.Instance.IsServer)
+            {
+                ConnectionManager.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageProcessDamageXP>().Setup(weapon, biomeID, isHeadShot, playerEntityID, targetEntityID, eventType), false, playerEntityID);
+            }
+            return;
+        }
+        List<string> tags = ItemClass.GetItemClass(weapon)?.ItemTags.GetTagNames() ?? new List<string>();
+        string expertise = RebirthVariables.localExpertise.Keys.FirstOrDefault(name => tags.Exists(tag => tag.EqualsCaseInsensitive(name)));
+        if (expertise == null)
+        {
+            return;
+        }
+        string cvar = "$varZalroDex" + expertise + "PercUnit";
+        RebirthVariables.localVariables.TryGetValue(cvar, out float progress);
+        progress += (eventType == 1 ? 0.05f : 0.01f) * (isHeadShot ? 2f : 1f);
+        RebirthVariables.localVariables[cvar] = progress;
+        player.Buffs.SetCustomVar(cvar, progress);
+        ProcessAttribute(player, cvar);
+    }
+
+    /// <summary>
+    /// Advances the achievements a kill by the local player counts for: the tags the killed
+    /// entity's class lists in its "Achievements" property (comma separated, as ProcessAchievement
+    /// takes them) that the player keeps progress for. The biome goes along with the kill.
+    /// </summary>
+    public static void ProcessCheckAchievements(int biomeID, EntityAlive killer, EntityAlive killed)
+    {
+        if (!(killer is EntityPlayerLocal) || killed?.EntityClass == null)
+        {
+            return;
+        }
+        foreach (string tag in killed.EntityClass.Properties.GetString("Achievements").Split(','))
+        {
+            if (RebirthVariables.localVariables.ContainsKey(tag.Trim()))
+            {
+                ProcessAchievement(killer, tag.Trim(), "");
+            }
+        }
     }
 }

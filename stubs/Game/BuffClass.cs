@@ -6,6 +6,9 @@ public class BuffClass
 	public string Name;
 	public bool Hidden;
 	public float InitialDurationMax;
+	/// <summary>Whether death ends the buff, and the damage it does over time (None: none).</summary>
+	public bool RemoveOnDeath = true;
+	public EnumDamageTypes DamageType;
 
 	public BuffClass(string _name)
 	{

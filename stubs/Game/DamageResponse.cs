@@ -8,4 +8,5 @@ public struct DamageResponse
 	public bool Fatal;
 	public int ModStrength;
 	public bool Critical;
+	public EnumBodyPartHit HitBodyPart;
 }

@@ -121,6 +121,11 @@ public class EntityAlive : Entity
 		FiredEvents.Add(_eventType);
 	}
 
+	/// <summary>The kills credited to the killers: whoever is given the kill of this entity.</summary>
+	public readonly List<EntityAlive> killsAwarded = new List<EntityAlive>();
+
+	public void AwardKill(EntityAlive _killer) => killsAwarded.Add(_killer);
+
 	public int GetModelLayer() => modelLayer;
 
 	/// <summary>Moves the model to the layer (its tagged parts only, when tags are given); change: the layer it left is kept to go back to.</summary>

@@ -69,6 +69,16 @@ public class EntityBuffs
 		FiredEvents.Add((_eventType, _buffClass.Name));
 	}
 
+	/// <summary>The damage types that count as physical (a blow, a shot) rather than over time.</summary>
+	public FastTags<TagGroup.Global> physicalDamageTypes = FastTags<TagGroup.Global>.Parse("piercing,bashing,slashing,crushing,explosion");
+
+	/// <summary>The entity died: its buffs that end on death are removed.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnDeath(EntityAlive _entityThatKilledMe, bool _blockKilledMe, FastTags<TagGroup.Global> _damageTypeTags)
+	{
+		ActiveBuffs.RemoveAll(buff => buff.BuffClass != null && buff.BuffClass.RemoveOnDeath);
+	}
+
 	/// <summary>Each tick: drops invalid, removed and finished buffs, starts new ones and moves their clocks.</summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Update(float _deltaTime)

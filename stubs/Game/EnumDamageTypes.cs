@@ -8,5 +8,9 @@ public enum EnumDamageTypes
 	Slashing,
 	Suicide,
 	Falling,
-	Heat
+	Heat,
+	Radiation,
+	Impale,
+	Fire,
+	Electrical
 }

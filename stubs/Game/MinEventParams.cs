@@ -9,6 +9,9 @@ public class MinEventParams
 	public Vector3 Position;
 	public BuffValue Buff;
 	public ItemValue ItemValue;
+	/// <summary>The biome it happened in, and the damage it was about.</summary>
+	public BiomeDefinition Biome;
+	public DamageResponse DamageResponse;
 
 	/// <summary>One set of parameters kept for firing events without making a new one each time.</summary>
 	public static MinEventParams CachedEventParam = new MinEventParams();

@@ -9,5 +9,9 @@ public enum MinEventTypes
 	onSelfBuffFinish,
 	onSelfBuffRemove,
 	onSelfPrimaryActionHit,
-	onSelfPrimaryActionEnd
+	onSelfPrimaryActionEnd,
+	onSelfKilled,
+	onOtherKilled,
+	onBlockKilled,
+	onSelfDied
 }

@@ -21,5 +21,6 @@ public enum PassiveEffects
 	GeneralDamageResist,
 	ExpGain,
 	CriticalChance,
-	ProjectileSticks
+	ProjectileSticks,
+	EquipmentHoldingKillXP
 }

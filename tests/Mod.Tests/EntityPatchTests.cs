@@ -492,4 +492,109 @@ public class EntityPatchTests
 		Assert.False(jump.IsBlocked);
 		Assert.Equal(0.9f, jumper.jumpHeightDiff, 3);
 	}
+
+	[Fact]
+	public void BuffsOnDeath_KillEventsAndBuffRemoval_DamageOverTimeCreditsThePlayer()
+	{
+		World world = TestWorld.Start();
+		BuffManager.AddBuff(new BuffClass("testDeathEnds"));
+		BuffManager.AddBuff(new BuffClass("testDeathStays") { RemoveOnDeath = false });
+		BuffManager.AddBuff(new BuffClass("ZalroDexBleedDamageLevel1") { DamageType = EnumDamageTypes.Slashing, RemoveOnDeath = false });
+		var zombieClass = new EntityClass { entityClassName = "testDeathZombie", ExperienceValue = 100 };
+		zombieClass.Properties.Values["Achievements"] = "$varZalroDexAchievementTestExp";
+		EntityClass.list.Add(9801, zombieClass);
+		TestWorld.Item("meleeWpnBladeT3Machete").ItemTags = FastTags<TagGroup.Global>.Parse("melee,Knives");
+		var player = world.Spawn<EntityPlayerLocal>(1);
+		player.Progression.SetLevel("ZalroDexPerkKnives", 0);
+		player.Progression.SetLevel("ZalroDexAchievementTest", 0);
+		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
+		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
+		RebirthVariables.localVariables["$varZalroDexKnivesPercUnit"] = 0.98f;
+		RebirthVariables.localVariables["$varZalroDexAchievementTestExp"] = 0f;
+		RebirthVariables.localConstants["$varZalroDexAchievementTestExpLvl1_Cst"] = 1f;
+		RebirthVariables.customAscension = false;
+		RebirthVariables.customRebirth = false;
+		EntityZombieSDX Victim(int id)
+		{
+			var zombie = world.Spawn<EntityZombieSDX>(id);
+			zombie.entityClass = 9801;
+			zombie.MinEventContext.Biome = new BiomeDefinition { m_Id = 3, m_sBiomeName = "desert" };
+			return zombie;
+		}
+		try
+		{
+			var zombie = Victim(2);
+			zombie.Buffs.AddBuff("testDeathEnds");
+			zombie.Buffs.AddBuff("testDeathStays");
+			zombie.Buffs.AddBuff("ZalroDexBleedDamageLevel1", player.entityId);
+			zombie.Buffs.ActiveBuffs.ForEach(buff => buff.Started = true);
+			zombie.Buffs.OnDeath(null, false, FastTags<TagGroup.Global>.Parse("bleeding"));
+
+			Assert.Equal(new[] { MinEventTypes.onSelfDied }, zombie.FiredEvents);
+			Assert.Equal(new[] { "testDeathStays", "ZalroDexBleedDamageLevel1" }, zombie.Buffs.ActiveBuffs.ConvertAll(buff => buff.BuffName));
+			Assert.Equal(1.03f, RebirthVariables.localVariables["$varZalroDexKnivesPercUnit"], 4);
+			Assert.Equal(1, player.Progression.GetProgressionValue("ZalroDexPerkKnives").Level);
+			Assert.Equal(1, player.Progression.GetProgressionValue("ZalroDexAchievementTest").Level);
+			Assert.Equal(player.entityId, zombie.entityThatKilledMeID);
+
+			var trapped = Victim(3);
+			trapped.Buffs.SetCustomVar("ETrapHit", 1f);
+			trapped.Buffs.AddBuff("ZalroDexBleedDamageLevel1", player.entityId);
+			trapped.Buffs.ActiveBuffs[0].Started = true;
+			trapped.Buffs.OnDeath(player, false, FastTags<TagGroup.Global>.Parse("bleeding"));
+			Assert.Equal(new[] { MinEventTypes.onOtherKilled, MinEventTypes.onSelfDied }, trapped.FiredEvents);
+			Assert.Same(player, trapped.MinEventContext.Other);
+			Assert.Empty(trapped.killsAwarded);
+
+			var shot = Victim(4);
+			shot.Buffs.SetCustomVar("ETrapHit", 1f);
+			player.passiveEffects[PassiveEffects.EquipmentHoldingKillXP] = 1f;
+			shot.Buffs.AddBuff("ZalroDexBleedDamageLevel1", player.entityId);
+			shot.Buffs.ActiveBuffs[0].Started = true;
+			shot.Buffs.OnDeath(null, true, FastTags<TagGroup.Global>.Parse("bleeding"));
+			Assert.Equal(new[] { MinEventTypes.onBlockKilled, MinEventTypes.onSelfDied }, shot.FiredEvents);
+			Assert.Equal(new EntityAlive[] { player }, shot.killsAwarded);
+		}
+		finally
+		{
+			RebirthVariables.localVariables.Clear();
+			foreach (var pair in variables) RebirthVariables.localVariables[pair.Key] = pair.Value;
+			RebirthVariables.localConstants.Clear();
+			foreach (var pair in constants) RebirthVariables.localConstants[pair.Key] = pair.Value;
+			EntityClass.list.Remove(9801);
+			RebirthVariables.customAscension = true;
+			RebirthVariables.customRebirth = true;
+		}
+	}
+
+	[Fact]
+	public void DamageXP_LocalPlayerGainsExpertise_ServerSendsARemotePlayersToTheirClient()
+	{
+		World world = TestWorld.Start();
+		TestWorld.Item("testBowXP").ItemTags = FastTags<TagGroup.Global>.Parse("ranged,bows");
+		var local = world.Spawn<EntityPlayerLocal>(1);
+		local.Progression.SetLevel("ZalroDexPerkBows", 0);
+		var remote = world.Spawn<EntityPlayer>(5);
+		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
+		try
+		{
+			RebirthVariables.localVariables["$varZalroDexBowsPercUnit"] = 0.5f;
+			RebirthUtilities.ProcessDamageXP("testBowXP", 3, true, 1, 2, 0, true);
+			Assert.Equal(0.52f, RebirthVariables.localVariables["$varZalroDexBowsPercUnit"], 4);
+			Assert.Equal(0.52f, local.Buffs.GetCustomVar("$varZalroDexBowsPercUnit"), 4);
+			RebirthUtilities.ProcessDamageXP("", 3, false, 1, 2, 1, true, "testNoSuchWeapon");
+			Assert.Equal(0.52f, RebirthVariables.localVariables["$varZalroDexBowsPercUnit"], 4);
+
+			RebirthUtilities.ProcessDamageXP("testBowXP", 3, false, 5, 2, 1, true);
+			var sent = Assert.Single(ConnectionManager.Instance.Sent);
+			Assert.IsType<NetPackageProcessDamageXP>(sent.package);
+			Assert.False(sent.toServer);
+			Assert.Equal(0.52f, RebirthVariables.localVariables["$varZalroDexBowsPercUnit"], 4);
+		}
+		finally
+		{
+			RebirthVariables.localVariables.Clear();
+			foreach (var pair in variables) RebirthVariables.localVariables[pair.Key] = pair.Value;
+		}
+	}
 }
