@@ -44,6 +44,14 @@ public class AudioPatchTests
 		RebirthVariables.songIndex = -1;
 		RebirthVariables.musicVolume = 1f;
 		RebirthVariables.controlOption = MusicControlOption.FadeIn;
+		GameStats.Values.Remove(EnumGameStats.GameState);
+		RebirthVariables.currentVolume = 0f;
+		Time.deltaTime = 0.05f;
+		// The songs are drawn at random: a fixed seed keeps the draws from hanging on the tests run before.
+		Random.generator = new System.Random(1);
+		// The update patch keeps its queue of songs not yet played across calls: start it empty.
+		var queue = typeof(Harmony.BackgroundMusicPatches.MenuMusic.Update).GetField("musicLeft", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		((System.Collections.Generic.List<int>)queue.GetValue(null)).Clear();
 		GamePrefs.Values[EnumGamePrefs.OptionsMenuMusicVolumeLevel] = 0.5f;
 		for (int i = 1; i <= 23; i++)
 		{

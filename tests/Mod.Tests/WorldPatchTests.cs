@@ -880,6 +880,7 @@ public class WanderingHordeTests
 	[Fact]
 	public void GetStage_WanderingHordeGetsLowestStage_OthersTheirOwn()
 	{
+		TestWorld.Start();
 		var def = Definition("WanderingHorde", 0, 10);
 		var targets = new System.Collections.Generic.List<AIDirectorPlayerState> { new AIDirectorPlayerState(new EntityPlayer { Progression = { Level = 20 } }) };
 		AIWanderingHordeSpawner Horde() => new AIWanderingHordeSpawner(new AIDirector(), AIWanderingHordeSpawner.SpawnType.Horde, null, targets, 0UL, default, default, default);
