@@ -274,9 +274,6 @@ public class EntityAlive : Entity
 
 	/// <summary>The middle of the body, where aim snaps: a metre up from the feet.</summary>
 	public Vector3 GetChestTransformPosition() => position + new Vector3(0f, 1f, 0f);
-	public bool HasAnyTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AnySet(_tags);
-
-	public bool HasAllTags(FastTags<TagGroup.Global> _tags) => EntityTags.Test_AllSet(_tags);
 
 	public float speedForward;
 	public float speedStrafe;

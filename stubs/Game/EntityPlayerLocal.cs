@@ -79,7 +79,6 @@ public class EntityPlayerLocal : EntityPlayer
 	public float Stamina = 100f;
 	public float DropTimeDelay;
 	public float GodModeSpeedModifier = 1f;
-	public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
 	public ThreatLevel ThreatLevel;
 	public bool swimming;
 
@@ -102,8 +101,6 @@ public class EntityPlayerLocal : EntityPlayer
 
 	/// <summary>The POI the player is in, when the host has noted it.</summary>
 	public PrefabInstance prefab;
-
-	public int GetModelLayer() => modelLayer;
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public override void OnUpdateLive()

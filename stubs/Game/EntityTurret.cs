@@ -3,7 +3,6 @@
 /// <summary>A placed turret (junk turret, drone turret) as an entity: its owner may pick it up, back to the item it was placed from.</summary>
 public class EntityTurret : EntityAlive
 {
-	public int belongsPlayerId = -1;
 	public ItemValue OriginalItemValue = ItemValue.None;
 
 	public bool CanInteract(int _interactingEntityId) => _interactingEntityId == belongsPlayerId;

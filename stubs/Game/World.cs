@@ -74,7 +74,7 @@ public class World : WorldBase
 	public bool CanPlaceBlockAt(Vector3i blockPos, PersistentPlayerData lpRelative, bool traderAllowed = false) => traderAllowed || !IsWithinTraderArea(blockPos);
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	public bool CanPickupBlockAt(Vector3i blockPos, PersistentPlayerData lpRelative) => !IsWithinTraderArea(blockPos);
+	public override bool CanPickupBlockAt(Vector3i blockPos, PersistentPlayerData lpRelative) => !IsWithinTraderArea(blockPos) && base.CanPickupBlockAt(blockPos, lpRelative);
 
 	/// <summary>The world goes away: every entity leaves it.</summary>
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -244,8 +244,6 @@ public class World : WorldBase
 	{
 		blocks[_pos] = _blockValue;
 	}
-
-	public void SetBlockRPC(int _clrIdx, Vector3i _blockPos, BlockValue _blockValue, sbyte _density) => SetBlockRPC(_blockPos, _blockValue);
 
 	/// <summary>The top of the highest block at the x/z position (0 where there is none).</summary>
 	public float GetHeightAt(float _x, float _z)

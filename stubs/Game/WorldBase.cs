@@ -32,5 +32,5 @@ public abstract class WorldBase
 	public bool IsMyLandProtectedBlock(Vector3i _blockPos, PersistentPlayerData _lpRelative, bool _ignoreAllies = false) => landClaims.Exists(c => c.owner == _lpRelative && Covers(c.position, _blockPos));
 
 	/// <summary>A block can be picked up unless someone else's land claim covers it.</summary>
-	public bool CanPickupBlockAt(Vector3i _blockPos, PersistentPlayerData _lpRelative) => !landClaims.Exists(c => c.owner != _lpRelative && Covers(c.position, _blockPos));
+	public virtual bool CanPickupBlockAt(Vector3i blockPos, PersistentPlayerData lpRelative) => !landClaims.Exists(c => c.owner != lpRelative && Covers(c.position, blockPos));
 }

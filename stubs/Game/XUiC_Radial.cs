@@ -4,7 +4,6 @@ using System.Collections.Generic;
 /// <summary>The radial menu: what it was opened with, as the player sees it.</summary>
 public class XUiC_Radial : XUiController
 {
-	public bool IsOpen;
 	/// <summary>What it shows, in order: the entity or block it was set up for, or the menu's kind.</summary>
 	public readonly List<object> Shown = new List<object>();
 
