@@ -30,9 +30,7 @@ public class ItemActionAttack : ItemAction
 
 	public enum EnumAttackMode
 	{
-		RealAndHarvesting,
-		RealNoHarvesting,
-		Simulate
+		RealAndHarvesting
 	}
 
 	/// <summary>

@@ -3,5 +3,4 @@
 /// <summary>What an item class keeps for one of its items lying in the world.</summary>
 public class ItemWorldData
 {
-	public EntityItem entityItem;
 }

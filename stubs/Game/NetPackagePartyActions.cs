@@ -5,8 +5,6 @@ public class NetPackagePartyActions : NetPackage
 {
 	public enum PartyActions
 	{
-		SendInvite,
-		AcceptInvite,
 		AutoJoinParty
 	}
 

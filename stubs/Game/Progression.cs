@@ -19,13 +19,6 @@ public class Progression
 	public enum XPTypes
 	{
 		Kill,
-		Harvesting,
-		Upgrading,
-		Crafting,
-		Selling,
-		Quest,
-		Looting,
-		Party,
 		Other
 	}
 

@@ -4,8 +4,6 @@ public class ProtocolManager
 {
 	public enum NetworkType
 	{
-		None,
-		Server,
-		Client
+		Server
 	}
 }

@@ -15,9 +15,5 @@ public class PublicizedFromAttribute : Attribute
 
 public enum EAccessModifier
 {
-	Private,
-	Protected,
-	Internal,
-	ProtectedInternal,
-	PrivateProtected
+	Protected
 }

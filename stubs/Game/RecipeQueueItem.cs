@@ -8,5 +8,4 @@ public class RecipeQueueItem
 	public ushort Quality;
 	public float CraftingTimeLeft;
 	public float OneItemCraftTime;
-	public int StartingEntityId = -1;
 }

@@ -56,15 +56,11 @@ public class TileEntity : ITileEntity
 
 	public enum StreamModeRead
 	{
-		Persistency,
-		FromServer,
-		FromClient
+		Persistency
 	}
 
 	public enum StreamModeWrite
 	{
-		Persistency,
-		ToServer,
-		ToClient
+		Persistency
 	}
 }

@@ -6,7 +6,6 @@ public class TypedMetadataValue
 	{
 		None,
 		Integer,
-		Float,
 		String
 	}
 }

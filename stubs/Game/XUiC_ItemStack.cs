@@ -3,7 +3,6 @@
 /// <summary>One item slot of a grid; a locked slot takes no items.</summary>
 public class XUiC_ItemStack : XUiController
 {
-	public ItemStack itemStack = new ItemStack();
 	public bool StackLock;
 
 	public void LockStack() => StackLock = true;

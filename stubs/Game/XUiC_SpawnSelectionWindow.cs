@@ -4,11 +4,7 @@ using System.Runtime.CompilerServices;
 
 public enum SpawnMethod
 {
-	Undef,
-	NearBackpack,
-	NearBedroll,
-	NearFriend,
-	Random
+	Undef
 }
 
 /// <summary>The window where a player picks where to spawn (one per player UI); entering the game it asks to confirm the spawn.</summary>

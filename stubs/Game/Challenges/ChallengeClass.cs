@@ -5,7 +5,6 @@ namespace Challenges
 	/// <summary>A challenge as challenges.xml defines it.</summary>
 	public class ChallengeClass
 	{
-		public string Name;
 		public FastTags<TagGroup.Global> Tags;
 	}
 }

@@ -4,7 +4,6 @@ namespace InControl
 {
 	public enum BindingSourceType
 	{
-		None,
 		DeviceBindingSource,
 		KeyBindingSource,
 		MouseBindingSource

@@ -4,9 +4,7 @@ namespace InControl
 {
 	public enum InputDeviceClass
 	{
-		Unknown,
 		Keyboard,
-		Mouse,
 		Controller
 	}
 

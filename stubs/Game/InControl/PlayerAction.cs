@@ -8,8 +8,6 @@ namespace InControl
 		public string Name;
 		public float thisValue;
 		public float lastValue;
-		/// <summary>What gave the last input: a key, the mouse or a controller.</summary>
-		public BindingSourceType LastInputType = BindingSourceType.KeyBindingSource;
 
 		public PlayerAction(string _name)
 		{

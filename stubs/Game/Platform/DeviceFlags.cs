@@ -5,8 +5,6 @@ namespace Platform
 	public enum DeviceFlag
 	{
 		StandaloneWindows,
-		StandaloneLinux,
-		StandaloneOSX,
 		XBoxSeriesX,
 		PS5
 	}

@@ -12,8 +12,6 @@ namespace Platform
 
 	public enum EUserBlockState
 	{
-		NotBlocked,
-		ByPlatform,
-		InGame
+		NotBlocked
 	}
 }

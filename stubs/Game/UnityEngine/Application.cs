@@ -6,7 +6,6 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXPlayer,
-		WindowsPlayer,
 		LinuxPlayer
 	}
 

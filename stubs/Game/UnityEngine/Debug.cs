@@ -9,7 +9,5 @@ namespace UnityEngine
 		public static readonly List<string> Logged = new List<string>();
 
 		public static void Log(object message) => Logged.Add(message?.ToString());
-		public static void LogWarning(object message) => Logged.Add(message?.ToString());
-		public static void LogError(object message) => Logged.Add(message?.ToString());
 	}
 }

@@ -13,17 +13,11 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("GameObject")
-		{
-		}
-
 		public GameObject(string _name)
 		{
 			name = _name;
 			transform = new Transform { gameObject = this };
 		}
-
-		public GameObject gameObject => this;
 
 		public void SetActive(bool value) => activeSelf = value;
 

@@ -16,7 +16,6 @@ namespace UnityEngine
 	public enum LightShadows
 	{
 		None,
-		Hard,
 		Soft
 	}
 }

@@ -23,8 +23,6 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		public void StopCoroutine(Coroutine routine) => coroutines.Remove(routine);
-
 		/// <summary>Runs every started coroutine (and the ones they start) to its end.</summary>
 		public void RunCoroutines()
 		{

@@ -48,10 +48,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static void DontDestroyOnLoad(Object target)
-		{
-		}
-
 		public static implicit operator bool(Object exists) => !ReferenceEquals(exists, null);
 	}
 }

@@ -9,9 +9,5 @@ namespace UnityEngine
 
 		/// <summary>An int from min up to, but not including, max.</summary>
 		public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
-
-		public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
-
-		public static float value => (float)generator.NextDouble();
 	}
 }

@@ -4,8 +4,7 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		RGB24,
-		RGBA32
+		RGB24
 	}
 
 	/// <summary>A picture; the stand-in keeps the encoded image it was loaded from.</summary>

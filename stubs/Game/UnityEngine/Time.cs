@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime = 0.05f;
-		public static float realtimeSinceStartup;
 		public static float unscaledDeltaTime = 0.05f;
 		public static int frameCount;
 	}

@@ -17,23 +17,7 @@ namespace UnityEngine
 		public Vector3 right = Vector3.right;
 		public Vector3 up = Vector3.up;
 
-		public int childCount => children.Count;
-
 		/// <summary>Turns the transform by the angle (degrees) about the axis, in its own space.</summary>
 		public void Rotate(Vector3 axis, float angle) => rotation = rotation * Quaternion.AngleAxis(angle, axis);
-
-		public Transform GetChild(int index) => children[index];
-
-		public Transform Find(string _name)
-		{
-			foreach (Transform child in children)
-			{
-				if (child.gameObject != null && child.gameObject.name == _name)
-				{
-					return child;
-				}
-			}
-			return null;
-		}
 	}
 }
