@@ -45,40 +45,25 @@ public class EntityAliveV2 : EntityNPC
         collider.center = center;
     }
 
-    /// <summary>Its leader is friendly to it; NPCs with their own standing rules override this.</summary>
-    public virtual bool IsFriendlyPlayer(EntityPlayer player)
-    {
-        return player != null && player == LeaderUtils.Owner;
-    }
-
-    /// <summary>Brings the NPC to the target (its leader), just behind it.</summary>
-    public virtual void TeleportToPlayer(EntityAlive target, bool randomPosition = false)
-    {
-        if (target == null || LeaderUtils.IsTeleporting)
-        {
-            return;
-        }
-        SetPosition(target.position - target.GetForwardVector(), true);
-    }
-
-    /// <summary>Picked up by the player: NPCs that can be carried as an item override this.</summary>
-    public virtual void Collect(int _playerId)
-    {
-    }
-
     /// <summary>The item that stands for the NPC once picked up: the one its class names in PickUpItem.</summary>
-    public virtual ItemValue GetItemValue()
+    public ItemValue GetItemValue()
     {
         return ItemClass.GetItem(EntityClass.Properties.GetString("PickUpItem"));
     }
 
-    /// <summary>Restores the NPC from its item: here its name.</summary>
+    // The mod's NPC class, EntityNPCRebirth, overrides these; nothing calls them on the base.
+    public virtual bool IsFriendlyPlayer(EntityPlayer player) => false;
+
+    public virtual void TeleportToPlayer(EntityAlive target, bool randomPosition = false)
+    {
+    }
+
+    public virtual void Collect(int _playerId)
+    {
+    }
+
     public virtual void SetItemValue(ItemValue itemValue)
     {
-        if (itemValue.HasMetadata("NPCName", TypedMetadataValue.TypeTag.None))
-        {
-            SetEntityName((string)itemValue.GetMetadata("NPCName"));
-        }
     }
 
     public override void OnUpdateLive()

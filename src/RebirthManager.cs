@@ -18,14 +18,10 @@ public class RebirthManager
         public int playerID;
         public int hireID;
         public string name;
-        public string className;
         public Vector3 spawnPosition;
-        public Vector3 spawnRotation;
         public Vector3 reSpawnPosition;
         public Vector3 reSpawnRotation;
         public int order;
-        public int onMission;
-        public int respawn;
         public bool playerSpawned;
     }
 
@@ -80,6 +76,10 @@ public class RebirthManager
         instance = null;
     }
 
+    /// <summary>
+    /// Records a hire once. The class name, spawn rotation, mission and respawn values the callers
+    /// pass are not kept: nothing reads them.
+    /// </summary>
     public static void AddHire(int playerID, int hireID, string name, string className, Vector3 spawnPosition, Vector3 spawnRotation, Vector3 reSpawnPosition, Vector3 reSpawnRotation, int order, int onMission, int respawn, bool playerSpawned)
     {
         if (hasHire(playerID, hireID))
@@ -91,14 +91,10 @@ public class RebirthManager
             playerID = playerID,
             hireID = hireID,
             name = name,
-            className = className,
             spawnPosition = spawnPosition,
-            spawnRotation = spawnRotation,
             reSpawnPosition = reSpawnPosition,
             reSpawnRotation = reSpawnRotation,
             order = order,
-            onMission = onMission,
-            respawn = respawn,
             playerSpawned = playerSpawned
         });
     }
@@ -131,8 +127,9 @@ public class RebirthManager
 
     /// <summary>
     /// Changes a hire's record. key "order" takes value follow, stay or guard and, when a position
-    /// is given, the place it holds; "spawnPosition" and "reSpawnPosition" set that point and its
-    /// rotation. Positions and rotations are Vector3 texts. playerID -1 matches any owner.
+    /// is given, the place it holds; "spawnPosition" sets that point, "reSpawnPosition" the
+    /// respawn point and its rotation. Positions and rotations are Vector3 texts. playerID -1
+    /// matches any owner.
     /// </summary>
     public static void UpdateHireInfo(int hireID, string key, string value, string position = "", string rotation = "", int playerID = -1)
     {
@@ -148,13 +145,11 @@ public class RebirthManager
                 if (position != "")
                 {
                     hire.spawnPosition = StringParsers.ParseVector3(position);
-                    hire.spawnRotation = StringParsers.ParseVector3(rotation);
                 }
             }
             else if (key == "spawnPosition")
             {
                 hire.spawnPosition = StringParsers.ParseVector3(position);
-                hire.spawnRotation = StringParsers.ParseVector3(rotation);
             }
             else if (key == "reSpawnPosition")
             {

@@ -5,15 +5,9 @@
 /// </summary>
 public class XUiC_MapSubPopupListRebirth : XUiController
 {
-    public override void Init()
-    {
-        base.Init();
-        ResetList();
-    }
-
     /// <summary>
-    /// Numbers the icons in their order and puts each back in its grid cell, shown. With 5 rows,
-    /// icon 7 sits in column 1, row 2: (40, -60).
+    /// Numbers the icons in their order and puts each back in its grid cell, shown; done each time
+    /// the chooser opens. With 5 rows, icon 7 sits in column 1, row 2: (40, -60).
     /// </summary>
     public void ResetList()
     {

@@ -61,10 +61,4 @@ public class classRewards
 {
     public int classLevel;
     public System.Collections.Generic.List<classReward> rewards = new System.Collections.Generic.List<classReward>();
-
-    public classRewards(int classLevel, System.Collections.Generic.List<classReward> rewards)
-    {
-        this.classLevel = classLevel;
-        this.rewards = rewards;
-    }
 }

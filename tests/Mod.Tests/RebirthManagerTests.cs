@@ -23,7 +23,6 @@ public class RebirthManagerTests
 		var bob = RebirthManager.playerHires.Find(h => h.hireID == 100);
 		Assert.Equal(1, bob.order);
 		Assert.Equal(new Vector3(5, 6, 7), bob.spawnPosition);
-		Assert.Equal(90f, bob.spawnRotation.y);
 		Assert.Equal(new Vector3(8, 9, 10), bob.reSpawnPosition);
 		Assert.Equal(0, RebirthManager.playerHires.Find(h => h.hireID == 200).order);
 		RebirthManager.UpdateHireInfo(100, "order", "follow");
