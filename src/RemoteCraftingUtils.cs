@@ -10,8 +10,8 @@ namespace Rebirth.RemoteCrafting
         public static float Distance = 30f;
 
         /// <summary>
-        /// The player-placed storage containers within Distance of the player, nearest first.
-        /// World loot containers don't count.
+        /// The player-placed storage containers within Distance of the player. World loot
+        /// containers don't count.
         /// </summary>
         public static List<TileEntity> GetTileEntities(EntityAlive player)
         {
@@ -28,7 +28,6 @@ namespace Rebirth.RemoteCrafting
                     tileEntities.Add(tileEntity);
                 }
             }
-            tileEntities.Sort((a, b) => Vector3.Distance(player.position, a.ToWorldPos().ToVector3()).CompareTo(Vector3.Distance(player.position, b.ToWorldPos().ToVector3())));
             return tileEntities;
         }
     }
