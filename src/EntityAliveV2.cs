@@ -89,7 +89,8 @@ public class LeaderUtils
 
     /// <summary>
     /// Each update: follows the $Leader cvar. A new leader is looked up in the world, and the NPC
-    /// joins its companions unless it stays (order 2); a cleared cvar drops the leader.
+    /// joins its companions unless it holds a post (CurrentOrder 2: stay or guard); a cleared cvar
+    /// drops the leader.
     /// </summary>
     public void LeaderUpdate()
     {

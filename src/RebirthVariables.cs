@@ -167,7 +167,8 @@ public partial class RebirthVariables {
     public static ChunkManager.ChunkObserver chunkObserver;
     public static GameObject cachedLocationGO;
 
-    // Music: the menu playlist and the cassette player (-1 menu, 0 off, 1 playing).
+    // Music: the menu playlist and the cassette player (-1 menu, 0 off, 1 playing; 2 skip, 3 stop,
+    // 4 and 5 volume up and down are requests the music patch carries out).
     public static AudioSource audioSource;
     public static AudioClip[] audioClip;
     public static bool audioClipLoaded = false;
