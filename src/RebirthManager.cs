@@ -196,7 +196,7 @@ public class RebirthManager
         {
             return;
         }
-        DiscoveredPrefabs.RemoveAll(prefab => prefab.Name == prefabName && prefab.Position == position);
+        DiscoveredPrefabs.Remove(FindPrefab(DiscoveredPrefabs, prefabName, position));
         ClearedPrefabs.Add(new PrefabInfo { Name = prefabName, Position = position, Size = size, Difficulty = difficulty, Kills = kills, Players = players, Biome = biome });
     }
 
