@@ -12,12 +12,7 @@ public class AIWanderingHordeSpawner
 {
 	public AIDirector director;
 	public SpawnType spawnType;
-	public HordeArrivedDelegate arrivedCallback;
-	public List<AIDirectorPlayerState> targets;
-	public ulong endTime;
-	public Vector3 startPos;
 	public Vector3 endPos;
-	public Vector3 direction;
 	public AIDirectorGameStagePartySpawner spawner;
 	public List<ZombieCommand> commandList = new List<ZombieCommand>();
 
@@ -26,12 +21,7 @@ public class AIWanderingHordeSpawner
 	{
 		director = _director;
 		spawnType = _spawnType;
-		arrivedCallback = _arrivedCallback;
-		targets = _targets;
-		endTime = _endTime;
-		startPos = _startPos;
 		endPos = _endPos;
-		direction = _direction;
 		int partyLevel = 0;
 		foreach (AIDirectorPlayerState target in _targets)
 		{

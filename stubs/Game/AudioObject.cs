@@ -32,7 +32,6 @@ public class AudioObject : MonoBehaviour
 	public enum PlayOrder
 	{
 		Random,
-		Sequential,
 		Constant
 	}
 

@@ -4,11 +4,9 @@
 public class AuthoredText
 {
 	public string Text = "";
-	public PlatformUserIdentifierAbs Author;
 
 	public void Update(string _text, PlatformUserIdentifierAbs _author)
 	{
 		Text = _text;
-		Author = _author;
 	}
 }

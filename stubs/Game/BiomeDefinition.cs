@@ -18,9 +18,6 @@ public class BiomeDefinition
 		Any,
 		Snow,
 		Forest,
-		Desert,
-		Water,
-		Wasteland,
-		BurntForest
+		Desert
 	}
 }

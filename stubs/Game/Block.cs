@@ -25,7 +25,6 @@ public class Block
 	{
 		public string name;
 		public int minCount;
-		public int maxCount;
 	}
 	public bool IsTerrainDecoration;
 	public UnityEngine.Color MapColor;

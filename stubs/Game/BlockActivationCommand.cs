@@ -4,15 +4,11 @@
 public struct BlockActivationCommand
 {
 	public string text;
-	public string icon;
 	public bool enabled;
-	public bool highlighted;
 
 	public BlockActivationCommand(string _text, string _icon, bool _enabled, bool _highlighted = false)
 	{
 		text = _text;
-		icon = _icon;
 		enabled = _enabled;
-		highlighted = _highlighted;
 	}
 }

@@ -3,7 +3,4 @@
 /// <summary>One block change: where, and the block set there.</summary>
 public class BlockChangeInfo
 {
-	public int clrIdx;
-	public Vector3i pos;
-	public BlockValue blockValue;
 }

@@ -5,7 +5,6 @@ public class BlockPlacement
 	/// <summary>Where and how a block is to be placed.</summary>
 	public struct Result
 	{
-		public int clrIdx;
 		public Vector3i blockPos;
 		public BlockValue blockValue;
 	}

@@ -7,10 +7,7 @@ public class BlockShape
 	/// <summary>What a model is made for.</summary>
 	public enum MeshPurpose
 	{
-		World,
-		Hold,
-		Drop,
-		Preview
+		World
 	}
 
 	public Quaternion GetRotation(BlockValue _blockValue) => Quaternion.AngleAxis(90f * (_blockValue.rotation & 3), Vector3.up);

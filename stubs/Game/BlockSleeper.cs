@@ -8,7 +8,6 @@ public class BlockSleeper : Block
 	public enum eMode
 	{
 		Normal,
-		Bandit,
 		Infested
 	}
 }

@@ -17,12 +17,7 @@ public class CachedStringFormatter<T>
 /// <summary>Turns two values into the text a binding shows.</summary>
 public class CachedStringFormatter<T1, T2>
 {
-	readonly Func<T1, T2, string> format;
-
 	public CachedStringFormatter(Func<T1, T2, string> _format)
 	{
-		format = _format;
 	}
-
-	public string Format(T1 _value1, T2 _value2) => format(_value1, _value2);
 }

@@ -5,8 +5,6 @@ public struct DamageResponse
 {
 	public DamageSource Source;
 	public int Strength;
-	public bool Fatal;
 	public int ModStrength;
-	public bool Critical;
 	public EnumBodyPartHit HitBodyPart;
 }

@@ -9,8 +9,6 @@ public class DictionaryList<TKey, TValue>
 
 	public int Count => list.Count;
 
-	public TValue this[TKey _key] => dict[_key];
-
 	public void Add(TKey _key, TValue _value)
 	{
 		Remove(_key);
@@ -28,6 +26,4 @@ public class DictionaryList<TKey, TValue>
 		list.Remove(value);
 		return true;
 	}
-
-	public bool ContainsKey(TKey _key) => dict.ContainsKey(_key);
 }

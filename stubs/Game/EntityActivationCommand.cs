@@ -4,15 +4,9 @@
 public struct EntityActivationCommand
 {
 	public string text;
-	public string icon;
-	public bool enabled;
-	public bool isMainCommand;
 
 	public EntityActivationCommand(string _text, string _icon, bool _enabled = true, bool _isMainCommand = false)
 	{
 		text = _text;
-		icon = _icon;
-		enabled = _enabled;
-		isMainCommand = _isMainCommand;
 	}
 }

@@ -45,7 +45,7 @@ public class EntityAlive : Entity
 		Buffs = new EntityBuffs(this);
 		Progression = new Progression(this);
 		MinEventContext.Self = this;
-		aiManager = new EAIManager(this);
+		aiManager = new EAIManager();
 		navigator = new PathNavigate(this);
 		moveHelper = new EntityMoveHelper(this);
 	}
@@ -184,7 +184,6 @@ public class EntityAlive : Entity
 	public bool IsBreakingBlocks;
 	public bool IsBreakingDoors;
 	public bool SleeperSupressLivingSounds;
-	public bool isSleeperPose;
 	public Vector3 SleeperSpawnPosition;
 	/// <summary>Where a chasing creature goes back to when it gives up; zero for none.</summary>
 	public Vector3 ChaseReturnLocation;
@@ -195,8 +194,6 @@ public class EntityAlive : Entity
 	/// <summary>Attacks carried out (Attack(true)).</summary>
 	public int attacksDone;
 	public string soundGiveUp = "";
-	/// <summary>Every sound the entity played, in order.</summary>
-	public readonly List<string> soundsPlayed = new List<string>();
 
 	public EntityAlive GetRevengeTarget() => revengeEntity;
 
@@ -225,7 +222,6 @@ public class EntityAlive : Entity
 
 	public void ResumeSleeperPose()
 	{
-		isSleeperPose = true;
 	}
 
 	public void SetLookPosition(Vector3 _pos)
@@ -245,7 +241,6 @@ public class EntityAlive : Entity
 
 	public virtual void PlayOneShot(string _clipName, bool _sound_in_head = false, bool _serverSignalOnly = false, bool _isUnique = false)
 	{
-		soundsPlayed.Add(_clipName);
 	}
 
 	public void PlayGiveUpSound() => PlayOneShot(soundGiveUp);
@@ -281,19 +276,14 @@ public class EntityAlive : Entity
 	/// <summary>Sleepers of this kind wake at once.</summary>
 	public bool isAlwaysAwake;
 	public bool IsSleeping;
-	/// <summary>The sleeper pose taken (TriggerSleeperPose), -1 for none.</summary>
-	public int sleeperPose = -1;
 	public float OverrideSize = 1f;
 	public string soundDeath = "";
-	/// <summary>The text shown over the entity while debugging, and whether it is shown.</summary>
+	/// <summary>The text shown over the entity while debugging.</summary>
 	public string DebugNameInfo = "";
-	public bool debugNameShown;
 	public DataItem<bool> IsFlyMode = new DataItem<bool>(false);
 	public DataItem<bool> IsNoCollisionMode = new DataItem<bool>(false);
 	/// <summary>Set when the entity is thrown to the ground as a ragdoll.</summary>
 	public bool ragdolled;
-	/// <summary>The hits the entity took (ProcessDamageResponseLocal), in order.</summary>
-	public readonly List<DamageResponse> damageResponses = new List<DamageResponse>();
 
 	/// <summary>Whether the entity with that id may hurt this one; any may here.</summary>
 	public virtual bool CanDamageEntity(int _sourceEntityId) => true;
@@ -313,7 +303,6 @@ public class EntityAlive : Entity
 	/// <summary>Takes a hit: remembers who gave it and dies of a fatal one.</summary>
 	public virtual void ProcessDamageResponseLocal(DamageResponse _dmResponse)
 	{
-		damageResponses.Add(_dmResponse);
 		EntityAlive source = world?.GetEntity(_dmResponse.Source.getEntityId()) as EntityAlive;
 		if (source != null && source != this)
 		{
@@ -334,19 +323,16 @@ public class EntityAlive : Entity
 
 	public void SetupDebugNameHUD(bool _show)
 	{
-		debugNameShown = _show;
 	}
 
 	/// <summary>Wakes a sleeping entity.</summary>
 	public void ConditionalTriggerSleeperWakeUp()
 	{
 		IsSleeping = false;
-		sleeperPose = -1;
 	}
 
 	public void TriggerSleeperPose(int _pose)
 	{
-		sleeperPose = _pose;
 	}
 
 	public float GetCVar(string _name) => Buffs.GetCustomVar(_name);
@@ -358,8 +344,6 @@ public class EntityAlive : Entity
 	}
 
 	public bool IsInElevator() => false;
-
-	public bool IsAlwaysAwake => isAlwaysAwake;
 
 	/// <summary>The player the entity belongs to (a drone, a turret ...), -1 for none.</summary>
 	public int belongsPlayerId = -1;

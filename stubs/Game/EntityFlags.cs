@@ -3,5 +3,4 @@
 [System.Flags]
 public enum EntityFlags : uint
 {
-	None = 0
 }

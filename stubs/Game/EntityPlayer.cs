@@ -30,9 +30,7 @@ public class EntityPlayer : EntityAlive
 
 	public enum TwitchActionsStates
 	{
-		Enabled,
-		Disabled,
-		TempDisabled
+		Enabled
 	}
 
 	public bool TwitchEnabled;
@@ -117,7 +115,7 @@ public class EntityPlayer : EntityAlive
 	public DamageResponse damageEntityLocal(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
 	{
 		int dealt = IsDead() ? 0 : System.Math.Min(_strength, Health);
-		var response = new DamageResponse { Source = _damageSource, Strength = dealt, ModStrength = dealt, Fatal = dealt > 0 && dealt >= Health, Critical = _criticalHit };
+		var response = new DamageResponse { Source = _damageSource, Strength = dealt, ModStrength = dealt };
 		ProcessDamageResponseLocal(response);
 		return response;
 	}

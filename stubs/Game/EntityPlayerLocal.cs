@@ -20,12 +20,12 @@ public class EntityPlayerLocal : EntityPlayer
 	public bool cameraEnabled = true;
 	public bool JetpackWearing;
 	public bool ParachuteWearing;
-	/// <summary>Where the player stood at the last tick.</summary>
-	public Vector3 lastTickPos;
 	/// <summary>The positions the player can be brought back to when stuck.</summary>
 	public readonly System.Collections.Generic.List<Vector3i> recoveryPositions = new System.Collections.Generic.List<Vector3i>();
 
-	public void ResetLastTickPos(Vector3 _pos) => lastTickPos = _pos;
+	public void ResetLastTickPos(Vector3 _pos)
+	{
+	}
 
 	public void SetControllable(bool _b) => isControllable = _b;
 

@@ -3,7 +3,5 @@
 public enum EntityType
 {
 	Unknown,
-	Player,
-	Zombie,
 	Animal
 }

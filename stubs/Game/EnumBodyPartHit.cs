@@ -4,10 +4,5 @@
 public enum EnumBodyPartHit
 {
 	None,
-	Torso,
-	Head,
-	LeftUpperArm,
-	RightUpperArm,
-	LeftUpperLeg,
-	RightUpperLeg
+	Head
 }

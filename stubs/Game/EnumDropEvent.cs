@@ -2,7 +2,5 @@
 
 public enum EnumDropEvent
 {
-	Destroy,
-	Harvest,
-	Fall
+	Harvest
 }

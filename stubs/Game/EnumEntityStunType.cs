@@ -4,7 +4,6 @@
 public enum EnumEntityStunType
 {
 	None,
-	Kneel,
 	Prone,
 	Getup
 }

@@ -2,7 +2,6 @@
 
 public enum EnumRemoveEntityReason
 {
-	Default,
 	Killed,
 	Despawned,
 	Unloaded

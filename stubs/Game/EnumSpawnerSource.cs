@@ -4,6 +4,5 @@ public enum EnumSpawnerSource
 {
 	Unknown,
 	StaticSpawner,
-	Biome,
 	Dynamic
 }

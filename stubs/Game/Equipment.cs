@@ -7,8 +7,6 @@ public class Equipment
 
 	public ItemValue[] GetItems() => slots;
 
-	public ItemValue GetSlotItem(int _idx) => _idx < slots.Length ? slots[_idx] : null;
-
 	public void SetSlotItem(int _idx, ItemValue _value, bool _isLocal = true)
 	{
 		if (_idx >= slots.Length)

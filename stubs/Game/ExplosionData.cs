@@ -3,12 +3,10 @@
 /// <summary>An explosion's settings, as a block's or item's properties give them.</summary>
 public class ExplosionData
 {
-	public DynamicProperties Properties;
 	/// <summary>The particle effect of the blast; 0: no explosion.</summary>
 	public int ParticleIndex;
 
 	public ExplosionData(DynamicProperties _properties, object _effects)
 	{
-		Properties = _properties;
 	}
 }
