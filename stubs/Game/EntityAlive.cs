@@ -91,8 +91,6 @@ public class EntityAlive : Entity
 
 	public override bool IsDead() => Health <= 0;
 
-	public override bool IsAlive() => !IsDead();
-
 	public void RemoveParticle(string _name) => particles.Remove(_name);
 
 	public void RemovePart(string _name) => particles.Remove(_name);

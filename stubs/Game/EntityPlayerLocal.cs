@@ -80,14 +80,13 @@ public class EntityPlayerLocal : EntityPlayer
 	public float DropTimeDelay;
 	public float GodModeSpeedModifier = 1f;
 	public ThreatLevel ThreatLevel;
-	public bool swimming;
 
 	/// <summary>The ray the player looks along, from the camera, in world space.</summary>
 	public Ray GetLookRay() => new Ray(cameraTransform.position + Origin.position, cameraTransform.forward);
 
 	public bool IsMoveStateStill() => movementInput.moveForward == 0f && movementInput.moveStrafe == 0f;
 
-	public bool IsSwimming() => swimming;
+	public bool IsSwimming() => isSwimming;
 
 	/// <summary>Moves the body as movementInput asks: physics, which the stand-in does not run.</summary>
 	public void MoveByInput()
