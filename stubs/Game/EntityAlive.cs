@@ -341,7 +341,12 @@ public class EntityAlive : Entity
 		Buffs.SetCustomVar("_stunned", 0f);
 	}
 
-	public bool IsInElevator() => false;
+	/// <summary>On a ladder: the block the entity stands in is an elevator.</summary>
+	public bool IsInElevator()
+	{
+		BlockValue block = world?.GetBlock(GetBlockPosition()) ?? BlockValue.Air;
+		return block.Block.IsElevator(block.rotation);
+	}
 
 	/// <summary>The player the entity belongs to (a drone, a turret ...), -1 for none.</summary>
 	public int belongsPlayerId = -1;

@@ -175,7 +175,6 @@ public class EntityMoveHelper
 	public Vector3 focusPos;
 	/// <summary>True while the helper steers toward moveToPos.</summary>
 	public bool IsActive;
-	public bool isUnreachable;
 
 	public void SetFocusPos(Vector3 _pos)
 	{
@@ -194,9 +193,13 @@ public class EntityMoveHelper
 		IsActive = false;
 	}
 
-	/// <summary>Marks the move position unreachable when the entity's path can't get there.</summary>
+	/// <summary>With no path to take and the way blocked, the move position is out of reach: above the
+	/// entity when it lies a block or more higher, else by a jump to the side.</summary>
 	public void CalcIfUnreachablePos()
 	{
-		isUnreachable = entity.navigator.noPathAndNotPlanningOne() && IsBlocked;
+		bool unreachable = entity.navigator.noPathAndNotPlanningOne() && IsBlocked;
+		IsUnreachableAbove = unreachable && moveToPos.y - entity.position.y >= 1f;
+		IsUnreachableSideJump = unreachable && !IsUnreachableAbove;
+		UnreachablePos = moveToPos;
 	}
 }
