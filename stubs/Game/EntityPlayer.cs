@@ -55,8 +55,16 @@ public class EntityPlayer : EntityAlive
 	}
 	public int LootStage;
 
-	/// <summary>The highest loot stage of the player's party near the position; the player's own here.</summary>
-	public float GetHighestPartyLootStage(float _containerMod, float _containerBonus) => LootStage;
+	/// <summary>The highest loot stage in the player's party (the player's own when not in one).</summary>
+	public float GetHighestPartyLootStage(float _containerMod, float _containerBonus)
+	{
+		int highest = LootStage;
+		foreach (EntityPlayer member in Party?.MemberList ?? new List<EntityPlayer>())
+		{
+			highest = Mathf.Max(highest, member.LootStage);
+		}
+		return highest;
+	}
 	/// <summary>Where the player last spawned.</summary>
 	public SpawnPosition lastSpawnPosition = SpawnPosition.Undef;
 	/// <summary>The player's beds and bedrolls: where it may respawn.</summary>
