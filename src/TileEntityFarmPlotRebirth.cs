@@ -9,4 +9,18 @@ public class TileEntityFarmPlotRebirth : TileEntity
     public TileEntityFarmPlotRebirth(Chunk _chunk) : base(_chunk)
     {
     }
+
+    public override void read(PooledBinaryReader _br, TileEntity.StreamModeRead _eStreamMode)
+    {
+        base.read(_br, _eStreamMode);
+        waterCount = _br.ReadInt32();
+        waterMax = _br.ReadInt32();
+    }
+
+    public override void write(PooledBinaryWriter _bw, TileEntity.StreamModeWrite _eStreamMode)
+    {
+        base.write(_bw, _eStreamMode);
+        _bw.Write(waterCount);
+        _bw.Write(waterMax);
+    }
 }

@@ -8,4 +8,16 @@ public class TileEntityManualLightRebirth : TileEntity
     public TileEntityManualLightRebirth(Chunk _chunk) : base(_chunk)
     {
     }
+
+    public override void read(PooledBinaryReader _br, TileEntity.StreamModeRead _eStreamMode)
+    {
+        base.read(_br, _eStreamMode);
+        powerCount = _br.ReadInt32();
+    }
+
+    public override void write(PooledBinaryWriter _bw, TileEntity.StreamModeWrite _eStreamMode)
+    {
+        base.write(_bw, _eStreamMode);
+        _bw.Write(powerCount);
+    }
 }

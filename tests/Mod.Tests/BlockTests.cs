@@ -204,4 +204,26 @@ public class BlockTests
 		broken.read(new PooledBinaryReader(new System.IO.MemoryStream(new byte[0])), TileEntity.StreamModeRead.Persistency);
 		Assert.Equal(0f, broken.vehicleHealth);
 	}
+
+	static T SavedAndLoaded<T>(T saved) where T : TileEntity
+	{
+		var stream = new System.IO.MemoryStream();
+		saved.write(new PooledBinaryWriter(stream), TileEntity.StreamModeWrite.Persistency);
+		stream.Position = 0;
+		var loaded = (T)System.Activator.CreateInstance(typeof(T), new Chunk());
+		loaded.read(new PooledBinaryReader(stream), TileEntity.StreamModeRead.Persistency);
+		Assert.Equal(stream.Length, stream.Position);
+		return loaded;
+	}
+
+	[Fact]
+	public void TileEntities_KeepTheirStateThroughSaveAndLoad()
+	{
+		var plot = SavedAndLoaded(new TileEntityFarmPlotRebirth(new Chunk()) { waterCount = 3, waterMax = 9 });
+		Assert.Equal((3, 9), (plot.waterCount, plot.waterMax));
+		Assert.Equal(5, SavedAndLoaded(new TileEntityWaterTankRebirth(new Chunk()) { waterCount = 5 }).waterCount);
+		Assert.Equal(7, SavedAndLoaded(new TileEntityManualLightRebirth(new Chunk()) { powerCount = 7 }).powerCount);
+		Assert.Equal(11UL, SavedAndLoaded(new TileEntityChickenCoopRebirth(new Chunk()) { AccumulatedTicks = 11 }).AccumulatedTicks);
+		Assert.Equal(2, SavedAndLoaded(new TileEntityTimedBlockRebirth(new Chunk()) { duration = 2 }).duration);
+	}
 }
