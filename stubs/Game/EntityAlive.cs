@@ -89,7 +89,7 @@ public class EntityAlive : Entity
 
 	public virtual int Health { get; set; } = 100;
 
-	public override bool IsDead() => Health <= 0;
+	public override bool IsDead() => bDead || Health <= 0;
 
 	public void RemoveParticle(string _name) => particles.Remove(_name);
 
