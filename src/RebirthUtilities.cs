@@ -719,7 +719,7 @@ public partial class RebirthUtilities
     }
 
     /// <summary>The player's primary class (the $ActiveClass_FR cvar) is the one with that id.</summary>
-    public static bool IsPrimaryClass(EntityAlive player, int classID)
+    public static bool IsPrimaryClass(EntityAlive player, float classID)
     {
         return player != null && player.Buffs.GetCustomVar("$ActiveClass_FR") == classID;
     }
@@ -835,16 +835,7 @@ public partial class RebirthUtilities
     /// <summary>Takes one of the item out of the entity's own container (its first stack of it).</summary>
     public static void takeFromEntityContainer(EntityAlive entity, string itemName)
     {
-        ItemStack[] items = entity.lootContainer.GetItems();
-        for (int i = 0; i < items.Length; i++)
-        {
-            if (items[i] != null && !items[i].IsEmpty() && items[i].itemValue.ItemClass.GetItemName() == itemName)
-            {
-                items[i].count--;
-                entity.lootContainer.UpdateSlot(i, items[i].count == 0 ? ItemStack.Empty.Clone() : items[i]);
-                return;
-            }
-        }
+        RemoveContainerItems(new List<TileEntity> { entity.lootContainer }, 1, ItemClass.GetItem(itemName));
     }
 
     /// <summary>The containers hold at least count of the item between them.</summary>
@@ -894,8 +885,7 @@ public partial class RebirthUtilities
     /// <summary>True when the local player's active class ($ActiveClass_FR) has this class id.</summary>
     public static bool IsClassActive(float classID)
     {
-        EntityPlayerLocal player = GameManager.Instance.World.GetPrimaryPlayer();
-        return player != null && player.Buffs.GetCustomVar("$ActiveClass_FR") == classID;
+        return IsPrimaryClass(GameManager.Instance.World.GetPrimaryPlayer(), classID);
     }
 
     /// <summary>
@@ -1019,8 +1009,7 @@ public partial class RebirthUtilities
     /// </summary>
     public static int EnnemiesAround(EntityAlive player, int rangeXZ = 50, int rangeY = 50)
     {
-        Vector3 position = player.position;
-        Bounds bounds = BoundsUtils.BoundsForMinMax(position.x - rangeXZ, position.y - rangeY, position.z - rangeXZ, position.x + rangeXZ, position.y + rangeY, position.z + rangeXZ);
+        Bounds bounds = Around(player, rangeXZ, rangeY, rangeY);
         List<Entity> enemies = player.world.GetEntitiesInBounds(typeof(EntityEnemy), bounds, new List<Entity>());
         player.world.GetEntitiesInBounds(typeof(EntityEnemyAnimal), bounds, enemies);
         return enemies.FindAll(enemy => !((EntityAlive)enemy).IsDead()).Count;
@@ -1194,8 +1183,7 @@ public partial class RebirthUtilities
             {
                 continue;
             }
-            float angle = (spawnAngle == -1 ? world.GetGameRandom().RandomRange(0f, 360f) : spawnAngle) * Mathf.Deg2Rad;
-            Vector3 position = origin.position + new Vector3(Mathf.Sin(angle), 0f, Mathf.Cos(angle)) * distance;
+            Vector3 position = AtAngle(origin.position, spawnAngle == -1 ? world.GetGameRandom().RandomRange(0f, 360f) : spawnAngle, distance);
             EntityAlive entity = EntityFactory.CreateEntity(classID, position) as EntityAlive;
             if (entity == null)
             {
@@ -1230,6 +1218,13 @@ public partial class RebirthUtilities
         }
     }
 
+    /// <summary>The point distance blocks from the position in the direction degrees (0 along z, 90 along x).</summary>
+    static Vector3 AtAngle(Vector3 position, float degrees, float distance)
+    {
+        float angle = degrees * Mathf.Deg2Rad;
+        return position + new Vector3(Mathf.Sin(angle), 0f, Mathf.Cos(angle)) * distance;
+    }
+
     /// <summary>
     /// "take" on a block: after _takeDelay seconds the block goes and the player gets
     /// _numBlocks of its item (toolbelt, backpack, else at the player's feet). With _isReplacementItem the player gets the item named
@@ -1258,7 +1253,7 @@ public partial class RebirthUtilities
     /// <summary>True for an item tagged "melee" (given its tag names).</summary>
     public static bool isMeleeWeapon(List<string> tags)
     {
-        return tags.Contains("melee");
+        return hasTag(tags, "melee");
     }
 
     /// <summary>
@@ -1976,9 +1971,7 @@ public partial class RebirthUtilities
             if (entityClass.Value.classname == typeof(EntityZombieScreamerRebirth))
             {
                 World world = GameManager.Instance.World;
-                float angle = world.GetGameRandom().RandomRange(0f, 360f) * Mathf.Deg2Rad;
-                Vector3 spawnPosition = position + new Vector3(Mathf.Sin(angle), 0f, Mathf.Cos(angle)) * spawnDistance;
-                EntityAlive screamer = (EntityAlive)EntityFactory.CreateEntity(entityClass.Key, spawnPosition);
+                EntityAlive screamer = (EntityAlive)EntityFactory.CreateEntity(entityClass.Key, AtAngle(position, world.GetGameRandom().RandomRange(0f, 360f), spawnDistance));
                 world.SpawnEntityInWorld(screamer);
                 screamer.SetInvestigatePosition(position, 6000);
                 return;
