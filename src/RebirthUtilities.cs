@@ -1016,14 +1016,12 @@ public partial class RebirthUtilities
     }
 
     /// <summary>
-    /// The weather at a block, one world-wide weather: "wet" is the rain (0 to 1), "cloudy" the
-    /// clouds and "windy" the wind, as the mod forces them (MinEventActionChangeWeatherRebirth);
-    /// 0 where it forces none, and for any other kind.
+    /// The weather at a block, one world-wide weather: "wet" is the rain (0 to 1) as the mod
+    /// forces it (MinEventActionChangeWeatherRebirth); 0 where it forces none, and for any other kind.
     /// </summary>
     public static float GetWeatherInfo(Vector3i blockPos, string info)
     {
-        float value = info == "wet" ? WeatherManager.forceRain : info == "cloudy" ? WeatherManager.forceClouds : info == "windy" ? WeatherManager.forceWind : 0f;
-        return Math.Max(0f, value);
+        return info == "wet" ? Math.Max(0f, WeatherManager.forceRain) : 0f;
     }
 
     /// <summary>
@@ -2132,10 +2130,10 @@ public partial class RebirthUtilities
         RebirthVariables.holdingItemCraftIcon = skilled && skill.Level > held.Quality ? "1" : "0";
     }
 
-    /// <summary>Inside a POI (or a town's): where the entity events look for the player.</summary>
+    /// <summary>Inside a POI (any prefab GetPrefabAtPosition finds there): where the entity events look for the player.</summary>
     public static bool IsIndoors(EntityPlayerLocal player)
     {
-        return GetPrefabAtPosition(player.position) != null || player.world.GetPOIAtPosition(player.position) != null;
+        return GetPrefabAtPosition(player.position) != null;
     }
 
     /// <summary>With a quest in progress.</summary>
