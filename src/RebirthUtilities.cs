@@ -1101,16 +1101,12 @@ public partial class RebirthUtilities
     }
 
     /// <summary>
-    /// Caps a genetic's progress at its maximum level (RebirthVariables.localGenetics). As in
-    /// ProcessGeneticsLBD the whole part is compared, so 10.7 against 10 becomes 10 and 9.9 stays.
+    /// Caps a genetic's progress at its maximum level (RebirthVariables.localGenetics): 10.7
+    /// against 10 becomes 10, 9.9 stays.
     /// </summary>
     public static void GetMaxGeneticsProgression(ref float currUnit, string genetic)
     {
-        int maxLevel = RebirthVariables.localGenetics[genetic];
-        if ((int)currUnit > maxLevel)
-        {
-            currUnit = maxLevel;
-        }
+        currUnit = Math.Min(currUnit, RebirthVariables.localGenetics[genetic]);
     }
 
     /// <summary>
