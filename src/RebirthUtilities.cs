@@ -2073,8 +2073,8 @@ public partial class RebirthUtilities
     /// <summary>
     /// One frame on, checks the purge of the player's biome: once every POI of it is cleared
     /// the biome counts as purged, which the cvar "$PurgeBiomeCleared_" + biome marks (once), and,
-    /// with notify, the player is told (tooltip ttPurgeBiomeCleared). The counts are the host's
-    /// (GetPurgeBiome as noted at the last check), so a client has them from the server.
+    /// with notify, the player is told (tooltip ttPurgeBiomeCleared). The cleared count is the one
+    /// noted at the last purge check (GetPurgeBiome).
     /// </summary>
     public static IEnumerator CheckPurgeProgress(EntityPlayerLocal player, bool notify)
     {
