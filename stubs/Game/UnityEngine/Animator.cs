@@ -6,7 +6,6 @@ namespace UnityEngine
 	/// <summary>Plays a model's animations; its parameters are kept by name.</summary>
 	public class Animator : Component
 	{
-		public bool enabled = true;
 		public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public void SetBool(string _name, bool _value) => bools[_name] = _value;

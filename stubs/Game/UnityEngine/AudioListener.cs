@@ -6,7 +6,5 @@ namespace UnityEngine
 	public class AudioListener : Component
 	{
 		public static float volume = 1f;
-
-		public bool enabled = true;
 	}
 }

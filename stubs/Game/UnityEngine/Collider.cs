@@ -5,6 +5,5 @@ namespace UnityEngine
 	/// <summary>A shape that can be hit; its object's tag names the body part.</summary>
 	public class Collider : Component
 	{
-		public bool enabled = true;
 	}
 }

@@ -6,6 +6,8 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject;
+		/// <summary>Whether the component is on.</summary>
+		public bool enabled = true;
 
 		public Transform transform => gameObject?.transform;
 

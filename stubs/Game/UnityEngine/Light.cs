@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public float intensity = 1f;
 		public float range = 10f;
-		public bool enabled = true;
 		public Color color = Color.white;
 		public float shadowStrength;
 		public LightShadows shadows;

@@ -12,8 +12,6 @@ namespace UnityEngine
 	/// <summary>A scripted component. Coroutines are kept in a list; RunCoroutines steps them to the end.</summary>
 	public class MonoBehaviour : Component
 	{
-		/// <summary>A disabled component isn't updated.</summary>
-		public bool enabled = true;
 		public readonly List<Coroutine> coroutines = new List<Coroutine>();
 
 		public Coroutine StartCoroutine(IEnumerator routine)
