@@ -24,22 +24,7 @@ public static class GameUtils
 	public static bool IsPlaytesting() => playtesting;
 
 	/// <summary>The first transform named _name below _parent, searched depth first.</summary>
-	public static Transform FindDeepChild(Transform _parent, string _name)
-	{
-		foreach (Transform child in _parent.children)
-		{
-			if (child.gameObject != null && child.gameObject.name == _name)
-			{
-				return child;
-			}
-			Transform found = FindDeepChild(child, _name);
-			if (found != null)
-			{
-				return found;
-			}
-		}
-		return null;
-	}
+	public static Transform FindDeepChild(Transform _parent, string _name) => _parent.FindInChilds(_name);
 
 	/// <summary>World time runs 1000 ticks an hour, 24000 a day; day 1 starts at tick 0.</summary>
 	public static int WorldTimeToDays(ulong _worldTime) => (int)(_worldTime / 24000UL) + 1;
@@ -48,10 +33,7 @@ public static class GameUtils
 
 	public static int WorldTimeToMinutes(ulong _worldTime) => (int)(_worldTime % 1000UL * 60UL / 1000UL);
 
-	public static (int Days, int Hours, int Minutes) WorldTimeToElements(ulong _worldTime)
-	{
-		return ((int)(_worldTime / 24000UL) + 1, (int)(_worldTime / 1000UL % 24UL), (int)(_worldTime % 1000UL * 60UL / 1000UL));
-	}
+	public static (int Days, int Hours, int Minutes) WorldTimeToElements(ulong _worldTime) => (WorldTimeToDays(_worldTime), WorldTimeToHours(_worldTime), WorldTimeToMinutes(_worldTime));
 
 	public static ItemValue[] ReadItemValueArray(BinaryReader _br)
 	{

@@ -10,14 +10,13 @@ public class Inventory
 
 	public ItemValue holdingItemItemValue => items[holdingItemIdx]?.itemValue ?? ItemValue.None;
 
-	/// <summary>The state of the item action (0 primary, 1 secondary) of the item in the slot.</summary>
-	/// <summary>The state of one action of the item in the slot, made by the action when first asked.</summary>
+	/// <summary>The state of one action (0 primary, 1 secondary) of the item in the slot, made by the action when first asked.</summary>
 	public ItemActionData GetItemActionDataInSlot(int _slotIdx, int _actionIdx)
 	{
 		if (!actionData.TryGetValue((_slotIdx, _actionIdx), out ItemActionData data))
 		{
 			ItemStack stack = items[_slotIdx];
-			ItemClass itemClass = stack == null || stack.IsEmpty() || stack.itemValue.ItemClass == null ? bareHandItem : stack.itemValue.ItemClass;
+			ItemClass itemClass = ItemClassIn(_slotIdx);
 			var invData = new ItemInventoryData { itemValue = stack?.itemValue ?? ItemValue.None, slotIdx = _slotIdx };
 			ItemAction action = itemClass.Actions[_actionIdx];
 			data = action != null ? action.CreateModifierData(invData, _actionIdx) : new ItemActionData { invData = invData, indexInEntityOfAction = _actionIdx };
@@ -48,15 +47,14 @@ public class Inventory
 	/// <summary>What the hand holds when its slot is empty.</summary>
 	public ItemClass bareHandItem = new ItemClass { Name = "meleeHandPlayer" };
 
-	/// <summary>The item class in the held slot, or the bare hand.</summary>
-	public ItemClass holdingItem
+	/// <summary>The item class in the slot, or the bare hand.</summary>
+	ItemClass ItemClassIn(int _slotIdx)
 	{
-		get
-		{
-			ItemStack stack = items[holdingItemIdx];
-			return stack == null || stack.IsEmpty() || stack.itemValue.ItemClass == null ? bareHandItem : stack.itemValue.ItemClass;
-		}
+		ItemStack stack = items[_slotIdx];
+		return stack == null || stack.IsEmpty() || stack.itemValue.ItemClass == null ? bareHandItem : stack.itemValue.ItemClass;
 	}
+
+	public ItemClass holdingItem => ItemClassIn(holdingItemIdx);
 	/// <summary>How many times the held item was set up again.</summary>
 	public int holdingItemUpdates;
 

@@ -81,11 +81,17 @@ public class ItemStack
 				return i;
 			}
 		}
-		for (int i = 0; i < _itemStackArr.Length; i++)
+		return PutInFreeSlot(_itemStackArr, _itemStack, _idxToIgnore);
+	}
+
+	/// <summary>Puts the stack in the first free slot but the one ignored; the slot's index, or -1 when none is free.</summary>
+	static int PutInFreeSlot(ItemStack[] _slots, ItemStack _stack, int _idxToIgnore = -1)
+	{
+		for (int i = 0; i < _slots.Length; i++)
 		{
-			if (i != _idxToIgnore && (_itemStackArr[i] == null || _itemStackArr[i].IsEmpty()))
+			if (i != _idxToIgnore && (_slots[i] == null || _slots[i].IsEmpty()))
 			{
-				_itemStackArr[i] = _itemStack.Clone();
+				_slots[i] = _stack.Clone();
 				return i;
 			}
 		}
@@ -93,18 +99,7 @@ public class ItemStack
 	}
 
 	/// <summary>Puts the stack in the first free slot; false when none is free.</summary>
-	public static bool AddTo(ItemStack[] _slots, ItemStack _stack)
-	{
-		for (int i = 0; i < _slots.Length; i++)
-		{
-			if (_slots[i] == null || _slots[i].IsEmpty())
-			{
-				_slots[i] = _stack.Clone();
-				return true;
-			}
-		}
-		return false;
-	}
+	public static bool AddTo(ItemStack[] _slots, ItemStack _stack) => PutInFreeSlot(_slots, _stack) >= 0;
 
 	/// <summary>Whether AddTo would find a slot for a stack: an empty one.</summary>
 	public static bool HasRoomIn(ItemStack[] _slots) => System.Array.Exists(_slots, slot => slot == null || slot.IsEmpty());

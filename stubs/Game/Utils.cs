@@ -5,7 +5,7 @@ public static class Utils
 {
 	public static int Fastfloor(float _f) => (int)System.Math.Floor(_f);
 
-	public static float FastLerp(float _a, float _b, float _t) => _a + (_b - _a) * Mathf.Clamp01(_t);
+	public static float FastLerp(float _a, float _b, float _t) => Mathf.Lerp(_a, _b, _t);
 
 	/// <summary>The rotation that turns a particle effect to face out of the block face.</summary>
 	public static Quaternion BlockFaceToRotation(BlockFace _blockFace)

@@ -212,14 +212,17 @@ public class World : WorldBase
 	public Vector3i worldMax = new Vector3i(4096, 0, 4096);
 
 	/// <summary>The height of the highest block at x/z (0 where there is none).</summary>
-	public int GetHeight(int _x, int _z)
+	public int GetHeight(int _x, int _z) => Top(_x, _z, 0);
+
+	/// <summary>The highest y + _above of the blocks at x/z, at least 0.</summary>
+	int Top(int _x, int _z, int _above)
 	{
 		int height = 0;
 		foreach (Vector3i pos in blocks.Keys)
 		{
-			if (pos.x == _x && pos.z == _z && pos.y > height)
+			if (pos.x == _x && pos.z == _z && pos.y + _above > height)
 			{
-				height = pos.y;
+				height = pos.y + _above;
 			}
 		}
 		return height;
@@ -246,19 +249,7 @@ public class World : WorldBase
 	}
 
 	/// <summary>The top of the highest block at the x/z position (0 where there is none).</summary>
-	public float GetHeightAt(float _x, float _z)
-	{
-		int x = Mathf.FloorToInt(_x), z = Mathf.FloorToInt(_z);
-		float height = 0f;
-		foreach (Vector3i pos in blocks.Keys)
-		{
-			if (pos.x == x && pos.z == z && pos.y + 1 > height)
-			{
-				height = pos.y + 1;
-			}
-		}
-		return height;
-	}
+	public float GetHeightAt(float _x, float _z) => Top(Mathf.FloorToInt(_x), Mathf.FloorToInt(_z), 1);
 
 	public NetEntityDistribution entityDistributer = new NetEntityDistribution();
 }
