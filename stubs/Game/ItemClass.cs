@@ -26,7 +26,6 @@ public class ItemClass
 	/// <summary>The crafting and creative groups it is listed in (the first is its main group).</summary>
 	public string[] Groups = { "Basics" };
 
-	/// <summary>Whether the item is a block in the hand; such an item's Id is its block's id.</summary>
 	/// <summary>How a dropped item's model is turned to lie right.</summary>
 	public UnityEngine.Vector3 DroppedCorrectionRotation;
 
