@@ -11,7 +11,7 @@ public class NavObjectManager
 
 	public NavObject RegisterNavObject(string _className, Vector3 _position, string _spriteName = "", bool _hiddenOnCompass = false, Entity _owner = null)
 	{
-		var navObject = new NavObject { NavObjectClass = new NavObjectClass { NavObjectClassName = _className }, position = _position, spriteName = _spriteName };
+		var navObject = new NavObject { NavObjectClass = new NavObjectClass { NavObjectClassName = _className }, position = _position, spriteName = _spriteName, hiddenOnCompass = _hiddenOnCompass, TrackedEntity = _owner };
 		NavObjectList.Add(navObject);
 		return navObject;
 	}
@@ -24,10 +24,5 @@ public class NavObjectManager
 	}
 
 	/// <summary>A marker that follows the entity.</summary>
-	public NavObject RegisterNavObject(string _className, Entity _trackedEntity, string _spriteName = "", bool _hiddenOnCompass = false)
-	{
-		NavObject navObject = RegisterNavObject(_className, _trackedEntity.position, _spriteName, _hiddenOnCompass, _trackedEntity);
-		navObject.TrackedEntity = _trackedEntity;
-		return navObject;
-	}
+	public NavObject RegisterNavObject(string _className, Entity _trackedEntity, string _spriteName = "", bool _hiddenOnCompass = false) => RegisterNavObject(_className, _trackedEntity.position, _spriteName, _hiddenOnCompass, _trackedEntity);
 }
