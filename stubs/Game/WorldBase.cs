@@ -6,7 +6,8 @@ public abstract class WorldBase
 {
 	public readonly List<ChunkCluster> ChunkClusters = new List<ChunkCluster> { new ChunkCluster() };
 
-	public bool IsEditor() => false;
+	/// <summary>Whether the world is being edited: the game is in edit mode.</summary>
+	public bool IsEditor() => GetGameManager() != null && GetGameManager().IsEditMode();
 
 	public abstract BlockValue GetBlock(Vector3i _pos);
 	public abstract BlockValue GetBlock(int _clrIdx, Vector3i _pos);
