@@ -2,8 +2,8 @@
 using System.Runtime.CompilerServices;
 
 /// <summary>
-/// The player's backpack window: its bindings ({numRows}, {currencyamount}, what the buttons show)
-/// and where a quick move sends an item from it (the open container).
+/// The player's backpack window: its bindings ({numRows}, {currencyamount}, what the buttons show,
+/// which the mod's prefix answers whole) and where a quick move sends an item from it (the open container).
 /// </summary>
 public class XUiC_BackpackWindow : XUiController
 {
@@ -12,15 +12,7 @@ public class XUiC_BackpackWindow : XUiController
 	public bool UserLockMode;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool GetBindingValue(ref string value, string bindingName)
-	{
-		if (bindingName == "numRows")
-		{
-			value = "10";
-			return true;
-		}
-		return false;
-	}
+	public override bool GetBindingValue(ref string value, string bindingName) => base.GetBindingValue(ref value, bindingName);
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool TryGetMoveDestinationInventory(out IInventory _dstInventory)

@@ -2,8 +2,8 @@
 using System.Runtime.CompilerServices;
 
 /// <summary>
-/// One row of a crafting perk's window: an item the perk unlocks ({notcomplete} while the player's
-/// perk level has not unlocked all of it, {nextpoints} the level it unlocks next at).
+/// One row of a crafting perk's window: an item the perk unlocks. The mod's prefix answers its
+/// {notcomplete} and {nextpoints} whole, so the stand-in leaves the host's own answer out.
 /// </summary>
 public class XUiC_SkillCraftingInfoEntry : XUiController
 {
@@ -16,14 +16,5 @@ public class XUiC_SkillCraftingInfoEntry : XUiController
 	public bool isSelected;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public override bool GetBindingValue(ref string _value, string _bindingName)
-	{
-		if (data != null && (_bindingName == "notcomplete" || _bindingName == "nextpoints"))
-		{
-			int level = xui.playerUI.entityPlayer.Progression.GetProgressionValue(data.Owner.Name).Level;
-			_value = _bindingName == "notcomplete" ? (!data.IsComplete(level)).ToString() : data.GetNextPoints(level).ToString();
-			return true;
-		}
-		return false;
-	}
+	public override bool GetBindingValue(ref string _value, string _bindingName) => base.GetBindingValue(ref _value, _bindingName);
 }
