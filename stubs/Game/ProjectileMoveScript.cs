@@ -48,7 +48,6 @@ public class ProjectileMoveScript : MonoBehaviour
 
 	public enum State
 	{
-		idle,
 		flying,
 		stuck,
 		hit
