@@ -1,6 +1,5 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
 using System;
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 /// <summary>An entity's progressions (attributes, skills, perks) by name.</summary>

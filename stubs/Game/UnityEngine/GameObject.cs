@@ -1,5 +1,4 @@
 // Stand-in for the host game's API, written from the mod's calls, not the game's code.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
