@@ -3,20 +3,11 @@ using Xunit;
 
 public class BlockTests
 {
-	static T Register<T>(string name, T block, params (string key, string value)[] properties) where T : Block
-	{
-		foreach (var (key, value) in properties)
-		{
-			block.Properties.SetValue(key, value);
-		}
-		return Block.Register(name, block);
-	}
-
 	[Fact]
 	public void TimedBlock_BeepsSixTimesThenExplodes()
 	{
 		World world = TestWorld.Start();
-		var timed = Register("timedTestCharge", new BlockTimedBlockRebirth(), ("Duration", "2"));
+		var timed = TestWorld.Block<BlockTimedBlockRebirth>("timedTestCharge", ("Duration", "2"));
 		var pos = new Vector3i(18, 2, 3);
 		world.SetBlockRPC(pos, new BlockValue(timed.blockID));
 		Assert.IsType<TileEntityTimedBlockRebirth>(world.GetTileEntity(pos));
@@ -38,9 +29,9 @@ public class BlockTests
 	public void TempBlock_ClearsItself_BillboardAlsoItsFourNeighbours()
 	{
 		World world = TestWorld.Start();
-		var plain = Register("tempTestWall", new BlockTempBlockRebirth(), ("Duration", "3"));
-		var billboard = Register("ZalroDexTemporaryDefenseBlock:billboard", new BlockTempBlockRebirth(), ("Duration", "3"));
-		var post = Register("tempTestPost", new Block());
+		var plain = TestWorld.Block<BlockTempBlockRebirth>("tempTestWall", ("Duration", "3"));
+		var billboard = TestWorld.Block<BlockTempBlockRebirth>("ZalroDexTemporaryDefenseBlock:billboard", ("Duration", "3"));
+		var post = TestWorld.Block<Block>("tempTestPost");
 		var wall = new Vector3i(40, 1, 40);
 		var board = new Vector3i(10, 1, 10);
 		var neighbours = new[] { new Vector3i(8, 1, 10), new Vector3i(12, 1, 10), new Vector3i(10, 1, 8), new Vector3i(10, 1, 12), new Vector3i(42, 1, 40) };
@@ -64,12 +55,12 @@ public class BlockTests
 	[Fact]
 	public void Feeder_ReadsItsPropertiesAndTicksOnItsRate()
 	{
-		var feeder = Register("feederTest", new BlockFeedRebirth(), ("UpdateRate", "2.5"), ("MaxEntityRange", "4"), ("NestResourceQuantity", "2.9"));
+		var feeder = TestWorld.Block<BlockFeedRebirth>("feederTest", ("UpdateRate", "2.5"), ("MaxEntityRange", "4"), ("NestResourceQuantity", "2.9"));
 		Assert.Equal(50UL, feeder.GetTickRate());
 		Assert.Equal(4f, feeder.maxRange);
 		Assert.Equal(2, feeder.numNestResourceQuantity);
 		Assert.Equal("ZalroDexWoodStick", feeder.strNestResource);
-		Assert.Equal(100UL, Register("feederDefault", new BlockFeedRebirth()).GetTickRate());
+		Assert.Equal(100UL, TestWorld.Block<BlockFeedRebirth>("feederDefault").GetTickRate());
 	}
 
 	static EntityPlayerLocal Player(World world)
@@ -85,8 +76,8 @@ public class BlockTests
 		World world = TestWorld.Start();
 		WeatherManager.Instance = new WeatherManager();
 		WeatherManager.forceRain = -1f;
-		var plot = Register("farmPlotTest", new BlockFarmPlotRebirth(), ("TickRate", "3"), ("WaterMax", "2"), ("TakeDelay", "1"));
-		var item = ItemClass.Register("farmPlotTest", new ItemClass());
+		var plot = TestWorld.Block<BlockFarmPlotRebirth>("farmPlotTest", ("TickRate", "3"), ("WaterMax", "2"), ("TakeDelay", "1"));
+		var item = TestWorld.Item("farmPlotTest");
 		var player = Player(world);
 		var pos = new Vector3i(3, 2, 3);
 		world.SetBlockRPC(pos, new BlockValue(plot.blockID));
@@ -116,8 +107,8 @@ public class BlockTests
 	public void HamRadio_OpensFollowers_TakenOutsideTraderAreas_TurnsIntoItsDowngrade()
 	{
 		World world = TestWorld.Start();
-		var radio = Register("hamRadioTest", new BlockHamRadio(), ("canPickUpBlock", "false"), ("TakeDelay", "2"));
-		var broken = Register("hamRadioBrokenTest", new Block());
+		var radio = TestWorld.Block<BlockHamRadio>("hamRadioTest", ("canPickUpBlock", "false"), ("TakeDelay", "2"));
+		var broken = TestWorld.Block<Block>("hamRadioBrokenTest");
 		var player = Player(world);
 		var pos = new Vector3i(40, 2, 40);
 		world.SetBlockRPC(pos, new BlockValue(radio.blockID));
@@ -146,7 +137,7 @@ public class BlockTests
 	public void ElectricWire_TakenOnlyOnOwnLand_FromAnyOfItsCells()
 	{
 		World world = TestWorld.Start();
-		var wire = Register("wireTest", new BlockElectricWireSDX(), ("TakeDelay", "1"));
+		var wire = TestWorld.Block<BlockElectricWireSDX>("wireTest", ("TakeDelay", "1"));
 		var player = Player(world);
 		var pos = new Vector3i(8, 4, 8);
 		world.SetBlockRPC(pos, new BlockValue(wire.blockID));
@@ -167,14 +158,10 @@ public class BlockTests
 		foreach (var (slot, name) in new[] { (RepairableVehicleSlotsEnum.Battery, "testVanBattery"), (RepairableVehicleSlotsEnum.Engine, "testVanEngine") })
 		{
 			RebirthVariables.localVehicleParts[slot] = new vehiclePartData(name, true, 1f);
-			ItemClass.GetItemClass(name)?.Properties.SetValue("VehicleSlot", slot.ToString());
-			if (ItemClass.GetItemClass(name) == null)
-			{
-				ItemClass.Register(name, new ItemClass()).Properties.SetValue("VehicleSlot", slot.ToString());
-			}
+			TestWorld.Item(name).Properties.SetValue("VehicleSlot", slot.ToString());
 		}
-		(ItemClass.GetItemClass("vehicleTestVanPlaceable") ?? ItemClass.Register("vehicleTestVanPlaceable", new ItemClass())).Effects[(PassiveEffects.HealthMax, "")] = 1000f;
-		return Block.GetBlockByName("vehicleTestVanBlock") as BlockVehicleRebirth ?? Register("vehicleTestVanBlock", new BlockVehicleRebirth(), ("VehicleType", "testVan"), ("vehicle_entity_class", "vehicleTestVan"), ("spawn_min_repaired_percent", "0.25"), ("spawn_max_repaired_percent", "0.75"));
+		TestWorld.Item("vehicleTestVanPlaceable").Effects[(PassiveEffects.HealthMax, "")] = 1000f;
+		return TestWorld.Block<BlockVehicleRebirth>("vehicleTestVanBlock", ("VehicleType", "testVan"), ("vehicle_entity_class", "vehicleTestVan"), ("spawn_min_repaired_percent", "0.25"), ("spawn_max_repaired_percent", "0.75"));
 	}
 
 	[Fact]

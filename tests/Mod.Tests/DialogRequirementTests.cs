@@ -137,7 +137,7 @@ public class DialogRequirementTests
 	[Fact]
 	public void PlayerHasItem_CountsBackpackAndToolbelt()
 	{
-		int scrap = ItemClass.Register("resourceScrapIronTest", new ItemClass()).Id;
+		int scrap = TestWorld.Item("resourceScrapIronTest").Id;
 		var player = new EntityPlayerLocal();
 		Assert.False(Check(new DialogRequirementPlayerHasItemRebirth(), "resourceScrapIronTest", "", player));
 		player.bag.AddItem(new ItemStack(new ItemValue(scrap), 3));

@@ -330,8 +330,7 @@ public class EntityPatchTests
 		RebirthManager.Cleanup();
 		EntityNPCRebirth Hire(int id, int playerId, int order)
 		{
-			var npc = new EntityNPCRebirth { entityId = id, gameObject = new GameObject("hire" + id), emodel = new EModelBase() };
-			npc.gameObject.components.Add(npc);
+			var npc = new EntityNPCRebirth { entityId = id, emodel = new EModelBase() }.WithModel();
 			world.SpawnEntityInWorld(npc);
 			npc.guardPosition = new Vector3(1f, 2f, 3f);
 			RebirthManager.AddHire(playerId, id, "hire" + id, "npcTest", Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, order, 0, 0, true);
@@ -419,10 +418,7 @@ public class EntityPatchTests
 		Assert.True(world.GetBlock(World.worldToBlockPos(blast)).isair);
 
 		world.SetBlockRPC(new Vector3i(3, 1, 0), BlockValue.Air);
-		var zombie = world.Spawn<EntityZombie>(2);
-		zombie.gameObject = new GameObject("zombie");
-		zombie.gameObject.components.Add(zombie);
-		zombie.position = new Vector3(3f, 1f, 0f);
+		var zombie = world.Spawn<EntityZombie>(2, new Vector3(3f, 1f, 0f)).WithModel();
 		archer.Progression.SetLevel("ZalroDexPerkBows", 25);
 		var iron = Shoot("ammoArrowIron", new Vector3(0f, 1.5f, 0f), new Vector3(5f, 1.5f, 0f));
 		TestWorld.Item("ammoArrowIron").IsSticky = true;
@@ -507,8 +503,7 @@ public class EntityPatchTests
 		var player = world.Spawn<EntityPlayerLocal>(1);
 		player.Progression.SetLevel("ZalroDexPerkKnives", 0);
 		player.Progression.SetLevel("ZalroDexAchievementTest", 0);
-		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
-		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
+		System.Action restore = TestWorld.KeepProgressTables();
 		RebirthVariables.localVariables["$varZalroDexKnivesPercUnit"] = 0.98f;
 		RebirthVariables.localVariables["$varZalroDexAchievementTestExp"] = 0f;
 		RebirthVariables.localConstants["$varZalroDexAchievementTestExpLvl1_Cst"] = 1f;
@@ -557,10 +552,7 @@ public class EntityPatchTests
 		}
 		finally
 		{
-			RebirthVariables.localVariables.Clear();
-			foreach (var pair in variables) RebirthVariables.localVariables[pair.Key] = pair.Value;
-			RebirthVariables.localConstants.Clear();
-			foreach (var pair in constants) RebirthVariables.localConstants[pair.Key] = pair.Value;
+			restore();
 			EntityClass.list.Remove(9801);
 			RebirthVariables.customAscension = true;
 			RebirthVariables.customRebirth = true;
@@ -575,7 +567,7 @@ public class EntityPatchTests
 		var local = world.Spawn<EntityPlayerLocal>(1);
 		local.Progression.SetLevel("ZalroDexPerkBows", 0);
 		var remote = world.Spawn<EntityPlayer>(5);
-		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
+		System.Action restore = TestWorld.KeepProgressTables();
 		try
 		{
 			RebirthVariables.localVariables["$varZalroDexBowsPercUnit"] = 0.5f;
@@ -593,8 +585,7 @@ public class EntityPatchTests
 		}
 		finally
 		{
-			RebirthVariables.localVariables.Clear();
-			foreach (var pair in variables) RebirthVariables.localVariables[pair.Key] = pair.Value;
+			restore();
 		}
 	}
 }

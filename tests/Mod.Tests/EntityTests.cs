@@ -255,9 +255,7 @@ public class EntityTests
 			ec.Properties.Values[key] = value;
 		}
 		EntityClass.list.Add(9100 + _id, ec);
-		var npc = new EntityNPCRebirth { entityId = _id, position = new Vector3(0f, 60f, 0f) };
-		npc.gameObject = new GameObject("npc" + _id);
-		npc.gameObject.components.Add(npc);
+		var npc = new EntityNPCRebirth { entityId = _id, position = new Vector3(0f, 60f, 0f) }.WithModel();
 		npc.gameObject.AddComponent<BoxCollider>();
 		npc.emodel = new EModelBase();
 		npc.lootContainer = new TileEntityLootContainer(null);

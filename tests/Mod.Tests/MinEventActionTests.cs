@@ -20,13 +20,6 @@ public class MinEventActionTests
 
 	static MinEventParams On(EntityAlive self) => new MinEventParams { Self = self, Position = self.position };
 
-	static T Spawn<T>(World world, int id, Vector3 position) where T : EntityAlive, new()
-	{
-		var entity = new T { entityId = id, position = position };
-		world.SpawnEntityInWorld(entity);
-		return entity;
-	}
-
 	[Fact]
 	public void ClearMap_WipesThePlayersExploredMap()
 	{
@@ -70,9 +63,9 @@ public class MinEventActionTests
 		EntityClass.list.Add(501, new EntityClass { entityClassName = "zombieBig", SizeScale = 1.2f });
 		EntityClass.list.Add(502, new EntityClass { entityClassName = "zombieSmall", SizeScale = 1f });
 		var world = new World();
-		var big = Spawn<EntityZombie>(world, 1, new Vector3(0f, 0f, 0f));
-		var small = Spawn<EntityZombie>(world, 2, new Vector3(3f, 0f, 0f));
-		var far = Spawn<EntityZombie>(world, 3, new Vector3(30f, 0f, 0f));
+		var big = world.Spawn<EntityZombie>(1);
+		var small = world.Spawn<EntityZombie>(2, new Vector3(3f, 0f, 0f));
+		var far = world.Spawn<EntityZombie>(3, new Vector3(30f, 0f, 0f));
 		big.entityClass = 501;
 		small.entityClass = 502;
 		far.entityClass = 502;
@@ -156,11 +149,11 @@ public class MinEventActionTests
 	public void ChangeModelLayer_TogglesThePlayerOrTheZombiesAround()
 	{
 		var world = new World();
-		var player = Spawn<EntityPlayerLocal>(world, 7, new Vector3(100f, 50f, 100f));
-		var near = Spawn<EntityZombieSDX>(world, 1, new Vector3(120f, 40f, 90f));
-		var near2 = Spawn<EntityZombieSDX>(world, 2, new Vector3(140f, 70f, 100f));
-		var far = Spawn<EntityZombieSDX>(world, 3, new Vector3(160f, 50f, 100f));
-		var other = Spawn<EntityZombie>(world, 4, new Vector3(100f, 50f, 101f));
+		var player = world.Spawn<EntityPlayerLocal>(7, new Vector3(100f, 50f, 100f));
+		var near = world.Spawn<EntityZombieSDX>(1, new Vector3(120f, 40f, 90f));
+		var near2 = world.Spawn<EntityZombieSDX>(2, new Vector3(140f, 70f, 100f));
+		var far = world.Spawn<EntityZombieSDX>(3, new Vector3(160f, 50f, 100f));
+		var other = world.Spawn<EntityZombie>(4, new Vector3(100f, 50f, 101f));
 
 		Fire(new MinEventActionChangeModelLayer(), On(player), "target", "self", "option", "player");
 		Assert.Equal(2, player.modelLayer);
@@ -249,9 +242,9 @@ public class MinEventActionTests
 		var world = new World();
 		FactionManager.Instance = new FactionManager();
 		FactionManager.Instance.Factions.Add(new Faction { ID = 3, Name = "bandits" });
-		var self = Spawn<EntityNPC>(world, 1, Vector3.zero);
-		var near = Spawn<EntityNPC>(world, 2, new Vector3(2f, 0f, 0f));
-		var enemy = Spawn<EntityZombie>(world, 3, new Vector3(50f, 0f, 0f));
+		var self = world.Spawn<EntityNPC>(1);
+		var near = world.Spawn<EntityNPC>(2, new Vector3(2f, 0f, 0f));
+		var enemy = world.Spawn<EntityZombie>(3, new Vector3(50f, 0f, 0f));
 		self.attackTarget = enemy;
 		near.SetRevengeTarget(enemy);
 
@@ -284,7 +277,7 @@ public class MinEventActionTests
 		}
 		player.Progression.SetLevel("ZalroDexPerkChoiceIsMine", 0);
 		player.Progression.SetLevel("zalrodexattachievements", 0);
-		System.Action restore = SaveProgressTables();
+		System.Action restore = TestWorld.KeepProgressTables();
 		string biomeSpawn = RebirthVariables.customBiomeSpawn;
 		try
 		{
@@ -316,31 +309,13 @@ public class MinEventActionTests
 		}
 	}
 
-	/// <summary>Keeps the progress tables as they are; the returned action puts them back.</summary>
-	static System.Action SaveProgressTables()
-	{
-		var variables = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localVariables);
-		var constants = new System.Collections.Generic.Dictionary<string, float>(RebirthVariables.localConstants);
-		return () =>
-		{
-			foreach (var (table, saved) in new[] { (RebirthVariables.localVariables, variables), (RebirthVariables.localConstants, constants) })
-			{
-				table.Clear();
-				foreach (var pair in saved)
-				{
-					table[pair.Key] = pair.Value;
-				}
-			}
-		};
-	}
-
 	[Fact]
 	public void InjectDNA_RaisesTheGeneticUpToItsMaximum()
 	{
 		TestWorld.Start();
 		var player = new EntityPlayerLocal { entityId = 7 };
 		player.Progression.SetLevel("attfortitude", 1);
-		System.Action restore = SaveProgressTables();
+		System.Action restore = TestWorld.KeepProgressTables();
 		string multiplier = RebirthVariables.customGeneticsXPMultiplier;
 		try
 		{
@@ -415,7 +390,7 @@ public class MinEventActionTests
 	[Fact]
 	public void CheckAttackTrigger_BuffsTheTargetOnASecondaryAfterAPrimary()
 	{
-		ItemClass sword = ItemClass.GetItemClass("attackTestSword") ?? ItemClass.Register("attackTestSword", new ItemClass());
+		ItemClass sword = TestWorld.Item("attackTestSword");
 		sword.Actions[0] = new ItemAction();
 		sword.Actions[1] = new ItemAction();
 		BuffManager.AddBuff(new BuffClass("buffPowerAttack") { InitialDurationMax = 5f });

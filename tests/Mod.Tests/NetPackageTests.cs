@@ -137,7 +137,7 @@ public class NetPackageTests
 	public void LightLevels_ClientMeasuresSunAndBlockLight()
 	{
 		World world = TestWorld.Start();
-		var plant = Block.Register("plantedTestCrop", new BlockPlantGrowingRebirth());
+		var plant = TestWorld.Block<BlockPlantGrowingRebirth>("plantedTestCrop");
 		var pos = new Vector3i(5, 3, 5);
 		world.blocks[pos] = new BlockValue(plant.blockID);
 		world.ChunkClusters[0].SetLight(pos, Chunk.LIGHT_TYPE.SUN, 12);
@@ -232,7 +232,7 @@ public class NetPackageTests
 		var drops = new AIDirectorAirDropComponent();
 		world.aiDirector = new AIDirector();
 		world.aiDirector.components.Add(drops);
-		var info = ItemClass.Register("ZalroDexInfo_Purge3SuppliesUpdate", new ItemClass());
+		var info = TestWorld.Item("ZalroDexInfo_Purge3SuppliesUpdate");
 		var player = world.Spawn<EntityPlayerLocal>(1);
 		player.position = new Vector3(5f, 1f, 5f);
 		world.Spawn<EntityZombie>(2).position = new Vector3(30f, 1f, 5f);
@@ -338,7 +338,7 @@ public class NetPackageTests
 	public void VehiclePart_ServerSetsTheSlotAndTellsTheOtherClients()
 	{
 		World world = TestWorld.Start();
-		var engine = ItemClass.Register("testVanEngineV8", new ItemClass());
+		var engine = TestWorld.Item("testVanEngineV8");
 		var van = Van(world, 30);
 		van.itemValues = new[] { ItemValue.None, ItemValue.None };
 		Net.SendToServer(new NetPackageVehicleUpdatePartRebirth().Setup(1, 30, 1, 12.5f, 4, "testVanEngineV8"));
@@ -353,8 +353,7 @@ public class NetPackageTests
 
 	static EntityNPCRebirth HiddenNpc(World world, int id, Vector3 position, bool mining)
 	{
-		var npc = new EntityNPCRebirth { entityId = id, position = position, emodel = new EModelBase(), gameObject = new GameObject("npc" + id) };
-		npc.gameObject.components.Add(npc);
+		var npc = new EntityNPCRebirth { entityId = id, position = position, emodel = new EModelBase() }.WithModel();
 		npc.gameObject.AddComponent<BoxCollider>();
 		world.SpawnEntityInWorld(npc);
 		npc.HideNPC(true);

@@ -236,6 +236,7 @@ public class PlayerPatchTests : System.IDisposable
 	public void LevelExp_RaisesAscensionAndRebirthRanksOnly()
 	{
 		TestWorld.Start();
+		System.Action restore = TestWorld.KeepProgressTables();
 		for (int i = 1; i <= 10; i++)
 		{
 			RebirthVariables.localConstants[$"$varZalroDexAscension{i:00}_Cst"] = i * 5;
@@ -270,11 +271,7 @@ public class PlayerPatchTests : System.IDisposable
 		}
 		finally
 		{
-			for (int i = 1; i <= 10; i++)
-			{
-				RebirthVariables.localConstants.Remove($"$varZalroDexAscension{i:00}_Cst");
-				RebirthVariables.localConstants.Remove($"$varZalroDexRebirth{i:00}_Cst");
-			}
+			restore();
 		}
 	}
 
@@ -332,7 +329,6 @@ public class PlayerPatchTests : System.IDisposable
 	{
 		World world = TestWorld.Start();
 		GameTimer.Instance.ticks = 1000;
-		Audio.Manager.Played.Clear();
 		var player = world.Spawn<EntityPlayer>(1);
 		var npc = world.Spawn<EntityAliveV2>(2);
 		DamageSource Hit(int _entityId) => new DamageSourceEntity(EnumDamageSource.External, EnumDamageTypes.Bashing, _entityId);
@@ -411,7 +407,6 @@ public class PlayerPatchTests : System.IDisposable
 		GameStats.Set(EnumGameStats.BloodMoonDay, 7);
 		GameEventManager.Current = new GameEventManager();
 		RebirthManager.Cleanup();
-		Audio.Manager.Played.Clear();
 		Time.time = 10000f;
 		RebirthVariables.auraCheck = RebirthVariables.biomeCheck = RebirthVariables.companionsCheck = RebirthVariables.craftingCheck = RebirthVariables.gamestageCheck = 0f;
 		RebirthVariables.modelLayerCheck = RebirthVariables.purgeProgressCheck = RebirthVariables.scenarioCheck = RebirthVariables.walkmanCheck = RebirthVariables.randomWeaponUpdateCheck = 0f;

@@ -340,6 +340,7 @@ public class RebirthUtilitiesTests
 		player.Progression.SetLevel("zalrodexattberserker", 1);
 		player.Progression.SetLevel("ZalroDexPerkRage", 0);
 		player.Progression.SetLevel("perkBrawler", 0);
+		System.Action restore = TestWorld.KeepProgressTables();
 		RebirthVariables.localClassPerk["Berserker"] = new List<classPerk> { new classPerk("perkBrawler", new List<perkLevels> { new perkLevels(1, 1), new perkLevels(3, 2) }) };
 		RebirthVariables.localVariables["$varZalroDexBerserkerPercUnit"] = 3.5f;
 		try
@@ -368,10 +369,7 @@ public class RebirthUtilitiesTests
 		finally
 		{
 			RebirthVariables.localClassPerk.Remove("Berserker");
-			RebirthVariables.localVariables.Remove("$varZalroDexBerserkerPercUnit");
-			RebirthVariables.localVariables.Remove("$varZalroDexRagePercUnit");
-			RebirthVariables.localConstants.Remove("$varZalroDexBerserkerLvl");
-			RebirthVariables.localConstants["$varZalroDexPerk2PercUnit"] = 0f;
+			restore();
 		}
 	}
 
@@ -385,7 +383,7 @@ public class RebirthUtilitiesTests
 		player.Progression.SetLevel("craftingArmorTest", 0);
 		var armorCrafting = new ProgressionClass { Name = "craftingArmorTest" };
 		player.Progression.GetProgressionValue("craftingArmorTest").ProgressionClass = armorCrafting;
-		var added = new List<string>();
+		System.Action restore = TestWorld.KeepProgressTables();
 		for (int tier = 1; tier <= 4; tier++)
 		{
 			RebirthVariables.localConstants["$varZalroDexPlayerLevelTier" + tier + "_Cst"] = tier * 10;
@@ -412,13 +410,7 @@ public class RebirthUtilitiesTests
 		}
 		finally
 		{
-			for (int tier = 1; tier <= 4; tier++)
-			{
-				RebirthVariables.localConstants.Remove("$varZalroDexPlayerLevelTier" + tier + "_Cst");
-				RebirthVariables.localConstants.Remove("$varZalroDexLootTestTier" + tier);
-			}
-			RebirthVariables.localVariables.Remove("$varZalroDexStrengthPercUnit");
-			RebirthVariables.localConstants.Remove("$varZalroDexStrengthLvl");
+			restore();
 			RebirthVariables.localGeneticsCrafting.Remove("Strength");
 		}
 	}
@@ -430,6 +422,7 @@ public class RebirthUtilitiesTests
 		var player = world.Spawn<EntityPlayerLocal>(7);
 		player.Progression.SetLevel("ZalroDexHeadshots", 0);
 		const string tag = "$varZalroDexHeadshotsExp";
+		System.Action restore = TestWorld.KeepProgressTables();
 		RebirthVariables.localConstants[tag + "Lvl1_Cst"] = 2f;
 		RebirthVariables.localConstants[tag + "Lvl2_Cst"] = 4f;
 		RebirthVariables.localVariables[tag] = 1f;
@@ -450,11 +443,7 @@ public class RebirthUtilitiesTests
 		}
 		finally
 		{
-			foreach (string key in RebirthVariables.localConstants.Keys.Where(k => k.StartsWith(tag)).ToList())
-			{
-				RebirthVariables.localConstants.Remove(key);
-			}
-			RebirthVariables.localVariables.Remove(tag);
+			restore();
 		}
 	}
 
@@ -486,8 +475,9 @@ public class RebirthUtilitiesTests
 		var world = TestWorld.Start();
 		var player = world.Spawn<EntityPlayerLocal>(7);
 		player.position = new Vector3(1, 2, 3);
-		ItemClass nail = ItemClass.GetItemClass("resourceNailTest") ?? ItemClass.Register("resourceNailTest", new ItemClass());
-		ItemClass pistol = ItemClass.GetItemClass("gunPistolTest") ?? ItemClass.Register("gunPistolTest", new ItemClass { HasQuality = true });
+		ItemClass nail = TestWorld.Item("resourceNailTest");
+		ItemClass pistol = TestWorld.Item("gunPistolTest");
+		pistol.HasQuality = true;
 
 		RebirthUtilities.AddItem(player, "gunPistolTest", 3, 4, 1);
 		Assert.Equal(1, player.inventory.GetItemCount(new ItemValue(pistol.Id)));

@@ -8,11 +8,16 @@ using UnityEngine;
 /// </summary>
 public static class TestUI
 {
+	/// <summary>A world with the local player in it, and the player's UI with no layout loaded.</summary>
+	public static XUi Start(out EntityPlayerLocal player)
+	{
+		player = TestWorld.Start().Spawn<EntityPlayerLocal>(171);
+		return LocalPlayerUI.GetUIForPlayer(player).xui;
+	}
+
 	public static XUi Load(out EntityPlayerLocal player)
 	{
-		TestWorld.Start();
-		player = new EntityPlayerLocal { entityId = 171 };
-		GameManager.Instance.World.SpawnEntityInWorld(player);
+		Start(out player);
 		if (ModManager.GetMod("zzz_REBIRTH__Utils") == null)
 		{
 			ModManager.loadedMods.Add(new Mod("zzz_REBIRTH__Utils") { Version = new Version(2, 1) });
@@ -47,4 +52,11 @@ public static class TestUI
 	}
 
 	public static string Text(XUiController _window, string _id) => ((XUiV_Label)_window.GetChildById(_id).ViewComponent).Text;
+
+	/// <summary>The value the controller binds to the name; a name it doesn't bind leaves the value given.</summary>
+	public static string Binding(XUiController _controller, string _name, string _value = "")
+	{
+		_controller.GetBindingValue(ref _value, _name);
+		return _value;
+	}
 }

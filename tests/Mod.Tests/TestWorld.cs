@@ -1,4 +1,7 @@
-/// <summary>A fresh host for one test: the game manager and its world, the network of one machine, the map's icons.</summary>
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>A fresh host for one test: the game manager and its world, the network of one machine, the map's icons, no sound played yet.</summary>
 public static class TestWorld
 {
 	public static World Start()
@@ -7,18 +10,28 @@ public static class TestWorld
 		ConnectionManager.Instance = new ConnectionManager();
 		NavObjectManager.Instance = new NavObjectManager();
 		BlockPlaceholderMap.Instance = new BlockPlaceholderMap();
+		Audio.Manager.Played.Clear();
 		return GameManager.Instance.World;
 	}
 
-	/// <summary>The registered block of that name, or a new one registered under it.</summary>
-	public static T Block<T>(string _name) where T : global::Block, new()
+	/// <summary>The registered block of that name, or a new one registered under it with the properties its Init reads.</summary>
+	public static T Block<T>(string _name, params (string key, string value)[] _properties) where T : global::Block, new()
 	{
-		return global::Block.GetBlockByName(_name) as T ?? global::Block.Register(_name, new T());
+		if (global::Block.GetBlockByName(_name) is T registered)
+		{
+			return registered;
+		}
+		var block = new T();
+		foreach ((string key, string value) in _properties)
+		{
+			block.Properties.SetValue(key, value);
+		}
+		return global::Block.Register(_name, block);
 	}
 
-	public static T Spawn<T>(this World _world, int _entityId) where T : Entity, new()
+	public static T Spawn<T>(this World _world, int _entityId, Vector3 _position = default) where T : Entity, new()
 	{
-		var entity = new T { entityId = _entityId };
+		var entity = new T { entityId = _entityId, position = _position };
 		_world.SpawnEntityInWorld(entity);
 		return entity;
 	}
@@ -35,6 +48,24 @@ public static class TestWorld
 	public static ItemClass Item(string _name)
 	{
 		return ItemClass.GetItemClass(_name) ?? ItemClass.Register(_name, new ItemClass());
+	}
+
+	/// <summary>Keeps the progress tables (RebirthVariables' local variables and constants) as they are; the returned action puts them back.</summary>
+	public static System.Action KeepProgressTables()
+	{
+		var variables = new Dictionary<string, float>(RebirthVariables.localVariables);
+		var constants = new Dictionary<string, float>(RebirthVariables.localConstants);
+		return () =>
+		{
+			foreach (var (table, saved) in new[] { (RebirthVariables.localVariables, variables), (RebirthVariables.localConstants, constants) })
+			{
+				table.Clear();
+				foreach (var pair in saved)
+				{
+					table[pair.Key] = pair.Value;
+				}
+			}
+		};
 	}
 
 	/// <summary>Gives the entity its model: a scene object that holds it, as the host does on spawn.</summary>

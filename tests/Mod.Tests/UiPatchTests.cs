@@ -4,25 +4,10 @@ using Xunit;
 
 public class UiPatchTests
 {
-	internal static string Binding(XUiController _controller, string _name, string _value = "")
-	{
-		_controller.GetBindingValue(ref _value, _name);
-		return _value;
-	}
-
-	internal static XUi Xui(out EntityPlayerLocal player)
-	{
-		TestWorld.Start();
-		player = new EntityPlayerLocal { entityId = 171 };
-		GameManager.Instance.World.SpawnEntityInWorld(player);
-		Audio.Manager.Played.Clear();
-		return LocalPlayerUI.GetUIForPlayer(player).xui;
-	}
-
 	[Fact]
 	public void SkillLevels_BuyIconIsACheckOnlyForLevelsReached()
 	{
-		XUi xui = Xui(out _);
+		XUi xui = TestUI.Start(out _);
 		var skill = new ProgressionValue("perkMiner", 2) { ProgressionClass = new ProgressionClass { MaxLevel = 5 } };
 		foreach (XUiC_SkillLevel row in new XUiC_SkillLevel[] { new XUiC_SkillPerkLevel { xui = xui, CurrentSkill = skill }, new XUiC_SkillAttributeLevel { xui = xui, CurrentSkill = skill } })
 		{
@@ -30,11 +15,11 @@ public class UiPatchTests
 			foreach ((int level, string icon) in levels)
 			{
 				row.level = level;
-				Assert.Equal(icon, Binding(row, "buyicon"));
+				Assert.Equal(icon, TestUI.Binding(row, "buyicon"));
 			}
-			Assert.Equal("kept", Binding(row, "othertext", "kept"));
+			Assert.Equal("kept", TestUI.Binding(row, "othertext", "kept"));
 		}
-		Assert.Equal("ui_game_symbol_lock", Binding(new XUiC_SkillPerkLevel { xui = xui, level = 1 }, "buyicon"));
+		Assert.Equal("ui_game_symbol_lock", TestUI.Binding(new XUiC_SkillPerkLevel { xui = xui, level = 1 }, "buyicon"));
 	}
 
 	[Fact]
@@ -52,7 +37,7 @@ public class UiPatchTests
 	[Fact]
 	public void WaypointRemove_TakesOffTheMarkerToo()
 	{
-		XUi xui = Xui(out EntityPlayerLocal player);
+		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		NavObjectManager.Instance = new NavObjectManager();
 		var home = new Waypoint { navObject = new NavObject() };
 		var camp = new Waypoint { navObject = new NavObject() };
@@ -79,7 +64,7 @@ public class UiPatchTests
 	[Fact]
 	public void DropItem_ArrowsAndBoltsDropUnowned()
 	{
-		XUi xui = Xui(out EntityPlayerLocal player);
+		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		var arrows = new ItemStack(new ItemValue(TestWorld.Item("ammoArrowStone").Id), 12);
 		var wood = new ItemStack(new ItemValue(TestWorld.Item("resourceWood").Id), 5);
 		xui.CollectedItemList.AddItemStack(arrows.Clone());
@@ -144,7 +129,7 @@ public class UiPatchTests
 	[Fact]
 	public void PoiList_ListsVisiblePoisWithinTheFilters()
 	{
-		Xui(out _);
+		TestUI.Start(out _);
 		PrefabInstance house = Poi("house", 2, 10);
 		PrefabInstance store = Poi("store", 3, 10);
 		Poi("shed", 1, 4);
@@ -173,23 +158,23 @@ public class UiPatchTests
 		QualityInfo.qualityColors[5] = new UnityEngine.Color(1f, 0f, 0f);
 		var window = new XUiC_CraftingInfoWindow { recipe = new Recipe { itemValueType = axe.Id }, selectedCraftingTier = 6 };
 
-		Assert.Equal("255,0,0,255", Binding(window, "durabilitycolor"));
+		Assert.Equal("255,0,0,255", TestUI.Binding(window, "durabilitycolor"));
 		Assert.Equal(6, window.selectedCraftingTier);
-		Assert.Equal("5", Binding(window, "durabilitytext"));
+		Assert.Equal("5", TestUI.Binding(window, "durabilitytext"));
 		Assert.Equal(5, window.selectedCraftingTier);
-		Assert.Equal("false", Binding(window, "enableaddquality"));
+		Assert.Equal("false", TestUI.Binding(window, "enableaddquality"));
 
 		window.recipe = new Recipe { itemValueType = club.Id };
-		Assert.Equal("True", Binding(window, "enableaddquality"));
+		Assert.Equal("True", TestUI.Binding(window, "enableaddquality"));
 		window.selectedCraftingTier = 6;
-		Assert.Equal("6", Binding(window, "durabilitytext"));
+		Assert.Equal("6", TestUI.Binding(window, "durabilitytext"));
 		QualityInfo.qualityColors[5] = UnityEngine.Color.white;
 	}
 
 	[Fact]
 	public void VehicleRepair_UsesOneKitToolbeltFirst()
 	{
-		XUi xui = Xui(out EntityPlayerLocal player);
+		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		ItemClass kit = TestWorld.Item("resourceRepairKit");
 		kit.RepairAmount.Value = 30;
 		TestWorld.Item("ZalroDexBikeRepairKit");
@@ -235,18 +220,18 @@ public class UiPatchTests
 		var trader = new XUiC_TraderWindow();
 		var entry = new XUiC_TraderItemEntry { item = full };
 		var turnIn = new XUiC_QuestTurnInEntry { Item = full };
-		Assert.Equal("True", Binding(trader, "showrestock"));
-		Assert.Equal("False", Binding(entry, "hasitemtypeicon"));
+		Assert.Equal("True", TestUI.Binding(trader, "showrestock"));
+		Assert.Equal("False", TestUI.Binding(entry, "hasitemtypeicon"));
 
 		RebirthVariables.customScenario = "purge";
 		try
 		{
-			Assert.Equal("false", Binding(trader, "showrestock"));
-			Assert.Equal(("bleed", "true"), (Binding(entry, "itemtypeicon"), Binding(entry, "hasitemtypeicon")));
-			Assert.Equal(("bleed", "true", ""), (Binding(turnIn, "itemtypeicon"), Binding(turnIn, "hasitemtypeicon"), Binding(turnIn, "durabilityvalue")));
+			Assert.Equal("false", TestUI.Binding(trader, "showrestock"));
+			Assert.Equal(("bleed", "true"), (TestUI.Binding(entry, "itemtypeicon"), TestUI.Binding(entry, "hasitemtypeicon")));
+			Assert.Equal(("bleed", "true", ""), (TestUI.Binding(turnIn, "itemtypeicon"), TestUI.Binding(turnIn, "hasitemtypeicon"), TestUI.Binding(turnIn, "durabilityvalue")));
 			entry.item = turnIn.Item = partial;
-			Assert.Equal(("", "False"), (Binding(entry, "itemtypeicon"), Binding(entry, "hasitemtypeicon")));
-			Assert.Equal(("", "False"), (Binding(turnIn, "itemtypeicon"), Binding(turnIn, "hasitemtypeicon")));
+			Assert.Equal(("", "False"), (TestUI.Binding(entry, "itemtypeicon"), TestUI.Binding(entry, "hasitemtypeicon")));
+			Assert.Equal(("", "False"), (TestUI.Binding(turnIn, "itemtypeicon"), TestUI.Binding(turnIn, "hasitemtypeicon")));
 		}
 		finally
 		{
@@ -258,28 +243,28 @@ public class UiPatchTests
 	public void HiddenSurprise_QuestRewardsShowEmpty()
 	{
 		var rewards = new XUiC_QuestRewardsWindow { currentQuest = new Quest("quest_tier1Fetch") };
-		Assert.Equal(("False", "True"), (Binding(rewards, "showempty"), Binding(rewards, "showquest")));
+		Assert.Equal(("False", "True"), (TestUI.Binding(rewards, "showempty"), TestUI.Binding(rewards, "showquest")));
 		RebirthVariables.customInfested = "hidesurprise";
-		Assert.Equal(("true", "false", "x"), (Binding(rewards, "showempty"), Binding(rewards, "showquest"), Binding(rewards, "other", "x")));
+		Assert.Equal(("true", "false", "x"), (TestUI.Binding(rewards, "showempty"), TestUI.Binding(rewards, "showquest"), TestUI.Binding(rewards, "other", "x")));
 		RebirthVariables.customInfested = "default";
 	}
 
 	[Fact]
 	public void QuestTier_ShowsPointsAndTheCostOfTheTier()
 	{
-		XUi xui = Xui(out EntityPlayerLocal player);
+		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		Localization.texts["xuiQuestTierDescription"] = "Tier {0}: {1}/{2}";
 		var group = new XUiC_QuestWindowGroup { xui = xui };
-		Assert.Equal("Tier I: 0/10", Binding(group, "queststier"));
+		Assert.Equal("Tier I: 0/10", TestUI.Binding(group, "queststier"));
 		player.QuestJournal.factionTiers[1] = 3;
 		player.QuestJournal.questFactionPoints[1] = 42;
-		Assert.Equal("Tier III: 42/60", Binding(group, "queststier"));
+		Assert.Equal("Tier III: 42/60", TestUI.Binding(group, "queststier"));
 	}
 
 	[Fact]
 	public void SpawnSelection_EnteringTheGameSpawnsWithoutConfirming()
 	{
-		Xui(out EntityPlayerLocal player);
+		TestUI.Start(out EntityPlayerLocal player);
 		LocalPlayerUI ui = player.PlayerUI;
 		var window = new XUiC_SpawnSelectionWindow();
 		window.Open(ui, false, true);
@@ -305,7 +290,7 @@ public class UiPatchTests
 	{
 		GamePrefs.Set(EnumGamePrefs.OptionsUiBaseOpacity, 0.5f);
 		GamePrefs.Set(EnumGamePrefs.OptionsUiHudOpacity, 0.7f);
-		XUi xui = Xui(out _);
+		XUi xui = TestUI.Start(out _);
 		xui.Init();
 		Assert.Equal(0.5f, xui.BackgroundGlobalOpacity);
 
@@ -390,25 +375,25 @@ public class UiPatchTests
 		crate.DescriptionKey = "blockDesc";
 		var window = new XUiC_ItemInfoWindow { itemClass = book };
 
-		Assert.Equal("Teaches knives.\n\nA knife.", Binding(window, "itemdescription"));
+		Assert.Equal("Teaches knives.\n\nA knife.", TestUI.Binding(window, "itemdescription"));
 		window.itemClass = new ItemClassBlock { Id = crate.blockID };
-		Assert.Equal("A crate.", Binding(window, "itemdescription"));
+		Assert.Equal("A crate.", TestUI.Binding(window, "itemdescription"));
 		window.itemClass = new ItemClass { DescriptionKey = "noSuchKey" };
-		Assert.Equal("", Binding(window, "itemdescription", "game text"));
+		Assert.Equal("", TestUI.Binding(window, "itemdescription", "game text"));
 
 		window.itemClass = knife;
 		window.itemStack = BonusItem("bonus", "type", "active");
 		window.itemStack.itemValue.SetMetadata("level", 2, TypedMetadataValue.TypeTag.Integer);
-		Assert.Equal("A knife.", Binding(window, "itemdescription"));
+		Assert.Equal("A knife.", TestUI.Binding(window, "itemdescription"));
 		RebirthVariables.customScenario = "purge";
 		try
 		{
-			Assert.Equal("A knife.\n\nBONUS: Bleeding [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]\nCHANCE: [e0dcab]11.00[-]%", Binding(window, "itemdescription"));
-			Assert.Equal(("bleed", "true"), (Binding(window, "itemtypeicon"), Binding(window, "hasitemtypeicon")));
+			Assert.Equal("A knife.\n\nBONUS: Bleeding [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]\nCHANCE: [e0dcab]11.00[-]%", TestUI.Binding(window, "itemdescription"));
+			Assert.Equal(("bleed", "true"), (TestUI.Binding(window, "itemtypeicon"), TestUI.Binding(window, "hasitemtypeicon")));
 			window.itemStack.itemValue.SetMetadata("active", 2, TypedMetadataValue.TypeTag.Integer);
-			Assert.Equal("A knife.\n\nBONUS: Bleed [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]", Binding(window, "itemdescription"));
+			Assert.Equal("A knife.\n\nBONUS: Bleed [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]", TestUI.Binding(window, "itemdescription"));
 			window.itemStack = new ItemStack();
-			Assert.Equal("False", Binding(window, "hasitemtypeicon"));
+			Assert.Equal("False", TestUI.Binding(window, "hasitemtypeicon"));
 		}
 		finally
 		{
@@ -420,7 +405,7 @@ public class UiPatchTests
 	[Fact]
 	public void CompanionList_MovesUpForThePartyAndShowsTheCompanions()
 	{
-		XUi xui = Xui(out EntityPlayerLocal player);
+		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		var list = new XUiC_CompanionEntryList { xui = xui, viewComponent = new XUiView { Position = new Vector2i(5, 0) }, yOffset = 100f };
 		for (int i = 0; i < 3; i++)
 		{
@@ -455,7 +440,7 @@ public class UiPatchTests
 	[Fact]
 	public void PlayersList_RowsForPlayersAndOfflineAlliesAndNoGamestageDuringARally()
 	{
-		XUi xui = Xui(out EntityPlayerLocal player);
+		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		World world = GameManager.Instance.World;
 		var ally = new EntityPlayer { entityId = 172, position = new UnityEngine.Vector3(3f, 0f, 4f), KilledZombies = 12, pingToServer = 40, Progression = { Level = 9 } };
 		var stranger = new EntityPlayer { entityId = 173 };

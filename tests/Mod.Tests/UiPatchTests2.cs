@@ -25,7 +25,8 @@ public class UiPatchTests2
 	[Fact]
 	public void SkillCraftingInfoEntry_ShowsTheCategoryProgressTowardTheNextTier()
 	{
-		XUi xui = UiPatchTests.Xui(out EntityPlayerLocal player);
+		XUi xui = TestUI.Start(out EntityPlayerLocal player);
+		System.Action restore = TestWorld.KeepProgressTables();
 		RebirthVariables.localOtherCrafting["Harvesting"] = Tiers("craftingHarvestingTools", (5, 10), (15, 20), (30, 30));
 		RebirthVariables.localGeneticsCrafting["Strength"] = Tiers("craftingMedical", (2, 1), (4, 2));
 		RebirthVariables.localExpertiseCrafting["DeployableTurrets"] = Tiers("craftingTurrets", (5, 10), (15, 20), (30, 30));
@@ -38,34 +39,30 @@ public class UiPatchTests2
 		try
 		{
 			var entry = new XUiC_SkillCraftingInfoEntry { xui = xui, data = Perk(player, "craftingHarvestingTools", 10, true, 10, 20, 30) };
-			Assert.Equal("[8fbd84]20[-]%", UiPatchTests.Binding(entry, "nextpoints"));
-			Assert.Equal("True", UiPatchTests.Binding(entry, "notcomplete"));
+			Assert.Equal("[8fbd84]20[-]%", TestUI.Binding(entry, "nextpoints"));
+			Assert.Equal("True", TestUI.Binding(entry, "notcomplete"));
 			player.Progression.SetLevel("craftingHarvestingTools", 0);
 			RebirthVariables.localVariables["$varZalroDexHarvestingPercUnit"] = 3;
-			Assert.Equal("[8fbd84]10[-]%", UiPatchTests.Binding(entry, "nextpoints"));
+			Assert.Equal("[8fbd84]10[-]%", TestUI.Binding(entry, "nextpoints"));
 
 			entry.data = Perk(player, "craftingTurrets", 20, true, 10, 20, 30);
-			Assert.Equal("[d1cd84]CLASS[-]: 50%", UiPatchTests.Binding(entry, "nextpoints"));
+			Assert.Equal("[d1cd84]CLASS[-]: 50%", TestUI.Binding(entry, "nextpoints"));
 			entry.data = Perk(player, "craftingMedical", 1, false, 1, 2);
-			Assert.Equal("", UiPatchTests.Binding(entry, "nextpoints", "kept"));
+			Assert.Equal("", TestUI.Binding(entry, "nextpoints", "kept"));
 			entry.data = Perk(player, "craftingFood", 3, true, 5);
-			Assert.Equal("3/5", UiPatchTests.Binding(entry, "nextpoints"));
+			Assert.Equal("3/5", TestUI.Binding(entry, "nextpoints"));
 
 			entry.data = null;
-			Assert.Equal("false", UiPatchTests.Binding(entry, "notcomplete"));
-			Assert.Equal("", UiPatchTests.Binding(entry, "nextpoints", "kept"));
-			Assert.Equal("kept", UiPatchTests.Binding(entry, "othertext", "kept"));
+			Assert.Equal("false", TestUI.Binding(entry, "notcomplete"));
+			Assert.Equal("", TestUI.Binding(entry, "nextpoints", "kept"));
+			Assert.Equal("kept", TestUI.Binding(entry, "othertext", "kept"));
 		}
 		finally
 		{
 			RebirthVariables.localOtherCrafting.Remove("Harvesting");
 			RebirthVariables.localGeneticsCrafting.Remove("Strength");
 			RebirthVariables.localExpertiseCrafting.Remove("DeployableTurrets");
-			foreach (string key in new[] { "Harvesting", "DeployableTurrets", "Strength", "Technogeek" })
-			{
-				RebirthVariables.localVariables.Remove("$varZalroDex" + key + "PercUnit");
-				RebirthVariables.localConstants.Remove("$varZalroDex" + key + "Lvl");
-			}
+			restore();
 		}
 	}
 
@@ -215,6 +212,6 @@ public class UiPatchTests2
 		xui.AssembleItem.CurrentItem = Stack("gunPistol", 1);
 		Assert.False(window.TryGetMoveDestinationInventory(out destination));
 		Assert.Null(destination);
-		Assert.Equal("kept", UiPatchTests.Binding(window, "notABinding", "kept"));
+		Assert.Equal("kept", TestUI.Binding(window, "notABinding", "kept"));
 	}
 }

@@ -138,7 +138,7 @@ public class WorldPatchTests
 	public void BiomesRead_RoadsideCarsScaleWithDensity_BiomeWithoutMapEntryThrows()
 	{
 		string density = RebirthVariables.customVehicleDensityMultiplier;
-		Block asphalt = Block.GetBlockByName("testAsphalt") ?? Block.Register("testAsphalt", new Block());
+		Block asphalt = TestWorld.Block<Block>("testAsphalt");
 		try
 		{
 			RebirthVariables.customVehicleDensityMultiplier = "150";

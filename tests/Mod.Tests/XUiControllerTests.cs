@@ -386,6 +386,7 @@ public class XUiControllerTests
 		player.Buffs.SetCustomVar("$varZalroDexTheyGrowStrongerKills_Cst", 100f);
 		player.Buffs.SetCustomVar("$ActiveClass_FR", 1f);
 		player.biomeStandingOn = new BiomeDefinition { m_sBiomeName = "desert" };
+		System.Action restore = TestWorld.KeepProgressTables();
 		RebirthVariables.RefreshConstants(player);
 		foreach (var pair in variables) RebirthVariables.localVariables[pair.Key] = pair.Value;
 		foreach (var pair in constants) RebirthVariables.localConstants[pair.Key] = pair.Value;
@@ -410,10 +411,7 @@ public class XUiControllerTests
 		}
 		finally
 		{
-			foreach (string key in variables.Keys) RebirthVariables.localVariables.Remove(key);
-			foreach (string key in constants.Keys) RebirthVariables.localConstants[key] = 0f;
-			RebirthVariables.localConstants.Remove("$varZalroDexRampageMax_Cst");
-			RebirthVariables.localConstants.Remove("$varZalroDexTheyGrowStrongerKills_Cst");
+			restore();
 		}
 	}
 
