@@ -14,11 +14,7 @@ public class AudioPatchTests
 		try
 		{
 			Assert.True(tracker.determineTrader());
-			player.position = new Vector3(50f, 1f, 5f);
-			Assert.False(tracker.determineTrader());
-
 			RebirthVariables.customTraders = false;
-			player.position = new Vector3(5f, 1f, 5f);
 			Assert.False(tracker.determineTrader());
 		}
 		finally

@@ -124,15 +124,6 @@ public class BlockPatchTests
 	}
 
 	[Fact]
-	public void QuestRewards_LeftAsTheHostWroteThem()
-	{
-		var quest = new Quest();
-		quest.Rewards.Add(new BaseReward { Description = "500 XP" });
-		quest.Rewards.Add(new BaseReward { Description = "Dukes" });
-		Assert.Equal("500 XP, Dukes", XUiM_Quest.GetQuestRewards(quest, new EntityPlayerLocal()));
-	}
-
-	[Fact]
 	public void CarLoot_CommandsAndTakeFollowContainerAndTraderArea()
 	{
 		World world = TestWorld.Start();

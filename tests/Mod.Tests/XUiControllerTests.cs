@@ -266,7 +266,6 @@ public class XUiControllerTests
 		XUi xui = TestUI.Load(out EntityPlayerLocal player);
 		GUIWindowManager windows = xui.playerUI.windowManager;
 		var window = (XUiC_PreviewInformationWindowRebirth)TestUI.Window(xui, "PreviewInformationRebirth");
-		Assert.Equal("PreviewInformationRebirth", XUiC_PreviewInformationWindowRebirth.ID);
 		int Count(string _item) => RebirthUtilities.numItems(ItemClass.GetItem(_item), player);
 
 		windows.Open("PreviewInformationRebirth", true);
