@@ -11,6 +11,7 @@ public class AudioPatchTests
 		var player = new EntityPlayerLocal { position = new Vector3(5f, 1f, 5f) };
 		world.SpawnEntityInWorld(player);
 		var tracker = new DynamicMusic.PlayerTracker { player = player };
+		RebirthVariables.customTraders = true;
 		try
 		{
 			Assert.True(tracker.determineTrader());

@@ -128,6 +128,7 @@ public class BlockPatchTests
 	{
 		World world = TestWorld.Start();
 		RebirthVariables.customLootTraderArea = false;
+		RebirthVariables.customProtectTraderArea = true;
 		world.TraderAreas.Add(new TraderArea(new Vector3i(100, 0, 100), new Vector3i(10, 10, 10)));
 		BlockCarExplodeLoot trash = TestWorld.Block<BlockCarExplodeLoot>("cntTrashPile");
 		trash.Properties.SetValue("FilterTags", "SC_loot");

@@ -8,6 +8,9 @@ public class DialogOptionTests
 	public void OptionValid_ComparesTheModsOptions()
 	{
 		var player = new EntityPlayerLocal();
+		RebirthVariables.customRestrictHires = "perk";
+		RebirthVariables.customMaxJobs = 3;
+		RebirthVariables.customHordeNight = true;
 		Assert.True(Check(new DialogRequirementIsOptionValid(), "", "RestrictHires,==,PERK", player));
 		Assert.False(Check(new DialogRequirementIsOptionValid(), "", "customRestrictHires,!=,perk", player));
 		Assert.True(Check(new DialogRequirementIsOptionValid(), "", "MaxJobs,>=,3", player));

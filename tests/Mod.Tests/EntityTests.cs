@@ -702,6 +702,7 @@ public class EntityTests
 	{
 		World world = NpcWorld();
 		var npc = Npc(world, 120, "npc,ranged", ("EyeHeight", "1.6"));
+		RebirthVariables.customRangedNPCAccuracyModifier = "100";
 		npc.transform.position = npc.position;
 		ItemClass gun = TestWorld.Item("npcTestRifle");
 		gun.Actions[1] = new ItemActionRanged { BulletsPerMagazine = 1, Delay = 1f };

@@ -142,6 +142,7 @@ public class PlayerPatchTests : System.IDisposable
 		PlayerMoveController controller = StartPlayer(Vector3.zero);
 		PlayerActionsLocal input = controller.playerInput;
 		MovementInput movement = controller.entityPlayerLocal.movementInput;
+		RebirthVariables.customRunToggle = false;
 		try
 		{
 			Frame(controller, (input.Run, 1f), (input.MoveForward, 1f));
@@ -169,6 +170,7 @@ public class PlayerPatchTests : System.IDisposable
 		PlayerActionsLocal input = controller.playerInput;
 		Inventory inventory = controller.entityPlayerLocal.inventory;
 		inventory.items = new ItemStack[21];
+		RebirthVariables.customShiftToolbelt = false;
 		Input.keysDown.Add(KeyCode.LeftShift);
 		try
 		{
@@ -236,6 +238,7 @@ public class PlayerPatchTests : System.IDisposable
 	public void LevelExp_RaisesAscensionAndRebirthRanksOnly()
 	{
 		TestWorld.Start();
+		RebirthVariables.customAscension = RebirthVariables.customRebirth = true;
 		System.Action restore = TestWorld.KeepProgressTables();
 		for (int i = 1; i <= 10; i++)
 		{
@@ -397,7 +400,7 @@ public class PlayerPatchTests : System.IDisposable
 		}
 	}
 
-	/// <summary>A local player alive in a survival game, with every periodic check of the live update due.</summary>
+	/// <summary>A local player alive in a survival game with the mod's event and weather options on, every periodic check of the live update due.</summary>
 	static EntityPlayerLocal StartLive(string _biome)
 	{
 		World world = TestWorld.Start();
@@ -407,6 +410,8 @@ public class PlayerPatchTests : System.IDisposable
 		GameStats.Set(EnumGameStats.BloodMoonDay, 7);
 		GameEventManager.Current = new GameEventManager();
 		RebirthManager.Cleanup();
+		RebirthVariables.customEventsFrequency = "normal";
+		RebirthVariables.customEventsBandits = RebirthVariables.customRebirthWeather = true;
 		Time.time = 10000f;
 		RebirthVariables.auraCheck = RebirthVariables.biomeCheck = RebirthVariables.companionsCheck = RebirthVariables.craftingCheck = RebirthVariables.gamestageCheck = 0f;
 		RebirthVariables.modelLayerCheck = RebirthVariables.purgeProgressCheck = RebirthVariables.scenarioCheck = RebirthVariables.walkmanCheck = RebirthVariables.randomWeaponUpdateCheck = 0f;
@@ -603,6 +608,7 @@ public class PlayerPatchTests : System.IDisposable
 			// A zombie event (test mode, first kind) at level 25: a boss, one support and ten minions.
 			RebirthVariables.testEvents = true;
 			RebirthVariables.testEventsCategory = 1;
+			RebirthVariables.testEventsType = 0;
 			RebirthVariables.testEventsPlayerLevel = 25;
 			player.Buffs.SetCustomVar("$ZalroDexEventCheckEntity", Time.time - 1f);
 			player.OnUpdateLive();

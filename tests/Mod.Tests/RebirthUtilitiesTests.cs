@@ -60,6 +60,10 @@ public class RebirthUtilitiesTests
 		RebirthUtilities.sleepersLow = new List<int> { 101 };
 		RebirthUtilities.banditsLow = new List<int> { 301 };
 		RebirthUtilities.hordeNightLowLow = new List<int> { 201 };
+		RebirthVariables.customBanditSpawnMultiplier = RebirthVariables.customSurvivorSpawnMultiplier = RebirthVariables.customTornadosMultiplier = "100";
+		RebirthVariables.customDelayNPCSpawns = "gs10";
+		RebirthVariables.customHordeNight = true;
+		RebirthVariables.customHordeNightTurbo = false;
 		try
 		{
 			var groups = new Dictionary<(int, int), List<int>>();
@@ -128,6 +132,7 @@ public class RebirthUtilitiesTests
 		AddClass(9404, "zombieHNPUntagged", typeof(EntityZombieHNPTest), null);
 		AddClass(9405, "animalHNPWolf", typeof(EntityAlive), "animal");
 		RebirthUtilities.HNPGroups.Clear();
+		RebirthVariables.customTornadosMultiplier = "100";
 		try
 		{
 			RebirthUtilities.BuildHNPGroups();
@@ -173,6 +178,7 @@ public class RebirthUtilitiesTests
 		RebirthVariables.clearedSleeperVolumeCount = 0;
 		RebirthVariables.totalSleeperVolumeCount = 0;
 		RebirthVariables.currentPOITier = 0;
+		RebirthVariables.activatingSleeperVolumes = false;
 	}
 
 	[Fact]
@@ -358,6 +364,7 @@ public class RebirthUtilitiesTests
 		var armorCrafting = new ProgressionClass { Name = "craftingArmorTest" };
 		player.Progression.GetProgressionValue("craftingArmorTest").ProgressionClass = armorCrafting;
 		System.Action restore = TestWorld.KeepProgressTables();
+		RebirthVariables.customGeneticsXPMultiplier = "100";
 		for (int tier = 1; tier <= 4; tier++)
 		{
 			RebirthVariables.localConstants["$varZalroDexPlayerLevelTier" + tier + "_Cst"] = tier * 10;
@@ -460,6 +467,7 @@ public class RebirthUtilitiesTests
 		world.Place(new TileEntityLootContainer(null) { bPlayerStorage = true }, storagePos);
 		world.Place(new TileEntityLootContainer(null), lootPos);
 		world.Place(new TileEntityLootContainer(null), outsidePos);
+		RebirthVariables.customLootTraderArea = false;
 
 		Assert.True(RebirthUtilities.CanBeLooted(storagePos, BlockValue.Air, 0));
 		Assert.False(RebirthUtilities.CanBeLooted(lootPos, BlockValue.Air, 0));

@@ -85,6 +85,7 @@ public class UiPatchTests
 		string scenario = Path.Combine(GameIO.UserGameDataDir, "RebirthData", "Scenarios", "Navezgane", "MySave");
 		Directory.CreateDirectory(scenario);
 		var window = new XUiC_NewContinueGame();
+		RebirthVariables.customScenario = "none";
 		var save = new XUiC_SavegamesList.ListEntry { worldName = "Navezgane", saveName = "MySave" };
 		var unsaved = new XUiC_SavegamesList.ListEntry { worldName = "Navezgane", saveName = "NoScenario" };
 		window.savesList.allEntries.AddRange(new[] { save, unsaved });
@@ -254,6 +255,7 @@ public class UiPatchTests
 	{
 		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		Localization.texts["xuiQuestTierDescription"] = "Tier {0}: {1}/{2}";
+		RebirthVariables.customJobsToNextTier = 10;
 		var group = new XUiC_QuestWindowGroup { xui = xui };
 		Assert.Equal("Tier I: 0/10", TestUI.Binding(group, "queststier"));
 		player.QuestJournal.factionTiers[1] = 3;
@@ -267,6 +269,7 @@ public class UiPatchTests
 		TestUI.Start(out EntityPlayerLocal player);
 		LocalPlayerUI ui = player.PlayerUI;
 		var window = new XUiC_SpawnSelectionWindow();
+		RebirthVariables.customSkipSpawnConfirmation = false;
 		window.Open(ui, false, true);
 		Assert.False(window.enteringGame);
 		Assert.True(GameManager.Instance.canSpawnPlayer);
@@ -291,6 +294,7 @@ public class UiPatchTests
 		GamePrefs.Set(EnumGamePrefs.OptionsUiBaseOpacity, 0.5f);
 		GamePrefs.Set(EnumGamePrefs.OptionsUiHudOpacity, 0.7f);
 		XUi xui = TestUI.Start(out _);
+		RebirthVariables.customOverrideOpacity = false;
 		xui.Init();
 		Assert.Equal(0.5f, xui.BackgroundGlobalOpacity);
 

@@ -256,6 +256,7 @@ public class WorldPatchTests
 		var data = new PersistentPlayerData { EntityId = 3 };
 		var inside = new Vector3i(5, 1, 5);
 		RebirthUtilities.traderAllowedBlocks.Add("testTraderBench");
+		RebirthVariables.customProtectTraderArea = true;
 		try
 		{
 			player.inventory.items[0] = new ItemStack(new ItemValue(TestWorld.Item("testTraderBench").Id), 1);
@@ -318,6 +319,8 @@ public class WorldPatchTests
 		EntityGroups.list["testEmpty"] = new System.Collections.Generic.List<SEntityClassAndProb>();
 		EntityGroups.list["testBroken"] = new System.Collections.Generic.List<SEntityClassAndProb> { new SEntityClassAndProb { entityClassId = 9399, prob = 1f } };
 		string demos = RebirthVariables.customDemos, kamikaze = RebirthVariables.customKamikaze;
+		RebirthVariables.customDemos = "always";
+		RebirthVariables.DayLightLength = 18;
 		var random = new GameRandom(5);
 		int Pick(params SEntityClassAndProb[] entries) => EntityGroups.GetRandomFromGroupList(new System.Collections.Generic.List<SEntityClassAndProb>(entries), random);
 		GameStats.Values[EnumGameStats.BloodMoonDay] = 7;
@@ -542,6 +545,7 @@ public class WorldPatchTests
 		string scenario = RebirthVariables.customScenario;
 		int difficulty = RebirthVariables.prefabDifficulty;
 		RebirthVariables.customScenario = "purge";
+		RebirthVariables.activatingSleeperVolumes = false;
 		volume.wasCleared = true;
 		volume.respawnTime = 0UL;
 		try
@@ -743,6 +747,7 @@ public class WorldPatchTests
 		var bloodMoon = RebirthUtilities.bloodMoonGroups;
 		int gameStage = RebirthVariables.gameStage, biomeGameStage = RebirthVariables.biomeGameStage;
 		string tornados = RebirthVariables.customTornados, scenario = RebirthVariables.customScenario;
+		RebirthVariables.customGamestageMultiplier = "100";
 		RebirthUtilities.generalGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zombieBoe"), [(1, 1)] = Pool("zombieDemolition") };
 		RebirthUtilities.biomeGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zalrodexWindTornado") };
 		RebirthUtilities.bloodMoonGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zombieDemolition") };
@@ -825,6 +830,8 @@ public class WanderingHordeTests
 	public void StartSpawning_WaitsWithoutLivingPlayers_NoHerdWhileScreamersLive()
 	{
 		string herdProb = RebirthVariables.customWanderingHordeHerdProb;
+		RebirthVariables.customWanderingHordeHerdDur = 5;
+		RebirthVariables.customWanderingHordeHerdProb = "0";
 		var (hordes, players, world) = Director();
 		var type = AIWanderingHordeSpawner.SpawnType.Horde;
 		try
@@ -835,7 +842,6 @@ public class WanderingHordeTests
 			Assert.Equal(5000UL, hordes.nextTimes[type]);
 
 			players.AddPlayer(new EntityPlayer { entityId = 2 });
-			RebirthVariables.customWanderingHordeHerdProb = "0";
 			hordes.StartSpawning(type);
 			Assert.Single(hordes.spawners);
 			Assert.False(RebirthVariables.isHerd);
