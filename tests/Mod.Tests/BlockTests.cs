@@ -179,11 +179,7 @@ public class BlockTests
 		te.GasPerc = 0.4f;
 		te.RRTirePerc = 0.9f;
 		te.SetRepairableVehicleParts(new[] { new ItemValue(ItemClass.GetItemClass("testVanBattery").Id) { Quality = 3 }, ItemValue.None });
-		var stream = new System.IO.MemoryStream();
-		te.write(new PooledBinaryWriter(stream), TileEntity.StreamModeWrite.Persistency);
-		stream.Position = 0;
-		var copy = new TileEntityDriveableLootContainer(null);
-		copy.read(new PooledBinaryReader(stream), TileEntity.StreamModeRead.Persistency);
+		var copy = SavedAndLoaded(te);
 		Assert.Equal((te.Durability, te.vehicleHealth, 0.4f, 0.9f), (copy.Durability, copy.vehicleHealth, copy.GasPerc, copy.RRTirePerc));
 		Assert.Equal(3, copy.itemValues[0].Quality);
 
