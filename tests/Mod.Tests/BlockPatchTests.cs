@@ -256,7 +256,7 @@ public class BlockPatchTests
 		helmet.SetMetadata("level", 5, TypedMetadataValue.TypeTag.Integer);
 		helmet.SetMetadata("active", 2, TypedMetadataValue.TypeTag.Integer);
 		player.equipment.SetSlotItem(0, helmet);
-		RebirthVariables.weaponAura.Add("auraFire");
+		RebirthVariables.weaponAura = new List<string> { "auraFire" };
 		RebirthVariables.customScenario = "purge";
 		try
 		{
