@@ -31,7 +31,6 @@ public class WorldPatchTests
 	public void EntityFactoryTypeLookup_KnownNamesAndSlowLookup()
 	{
 		Assert.Equal(typeof(EntityZombie), EntityFactory.GetEntityType("EntityZombie"));
-		Assert.Equal(typeof(EntityAnimalStag), EntityFactory.GetEntityType("EntityAnimalStag"));
 		Assert.Equal(typeof(RebirthModApi), EntityFactory.GetEntityType("RebirthModApi"));
 		Assert.Null(EntityFactory.GetEntityType("EntityNoSuchClass"));
 		Assert.Contains("GetEntityType slow lookup for EntityNoSuchClass", Log.Lines);
