@@ -205,6 +205,7 @@ public class AudioPatchTests
 	[Fact]
 	public void AudioObjectInit_SourcePerClip_ScenarioSkipsDayNightOneShots()
 	{
+		RebirthVariables.customScenario = "none";
 		EnvironmentAudioManager.Instance = new GameObject("environment").AddComponent<EnvironmentAudioManager>();
 		EnvironmentAudioManager.sourceSounds = new GameObject("sourceSounds");
 		string scenario = RebirthVariables.customScenario;

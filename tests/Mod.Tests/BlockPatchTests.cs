@@ -293,6 +293,7 @@ public class BlockPatchTests
 	[Fact]
 	public void TurnInRewards_LevelGatesChoicesAndPreselectsASingleOne()
 	{
+		RebirthVariables.customScenario = "none";
 		XUi xui = TestUI.Load(out EntityPlayerLocal player);
 		var window = (XUiC_QuestTurnInRewardsWindow)TestUI.Window(xui, "questTurnIn");
 		player.Progression.SetLevel("perkDaringAdventurer", 1);

@@ -97,6 +97,7 @@ public class DialogOptionTests
 	[Fact]
 	public void RestrictHires_BySettingAndCharismaticNature()
 	{
+		RebirthVariables.customRestrictHires = "perk";
 		RebirthManager.Cleanup();
 		TestWorld.Start();
 		string setting = RebirthVariables.customRestrictHires;

@@ -365,6 +365,7 @@ public class EntityPatchTests
 	[Fact]
 	public void ProjectileCollision_BlocksAndEntitiesStopIt_StickyArrowsStick_ExplosivesBlow()
 	{
+		RebirthVariables.customScenario = "none";
 		World world = TestWorld.Start();
 		ProjectileMoveScript.gameManager = GameManager.Instance;
 		var archer = world.Spawn<EntityPlayer>(1);
@@ -492,6 +493,7 @@ public class EntityPatchTests
 	[Fact]
 	public void BuffsOnDeath_KillEventsAndBuffRemoval_DamageOverTimeCreditsThePlayer()
 	{
+		RebirthVariables.customScenario = "none";
 		World world = TestWorld.Start();
 		BuffManager.AddBuff(new BuffClass("testDeathEnds"));
 		BuffManager.AddBuff(new BuffClass("testDeathStays") { RemoveOnDeath = false });

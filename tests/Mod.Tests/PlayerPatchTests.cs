@@ -400,7 +400,7 @@ public class PlayerPatchTests : System.IDisposable
 		}
 	}
 
-	/// <summary>A local player alive in a survival game with the mod's event and weather options on, every periodic check of the live update due.</summary>
+	/// <summary>A local player alive in a survival game with the mod's options as a new game has them, every periodic check of the live update due.</summary>
 	static EntityPlayerLocal StartLive(string _biome)
 	{
 		World world = TestWorld.Start();
@@ -410,7 +410,10 @@ public class PlayerPatchTests : System.IDisposable
 		GameStats.Set(EnumGameStats.BloodMoonDay, 7);
 		GameEventManager.Current = new GameEventManager();
 		RebirthManager.Cleanup();
+		RebirthVariables.customScenario = "none";
 		RebirthVariables.customEventsFrequency = "normal";
+		RebirthVariables.customEventsDifficulty = "normal";
+		RebirthVariables.customAuraRange = "default";
 		RebirthVariables.customEventsBandits = RebirthVariables.customRebirthWeather = true;
 		Time.time = 10000f;
 		RebirthVariables.auraCheck = RebirthVariables.biomeCheck = RebirthVariables.companionsCheck = RebirthVariables.craftingCheck = RebirthVariables.gamestageCheck = 0f;

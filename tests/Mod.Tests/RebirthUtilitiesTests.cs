@@ -314,6 +314,7 @@ public class RebirthUtilitiesTests
 	[Fact]
 	public void ClassAttributeProgress_RaisesClassExpertiseAndPerk()
 	{
+		RebirthVariables.customScenario = "none";
 		var world = TestWorld.Start();
 		var player = world.Spawn<EntityPlayerLocal>(7);
 		player.Buffs.SetCustomVar("$ActiveClass_FR", 10f);
@@ -356,6 +357,7 @@ public class RebirthUtilitiesTests
 	[Fact]
 	public void GeneticsProgress_AddsByPlayerLevelTierAndUnlocksCrafting()
 	{
+		RebirthVariables.customScenario = "none";
 		var world = TestWorld.Start();
 		var player = world.Spawn<EntityPlayerLocal>(7);
 		player.Progression.Level = 15;

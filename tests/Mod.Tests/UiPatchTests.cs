@@ -216,6 +216,7 @@ public class UiPatchTests
 	[Fact]
 	public void PurgeScenario_HidesRestockAndShowsBonusIcons()
 	{
+		RebirthVariables.customScenario = "none";
 		var full = BonusItem("bonus", "level", "type", "active");
 		var partial = BonusItem("bonus", "level", "type");
 		var trader = new XUiC_TraderWindow();
@@ -243,6 +244,7 @@ public class UiPatchTests
 	[Fact]
 	public void HiddenSurprise_QuestRewardsShowEmpty()
 	{
+		RebirthVariables.customInfested = "default";
 		var rewards = new XUiC_QuestRewardsWindow { currentQuest = new Quest("quest_tier1Fetch") };
 		Assert.Equal(("False", "True"), (TestUI.Binding(rewards, "showempty"), TestUI.Binding(rewards, "showquest")));
 		RebirthVariables.customInfested = "hidesurprise";
@@ -308,6 +310,7 @@ public class UiPatchTests
 	[Fact]
 	public void EquipmentStack_PurgeShowsTheBonusIcon()
 	{
+		RebirthVariables.customScenario = "none";
 		XUi xui = TestUI.Load(out _);
 		var slot = TestUI.Window(xui, "character").GetChildByType<XUiC_EquipmentStack>();
 		var icon = (XUiV_Sprite)slot.GetChildById("bonusTypeIcon").ViewComponent;
@@ -361,6 +364,7 @@ public class UiPatchTests
 	[Fact]
 	public void ItemInfo_DescriptionWithUnlockAndPurgeBonus()
 	{
+		RebirthVariables.customScenario = "none";
 		Localization.texts["knifeDesc"] = "A knife.";
 		Localization.texts["bookDesc"] = "Teaches knives.";
 		Localization.texts["blockDesc"] = "A crate.";

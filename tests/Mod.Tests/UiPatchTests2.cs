@@ -168,6 +168,7 @@ public class UiPatchTests2
 	[Fact]
 	public void BackpackWindow_ShowsRowsCoinsAndMoveButtonsAndMovesItemsToTheOpenPack()
 	{
+		RebirthVariables.customQualityOfLife = "all";
 		XUi xui = TestUI.Load(out EntityPlayerLocal player);
 		var window = (XUiC_BackpackWindow)TestUI.Window(xui, "backpack");
 		World world = GameManager.Instance.World;

@@ -367,6 +367,7 @@ public class WorldPatchTests
 	[Fact]
 	public void TraderSpawner_SpawnsSnapsBackAndUnloadsCopies_ScenarioPicksTraders()
 	{
+		RebirthVariables.customScenario = "none";
 		World world = TestWorld.Start();
 		EntityClass.list.Add(9401, new EntityClass { entityClassName = "testTraderJoel", classname = typeof(EntityNPC) });
 		EntityClass.list.Add(9402, new EntityClass { entityClassName = "testPoppy_POI_1", classname = typeof(EntityNPC) });
@@ -490,6 +491,7 @@ public class WorldPatchTests
 	[Fact]
 	public void SleeperVolumeWakes_CountsScaleByTierAndQuest_GamestageByTierAndBiome()
 	{
+		RebirthVariables.customScenario = "none";
 		SleeperVolume volume = Volume(2, out EntityPlayer player);
 		World world = player.world;
 		volume.respawnMap[2] = new SleeperVolume.RespawnData { className = "zombieBoe", spawnPointIndex = 2 };
@@ -577,6 +579,7 @@ public class WorldPatchTests
 	[Fact]
 	public void SkySpectrums_DarkerNightsDarkenByTheHour_FogBySettingBiomeAndWater()
 	{
+		RebirthVariables.customScenario = "none";
 		World world = TestWorld.Start();
 		WeatherManager.Instance = new WeatherManager();
 		var player = world.Spawn<EntityPlayerLocal>(1);
@@ -730,6 +733,8 @@ public class WorldPatchTests
 	[Fact]
 	public void GroupPicks_SleepersBiomesAndBloodMoonsDrawFromTheModsPools_OthersFromTheGroup()
 	{
+		RebirthVariables.customScenario = "none";
+		RebirthVariables.customDemos = "always";
 		World world = TestWorld.Start();
 		var ids = new System.Collections.Generic.Dictionary<string, int> { ["zombieBoe"] = 9701, ["zombieDemolition"] = 9702, ["zalrodexWindTornado"] = 9703, ["animalWolf"] = 9704, ["zombiePad"] = 9705, ["zombieJoe"] = 9706 };
 		foreach (var pair in ids)

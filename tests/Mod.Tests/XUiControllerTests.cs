@@ -185,6 +185,7 @@ public class XUiControllerTests
 	[Fact]
 	public void MapArea_PurgeLayoutAndMarkerToggles()
 	{
+		RebirthVariables.customScenario = "none";
 		XUi xui = TestUI.Load(out _);
 		NavObject tier1 = Marker("discovered_waypoint_1");
 		NavObject tier1Too = Marker("discovered_waypoint_1");
@@ -253,6 +254,7 @@ public class XUiControllerTests
 	[Fact]
 	public void PreviewInformation_GrantsKitQuestAndEvent()
 	{
+		RebirthVariables.customScenario = "none";
 		QuestClass.s_Quests["quest_BasicSurvival1"] = new QuestClass { ID = "quest_BasicSurvival1" };
 		GameEventManager.Current = new GameEventManager();
 		GameEventManager.Current.GameEventSequences.Add("game_trader_intro");
@@ -372,6 +374,7 @@ public class XUiControllerTests
 	[Fact]
 	public void ClassHud_ShowsClassPerksBiomeAndCounters()
 	{
+		RebirthVariables.customScenario = "none";
 		foreach ((string key, string text) in new[] { ("ttHunter", "Hunter"), ("ttSpears", "Spears"), ("ttBows", "Bows"), ("ttLongRangeRifles", "Rifles"), ("ttThug", "Thug"), ("ttClubs", "Clubs"), ("ttShotguns", "Shotguns"), ("ttClassNotActive", "No class"), ("biome_desert", "Desert"), ("NaturalSelectionLabel", "Natural selection"), ("PurgedLabel", "Purged") })
 		{
 			Localization.texts[key] = text;
