@@ -8,8 +8,7 @@ public class AudioPatchTests
 	{
 		var world = new World();
 		world.TraderAreas.Add(new TraderArea(new Vector3i(0, 0, 0), new Vector3i(10, 10, 10)));
-		var player = new EntityPlayerLocal { position = new Vector3(5f, 1f, 5f) };
-		world.SpawnEntityInWorld(player);
+		var player = world.Spawn<EntityPlayerLocal>(0, new Vector3(5f, 1f, 5f));
 		var tracker = new DynamicMusic.PlayerTracker { player = player };
 		RebirthVariables.customTraders = true;
 		try

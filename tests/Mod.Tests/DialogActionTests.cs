@@ -66,8 +66,7 @@ public class DialogActionTests
 		NavObjectManager.Instance = new NavObjectManager();
 		Localization.texts["npcNurseRebirth"] = "Nurse Alice";
 		EntityClass.list.Add(9201, new EntityClass { entityClassName = "npcNurseRebirth" });
-		var player = new EntityPlayerLocal { entityId = 7 };
-		GameManager.Instance.World.SpawnEntityInWorld(player);
+		var player = GameManager.Instance.World.Spawn<EntityPlayerLocal>(7);
 		var npc = new EntityNPC { entityId = 42, entityClass = 9201, position = new Vector3(100.5f, 64f, -19.5f) };
 		LocalPlayerUI ui = LocalPlayerUI.GetUIForPlayer(player);
 		ui.xui.Dialog.Respondent = npc;

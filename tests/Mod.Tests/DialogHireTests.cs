@@ -10,9 +10,8 @@ public class DialogHireTests
 		RebirthManager.Cleanup();
 		GameManager.Instance = new GameManager();
 		GameManager.TooltipsShown.Clear();
-		var player = new EntityPlayerLocal { entityId = 7 };
+		var player = GameManager.Instance.World.Spawn<EntityPlayerLocal>(7);
 		var npc = new EntityAliveV2 { entityId = 42, entityName = "Nurse Alice", position = new Vector3(10f, 60f, -5f), rotation = new Vector3(0f, 90f, 0f) };
-		GameManager.Instance.World.SpawnEntityInWorld(player);
 		GameManager.Instance.World.SpawnEntityInWorld(npc);
 		player.Buffs.SetCustomVar("CurrentNPC", npc.entityId);
 		return (player, npc);

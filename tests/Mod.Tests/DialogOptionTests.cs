@@ -58,12 +58,10 @@ public class DialogOptionTests
 	[Fact]
 	public void QuestStatus_OpenJobSlotsWithTheTrader()
 	{
-		TestWorld.Start();
-		var player = new EntityPlayerLocal { entityId = 7 };
+		World world = TestWorld.Start();
+		var player = world.Spawn<EntityPlayerLocal>(7);
 		var trader = new EntityNPC { entityId = 500, NPCInfo = new NPCInfo { QuestFaction = 1 } };
-		var hire = new EntityAliveV2 { entityId = 600 };
-		GameManager.Instance.World.SpawnEntityInWorld(player);
-		GameManager.Instance.World.SpawnEntityInWorld(hire);
+		world.Spawn<EntityAliveV2>(600);
 		player.QuestJournal.factionTiers[1] = 2;
 		// Counted: open jobs of a trader (loaded or not). Not counted: a shared job, a finished
 		// one, one from the mod's NPC, one without a giver.
@@ -99,11 +97,8 @@ public class DialogOptionTests
 	{
 		RebirthVariables.customRestrictHires = "perk";
 		RebirthManager.Cleanup();
-		TestWorld.Start();
-		string setting = RebirthVariables.customRestrictHires;
-		var player = new EntityPlayerLocal { entityId = 7 };
+		var player = TestWorld.Start().Spawn<EntityPlayerLocal>(7);
 		player.Progression.SetLevel("perkCharismaticNature", 1);
-		GameManager.Instance.World.SpawnEntityInWorld(player);
 		Assert.True(Check(new DialogRequirementRestrictHiresSDX(), "", "", player));
 		Assert.False(Check(new DialogRequirementRestrictHiresSDX(), "", "not", player));
 
@@ -121,7 +116,7 @@ public class DialogOptionTests
 		RebirthVariables.customRestrictHires = "none";
 		player.Progression.SetLevel("perkCharismaticNature", 0);
 		Assert.True(Check(new DialogRequirementRestrictHiresSDX(), "", "", player));
-		RebirthVariables.customRestrictHires = setting;
+		RebirthVariables.customRestrictHires = "perk";
 		RebirthManager.Cleanup();
 	}
 

@@ -93,9 +93,9 @@ public class DialogTests
 	public void SetCVarAction_EmptyValueSetsZero()
 	{
 		var player = Player();
-		new DialogActionSetCVarRebirth { ID = "$quest", Value = "5" }.PerformAction(player);
+		Perform(new DialogActionSetCVarRebirth(), "$quest", "5", player);
 		Assert.Equal(5f, player.Buffs.GetCustomVar("$quest"));
-		new DialogActionSetCVarRebirth { ID = "$quest", Value = "" }.PerformAction(player);
+		Perform(new DialogActionSetCVarRebirth(), "$quest", "", player);
 		Assert.Equal(0f, player.Buffs.GetCustomVar("$quest"));
 		Assert.True(player.Buffs.HasCustomVar("$quest"));
 	}
@@ -105,14 +105,14 @@ public class DialogTests
 	{
 		var player = Player();
 		var npc = Npc();
-		new DialogActionAddBuffRebirth { ID = "buffHello", Value = "" }.PerformAction(player);
+		Perform(new DialogActionAddBuffRebirth(), "buffHello", "", player);
 		Assert.True(player.Buffs.HasBuff("buffHello"));
 
-		new DialogActionAddBuffRebirth { ID = "buffSelf", Value = "SELF" }.PerformAction(player);
+		Perform(new DialogActionAddBuffRebirth(), "buffSelf", "SELF", player);
 		Assert.False(player.Buffs.HasBuff("buffSelf"));
 
 		LocalPlayerUI.GetUIForPlayer(player).xui.Dialog.Respondent = npc;
-		new DialogActionAddBuffRebirth { ID = "buffSelf", Value = "self" }.PerformAction(player);
+		Perform(new DialogActionAddBuffRebirth(), "buffSelf", "self", player);
 		Assert.True(npc.Buffs.HasBuff("buffSelf"));
 		Assert.False(player.Buffs.HasBuff("buffSelf"));
 	}

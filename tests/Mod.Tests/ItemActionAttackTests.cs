@@ -14,8 +14,7 @@ public class ItemActionAttackTests
 	{
 		GameManager.Instance = new GameManager();
 		World world = GameManager.Instance.World;
-		var player = new EntityPlayerLocal { entityId = 7 };
-		world.SpawnEntityInWorld(player);
+		var player = world.Spawn<EntityPlayerLocal>(7);
 		var body = new GameObject("zombie");
 		var zombie = body.AddComponent<EntityZombieSDX>();
 		zombie.entityId = 20;

@@ -293,13 +293,6 @@ public class NetPackageTests
 		RebirthManager.Cleanup();
 	}
 
-	static EntityVehicleRebirth Van(World world, int id)
-	{
-		var van = new EntityVehicleRebirth { entityId = id };
-		world.SpawnEntityInWorld(van);
-		return van;
-	}
-
 	[Fact]
 	public void SpawnVehicle_TheWreckBecomesItsVehicle()
 	{
@@ -328,7 +321,7 @@ public class NetPackageTests
 	public void VehicleBag_SetsTheVehiclesSlots()
 	{
 		World world = TestWorld.Start();
-		var van = Van(world, 30);
+		var van = world.Spawn<EntityVehicleRebirth>(30);
 		Net.SendPackage(new NetPackageVehicleUpdateBag().Setup(30, new[] { Stack(3, 2), ItemStack.Empty.Clone(), Stack(5, 1) }));
 		Net.SendPackage(new NetPackageVehicleUpdateBag().Setup(31, new[] { Stack(3, 2) }));
 		Assert.Equal(new[] { 2, 0, 1 }, System.Array.ConvertAll(van.bag.GetSlots(), s => s.count));
@@ -339,7 +332,7 @@ public class NetPackageTests
 	{
 		World world = TestWorld.Start();
 		var engine = TestWorld.Item("testVanEngineV8");
-		var van = Van(world, 30);
+		var van = world.Spawn<EntityVehicleRebirth>(30);
 		van.itemValues = new[] { ItemValue.None, ItemValue.None };
 		Net.SendToServer(new NetPackageVehicleUpdatePartRebirth().Setup(1, 30, 1, 12.5f, 4, "testVanEngineV8"));
 		Assert.Equal((engine.Id, (ushort)4, 12.5f), (van.itemValues[1].type, van.itemValues[1].Quality, van.itemValues[1].UseTimes));

@@ -852,8 +852,7 @@ public class WanderingHordeTests
 			Assert.InRange(RebirthVariables.herdDuration, 270, 329);
 			Assert.Equal(25000UL, hordes.nextTimes[type]);
 
-			var screamer = new EntityZombieScreamerRebirth { entityId = 10, position = new UnityEngine.Vector3(-60f, 0f, 0f) };
-			world.SpawnEntityInWorld(screamer);
+			var screamer = world.Spawn<EntityZombieScreamerRebirth>(10, new UnityEngine.Vector3(-60f, 0f, 0f));
 			RebirthVariables.forceHerd = true;
 			hordes.StartSpawning(type);
 			Assert.Empty(hordes.spawners);

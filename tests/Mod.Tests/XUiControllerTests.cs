@@ -58,7 +58,7 @@ public class XUiControllerTests
 		Assert.Equal("", TestUI.Text(window, "questName"));
 		windows.Close("OfferQuestRebirth");
 
-		GameManager.Instance.World.SpawnEntityInWorld(new EntityNPC { entityId = 50 });
+		GameManager.Instance.World.Spawn<EntityNPC>(50);
 		player.Buffs.SetCustomVar("CurrentNPC", 50f);
 		windows.Open("OfferQuestRebirth", true);
 		windows.Open("dialog", false, false, false);
