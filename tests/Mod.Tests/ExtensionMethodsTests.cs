@@ -1,8 +1,28 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class ExtensionMethodsTests
 {
+	[Fact]
+	public void Settings_MissingOrUnparsableValuesReadAsDefaults()
+	{
+		var settings = new Dictionary<string, string> { { "flag", "true" }, { "count", "12" }, { "bad", "twelve" } };
+		Assert.True(settings.GetBool("flag"));
+		Assert.Equal(12, settings.GetInt("count"));
+		Assert.Equal("twelve", settings.GetString("bad"));
+		Assert.False(settings.GetBool("bad"));
+		Assert.Equal(0, settings.GetInt("bad"));
+		Assert.False(settings.GetBool("missing"));
+		Assert.Equal(0, settings.GetInt("missing"));
+		Assert.Equal(string.Empty, settings.GetString("missing"));
+
+		settings.Set("count", 13);
+		settings.Set("added", false);
+		Assert.Equal(13, settings.GetInt("count"));
+		Assert.Equal("False", settings.GetString("added"));
+	}
+
 	[Fact]
 	public void AttackVector_AimsAtABodyPartOfTheTarget()
 	{

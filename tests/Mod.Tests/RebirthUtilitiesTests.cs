@@ -78,11 +78,6 @@ public class RebirthUtilitiesTests
 			Assert.DoesNotContain(301, groups[(0, 10)]);
 			Assert.Equal(8, groups[(10, 20)].Count(id => id == 301));
 			Assert.Equal(8, groups[(0, 10)].Count(id => id == 201));
-			// Turbo triples the waves and turns the x-ray detection on.
-			RebirthVariables.customHordeNightTurbo = true;
-			RebirthUtilities.BuildSpecificEntityGroups(ref groups, false, true);
-			Assert.Equal(12, groups[(0, 10)].Count(id => id == 201));
-			Assert.True(RebirthVariables.customXRayDetection);
 
 			Assert.Equal((0, 10), RebirthUtilities.GetGamestageFloorAndCeiling(10, groups));
 			Assert.Equal((10, 20), RebirthUtilities.GetGamestageFloorAndCeiling(11, groups));
@@ -101,8 +96,6 @@ public class RebirthUtilitiesTests
 		}
 		finally
 		{
-			RebirthVariables.customHordeNightTurbo = false;
-			RebirthVariables.customXRayDetection = false;
 			RebirthUtilities.sleepersLow = new List<int>();
 			RebirthUtilities.banditsLow = new List<int>();
 			RebirthUtilities.hordeNightLowLow = new List<int>();
@@ -148,6 +141,39 @@ public class RebirthUtilitiesTests
 			{
 				EntityClass.list.Remove(id);
 			}
+		}
+	}
+
+	[Fact]
+	public void ChangeOption_HordeNightOptionsRebuildBloodMoonPools()
+	{
+		TestWorld.Start();
+		RebirthUtilities.hordeNightLowLow = new List<int> { 201 };
+		try
+		{
+			RebirthUtilities.ChangeOption(" HNP", "FALSE");
+			Assert.False(RebirthVariables.customHordeNight);
+			Assert.Equal(4, RebirthUtilities.bloodMoonGroups[(0, 10)].Count(id => id == 201));
+
+			RebirthUtilities.ChangeOption("hnp", "true");
+			RebirthUtilities.ChangeOption("turbo", "true");
+			Assert.True(RebirthVariables.customHordeNightTurbo);
+			Assert.True(RebirthVariables.customXRayDetection);
+			Assert.Equal(12, RebirthUtilities.bloodMoonGroups[(0, 10)].Count(id => id == 201));
+
+			RebirthUtilities.ChangeOption("hnpmultiplier", "lots");
+			Assert.Equal(1, RebirthVariables.HNPMultiplier);
+			RebirthUtilities.ChangeOption("hnpmultiplier", "3");
+			Assert.Equal(3, RebirthVariables.HNPMultiplier);
+		}
+		finally
+		{
+			RebirthVariables.customHordeNight = true;
+			RebirthVariables.customHordeNightTurbo = false;
+			RebirthVariables.customXRayDetection = false;
+			RebirthVariables.HNPMultiplier = 1;
+			RebirthUtilities.hordeNightLowLow = new List<int>();
+			RebirthUtilities.bloodMoonGroups = new Dictionary<(int, int), List<int>>();
 		}
 	}
 
@@ -431,6 +457,28 @@ public class RebirthUtilitiesTests
 	}
 
 	[Fact]
+	public void ClassLookups_ByNameAndIdWithMaxima()
+	{
+		RebirthVariables.localClassProgressionMax["Hunter"] = 15;
+		try
+		{
+			Assert.Equal("Soldier", RebirthUtilities.GetClassNameFromID(4f));
+			Assert.Equal("none", RebirthUtilities.GetClassNameFromID(99f));
+			Assert.Equal(1f, RebirthUtilities.GetIDFromClassName("hunter"));
+			Assert.Equal(0f, RebirthUtilities.GetIDFromClassName("nobody"));
+			Assert.Equal(15, RebirthUtilities.GetClassProgressionMax("Hunter"));
+			Assert.Equal(15, RebirthUtilities.GetClassProgressionMax(1f));
+			Assert.Equal(10, RebirthUtilities.GetClassProgressionMax("Thug"));
+			Assert.Equal(10, RebirthUtilities.GetExpertiseProgressionMax("Bows"));
+			Assert.Equal(10, RebirthUtilities.GetExpertiseProgressionMax("bows"));
+		}
+		finally
+		{
+			RebirthVariables.localClassProgressionMax.Remove("Hunter");
+		}
+	}
+
+	[Fact]
 	public void AddItem_BeltThenBagThenDropped()
 	{
 		var world = TestWorld.Start();
@@ -456,6 +504,77 @@ public class RebirthUtilitiesTests
 		var dropped = Assert.Single(GameManager.Instance.ItemsDropped);
 		Assert.Equal(2, dropped.stack.count);
 		Assert.Equal(player.position, dropped.position);
+	}
+
+	[Fact]
+	public void EquippedItemsAndMods_MatchIgnoringCase()
+	{
+		var world = TestWorld.Start();
+		var player = world.Spawn<EntityPlayerLocal>(7);
+		ItemClass helmet = TestWorld.Item("armorHelmetTest");
+		ItemClass plating = TestWorld.Item("modArmorPlatingTest");
+		Assert.False(RebirthUtilities.HasEquippedItem(player, "armorHelmetTest"));
+		Assert.False(RebirthUtilities.HasEquippedItem(null, "armorHelmetTest"));
+
+		var worn = new ItemValue(helmet.Id) { Modifications = new[] { null, new ItemValue(plating.Id) } };
+		player.equipment.SetSlotItem(2, worn);
+		Assert.True(RebirthUtilities.HasEquippedItem(player, "ARMORHELMETTEST"));
+		Assert.False(RebirthUtilities.HasEquippedItem(player, "armorBootsTest"));
+		Assert.True(RebirthUtilities.HasMod(player, "modarmorplatingtest"));
+		Assert.False(RebirthUtilities.HasMod(player, "modOtherTest"));
+	}
+
+	[Fact]
+	public void Particles_OnePerBlock_NotOnDedicatedServer()
+	{
+		TestWorld.Start();
+		var pos = new Vector3i(4, 10, -3);
+		RebirthUtilities.addParticles("p_fire", pos);
+		ParticleEffect fire = GameManager.Instance.blockParticleEffects[pos];
+		Assert.Equal("p_fire", fire.debugName);
+		Assert.Equal(new Vector3(4, 11, -3), fire.pos);
+		Assert.True(ParticleEffect.IsAvailable("p_fire"));
+
+		RebirthUtilities.addParticlesCentered("p_smoke", pos);
+		ParticleEffect smoke = GameManager.Instance.blockParticleEffects[pos];
+		Assert.Equal("p_smoke", smoke.debugName);
+		Assert.Equal(new Vector3(4.5f, 10, -2.5f), smoke.pos);
+		RebirthUtilities.addParticlesCentered("NoParticle", pos);
+		Assert.Same(smoke, GameManager.Instance.blockParticleEffects[pos]);
+
+		RebirthUtilities.removeParticles(pos);
+		Assert.Empty(GameManager.Instance.blockParticleEffects);
+
+		GameManager.IsDedicatedServer = true;
+		try
+		{
+			RebirthUtilities.addParticles("p_fire", pos);
+			RebirthUtilities.addParticlesCentered("p_smoke", pos);
+			Assert.Empty(GameManager.Instance.blockParticleEffects);
+		}
+		finally
+		{
+			GameManager.IsDedicatedServer = false;
+		}
+	}
+
+	[Fact]
+	public void AddNewWaypoint_MarksPoiCenter()
+	{
+		var world = TestWorld.Start();
+		var player = world.Spawn<EntityPlayerLocal>(7);
+		PrefabInstance house = Poi(world, "house_01", "", new Vector3i(100, 60, 100));
+		RebirthUtilities.AddNewWaypoint(null, player, "ui_game_symbol_house");
+		Assert.Empty(NavObjectManager.Instance.NavObjectList);
+
+		RebirthUtilities.AddNewWaypoint(house, player, "ui_game_symbol_house");
+		NavObject nav = Assert.Single(NavObjectManager.Instance.NavObjectList);
+		Assert.Equal("waypoint", nav.NavObjectClass.NavObjectClassName);
+		Assert.Equal(new Vector3(110, 65, 110), nav.position);
+		Assert.Equal("ui_game_symbol_house", nav.spriteName);
+		Assert.Equal("house_01", nav.name);
+		Assert.True(nav.IsActive);
+		Assert.True(nav.UseOverrideColor);
 	}
 
 	[Fact]
