@@ -17,9 +17,9 @@ public static class CustomGameOptions
     }
 
     /// <summary>
-    /// Sets each option the file names to its value; options the file lacks, and names that are
-    /// not options, are left alone. With no path the file for a new or continued game is read;
-    /// without that file nothing changes.
+    /// Sets each option the file names to its value; options the file lacks, names that are not
+    /// options, and values that don't convert to the option's type are left alone. With no path
+    /// the file for a new or continued game is read; without that file nothing changes.
     /// </summary>
     public static void LoadGameOptions(string path, bool isContinueGame)
     {
@@ -37,7 +37,15 @@ public static class CustomGameOptions
             FieldInfo option = typeof(RebirthVariables).GetField(name, BindingFlags.Public | BindingFlags.Static);
             if (option != null && name.StartsWith("custom"))
             {
-                option.SetValue(null, Convert.ChangeType((string)property.Attribute("value"), option.FieldType, CultureInfo.InvariantCulture));
+                try
+                {
+                    option.SetValue(null, Convert.ChangeType((string)property.Attribute("value"), option.FieldType, CultureInfo.InvariantCulture));
+                }
+                catch (Exception e) when (e is FormatException || e is OverflowException)
+                {
+                    // A value that doesn't convert leaves its option as it was.
+                    Log.Warning("CustomGameOptions: {0} has a value that isn't a {1}", name, option.FieldType.Name);
+                }
             }
         }
     }

@@ -3,7 +3,7 @@ using UnityEngine.Scripting;
 /// <summary>
 /// A client asks the server for the purge progress of the biome its player stands in; the
 /// server notes it (ChangePurgeBiome) and answers the client with the same package, which
-/// then carries the cleared and total POI counts for the client's purge display.
+/// then carries the cleared and total POI counts for the client's purge display and check.
 /// </summary>
 [Preserve]
 public class NetPackageCheckPurgeProgress : NetPackage
@@ -38,14 +38,16 @@ public class NetPackageCheckPurgeProgress : NetPackage
 
     public override void ProcessPackage(World _world, GameManager _callbacks)
     {
+        string biome = RebirthUtilities.GetBiomeName(_world.GetEntity(entityPlayerID) as EntityPlayer);
         if (answer)
         {
-            // As the host shows it: the percentage is not capped, the label is.
+            // As the host shows it: the percentage is not capped, the label is. The client notes
+            // the count for its own purge check (CheckPurgeProgress), as the host does.
             RebirthVariables.purgeDisplayPercentage = (float)clearedPrefabs / totalPrefabs * 100f;
             RebirthVariables.purgeLabel = System.Math.Min(clearedPrefabs, totalPrefabs) + "/" + totalPrefabs;
+            RebirthUtilities.ChangePurgeBiome(biome, clearedPrefabs);
             return;
         }
-        string biome = RebirthUtilities.GetBiomeName(_world.GetEntity(entityPlayerID) as EntityPlayer);
         if (biome == "")
         {
             return;

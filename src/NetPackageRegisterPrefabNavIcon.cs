@@ -47,7 +47,9 @@ public class NetPackageRegisterPrefabNavIcon : NetPackage
 
     public override void ProcessPackage(World _world, GameManager _callbacks)
     {
-        if (_world == null || !_world.IsRemote())
+        // A client's icon, or the host's own player's (single player); a dedicated server has no
+        // player to show it.
+        if (_world == null)
             return;
         if (GameManager.Instance.World.GetPrimaryPlayer() == null)
             return;

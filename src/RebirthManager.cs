@@ -1,10 +1,15 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
 using UnityEngine;
 
 /// <summary>
 /// The mod's world state on the server: every player's hires, the chunk observers that keep
 /// staying hires loaded, and the purge's discovered and cleared prefabs with the kills made in
-/// them. The state is made on first use and dropped by Cleanup when the world unloads.
+/// them. The state is read on first use from the save's scenario record and written there by
+/// Cleanup when the world unloads (chunk observers are not kept).
 /// </summary>
 public class RebirthManager
 {
@@ -62,17 +67,107 @@ public class RebirthManager
     // Kills each player has already redeemed for supply drops.
     private readonly Dictionary<int, int> redeemedKills = new Dictionary<int, int>();
 
-    private static RebirthManager Instance => instance ??= new RebirthManager();
+    private static RebirthManager Instance => instance ??= Load();
 
     public static bool HasInstance => instance != null;
+
+    /// <summary>
+    /// The record of the loaded save: RebirthData/Scenarios/world/save in the user game data folder,
+    /// which XUiC_NewContinueGamePatches deletes with the save. Null without a save, and on a client.
+    /// </summary>
+    private static string RecordPath()
+    {
+        string save = GamePrefs.GetString(EnumGamePrefs.GameName);
+        if (save == "" || !SingletonMonoBehaviour<ConnectionManager>.Instance.IsServer)
+        {
+            return null;
+        }
+        return GameIO.GetUserGameDataDir() + "/RebirthData/Scenarios/" + GamePrefs.GetString(EnumGamePrefs.GameWorld) + "/" + save + "/RebirthManager.xml";
+    }
+
+    private static string VectorText(Vector3 v) => XmlConvert.ToString(v.x) + "," + XmlConvert.ToString(v.y) + "," + XmlConvert.ToString(v.z);
+
+    private static Vector3 ReadVector(XElement element, string name) => StringParsers.ParseVector3((string)element.Attribute(name));
+
+    private static XElement PrefabElement(string kind, PrefabInfo prefab)
+    {
+        return new XElement(kind, new XAttribute("name", prefab.Name), new XAttribute("position", VectorText(prefab.Position)), new XAttribute("size", VectorText(prefab.Size)),
+            new XAttribute("difficulty", prefab.Difficulty), new XAttribute("kills", prefab.Kills), new XAttribute("biome", prefab.Biome ?? ""),
+            (prefab.Players ?? new Dictionary<int, string>()).Select(player => new XElement("player", new XAttribute("id", player.Key), new XAttribute("name", player.Value ?? ""))));
+    }
+
+    private static PrefabInfo ReadPrefab(XElement element)
+    {
+        return new PrefabInfo
+        {
+            Name = (string)element.Attribute("name"),
+            Position = ReadVector(element, "position"),
+            Size = ReadVector(element, "size"),
+            Difficulty = (int)element.Attribute("difficulty"),
+            Kills = (int)element.Attribute("kills"),
+            Biome = (string)element.Attribute("biome"),
+            Players = element.Elements("player").ToDictionary(player => (int)player.Attribute("id"), player => (string)player.Attribute("name"))
+        };
+    }
+
+    /// <summary>A new state, with the hires, purge prefabs and redeemed kills of the save's record.</summary>
+    private static RebirthManager Load()
+    {
+        RebirthManager manager = new RebirthManager();
+        string path = RecordPath();
+        if (path == null || !File.Exists(path))
+        {
+            return manager;
+        }
+        XElement record = XElement.Load(path);
+        foreach (XElement hire in record.Elements("hire"))
+        {
+            manager.hires.Add(new hireInfo
+            {
+                playerID = (int)hire.Attribute("player"),
+                hireID = (int)hire.Attribute("id"),
+                name = (string)hire.Attribute("name"),
+                spawnPosition = ReadVector(hire, "spawnPosition"),
+                reSpawnPosition = ReadVector(hire, "reSpawnPosition"),
+                reSpawnRotation = ReadVector(hire, "reSpawnRotation"),
+                order = (int)hire.Attribute("order"),
+                playerSpawned = (bool)hire.Attribute("playerSpawned")
+            });
+        }
+        manager.discovered.AddRange(record.Elements("discovered").Select(ReadPrefab));
+        manager.cleared.AddRange(record.Elements("cleared").Select(ReadPrefab));
+        foreach (XElement redeemed in record.Elements("redeemed"))
+        {
+            manager.redeemedKills[(int)redeemed.Attribute("player")] = (int)redeemed.Attribute("kills");
+        }
+        return manager;
+    }
+
+    private void Save(string path)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        new XElement("rebirth",
+            hires.Select(hire => new XElement("hire", new XAttribute("player", hire.playerID), new XAttribute("id", hire.hireID), new XAttribute("name", hire.name ?? ""),
+                new XAttribute("spawnPosition", VectorText(hire.spawnPosition)), new XAttribute("reSpawnPosition", VectorText(hire.reSpawnPosition)),
+                new XAttribute("reSpawnRotation", VectorText(hire.reSpawnRotation)), new XAttribute("order", hire.order), new XAttribute("playerSpawned", hire.playerSpawned))),
+            discovered.Select(prefab => PrefabElement("discovered", prefab)),
+            cleared.Select(prefab => PrefabElement("cleared", prefab)),
+            redeemedKills.Select(redeemed => new XElement("redeemed", new XAttribute("player", redeemed.Key), new XAttribute("kills", redeemed.Value)))).Save(path);
+    }
 
     public static List<hireInfo> playerHires => Instance.hires;
     public static List<chunkObservers> observers => Instance.chunkObserverList;
     public static List<PrefabInfo> DiscoveredPrefabs => Instance.discovered;
     public static List<PrefabInfo> ClearedPrefabs => Instance.cleared;
 
+    /// <summary>Writes the state to the save's record, then drops it.</summary>
     public static void Cleanup()
     {
+        string path = RecordPath();
+        if (instance != null && path != null)
+        {
+            instance.Save(path);
+        }
         instance = null;
     }
 

@@ -11,6 +11,7 @@ public enum EnumGamePrefs
 	OptionsOverallAudioVolumeLevel,
 	OptionsMenuMusicVolumeLevel,
 	GameWorld,
+	GameName,
 	SelectionOperationMode,
 	DebugMenuEnabled,
 	PlayerKillingMode,

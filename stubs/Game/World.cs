@@ -34,8 +34,8 @@ public class World : WorldBase
 
 	public override WorldBlockTicker GetWBT() => wbt ?? (wbt = new WorldBlockTicker(this));
 
-	/// <summary>A client's world is remote: true while this machine answers as a client.</summary>
-	public bool IsRemote() => ConnectionManager.Instance != null && !ConnectionManager.Instance.IsServer;
+	/// <summary>A client's world is remote: true while this machine answers as a client; a single player's never is.</summary>
+	public bool IsRemote() => ConnectionManager.Instance != null && !ConnectionManager.Instance.IsServer && !ConnectionManager.Instance.IsSinglePlayer;
 
 	public TraderArea GetTraderAreaAt(Vector3i _pos) => TraderAreas.Find(area => area.IsWithinBounds(_pos));
 	/// <summary>The prefabs (POIs) placed in the world.</summary>

@@ -401,7 +401,7 @@ public class PlayerPatchTests : System.IDisposable
 	}
 
 	/// <summary>A local player alive in a survival game with the mod's options as a new game has them, every periodic check of the live update due.</summary>
-	static EntityPlayerLocal StartLive(string _biome)
+	internal static EntityPlayerLocal StartLive(string _biome)
 	{
 		World world = TestWorld.Start();
 		GameStats.Values.Clear();
@@ -427,7 +427,7 @@ public class PlayerPatchTests : System.IDisposable
 	}
 
 	/// <summary>A POI with that many sleeper volumes, placed in the world and its prefab list, its centre in the biome.</summary>
-	static PrefabInstance PlacePoi(World _world, string _name, Vector3i _corner, int _volumes, string _biome, byte _tier = 1)
+	internal static PrefabInstance PlacePoi(World _world, string _name, Vector3i _corner, int _volumes, string _biome, byte _tier = 1)
 	{
 		var poi = new PrefabInstance { name = _name, prefab = new Prefab { PrefabName = _name, DifficultyTier = _tier }, boundingBoxPosition = _corner, boundingBoxSize = new Vector3i(10, 5, 10) };
 		for (int i = 0; i < _volumes; i++)

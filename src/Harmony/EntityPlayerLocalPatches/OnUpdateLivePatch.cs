@@ -171,6 +171,13 @@ namespace Harmony.EntityPlayerLocalPatches
                         RebirthVariables.purgeDisplay = false;
                     else if (RebirthVariables.customScenario == "purge")
                     {
+                        // The purge and discovered POI icons for the map are asked of the server
+                        // once a game.
+                        if (RebirthVariables.purgePrefabsLoaded == false)
+                        {
+                            RebirthVariables.purgePrefabsLoaded = true;
+                            SingletonMonoBehaviour<ConnectionManager>.Instance.SendToServer(NetPackageManager.GetPackage<NetPackageGetPurgePrefabs>().Setup(__instance.entityId), false);
+                        }
                         if (useStaticObjectCheck == false && __instance.IsFlyMode.Value == false)
                         {
                             // Prefab counts live on the host, so only singleplayer or a listen
