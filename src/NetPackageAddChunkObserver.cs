@@ -31,6 +31,6 @@ public class NetPackageAddChunkObserver : NetPackage
     {
         if (_world == null)
             return;
-        GameManager.Instance.AddChunkObserver(position, false, 3, -1);
+        RebirthVariables.chunkObserver = GameManager.Instance.AddChunkObserver(position, false, 3, -1);
     }
 }

@@ -41,7 +41,7 @@ public class NetPackageGetLightLevelsRebirth : NetPackage {
 			if (chunkData != null) {
 				byte light = chunkData.GetLight(blockPos, Chunk.LIGHT_TYPE.SUN);
 				byte light2 = chunkData.GetLight(blockPos, Chunk.LIGHT_TYPE.BLOCK);
-				BlockPlantGrowingRebirth plantGrowable = (BlockPlantGrowingRebirth)block1.Block;
+				BlockPlantGrowingRebirth plantGrowable = block1.Block as BlockPlantGrowingRebirth;
 				if (plantGrowable != null) {
 					plantGrowable.sunLight = light;
 					plantGrowable.blockLight = light2;

@@ -50,7 +50,7 @@ public class NetPackageSpawnVehicleRebirth : NetPackage
         Vector3i position = new Vector3i(this.blockPosX, this.blockPosY, this.blockPosZ);
         Chunk chunk = (Chunk)GameManager.Instance.World.GetChunkFromWorldPos(position);
         if (_world.GetTileEntity(chunk.ClrIdx, position) is TileEntityDriveableLootContainer tileEntity)
-            GameManager.Instance.StartCoroutine(RebirthUtilities.SpawnVehicleCoroutine(position, itemValues, tileEntity.vehicleHealth, tileEntity.GasPerc, tileEntity.OilPerc, tileEntity.vehicleHealth, tileEntity.vehicleHealth, RebirthUtilities.GetBlockAngle(tileEntity.blockValue.rotation),className,ownerID));
+            GameManager.Instance.StartCoroutine(RebirthUtilities.SpawnVehicleCoroutine(position, itemValues, tileEntity.vehicleHealth, tileEntity.GasPerc, tileEntity.OilPerc, durability, tileEntity.vehicleHealth, RebirthUtilities.GetBlockAngle(tileEntity.blockValue.rotation),className,ownerID));
     }
     public override int GetLength()
     {

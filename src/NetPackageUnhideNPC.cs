@@ -20,9 +20,9 @@ public class NetPackageUnhideNPC : NetPackage
     {
         base.write(_bw);
         _bw.Write(parameter);
-        _bw.Write((int)position.x);
-        _bw.Write((int)position.y);
-        _bw.Write((int)position.z);
+        _bw.Write(UnityEngine.Mathf.FloorToInt(position.x));
+        _bw.Write(UnityEngine.Mathf.FloorToInt(position.y));
+        _bw.Write(UnityEngine.Mathf.FloorToInt(position.z));
     }
 
     public override int GetLength() => 4;

@@ -114,7 +114,7 @@ class XUiC_ManageNPCs : XUiController
 
     private void BtnCancel_OnPressed(XUiController _sender, int _mouseButton)
     {
-        this.OnClose();
+        xui.playerUI.windowManager.Close(windowGroup.ID);
     }
 
     public override void OnClose()

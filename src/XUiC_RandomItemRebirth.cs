@@ -76,6 +76,8 @@ internal class XUiC_RandomItemRebirth : XUiController
     /// drives the purchase button's enabled state.
     /// </summary>
     public bool cannotTrade = false;
+    /// <summary>The refresh price updateItem last showed, which the refresh button takes.</summary>
+    public int costRefresh = 0;
 
     /// <summary>
     /// Offer currently shown, or null when there is none. BtnPurchase_OnPressed acts on this value.
@@ -453,7 +455,7 @@ internal class XUiC_RandomItemRebirth : XUiController
         // multiplier of 0 and a cost of 0.
         int playerGeneticBlueprintCharisma = RebirthUtilities.numItems(ItemClass.GetItem("geneticBlueprintCharisma"), entityPlayer);
         int costMulti = (int)(1 + ((mlevel - 1) * 0.75));
-        int costRefresh = (int)(15f * (1f - barterPerc) * costMulti);
+        costRefresh = (int)(15f * (1f - barterPerc) * costMulti);
 
 
         // The refresh button is enabled only when the player holds enough Charisma blueprints. The
@@ -538,7 +540,7 @@ internal class XUiC_RandomItemRebirth : XUiController
     {
         EntityPlayer entityPlayer = base.xui.playerUI.entityPlayer;
 
-        RebirthUtilities.useInventoryBagItem(entityPlayer, "geneticBlueprintCharisma", 15);
+        RebirthUtilities.useInventoryBagItem(entityPlayer, "geneticBlueprintCharisma", costRefresh);
 
         RebirthUtilities.RefreshRandomWeapons((EntityPlayerLocal)entityPlayer);
         // Resetting the check time restarts the countdown shown in Update.

@@ -25,7 +25,7 @@ public class AudioPatchTests
 
 	const string Bundle = "#@modfolder(zzz_REBIRTH__Utils):Resources/FR_Music.unity3d?";
 
-	static BackgroundMusicMono StartMusic()
+	internal static BackgroundMusicMono StartMusic()
 	{
 		GameManager.Instance = new GameManager { BackgroundMusicClip = new AudioClip { name = "menu_music_long_lp" } };
 		var music = new GameObject("music").AddComponent<BackgroundMusicMono>();
@@ -33,7 +33,7 @@ public class AudioPatchTests
 		return music;
 	}
 
-	static void ResetMusic()
+	internal static void ResetMusic()
 	{
 		RebirthVariables.audioClipLoaded = false;
 		RebirthVariables.musicMode = -1;
@@ -176,8 +176,6 @@ public class AudioPatchTests
 
 			player.Progression.SetLevel("ZalroDexAchievementCassette2", 0);
 			player.Progression.SetLevel("ZalroDexAchievementCassette5", 0);
-			RebirthVariables.musicMode = 3;
-			music.Update();
 			RebirthVariables.musicMode = 1;
 			source.Stop();
 			music.Update();
@@ -191,7 +189,7 @@ public class AudioPatchTests
 		}
 	}
 
-	static AudioObject Sound(string name, params BiomeDefinition.BiomeType[] biomes)
+	internal static AudioObject Sound(string name, params BiomeDefinition.BiomeType[] biomes)
 	{
 		var sound = new GameObject(name).AddComponent<AudioObject>();
 		sound.name = name;

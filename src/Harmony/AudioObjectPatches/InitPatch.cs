@@ -18,10 +18,8 @@ namespace Harmony.AudioObjectPatches
 
             foreach (AudioClip clip in clips)
             {
-                if (RebirthUtilities.ScenarioSkip())
+                if (RebirthUtilities.ScenarioSkip() && clip != null)
                 {
-                    // Reads clip.name before the null check below, so a null clip here throws
-                    // while in a scenario.
                     if (clip.name == "a_daybreak_oneshot" || clip.name == "a_nightfall_oneshot" || clip.name == "a_bloodmoon_oneshot")
                     {
                         continue;

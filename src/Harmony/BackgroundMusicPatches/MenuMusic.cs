@@ -227,10 +227,13 @@ namespace Harmony.BackgroundMusicPatches
                 if (GameStats.GetInt(EnumGameStats.GameState) == 1 && !GameManager.Instance.IsPaused())
                 {
                     // Mode 3 stops the player and empties the queue, so the next cassette queue is
-                    // rebuilt from scratch.
+                    // rebuilt from scratch. It silences the fade, so the restart below leaves the
+                    // source stopped.
                     if (RebirthVariables.musicMode == 3 && RebirthVariables.audioSource.isPlaying)
                     {
                         RebirthVariables.audioSource.Stop();
+                        RebirthVariables.currentVolume = 0f;
+                        RebirthVariables.controlOption = MusicControlOption.FadeOut;
                         RebirthVariables.musicMode = -1;
                         musicLeft.Clear();
                     }

@@ -20,7 +20,7 @@ namespace Harmony.BlockSleepingBagPatches
                 ConnectionManager.Instance.SendToServer(NetPackageManager.GetPackage<NetPackageAddChunkObserver>().Setup((Vector3)vector3i3), false);
                 return;
             }
-            ChunkManager.ChunkObserver item = GameManager.Instance.AddChunkObserver((Vector3)vector3i3, false, 3, -1);
+            RebirthVariables.chunkObserver = GameManager.Instance.AddChunkObserver((Vector3)vector3i3, false, 3, -1);
         }
     }
 }

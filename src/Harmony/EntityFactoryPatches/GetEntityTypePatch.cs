@@ -47,9 +47,10 @@ namespace Harmony.EntityFactoryPatches
                     return false;
             }
             // Type.GetType only finds names from the calling assembly or mscorlib unless the name
-            // is assembly-qualified; a miss returns null and is passed on as the result.
+            // is assembly-qualified, so a name the mod lacks is looked up among the host's types
+            // (the assembly of EntityAlive); a miss in both returns null and is passed on.
             Log.Warning("GetEntityType slow lookup for {0}", new object[] { _className });
-            __result = Type.GetType(_className);
+            __result = Type.GetType(_className) ?? typeof(EntityAlive).Assembly.GetType(_className);
             // The original lookup never runs, even for unknown names.
             return false;
         }
