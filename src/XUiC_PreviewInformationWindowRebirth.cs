@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Intro page whose buttons grant items, starter tools, skill levels and a quest, or fire a game
-/// event. Fields are set from outside before it opens.
+/// event. Fields come from the window's declaration in the layout: the host hands the controller
+/// each of its attributes (ParseAttribute) as it loads the window.
 /// </summary>
 public class XUiC_PreviewInformationWindowRebirth : XUiController
 {
@@ -231,11 +232,26 @@ public class XUiC_PreviewInformationWindowRebirth : XUiController
         return false;
     }
 
+    public override bool ParseAttribute(string _name, string _value, XUiController _parent)
+    {
+        switch (_name)
+        {
+            case "windowX": windowX = int.Parse(_value); return true;
+            case "windowY": windowY = int.Parse(_value); return true;
+            case "imageWidth": imageWidth = int.Parse(_value); return true;
+            case "imageHeight": imageHeight = int.Parse(_value); return true;
+            case "previewIndex": previewIndex = int.Parse(_value); return true;
+            case "quest": quest = _value; return true;
+            case "gameevent": gameevent = _value; return true;
+            case "items": items = _value; return true;
+            case "trader": trader = _value; return true;
+        }
+        return base.ParseAttribute(_name, _value, _parent);
+    }
+
     public override void OnOpen()
     {
         ((XUiController)btnTrader).ViewComponent.IsVisible = false;
-
-        previewIndex = -1;
 
         base.OnOpen();
     }

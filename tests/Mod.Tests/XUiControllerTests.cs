@@ -212,7 +212,7 @@ public class XUiControllerTests
 		Assert.False(XUiC_MapAreaRebirth.purgeIconToggle);
 	}
 
-	static void Carry(EntityPlayerLocal _player, string _item, int _count)
+	internal static void Carry(EntityPlayerLocal _player, string _item, int _count)
 	{
 		_player.bag.AddItem(new ItemStack(new ItemValue(TestWorld.Item(_item).Id), _count));
 	}
@@ -283,7 +283,6 @@ public class XUiControllerTests
 		Assert.Equal("quest_BasicSurvival1", Assert.Single(player.QuestJournal.quests).ID);
 
 		windows.Open("PreviewInformationRebirth", true);
-		Assert.Equal(-1, window.previewIndex);
 		(window.items, window.quest, window.previewIndex) = ("", "", 3);
 		RebirthVariables.customJumpstart = "classbookessentials";
 		player.Progression.SetLevel("ZalroDexMiningTools", 20);
