@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>The mod's entities as the host drives them: the chase task, the vehicle and the NPC.</summary>
 public class EntityTests
 {
-	static EAIApproachAndAttackTargetSDX ChaseTask(EntityAlive _entity, string _classes)
+	internal static EAIApproachAndAttackTargetSDX ChaseTask(EntityAlive _entity, string _classes)
 	{
 		var task = new EAIApproachAndAttackTargetSDX();
 		task.Init(_entity);

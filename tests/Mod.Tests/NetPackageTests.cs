@@ -344,7 +344,7 @@ public class NetPackageTests
 		Assert.Equal(5, Net.Sent.Count);
 	}
 
-	static EntityNPCRebirth HiddenNpc(World world, int id, Vector3 position, bool mining)
+	internal static EntityNPCRebirth HiddenNpc(World world, int id, Vector3 position, bool mining)
 	{
 		var npc = new EntityNPCRebirth { entityId = id, position = position, emodel = new EModelBase() }.WithModel();
 		npc.gameObject.AddComponent<BoxCollider>();
