@@ -321,7 +321,8 @@ public class EntityNPCRebirth : EntityAliveV2
         if (_ec.Properties.Values.ContainsKey("Hirable"))
             this.isHirable = StringParsers.ParseBool(_ec.Properties.Values["Hirable"], 0, -1, true);
 
-        this.flEyeHeight = RebirthUtilities.GetFloatValue(this.entityId, "EyeHeight");
+        // Read from the class itself: Init runs before the host places the entity in the world.
+        _ec.Properties.ParseFloat("EyeHeight", ref this.flEyeHeight);
 
         if (_ec.Properties.Values.ContainsKey("Names"))
         {

@@ -95,16 +95,19 @@ public class EntityAlive : Entity
 
 	public void RemovePart(string _name) => particles.Remove(_name);
 
-	/// <summary>Takes the damage off its health; returns the damage dealt.</summary>
+	/// <summary>Takes the hit through its damage response; returns the damage dealt.</summary>
 	public override int DamageEntity(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
 	{
-		if (IsDead())
-		{
-			return 0;
-		}
-		int dealt = System.Math.Min(_strength, Health);
-		Health -= dealt;
-		return dealt;
+		return damageEntityLocal(_damageSource, _strength, _criticalHit, _impulseScale).ModStrength;
+	}
+
+	/// <summary>Takes the hit here: its response (the strength, no more than the health left) goes to ProcessDamageResponseLocal.</summary>
+	public DamageResponse damageEntityLocal(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
+	{
+		int dealt = IsDead() ? 0 : System.Math.Min(_strength, Health);
+		var response = new DamageResponse { Source = _damageSource, Strength = dealt, ModStrength = dealt };
+		ProcessDamageResponseLocal(response);
+		return response;
 	}
 
 	public virtual string EntityName => entityName;

@@ -119,15 +119,6 @@ public class EntityPlayer : EntityAlive
 		return damageEntityLocal(_damageSource, _strength, _criticalHit, _impulseScale).ModStrength;
 	}
 
-	/// <summary>Takes the hit here: health goes down by the strength (no further than 0).</summary>
-	public DamageResponse damageEntityLocal(DamageSource _damageSource, int _strength, bool _criticalHit, float _impulseScale)
-	{
-		int dealt = IsDead() ? 0 : System.Math.Min(_strength, Health);
-		var response = new DamageResponse { Source = _damageSource, Strength = dealt, ModStrength = dealt };
-		ProcessDamageResponseLocal(response);
-		return response;
-	}
-
 	/// <summary>Players of one party do not hurt each other.</summary>
 	public bool FriendlyFireCheck(EntityAlive _other) => !(_other is EntityPlayer other && other != this && Party != null && Party.MemberList.Contains(other));
 

@@ -95,10 +95,11 @@ public class ItemClass
 		return null;
 	}
 
+	/// <summary>A new value of the item of that name; null for a name no item has (the callers check for null).</summary>
 	public static ItemValue GetItem(string _name, bool _caseInsensitive = false)
 	{
 		ItemClass item = GetItemClass(_name, _caseInsensitive);
-		return item == null ? ItemValue.None.Clone() : new ItemValue(item.Id);
+		return item == null ? null : new ItemValue(item.Id);
 	}
 	/// <summary>How many fit in one stack.</summary>
 	public DataItem<int> Stacknumber = new DataItem<int>(500);

@@ -109,6 +109,7 @@ public class BlockTests
 		World world = TestWorld.Start();
 		var radio = TestWorld.Block<BlockHamRadio>("hamRadioTest", ("canPickUpBlock", "false"), ("TakeDelay", "2"));
 		var broken = TestWorld.Block<Block>("hamRadioBrokenTest");
+		TestWorld.Item("hamRadioTest");
 		var player = Player(world);
 		var pos = new Vector3i(40, 2, 40);
 		world.SetBlockRPC(pos, new BlockValue(radio.blockID));
@@ -138,6 +139,7 @@ public class BlockTests
 	{
 		World world = TestWorld.Start();
 		var wire = TestWorld.Block<BlockElectricWireSDX>("wireTest", ("TakeDelay", "1"));
+		TestWorld.Item("wireTest");
 		var player = Player(world);
 		var pos = new Vector3i(8, 4, 8);
 		world.SetBlockRPC(pos, new BlockValue(wire.blockID));

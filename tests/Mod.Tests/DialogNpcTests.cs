@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>Dialogs with the mod's NPC (EntityNPCRebirth): orders, pickup, despawn and repairs.</summary>
 public class DialogNpcTests
 {
-	static (EntityPlayerLocal player, EntityNPCRebirth npc) NpcWorld(string spawnBlock = null)
+	internal static (EntityPlayerLocal player, EntityNPCRebirth npc) NpcWorld(string spawnBlock = null)
 	{
 		RebirthManager.Cleanup();
 		World world = TestWorld.Start();

@@ -233,7 +233,7 @@ public class EntityTests
 
 	// ---- The NPC ----
 
-	static World NpcWorld()
+	internal static World NpcWorld()
 	{
 		World world = TestWorld.Start();
 		RebirthManager.Cleanup();
@@ -247,7 +247,7 @@ public class EntityTests
 	}
 
 	/// <summary>An NPC of a class with the tags and properties, made and added to the world as the host does.</summary>
-	static EntityNPCRebirth Npc(World _world, int _id, string _tags, params (string key, string value)[] _properties)
+	internal static EntityNPCRebirth Npc(World _world, int _id, string _tags, params (string key, string value)[] _properties)
 	{
 		var ec = new EntityClass { entityClassName = "npcTest" + _id, classname = typeof(EntityNPCRebirth), Tags = FastTags<TagGroup.Global>.Parse(_tags) };
 		foreach ((string key, string value) in _properties)
@@ -259,13 +259,13 @@ public class EntityTests
 		npc.gameObject.AddComponent<BoxCollider>();
 		npc.emodel = new EModelBase();
 		npc.lootContainer = new TileEntityLootContainer(null);
-		_world.SpawnEntityInWorld(npc);
 		npc.Init(9100 + _id);
+		_world.SpawnEntityInWorld(npc);
 		npc.OnAddedToWorld();
 		return npc;
 	}
 
-	static EntityPlayer Hire(World _world, EntityNPCRebirth _npc, int _playerId = 7)
+	internal static EntityPlayer Hire(World _world, EntityNPCRebirth _npc, int _playerId = 7)
 	{
 		var player = _world.GetEntity(_playerId) as EntityPlayer ?? _world.Spawn<EntityPlayer>(_playerId);
 		_npc.Buffs.SetCustomVar("$Leader", _playerId);
@@ -299,8 +299,8 @@ public class EntityTests
 		ec.Properties.Values["Names"] = "npcNameCid";
 		ec.Properties.Classes["Boundary"] = boundary;
 		EntityClass.list.Add(9121, ec);
-		world.SpawnEntityInWorld(bob);
 		bob.Init(9121);
+		world.SpawnEntityInWorld(bob);
 		Assert.Equal("Bob", bob.EntityName);
 		Assert.Equal(new Vector3(1f, 2f, 1f), box.size);
 		Assert.Equal(new Vector3(0f, 1f, 0f), box.center);
@@ -544,6 +544,10 @@ public class EntityTests
 		World world = NpcWorld();
 		var npc = Npc(world, 80, "npc,survivor");
 		Hire(world, npc);
+		foreach (string item in new[] { "ZalroDexModShockResist", "ZalroDexModSmokeResist", "ZalroDexModFireShockResist", "ZalroDexModFireShockSmokeResist", "drinkJarBoiledWater", "drinkJarPureMineralWater", "foodRawMeat", "resourceBone", "foodRottingFlesh", "medicalFirstAidBandage", "drugPainkillers" })
+		{
+			TestWorld.Item(item);
+		}
 		npc.OnUpdateLive();
 		npc.lootContainer.items = new[] { Stack("ZalroDexModFireResist", 1), Stack("drinkJarRiverWater", 2), Stack("medicalBandage", 3), Stack("medicalFirstAidKit", 1) };
 		npc.Buffs.AddBuff("buffIsOnFire");

@@ -227,6 +227,7 @@ public class XUiControllerTests
 		var auraType = (XUiC_ComboBoxList<string>)window.GetChildById("cbxAuraType");
 		XUiController confirm = window.GetChildById("btnConfirm");
 		TestWorld.Item("ZalroDexModFireResist");
+		TestWorld.Item("ZalroDexZombieRemainsShock");
 		Carry(player, "casinoCoin", 10000);
 		Carry(player, "casinoCoin", 500);
 		Carry(player, "ZalroDexZombieRemainsFire", 150);
@@ -331,6 +332,7 @@ public class XUiControllerTests
 		Carry(player, "casinoCoin", 3700);
 		Carry(player, "geneticBlueprintStrength", 32);
 		Carry(player, "geneticBlueprintCharisma", 15);
+		TestWorld.Item("geneticBlueprintDexterity");
 		float time = Time.time;
 		try
 		{
