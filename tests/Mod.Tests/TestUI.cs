@@ -26,7 +26,7 @@ public static class TestUI
 		var version = new GameObject("version");
 		version.AddComponent<UILabel>();
 		ui.nguiWindowManager.windows[EnumNGUIWindow.Version] = version.transform;
-		XUiFromXml.Load(ui.xui, Path.Combine(AppContext.BaseDirectory, "Config", "XUi"));
+		XUiFromXml.Load(ui.xui, Path.Combine(AppContext.BaseDirectory, "Mods", "zzz_REBIRTH__Utils", "Config", "XUi"));
 		return ui.xui;
 	}
 

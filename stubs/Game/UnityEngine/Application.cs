@@ -9,11 +9,11 @@ namespace UnityEngine
 		LinuxPlayer
 	}
 
-	/// <summary>The running game: its platform and its data folder (the host, or a test, sets them).</summary>
+	/// <summary>The running game: its platform and its data folder, beside the running program as the engine gives it (a test may set them).</summary>
 	public static class Application
 	{
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Game", "Game_Data");
+		public static string dataPath = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Game_Data");
 
 		/// <summary>Every URL the game was asked to open, in order.</summary>
 		public static readonly List<string> OpenedURLs = new List<string>();
