@@ -79,6 +79,10 @@ public class FirstCommitFaultTests
 		XUi xui = TestUI.Load(out EntityPlayerLocal player);
 		XUiController window = TestUI.Window(xui, "RandomItemRebirth");
 		XUiControllerTests.Carry(player, "geneticBlueprintCharisma", 15);
+		foreach (string item in new[] { "casinoCoin", "geneticBlueprintStrength", "geneticBlueprintDexterity" })
+		{
+			TestWorld.Item(item);
+		}
 		player.Progression.SetLevel("perkBetterBarter", 5);
 		(bool initiated, float check) = (RebirthVariables.randomWeaponInitiated, RebirthVariables.randomWeaponUpdateCheck);
 		try
