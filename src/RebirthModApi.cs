@@ -2,7 +2,8 @@ using System.Reflection;
 
 /// <summary>
 /// The mod's start: the host finds this class by its IModApi interface and calls InitMod, which
-/// applies every Harmony patch in the mod's assembly.
+/// applies every Harmony patch in the mod's assembly. Each game the host starts, the spawn pools
+/// are built anew from the host's entity groups (RebirthUtilities.BuildSpawnGroups).
 /// </summary>
 public class RebirthModApi : IModApi
 {
@@ -10,5 +11,6 @@ public class RebirthModApi : IModApi
 	{
 		var harmony = new HarmonyLib.Harmony(GetType().ToString());
 		harmony.PatchAll(Assembly.GetExecutingAssembly());
+		ModEvents.GameStartDone.RegisterHandler(_world => RebirthUtilities.BuildSpawnGroups());
 	}
 }

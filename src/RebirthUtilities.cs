@@ -700,6 +700,38 @@ public partial class RebirthUtilities
     public static List<int> hordeNightHighHigh = new List<int>(), hordeNightVeryHighLow = new List<int>(), hordeNightVeryHighMed = new List<int>(), hordeNightVeryHighHigh = new List<int>();
     public static List<int> hordeNightPlusLow = new List<int>(), hordeNightPlusMed = new List<int>(), hordeNightPlusHigh = new List<int>(), hordeNightPlusVeryHigh = new List<int>();
 
+    /// <summary>The classes (chance above 0) of the host's entity group of that name; none when the host lacks the group.</summary>
+    public static List<int> GetGroupClasses(string groupName)
+    {
+        if (!EntityGroups.list.TryGetValue(groupName, out List<SEntityClassAndProb> group))
+        {
+            return new List<int>();
+        }
+        return group.Where(entry => entry.prob > 0f).Select(entry => entry.entityClassId).ToList();
+    }
+
+    /// <summary>
+    /// Each game start (ModEvents.GameStartDone, after the host has loaded its entity classes and
+    /// groups, and the options are read): every tier list above (the class's public static lists
+    /// of class ids) takes the classes of the host's entity group of its name, then the general,
+    /// biome and blood-moon pools are built from the tiers, and the horde night classes anew.
+    /// </summary>
+    public static void BuildSpawnGroups()
+    {
+        foreach (System.Reflection.FieldInfo tier in typeof(RebirthUtilities).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+        {
+            if (tier.FieldType == typeof(List<int>))
+            {
+                tier.SetValue(null, GetGroupClasses(tier.Name));
+            }
+        }
+        BuildSpecificEntityGroups(ref generalGroups);
+        BuildSpecificEntityGroups(ref biomeGroups, true);
+        BuildSpecificEntityGroups(ref bloodMoonGroups, false, true);
+        HNPGroups.Clear();
+        BuildHNPGroups();
+    }
+
     // ---- Hires and companions (EntityNPCRebirth, EAIApproachAndAttackTargetSDX) ----
 
     /// <summary>The entity id of the entity's leader, from its $Leader cvar; 0 when it has none.</summary>
@@ -2005,11 +2037,11 @@ public partial class RebirthUtilities
     /// </summary>
     public static void SetHiveSpawnGroup(string biomeName)
     {
-        if (!EntityGroups.list.TryGetValue("hive_" + biomeName, out List<SEntityClassAndProb> hive))
+        if (!EntityGroups.list.ContainsKey("hive_" + biomeName))
         {
             return;
         }
-        List<int> classes = hive.Where(entry => entry.prob > 0f).Select(entry => entry.entityClassId).ToList();
+        List<int> classes = GetGroupClasses("hive_" + biomeName);
         generalGroups[(1, 1)] = classes;
         biomeGroups[(1, 1)] = classes;
     }

@@ -6,6 +6,8 @@ using System.Collections.Generic;
 public static class ModEvents
 {
 	public static readonly ModEvent<Chunk> CalcChunkColorsDone = new ModEvent<Chunk>();
+	/// <summary>The host started a game in the world: its entity classes and groups are loaded.</summary>
+	public static readonly ModEvent<World> GameStartDone = new ModEvent<World>();
 }
 
 public class ModEvent<T>

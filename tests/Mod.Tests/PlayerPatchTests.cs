@@ -578,7 +578,7 @@ public class PlayerPatchTests : System.IDisposable
 	}
 
 	/// <summary>Declares entity classes of that C# class by name, with the tags; returns their ids.</summary>
-	static System.Collections.Generic.List<int> DeclareClasses(System.Type _type, string _tags, params string[] _names)
+	internal static System.Collections.Generic.List<int> DeclareClasses(System.Type _type, string _tags, params string[] _names)
 	{
 		var ids = new System.Collections.Generic.List<int>();
 		foreach (string name in _names)
@@ -604,7 +604,7 @@ public class PlayerPatchTests : System.IDisposable
 		var classes = DeclareClasses(typeof(EntityZombie), "zombie", "testZombieBossA", "testZombieMinionA", "testZombieMinionB");
 		classes.AddRange(DeclareClasses(typeof(EntityZombie), "zombie,support", "testZombieScreamer"));
 		var bandits = DeclareClasses(typeof(EntityBandit), "bandit", "ZalroDexBanditMan001cBat", "ZalroDexBanditMan002hSpear", "ZalroDexBanditMan002fKnife", "ZalroDexBanditMan001gMachete", "ZalroDexBanditMan002bBat", "ZalroDexBanditMan002dAxe");
-		RebirthUtilities.generalGroups[(0, 9999)] = classes;
+		System.Action restore = TestGame.Start(world, ("sleepersLow", classes));
 		System.Collections.Generic.List<EntityAlive> Spawned<T>() => world.Entities.list.FindAll(e => e is T).ConvertAll(e => (EntityAlive)e);
 		try
 		{
@@ -652,7 +652,7 @@ public class PlayerPatchTests : System.IDisposable
 			RebirthVariables.customEventsFrequency = "normal";
 			RebirthVariables.testEvents = false;
 			RebirthVariables.testEventsCategory = RebirthVariables.testEventsType = RebirthVariables.testEventsClassLevel = RebirthVariables.testEventsPlayerLevel = 0;
-			RebirthUtilities.generalGroups.Remove((0, 9999));
+			restore();
 			classes.AddRange(bandits);
 			classes.ForEach(id => EntityClass.list.Remove(id));
 		}

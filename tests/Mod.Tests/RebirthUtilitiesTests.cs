@@ -56,28 +56,24 @@ public class RebirthUtilitiesTests
 	[Fact]
 	public void SpawnPools_ByGamestageBand()
 	{
-		TestWorld.Start();
-		RebirthUtilities.sleepersLow = new List<int> { 101 };
-		RebirthUtilities.banditsLow = new List<int> { 301 };
-		RebirthUtilities.hordeNightLowLow = new List<int> { 201 };
+		World world = TestWorld.Start();
 		RebirthVariables.customBanditSpawnMultiplier = RebirthVariables.customSurvivorSpawnMultiplier = RebirthVariables.customTornadosMultiplier = "100";
 		RebirthVariables.customDelayNPCSpawns = "gs10";
 		RebirthVariables.customHordeNight = true;
 		RebirthVariables.customHordeNightTurbo = false;
+		Action restore = TestGame.Start(world, ("sleepersLow", new List<int> { 101 }), ("banditsLow", new List<int> { 301 }), ("hordeNightLowLow", new List<int> { 201 }));
 		try
 		{
-			var groups = new Dictionary<(int, int), List<int>>();
-			RebirthUtilities.BuildSpecificEntityGroups(ref groups);
+			var groups = RebirthUtilities.generalGroups;
 			Assert.Equal(60, groups.Count);
 			Assert.Equal(240, groups[(0, 10)].Count);
 			Assert.All(groups[(0, 10)], id => Assert.Equal(101, id));
 
 			// Biome pools add bandits from gamestage 10 ("gs10"); blood moon pools add the waves,
 			// doubled by the horde night option.
-			RebirthUtilities.BuildSpecificEntityGroups(ref groups, true, true);
-			Assert.DoesNotContain(301, groups[(0, 10)]);
-			Assert.Equal(8, groups[(10, 20)].Count(id => id == 301));
-			Assert.Equal(8, groups[(0, 10)].Count(id => id == 201));
+			Assert.DoesNotContain(301, RebirthUtilities.biomeGroups[(0, 10)]);
+			Assert.Equal(8, RebirthUtilities.biomeGroups[(10, 20)].Count(id => id == 301));
+			Assert.Equal(8, RebirthUtilities.bloodMoonGroups[(0, 10)].Count(id => id == 201));
 
 			Assert.Equal((0, 10), RebirthUtilities.GetGamestageFloorAndCeiling(10, groups));
 			Assert.Equal((10, 20), RebirthUtilities.GetGamestageFloorAndCeiling(11, groups));
@@ -96,9 +92,7 @@ public class RebirthUtilitiesTests
 		}
 		finally
 		{
-			RebirthUtilities.sleepersLow = new List<int>();
-			RebirthUtilities.banditsLow = new List<int>();
-			RebirthUtilities.hordeNightLowLow = new List<int>();
+			restore();
 		}
 	}
 
@@ -147,8 +141,7 @@ public class RebirthUtilitiesTests
 	[Fact]
 	public void ChangeOption_HordeNightOptionsRebuildBloodMoonPools()
 	{
-		TestWorld.Start();
-		RebirthUtilities.hordeNightLowLow = new List<int> { 201 };
+		Action restore = TestGame.Start(TestWorld.Start(), ("hordeNightLowLow", new List<int> { 201 }));
 		try
 		{
 			RebirthUtilities.ChangeOption(" HNP", "FALSE");
@@ -172,8 +165,7 @@ public class RebirthUtilitiesTests
 			RebirthVariables.customHordeNightTurbo = false;
 			RebirthVariables.customXRayDetection = false;
 			RebirthVariables.HNPMultiplier = 1;
-			RebirthUtilities.hordeNightLowLow = new List<int>();
-			RebirthUtilities.bloodMoonGroups = new Dictionary<(int, int), List<int>>();
+			restore();
 		}
 	}
 

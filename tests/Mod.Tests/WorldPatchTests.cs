@@ -736,27 +736,21 @@ public class WorldPatchTests
 		RebirthVariables.customScenario = "none";
 		RebirthVariables.customDemos = "always";
 		World world = TestWorld.Start();
-		var ids = new System.Collections.Generic.Dictionary<string, int> { ["zombieBoe"] = 9701, ["zombieDemolition"] = 9702, ["zalrodexWindTornado"] = 9703, ["animalWolf"] = 9704, ["zombiePad"] = 9705, ["zombieJoe"] = 9706 };
+		var ids = new System.Collections.Generic.Dictionary<string, int> { ["zombieBoe"] = 9701, ["zombieDemolition"] = 9702, ["zalrodexWindTornado"] = 9703, ["animalWolf"] = 9704, ["zombieJoe"] = 9706 };
 		foreach (var pair in ids)
 		{
 			EntityClass.list.Add(pair.Value, new EntityClass { entityClassName = pair.Key, classname = typeof(EntityZombie) });
 		}
-		System.Collections.Generic.List<SEntityClassAndProb> Group(string name) => new System.Collections.Generic.List<SEntityClassAndProb> { new SEntityClassAndProb { entityClassId = ids[name], prob = 1f } };
-		System.Collections.Generic.List<int> Pool(string name) => new System.Collections.Generic.List<int> { ids[name], ids["zombiePad"] };
-		EntityGroups.list["testSleepers"] = Group("zombieJoe");
-		EntityGroups.list["animalWolfPack"] = Group("animalWolf");
-		EntityGroups.list["bloodMoonOther"] = Group("zombieJoe");
-		var general = RebirthUtilities.generalGroups;
-		var biomes = RebirthUtilities.biomeGroups;
-		var bloodMoon = RebirthUtilities.bloodMoonGroups;
-		int gameStage = RebirthVariables.gameStage, biomeGameStage = RebirthVariables.biomeGameStage;
+		System.Collections.Generic.List<int> Group(string name) => new System.Collections.Generic.List<int> { ids[name] };
+		int gameStage = RebirthVariables.gameStage, biomeGameStage = RebirthVariables.biomeGameStage, difficulty = RebirthVariables.prefabDifficulty;
 		string tornados = RebirthVariables.customTornados, scenario = RebirthVariables.customScenario;
 		RebirthVariables.customGamestageMultiplier = "100";
-		RebirthUtilities.generalGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zombieBoe"), [(1, 1)] = Pool("zombieDemolition") };
-		RebirthUtilities.biomeGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zalrodexWindTornado") };
-		RebirthUtilities.bloodMoonGroups = new System.Collections.Generic.Dictionary<(int, int), System.Collections.Generic.List<int>> { [(0, 50)] = Pool("zombieDemolition") };
+		// The pools of stage 20 hold the low sleepers; those past 590 the tornados and the very high blood moon waves.
+		System.Action restore = TestGame.Start(world, ("testSleepers", Group("zombieJoe")), ("animalWolfPack", Group("animalWolf")), ("bloodMoonOther", Group("zombieJoe")), ("hive_snow", Group("zombieDemolition")),
+			("sleepersLow", Group("zombieBoe")), ("tornadosLow", Group("zalrodexWindTornado")), ("hordeNightVeryHighHigh", Group("zombieDemolition")));
+		world.ChunkCache.ChunkProvider.GetBiomeProvider().biomes[(40, 40)] = new BiomeDefinition { m_sBiomeName = "snow" };
 		RebirthVariables.gameStage = 20;
-		RebirthVariables.biomeGameStage = 30;
+		RebirthVariables.biomeGameStage = 600;
 		System.Collections.Generic.List<int> Spawned() => world.Entities.list.ConvertAll(e => e.entityClass);
 		try
 		{
@@ -767,7 +761,7 @@ public class WorldPatchTests
 			Assert.Equal(new[] { ids["zombieBoe"] }, Spawned());
 
 			RebirthVariables.customScenario = "purge";
-			volume = new SleeperVolume { groupName = "testSleepers", isSpawning = true, spawnsAvailable = { 0 } };
+			volume = new SleeperVolume { groupName = "testSleepers", isSpawning = true, spawnsAvailable = { 0 }, prefabInstance = new PrefabInstance { prefab = new Prefab(), boundingBoxPosition = new Vector3i(40, 60, 40) } };
 			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
 			volume.UpdateSpawn(world);
 			Assert.Equal(ids["zombieDemolition"], Spawned()[1]);
@@ -788,7 +782,7 @@ public class WorldPatchTests
 			Assert.Equal(4, Spawned().Count);
 
 			var bloodMoonParty = new AIDirectorBloodMoonParty(world);
-			bloodMoonParty.Update("feralHordeStageGS30", Vector3.zero);
+			bloodMoonParty.Update("feralHordeStageGS600", Vector3.zero);
 			Assert.Equal(ids["zombieDemolition"], Spawned()[4]);
 			bloodMoonParty.Update("bloodMoonOther", Vector3.zero);
 			Assert.Equal(ids["zombieJoe"], Spawned()[5]);
@@ -798,17 +792,12 @@ public class WorldPatchTests
 		}
 		finally
 		{
-			RebirthUtilities.generalGroups = general;
-			RebirthUtilities.biomeGroups = biomes;
-			RebirthUtilities.bloodMoonGroups = bloodMoon;
+			restore();
 			RebirthVariables.gameStage = gameStage;
 			RebirthVariables.biomeGameStage = biomeGameStage;
+			RebirthVariables.prefabDifficulty = difficulty;
 			RebirthVariables.customTornados = tornados;
 			RebirthVariables.customScenario = scenario;
-			foreach (string group in new[] { "testSleepers", "animalWolfPack", "bloodMoonOther" })
-			{
-				EntityGroups.list.Remove(group);
-			}
 			foreach (int id in ids.Values)
 			{
 				EntityClass.list.Remove(id);
