@@ -179,9 +179,9 @@ public partial class RebirthUtilities {
                                 List<classRewards> rewards = RebirthVariables.localClassRewards[cc];
                                 foreach (classRewards reward in rewards) {
                                     if (reward.classLevel == level) {
-                                        // The rewards for the exact new level are looked up, but
-                                        // the loop body is empty.
+                                        // The rewards for the exact new level are given.
                                         foreach (classReward reward1 in reward.rewards) {
+                                            AddItem(___entityPlayerLocal, reward1.itemName, reward1.numItems, reward1.numQuality, reward1.numLocation);
                                         }
                                     }
                                 }

@@ -185,14 +185,28 @@ public partial class RebirthVariables {
         "E_BP_Head", "E_BP_Body", "E_BP_Body", "E_BP_Body", "E_BP_LArm", "E_BP_RArm",
         "E_BP_LLeg", "E_BP_RLeg", "E_BP_Body", "E_BP_Body", "E_BP_Head"
     };
-    public static List<string> weaponAura = new List<string>();
+    // The auras a weapon reward can carry: all of localAuras, which are named after them.
+    public static List<string> weaponAura = new List<string> { "Fire", "Shock", "Explosion", "Bleed" };
     public static Dictionary<string, float> localClasses = new Dictionary<string, float> {
         { "Hunter", 1 }, { "Thug", 2 }, { "Butcher", 3 }, { "Soldier", 4 }, { "Technogeek", 5 },
         { "Madman", 6 }, { "Builder", 7 }, { "Chef", 8 }, { "WitchDoctor", 9 }, { "Berserker", 10 }
     };
-    public static Dictionary<string, int> localClassProgressionMax = new Dictionary<string, int>();
-    public static Dictionary<string, List<classPerk>> localClassPerk = new Dictionary<string, List<classPerk>>();
-    public static Dictionary<string, List<classRewards>> localClassRewards = new Dictionary<string, List<classRewards>>();
+    // Every class goes up to level 10, as its expertise does.
+    public static Dictionary<string, int> localClassProgressionMax = localClasses.Keys.ToDictionary(className => className, className => 10);
+    // A class raises the perks of its melee and ranged expertise (its HUD slots 1 and 2) to half
+    // its level; Berserker's rage already follows its level.
+    public static Dictionary<string, List<classPerk>> localClassPerk = new Dictionary<string, string[]> {
+        { "Hunter", new[] { "Spears", "Bows" } }, { "Thug", new[] { "Clubs", "Shotguns" } }, { "Butcher", new[] { "Swords", "AssaultRifles" } },
+        { "Soldier", new[] { "Axes", "Machineguns" } }, { "Technogeek", new[] { "Batons", "Revolvers" } }, { "Madman", new[] { "Knuckles", "SubmachineGuns" } },
+        { "Builder", new[] { "Hammers", "Pistols" } }, { "Chef", new[] { "Knives", "HeavyHandguns" } }, { "WitchDoctor", new[] { "Scythes", "TacticalRifles" } },
+        { "Berserker", new[] { "Melee" } }
+    }.ToDictionary(classPerks => classPerks.Key, classPerks => classPerks.Value.Select(expertise => new classPerk("ZalroDexPerk" + expertise,
+        Enumerable.Range(1, 5).Select(perkLevel => new perkLevels(perkLevel * 2, perkLevel)).ToList())).ToList());
+    // Each class level from 2 on gives 10 genetic blueprints of each kind a weapon is paid with
+    // (RebirthUtilities.GetBlueprint: Strength for melee, Dexterity for ranged), into the bag.
+    public static Dictionary<string, List<classRewards>> localClassRewards = localClasses.Keys.ToDictionary(className => className,
+        className => Enumerable.Range(2, 9).Select(classLevel => new classRewards { classLevel = classLevel, rewards = new List<classReward> {
+            new classReward("geneticBlueprintStrength", 10, 0), new classReward("geneticBlueprintDexterity", 10, 0) } }).ToList());
     // Each class's expertise by the HUD slot (1 melee, 2 ranged, 3 the class's own) that shows
     // it; the pipe weapons have no slot. All go up to level 10.
     public static Dictionary<string, int> localExpertiseTier = new Dictionary<string, int> {
@@ -209,15 +223,48 @@ public partial class RebirthVariables {
     public static Dictionary<string, string> localExpertiseLevelWithClass = new Dictionary<string, string> {
         { "Technogeek", "DeployableTurrets" }, { "Builder", "ElectricTraps" }, { "WitchDoctor", "BlackMagic" }, { "Berserker", "Rage" }
     };
-    public static Dictionary<string, List<categoryCrafting>> localExpertiseCrafting = new Dictionary<string, List<categoryCrafting>>();
+    // The crafting levels (10 to 100 by tens) a category's progress unlocks from firstTier to
+    // lastTier, step progress apart.
+    static List<craftingLevels> CraftingTiers(int firstTier, int lastTier, float step) {
+        return Enumerable.Range(firstTier, lastTier - firstTier + 1).Select(tier => new craftingLevels(tier * step, tier * 10)).ToList();
+    }
+    // An expertise's crafting perk is "crafting" and its name, as SalvageTools' is
+    // craftingSalvageTools; each expertise level is a tier, in two steps: the first five tiers,
+    // then the rest (the class HUD's book fragments measure against them).
+    public static Dictionary<string, List<categoryCrafting>> localExpertiseCrafting = localExpertise.Keys.ToDictionary(expertise => expertise,
+        expertise => new List<categoryCrafting> { new categoryCrafting("crafting" + expertise, CraftingTiers(1, 5, 1f)), new categoryCrafting("crafting" + expertise, CraftingTiers(6, 10, 1f)) });
     public static Dictionary<string, int> localGenetics = new Dictionary<string, int> {
         { "Strength", 10 }, { "Dexterity", 10 }, { "Constitution", 10 }, { "Intelligence", 10 }, { "Charisma", 10 }
     };
-    public static Dictionary<string, List<categoryCrafting>> localGeneticsCrafting = new Dictionary<string, List<categoryCrafting>>();
-    public static Dictionary<string, List<categoryCrafting>> localOtherCrafting = new Dictionary<string, List<categoryCrafting>>();
-    public static Dictionary<string, auraData> localAuras = new Dictionary<string, auraData>();
-    public static Dictionary<string, List<RepairableVehicleSlotsEnum>> localVehicleTypes = new Dictionary<string, List<RepairableVehicleSlotsEnum>>();
-    public static Dictionary<RepairableVehicleSlotsEnum, vehiclePartData> localVehicleParts = new Dictionary<RepairableVehicleSlotsEnum, vehiclePartData>();
+    public static Dictionary<string, List<categoryCrafting>> localGeneticsCrafting = localGenetics.Keys.ToDictionary(genetic => genetic,
+        genetic => new List<categoryCrafting> { new categoryCrafting("crafting" + genetic, CraftingTiers(1, 10, 1f)) });
+    // The tools' crafting, a level for each hundredth of progress (the class book jumpstart pairs
+    // mining and chopping 0.5 and salvaging 0.1 with their levels 50 and 10); digging takes 0.75
+    // for level 50.
+    public static Dictionary<string, List<categoryCrafting>> localOtherCrafting = new Dictionary<string, List<categoryCrafting>> {
+        { "Mine", new List<categoryCrafting> { new categoryCrafting("ZalroDexMiningTools", CraftingTiers(1, 10, 0.1f)) } },
+        { "Dig", new List<categoryCrafting> { new categoryCrafting("ZalroDexDiggingTools", CraftingTiers(1, 10, 0.15f)) } },
+        { "Chop", new List<categoryCrafting> { new categoryCrafting("craftingChoppingTools", CraftingTiers(1, 10, 0.1f)) } },
+        { "SalvageTools", new List<categoryCrafting> { new categoryCrafting("craftingSalvageTools", CraftingTiers(1, 10, 0.1f)) } }
+    };
+    // The auras of the elements the immunity mods guard against (fire, shock, explosion) and
+    // bleeding. A player with the aura's buff ("ZalroDexBuff" + aura + "Aura"), a level in its perk
+    // and its mod on an equipped item shares it as its ally buff plus that level; a weapon bonus
+    // triggers with the base chance plus the chance per level (melee its own).
+    public static Dictionary<string, auraData> localAuras = weaponAura.ToDictionary(aura => aura, aura => new auraData {
+        progressionName = "ZalroDexPerk" + aura + "Aura", modName = "ZalroDexMod" + aura + "Aura", allyAura = "ZalroDexBuff" + aura + "AuraAlly",
+        baseChancePerLevel = 0.05f, chancePerLevel = 0.02f, meleeChance = 0.03f });
+    // A bicycle (vehiclebicycle) rides on wheels and a seat; the other vehicles, cars, have every
+    // part, with a left and a right headlight (VPHeadlightPatch's even and odd slots).
+    public static Dictionary<string, List<RepairableVehicleSlotsEnum>> localVehicleTypes = new Dictionary<string, List<RepairableVehicleSlotsEnum>> {
+        { "Bicycle", new List<RepairableVehicleSlotsEnum> { RepairableVehicleSlotsEnum.Wheels, RepairableVehicleSlotsEnum.Seat } },
+        { "Car", new List<RepairableVehicleSlotsEnum> { RepairableVehicleSlotsEnum.Battery, RepairableVehicleSlotsEnum.Engine, RepairableVehicleSlotsEnum.FuelTank,
+            RepairableVehicleSlotsEnum.Wheels, RepairableVehicleSlotsEnum.Headlight, RepairableVehicleSlotsEnum.Headlight, RepairableVehicleSlotsEnum.Seat } }
+    };
+    // Each slot takes the part named "resource" and the slot, as the headlight is resourceHeadlight;
+    // a vehicle runs without headlights and seat.
+    public static Dictionary<RepairableVehicleSlotsEnum, vehiclePartData> localVehicleParts = Enum.GetValues(typeof(RepairableVehicleSlotsEnum)).Cast<RepairableVehicleSlotsEnum>()
+        .ToDictionary(slot => slot, slot => new vehiclePartData("resource" + slot, slot != RepairableVehicleSlotsEnum.Headlight && slot != RepairableVehicleSlotsEnum.Seat, 1f));
 
     // The player's progress ("$var..." cvars) and the constants ("..._Cst" cvars the game's
     // buffs set), kept here so the mod reads and raises them without touching the cvars.

@@ -504,6 +504,7 @@ public class EntityPatchTests
 		TestWorld.Item("meleeWpnBladeT3Machete").ItemTags = FastTags<TagGroup.Global>.Parse("melee,Knives");
 		var player = world.Spawn<EntityPlayerLocal>(1);
 		player.Progression.SetLevel("ZalroDexPerkKnives", 0);
+		player.Progression.ProgressionValues["craftingKnives"] = new ProgressionValue("craftingKnives") { ProgressionClass = new ProgressionClass { Name = "craftingKnives" } };
 		player.Progression.SetLevel("ZalroDexAchievementTest", 0);
 		System.Action restore = TestWorld.KeepProgressTables();
 		RebirthVariables.localVariables["$varZalroDexKnivesPercUnit"] = 0.98f;
@@ -568,6 +569,7 @@ public class EntityPatchTests
 		TestWorld.Item("testBowXP").ItemTags = FastTags<TagGroup.Global>.Parse("ranged,bows");
 		var local = world.Spawn<EntityPlayerLocal>(1);
 		local.Progression.SetLevel("ZalroDexPerkBows", 0);
+		local.Progression.SetLevel("craftingBows", 0);
 		var remote = world.Spawn<EntityPlayer>(5);
 		System.Action restore = TestWorld.KeepProgressTables();
 		try

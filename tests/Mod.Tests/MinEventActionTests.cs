@@ -271,7 +271,7 @@ public class MinEventActionTests
 		{
 			player.Progression.SetLevel("zalrodexatt" + name.ToLower(), 0);
 		}
-		foreach (string expertise in RebirthVariables.localExpertiseLevelWithClass.Values)
+		foreach (string expertise in RebirthVariables.localExpertise.Keys)
 		{
 			player.Progression.SetLevel("ZalroDexPerk" + expertise, 0);
 		}
@@ -315,6 +315,8 @@ public class MinEventActionTests
 		TestWorld.Start();
 		var player = new EntityPlayerLocal { entityId = 7 };
 		player.Progression.SetLevel("attfortitude", 1);
+		player.Progression.SetLevel("craftingStrength", 50);
+		player.Progression.SetLevel("craftingDexterity", 100);
 		System.Action restore = TestWorld.KeepProgressTables();
 		string multiplier = RebirthVariables.customGeneticsXPMultiplier;
 		try
