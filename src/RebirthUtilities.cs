@@ -1675,9 +1675,10 @@ public partial class RebirthUtilities
 
     /// <summary>
     /// The blocks players may still place and pick up in a protected trader area (the trader
-    /// area protection lets them through), by block or item name.
+    /// area protection lets them through), by block or item name: the temporary defense block,
+    /// which clears itself (BlockTempBlockRebirth), and its billboard.
     /// </summary>
-    public static HashSet<string> traderAllowedBlocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+    public static HashSet<string> traderAllowedBlocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "ZalroDexTemporaryDefenseBlock", "ZalroDexTemporaryDefenseBlock:billboard" };
 
     public static bool IsBlockTraderAllowed(string blockName)
     {

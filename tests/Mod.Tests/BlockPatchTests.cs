@@ -256,7 +256,6 @@ public class BlockPatchTests
 		helmet.SetMetadata("level", 5, TypedMetadataValue.TypeTag.Integer);
 		helmet.SetMetadata("active", 2, TypedMetadataValue.TypeTag.Integer);
 		player.equipment.SetSlotItem(0, helmet);
-		RebirthVariables.weaponAura = new List<string> { "auraFire" };
 		RebirthVariables.customScenario = "purge";
 		try
 		{
@@ -269,7 +268,8 @@ public class BlockPatchTests
 			Assert.Equal(("ui_game_symbol_shirt", "ItemIconAtlas", 40), (armor.Icon, armor.IconAtlas, armor.LootGameStage));
 
 			RewardLootItem pistol = Reward(player, 3, "gunPistolReward", "Ammo/Weapons", "ranged");
-			Assert.Equal(("auraFire", "aura", 2, 1), ((string)pistol.Item.itemValue.GetMetadata("bonus"), (string)pistol.Item.itemValue.GetMetadata("type"), (int)pistol.Item.itemValue.GetMetadata("level"), (int)pistol.Item.itemValue.GetMetadata("active")));
+			Assert.Contains((string)pistol.Item.itemValue.GetMetadata("bonus"), RebirthVariables.weaponAura);
+			Assert.Equal(("aura", 2, 1), ((string)pistol.Item.itemValue.GetMetadata("type"), (int)pistol.Item.itemValue.GetMetadata("level"), (int)pistol.Item.itemValue.GetMetadata("active")));
 			Assert.Equal("ui_game_symbol_knife", pistol.Icon);
 
 			// Tier 1 rewards, ammo and groups without an icon stay plain.
@@ -286,7 +286,6 @@ public class BlockPatchTests
 		finally
 		{
 			RebirthVariables.customScenario = "none";
-			RebirthVariables.weaponAura.Remove("auraFire");
 		}
 	}
 

@@ -151,17 +151,15 @@ public class BlockTests
 		Assert.True(world.GetBlock(pos).isair);
 	}
 
-	/// <summary>A vehicle wreck block of type "testVan" (battery and engine slots) whose placeable item gives 1000 health.</summary>
+	/// <summary>A car wreck block (the mod's car slots, whose part items name their slot) whose placeable item gives 1000 health.</summary>
 	internal static BlockVehicleRebirth VanBlock()
 	{
-		RebirthVariables.localVehicleTypes["testVan"] = new System.Collections.Generic.List<RepairableVehicleSlotsEnum> { RepairableVehicleSlotsEnum.Battery, RepairableVehicleSlotsEnum.Engine };
-		foreach (var (slot, name) in new[] { (RepairableVehicleSlotsEnum.Battery, "testVanBattery"), (RepairableVehicleSlotsEnum.Engine, "testVanEngine") })
+		foreach (RepairableVehicleSlotsEnum slot in RebirthVariables.localVehicleTypes["Car"])
 		{
-			RebirthVariables.localVehicleParts[slot] = new vehiclePartData(name, true, 1f);
-			TestWorld.Item(name).Properties.SetValue("VehicleSlot", slot.ToString());
+			TestWorld.Item(RebirthVariables.localVehicleParts[slot].itemName).Properties.SetValue("VehicleSlot", slot.ToString());
 		}
 		TestWorld.Item("vehicleTestVanPlaceable").Effects[(PassiveEffects.HealthMax, "")] = 1000f;
-		return TestWorld.Block<BlockVehicleRebirth>("vehicleTestVanBlock", ("VehicleType", "testVan"), ("vehicle_entity_class", "vehicleTestVan"), ("spawn_min_repaired_percent", "0.25"), ("spawn_max_repaired_percent", "0.75"));
+		return TestWorld.Block<BlockVehicleRebirth>("vehicleTestVanBlock", ("VehicleType", "Car"), ("vehicle_entity_class", "vehicleTestVan"), ("spawn_min_repaired_percent", "0.25"), ("spawn_max_repaired_percent", "0.75"));
 	}
 
 	[Fact]
@@ -174,11 +172,11 @@ public class BlockTests
 		Assert.Equal(1000f, te.vehicleHealth);
 		Assert.Equal(1000f, te.maxDurability);
 		Assert.InRange(te.Durability, 250f, 750f);
-		Assert.Equal(2, te.GetRepairableVehicleParts().Length);
+		Assert.Equal(7, te.GetRepairableVehicleParts().Length);
 
 		te.GasPerc = 0.4f;
 		te.RRTirePerc = 0.9f;
-		te.SetRepairableVehicleParts(new[] { new ItemValue(ItemClass.GetItemClass("testVanBattery").Id) { Quality = 3 }, ItemValue.None });
+		te.SetRepairableVehicleParts(new[] { new ItemValue(ItemClass.GetItemClass("resourceBattery").Id) { Quality = 3 }, ItemValue.None });
 		var copy = SavedAndLoaded(te);
 		Assert.Equal((te.Durability, te.vehicleHealth, 0.4f, 0.9f), (copy.Durability, copy.vehicleHealth, copy.GasPerc, copy.RRTirePerc));
 		Assert.Equal(3, copy.itemValues[0].Quality);

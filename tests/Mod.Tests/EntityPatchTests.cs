@@ -161,24 +161,26 @@ public class EntityPatchTests
 	public void VehiclePartBroken_AtNoHealthOrWhileDrivenWithRequiredPartMissingOrWorn()
 	{
 		var ec = new EntityClass { entityClassName = "vehicleTestJeep" };
-		ec.Properties.Values["VehicleType"] = "testJeep";
+		ec.Properties.Values["VehicleType"] = "Car";
 		EntityClass.list.Add(9201, ec);
-		RebirthVariables.localVehicleTypes["testJeep"] = new System.Collections.Generic.List<RepairableVehicleSlotsEnum> { RepairableVehicleSlotsEnum.Battery, RepairableVehicleSlotsEnum.Engine };
-		RebirthVariables.localVehicleParts[RepairableVehicleSlotsEnum.Battery] = new vehiclePartData("testBattery", false, 1f);
-		RebirthVariables.localVehicleParts[RepairableVehicleSlotsEnum.Engine] = new vehiclePartData("testEngine", true, 1f);
 		try
 		{
 			var jeep = new EntityVehicleRebirth { entityClass = 9201 };
 			jeep.vehicle.health = 100;
 			var part = new VehiclePart(jeep.vehicle);
-			jeep.itemValues = new[] { ItemValue.None, ItemValue.None };
+			// Battery, engine, fuel tank, wheels, two headlights, seat.
+			jeep.itemValues = new[] { ItemValue.None, ItemValue.None, ItemValue.None, ItemValue.None, ItemValue.None, ItemValue.None, ItemValue.None };
 			Assert.False(part.IsBroken());
 
 			jeep.driver = new EntityPlayer();
 			Assert.True(part.IsBroken());
-			jeep.itemValues[1] = Part("testEngine", 3, 100, 100f);
+			jeep.itemValues[0] = Part("resourceBattery", 3, 100, 20f);
+			jeep.itemValues[2] = Part("resourceFuelTank", 3, 100, 20f);
+			jeep.itemValues[3] = Part("resourceWheels", 3, 100, 20f);
+			jeep.itemValues[1] = Part("resourceEngine", 3, 100, 100f);
 			Assert.True(part.IsBroken());
-			jeep.itemValues[1] = Part("testEngine", 3, 100, 20f);
+			// Headlights and seat may stay empty.
+			jeep.itemValues[1] = Part("resourceEngine", 3, 100, 20f);
 			Assert.False(part.IsBroken());
 
 			jeep.vehicle.health = 0;
@@ -187,9 +189,6 @@ public class EntityPatchTests
 		finally
 		{
 			EntityClass.list.Remove(9201);
-			RebirthVariables.localVehicleTypes.Remove("testJeep");
-			RebirthVariables.localVehicleParts.Remove(RepairableVehicleSlotsEnum.Battery);
-			RebirthVariables.localVehicleParts.Remove(RepairableVehicleSlotsEnum.Engine);
 		}
 	}
 

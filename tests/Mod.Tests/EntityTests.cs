@@ -116,9 +116,8 @@ public class EntityTests
 	static EntityVehicleRebirth Truck(World _world)
 	{
 		var ec = new EntityClass { entityClassName = "vehicleTestTruck" };
-		ec.Properties.Values["VehicleType"] = "testTruck";
+		ec.Properties.Values["VehicleType"] = "Car";
 		EntityClass.list.Add(9001, ec);
-		RebirthVariables.localVehicleTypes["testTruck"] = new List<RepairableVehicleSlotsEnum> { RepairableVehicleSlotsEnum.Battery, RepairableVehicleSlotsEnum.Engine, RepairableVehicleSlotsEnum.Wheels };
 		var truck = new EntityVehicleRebirth { entityId = 50 };
 		truck.Stats.Health.BaseMax = 800f;
 		truck.Init(9001);
@@ -138,7 +137,7 @@ public class EntityTests
 		Assert.Empty(truck.itemValues);
 		truck.itemValues = new[] { ItemValue.None };
 		truck.OnAddedToWorld();
-		Assert.Equal(3, truck.itemValues.Length);
+		Assert.Equal(7, truck.itemValues.Length);
 		Assert.All(truck.itemValues, v => Assert.True(v.IsEmpty()));
 
 		truck.wheels = new[] { new EntityDriveable.Wheel(), new EntityDriveable.Wheel(), new EntityDriveable.Wheel(), new EntityDriveable.Wheel() };

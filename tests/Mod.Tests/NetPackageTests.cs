@@ -302,7 +302,7 @@ public class NetPackageTests
 		world.SetBlockRPC(pos, new BlockValue(BlockTests.VanBlock().blockID) { rotation = 1 });
 		var wreck = (TileEntityDriveableLootContainer)world.GetTileEntity(pos);
 		wreck.GasPerc = 0.5f;
-		var parts = new[] { new ItemValue(ItemClass.GetItemClass("testVanEngine").Id), ItemValue.None };
+		var parts = new[] { new ItemValue(ItemClass.GetItemClass("resourceEngine").Id), ItemValue.None };
 		Net.SendToServer(new NetPackageSpawnVehicleRebirth().Setup("vehicleTestVan", parts, pos.x, pos.y, pos.z, 0f, 1));
 		Net.SendToServer(new NetPackageSpawnVehicleRebirth().Setup("vehicleTestVan", parts, 0, 0, 0, 0f, 1));
 		GameManager.Instance.RunCoroutines();

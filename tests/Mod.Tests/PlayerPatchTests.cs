@@ -533,15 +533,14 @@ public class PlayerPatchTests : System.IDisposable
 		hire.EntityTags = FastTags<TagGroup.Global>.Parse("ranged");
 		player.companions.MemberList.Add(hire);
 
-		RebirthVariables.localAuras["Test"] = new auraData { progressionName = "perkTestAura", modName = "modTestAura", allyAura = "buffTestAuraAlly" };
-		player.Buffs.AddBuff("ZalroDexBuffTestAura");
-		player.Progression.SetLevel("perkTestAura", 2);
-		player.equipment.SetSlotItem(0, new ItemValue(TestWorld.Item("testArmor").Id) { Modifications = new[] { new ItemValue(TestWorld.Item("modTestAura").Id) } });
-		BuffManager.AddBuff(new BuffClass("buffTestAuraAlly1"));
+		player.Buffs.AddBuff("ZalroDexBuffShockAura");
+		player.Progression.SetLevel("ZalroDexPerkShockAura", 2);
+		player.equipment.SetSlotItem(0, new ItemValue(TestWorld.Item("testArmor").Id) { Modifications = new[] { new ItemValue(TestWorld.Item("ZalroDexModShockAura").Id) } });
+		BuffManager.AddBuff(new BuffClass("ZalroDexBuffShockAuraAlly1"));
 		GameStats.Set(EnumGameStats.PartySharedKillRange, 100);
 		var ally = world.Spawn<EntityPlayer>(2);
 		ally.position = new Vector3(8f, 0f, 9f);
-		ally.Buffs.AddBuff("buffTestAuraAlly1");
+		ally.Buffs.AddBuff("ZalroDexBuffShockAuraAlly1");
 		player.Party = new Party { MemberList = { player, ally } };
 		RebirthVariables.customEventsFrequency = "0";
 		try
@@ -555,9 +554,9 @@ public class PlayerPatchTests : System.IDisposable
 			Assert.True(RebirthVariables.isCraftableItem);
 			Assert.Equal(new EntityAlive[] { hire }, player.companions.MemberList);
 			Assert.Equal(1, changes);
-			Assert.True(ally.Buffs.HasBuff("buffTestAuraAlly2") && !ally.Buffs.HasBuff("buffTestAuraAlly1"));
-			Assert.True(hire.Buffs.HasBuff("buffTestAuraAlly2"));
-			Assert.False(player.Buffs.HasBuff("buffTestAuraAlly2"));
+			Assert.True(ally.Buffs.HasBuff("ZalroDexBuffShockAuraAlly2") && !ally.Buffs.HasBuff("ZalroDexBuffShockAuraAlly1"));
+			Assert.True(hire.Buffs.HasBuff("ZalroDexBuffShockAuraAlly2"));
+			Assert.False(player.Buffs.HasBuff("ZalroDexBuffShockAuraAlly2"));
 
 			// During a rally in an infested game the stage is hidden; bare hands clear the crafting slot.
 			RebirthVariables.customInfested = "hidesurprise";
@@ -572,7 +571,6 @@ public class PlayerPatchTests : System.IDisposable
 		{
 			RebirthVariables.customEventsFrequency = "normal";
 			RebirthVariables.customInfested = "default";
-			RebirthVariables.localAuras.Remove("Test");
 			CraftingManager.recipes.Remove(recipe);
 		}
 	}

@@ -346,10 +346,11 @@ public class RebirthUtilitiesTests
 		player.Buffs.SetCustomVar("$ActiveClass_FR", 10f);
 		player.Progression.SetLevel("zalrodexattberserker", 1);
 		player.Progression.SetLevel("ZalroDexPerkRage", 0);
-		player.Progression.SetLevel("perkBrawler", 0);
+		player.Progression.SetLevel("ZalroDexPerkMelee", 0);
+		TestWorld.Item("geneticBlueprintStrength");
+		TestWorld.Item("geneticBlueprintDexterity");
 		System.Action restore = TestWorld.KeepProgressTables();
-		RebirthVariables.localClassPerk["Berserker"] = new List<classPerk> { new classPerk("perkBrawler", new List<perkLevels> { new perkLevels(1, 1), new perkLevels(3, 2) }) };
-		RebirthVariables.localVariables["$varZalroDexBerserkerPercUnit"] = 3.5f;
+		RebirthVariables.localVariables["$varZalroDexBerserkerPercUnit"] = 4.5f;
 		try
 		{
 			// Not a progress value: nothing happens.
@@ -357,25 +358,24 @@ public class RebirthUtilitiesTests
 			Assert.Equal(1, player.Progression.GetProgressionValue("zalrodexattberserker").Level);
 
 			RebirthUtilities.ProcessAttribute(player, "$varZalroDexBerserkerPercUnit");
-			Assert.Equal(3, player.Progression.GetProgressionValue("zalrodexattberserker").Level);
+			Assert.Equal(4, player.Progression.GetProgressionValue("zalrodexattberserker").Level);
 			Assert.Equal(1, player.Progression.GetProgressionValue("ZalroDexPerkRage").Level);
-			Assert.Equal(1, player.Progression.GetProgressionValue("perkBrawler").Level);
+			Assert.Equal(1, player.Progression.GetProgressionValue("ZalroDexPerkMelee").Level);
 			Assert.True(player.Buffs.HasBuff("ZalroDexBeserkerRageTier1"));
-			Assert.Equal(3f, RebirthVariables.localConstants["$varZalroDexBerserkerLvl"]);
-			Assert.Equal(3.5f, RebirthVariables.localConstants["$varZalroDexPerk2PercUnit"]);
-			Assert.Equal(3.5f, RebirthVariables.localVariables["$varZalroDexRagePercUnit"]);
+			Assert.Equal(4f, RebirthVariables.localConstants["$varZalroDexBerserkerLvl"]);
+			Assert.Equal(4.5f, RebirthVariables.localConstants["$varZalroDexPerk2PercUnit"]);
+			Assert.Equal(4.5f, RebirthVariables.localVariables["$varZalroDexRagePercUnit"]);
 			Assert.True(player.Progression.bProgressionStatsChanged);
-			Assert.Contains(GameManager.TooltipsShown, t => t.player == player && t.text.Contains("Level 3"));
+			Assert.Contains(GameManager.TooltipsShown, t => t.player == player && t.text.Contains("Level 4"));
 			GameManager.Instance.RunCoroutines();
-			Assert.Equal(3f, player.Buffs.GetCustomVar("$varZalroDexBerserkerLvl"));
+			Assert.Equal(4f, player.Buffs.GetCustomVar("$varZalroDexBerserkerLvl"));
 
 			// The next call moves the perk one table entry on.
 			RebirthUtilities.ProcessAttribute(player, "$varZalroDexBerserkerPercUnit", true);
-			Assert.Equal(2, player.Progression.GetProgressionValue("perkBrawler").Level);
+			Assert.Equal(2, player.Progression.GetProgressionValue("ZalroDexPerkMelee").Level);
 		}
 		finally
 		{
-			RebirthVariables.localClassPerk.Remove("Berserker");
 			restore();
 		}
 	}
@@ -388,9 +388,9 @@ public class RebirthUtilitiesTests
 		var player = world.Spawn<EntityPlayerLocal>(7);
 		player.Progression.Level = 15;
 		player.Progression.SetLevel("attfortitude", 1);
-		player.Progression.SetLevel("craftingArmorTest", 0);
-		var armorCrafting = new ProgressionClass { Name = "craftingArmorTest" };
-		player.Progression.GetProgressionValue("craftingArmorTest").ProgressionClass = armorCrafting;
+		player.Progression.SetLevel("craftingStrength", 0);
+		var strengthCrafting = new ProgressionClass { Name = "craftingStrength" };
+		player.Progression.GetProgressionValue("craftingStrength").ProgressionClass = strengthCrafting;
 		System.Action restore = TestWorld.KeepProgressTables();
 		RebirthVariables.customGeneticsXPMultiplier = "100";
 		for (int tier = 1; tier <= 4; tier++)
@@ -399,7 +399,6 @@ public class RebirthUtilitiesTests
 			RebirthVariables.localConstants["$varZalroDexLootTestTier" + tier] = tier;
 		}
 		RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"] = 1f;
-		RebirthVariables.localGeneticsCrafting["Strength"] = new List<categoryCrafting> { new categoryCrafting("craftingArmorTest", new List<craftingLevels> { new craftingLevels(2f, 1), new craftingLevels(3f, 2) }) };
 		try
 		{
 			// Level 15 is in the second band: tier 2 adds 2.
@@ -407,20 +406,19 @@ public class RebirthUtilitiesTests
 			Assert.Equal(3f, RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"]);
 			Assert.Equal(3, player.Progression.GetProgressionValue("attfortitude").Level);
 			Assert.Equal(3f, RebirthVariables.localConstants["$varZalroDexStrengthLvl"]);
-			Assert.Equal(1, player.Progression.GetProgressionValue("craftingArmorTest").Level);
-			Assert.Equal((player, 0, 1), armorCrafting.CraftingChecks.Single());
+			Assert.Equal(10, player.Progression.GetProgressionValue("craftingStrength").Level);
+			Assert.Equal((player, 0, 10), strengthCrafting.CraftingChecks.Single());
 			Assert.Single(player.PlayerUI.xui.CollectedItemList.CraftingSkillNotifications);
 
 			// Progress stops at the trait's maximum.
 			RebirthUtilities.ProcessGeneticsLBD(player, "Strength", "LootTest", 100f);
 			Assert.Equal(10f, RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"]);
 			Assert.Equal(10, player.Progression.GetProgressionValue("attfortitude").Level);
-			Assert.Equal(2, player.Progression.GetProgressionValue("craftingArmorTest").Level);
+			Assert.Equal(20, player.Progression.GetProgressionValue("craftingStrength").Level);
 		}
 		finally
 		{
 			restore();
-			RebirthVariables.localGeneticsCrafting.Remove("Strength");
 		}
 	}
 
@@ -459,6 +457,7 @@ public class RebirthUtilitiesTests
 	[Fact]
 	public void ClassLookups_ByNameAndIdWithMaxima()
 	{
+		int hunterMax = RebirthVariables.localClassProgressionMax["Hunter"];
 		RebirthVariables.localClassProgressionMax["Hunter"] = 15;
 		try
 		{
@@ -474,7 +473,7 @@ public class RebirthUtilitiesTests
 		}
 		finally
 		{
-			RebirthVariables.localClassProgressionMax.Remove("Hunter");
+			RebirthVariables.localClassProgressionMax["Hunter"] = hunterMax;
 		}
 	}
 

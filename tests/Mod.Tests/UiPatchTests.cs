@@ -208,7 +208,7 @@ public class UiPatchTests
 		var stack = new ItemStack(new ItemValue(TestWorld.Item("meleeWpnBladeT1HuntingKnife").Id), 1);
 		foreach (string key in _keys)
 		{
-			stack.itemValue.SetMetadata(key, key == "bonus" ? "bleed" : (object)1, TypedMetadataValue.TypeTag.String);
+			stack.itemValue.SetMetadata(key, key == "bonus" ? "Bleed" : (object)1, TypedMetadataValue.TypeTag.String);
 		}
 		return stack;
 	}
@@ -229,8 +229,8 @@ public class UiPatchTests
 		try
 		{
 			Assert.Equal("false", TestUI.Binding(trader, "showrestock"));
-			Assert.Equal(("bleed", "true"), (TestUI.Binding(entry, "itemtypeicon"), TestUI.Binding(entry, "hasitemtypeicon")));
-			Assert.Equal(("bleed", "true", ""), (TestUI.Binding(turnIn, "itemtypeicon"), TestUI.Binding(turnIn, "hasitemtypeicon"), TestUI.Binding(turnIn, "durabilityvalue")));
+			Assert.Equal(("Bleed", "true"), (TestUI.Binding(entry, "itemtypeicon"), TestUI.Binding(entry, "hasitemtypeicon")));
+			Assert.Equal(("Bleed", "true", ""), (TestUI.Binding(turnIn, "itemtypeicon"), TestUI.Binding(turnIn, "hasitemtypeicon"), TestUI.Binding(turnIn, "durabilityvalue")));
 			entry.item = turnIn.Item = partial;
 			Assert.Equal(("", "False"), (TestUI.Binding(entry, "itemtypeicon"), TestUI.Binding(entry, "hasitemtypeicon")));
 			Assert.Equal(("", "False"), (TestUI.Binding(turnIn, "itemtypeicon"), TestUI.Binding(turnIn, "hasitemtypeicon")));
@@ -321,7 +321,7 @@ public class UiPatchTests
 
 		RebirthVariables.customScenario = "purge";
 		slot.Update(0.1f);
-		Assert.Equal(("", "ui_game_symbol_bleed"), (TestUI.Text(slot, "stackValue"), icon.SpriteName));
+		Assert.Equal(("", "ui_game_symbol_Bleed"), (TestUI.Text(slot, "stackValue"), icon.SpriteName));
 		slot.itemStack = BonusItem("bonus");
 		slot.Update(0.1f);
 		Assert.Equal("", icon.SpriteName);
@@ -368,11 +368,10 @@ public class UiPatchTests
 		Localization.texts["knifeDesc"] = "A knife.";
 		Localization.texts["bookDesc"] = "Teaches knives.";
 		Localization.texts["blockDesc"] = "A crate.";
-		foreach ((string key, string text) in new[] { ("statBonus", "Bonus"), ("xuibleed", "Bleeding"), ("bleedName", "Bleed"), ("ttLevelFull", "Level"), ("statChanceToTrigger", "Chance") })
+		foreach ((string key, string text) in new[] { ("statBonus", "Bonus"), ("xuiBleed", "Bleeding"), ("BleedName", "Bleed"), ("ttLevelFull", "Level"), ("statChanceToTrigger", "Chance") })
 		{
 			Localization.texts[key] = text;
 		}
-		RebirthVariables.localAuras["bleed"] = new auraData { baseChancePerLevel = 0.05f, chancePerLevel = 0.02f, meleeChance = 0.03f };
 		ItemClass knife = TestWorld.Item("meleeWpnBladeT1HuntingKnife");
 		knife.DescriptionKey = "knifeDesc";
 		knife.ItemTags = FastTags<TagGroup.Global>.Parse("melee,blade");
@@ -397,7 +396,7 @@ public class UiPatchTests
 		try
 		{
 			Assert.Equal("A knife.\n\nBONUS: Bleeding [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]\nCHANCE: [e0dcab]11.00[-]%", TestUI.Binding(window, "itemdescription"));
-			Assert.Equal(("bleed", "true"), (TestUI.Binding(window, "itemtypeicon"), TestUI.Binding(window, "hasitemtypeicon")));
+			Assert.Equal(("Bleed", "true"), (TestUI.Binding(window, "itemtypeicon"), TestUI.Binding(window, "hasitemtypeicon")));
 			window.itemStack.itemValue.SetMetadata("active", 2, TypedMetadataValue.TypeTag.Integer);
 			Assert.Equal("A knife.\n\nBONUS: Bleed [c9c7c7]([-]Level [e0dcab]2[-][c9c7c7])[-]", TestUI.Binding(window, "itemdescription"));
 			window.itemStack = new ItemStack();
@@ -406,7 +405,6 @@ public class UiPatchTests
 		finally
 		{
 			RebirthVariables.customScenario = "none";
-			RebirthVariables.localAuras.Remove("bleed");
 		}
 	}
 

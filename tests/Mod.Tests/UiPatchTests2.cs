@@ -12,42 +12,31 @@ public class UiPatchTests2
 		return new ProgressionClass.DisplayData { Owner = new ProgressionClass { Name = _perk }, QualityStarts = _qualityStarts, HasQuality = _hasQuality };
 	}
 
-	static List<categoryCrafting> Tiers(string _perk, params (float category, int crafting)[] _tiers)
-	{
-		var levels = new List<craftingLevels>();
-		foreach ((float category, int crafting) in _tiers)
-		{
-			levels.Add(new craftingLevels(category, crafting));
-		}
-		return new List<categoryCrafting> { new categoryCrafting(_perk, levels) };
-	}
-
 	[Fact]
 	public void SkillCraftingInfoEntry_ShowsTheCategoryProgressTowardTheNextTier()
 	{
 		XUi xui = TestUI.Start(out EntityPlayerLocal player);
 		System.Action restore = TestWorld.KeepProgressTables();
-		RebirthVariables.localOtherCrafting["Harvesting"] = Tiers("craftingHarvestingTools", (5, 10), (15, 20), (30, 30));
-		RebirthVariables.localGeneticsCrafting["Strength"] = Tiers("craftingMedical", (2, 1), (4, 2));
-		RebirthVariables.localExpertiseCrafting["DeployableTurrets"] = Tiers("craftingTurrets", (5, 10), (15, 20), (30, 30));
-		RebirthVariables.localVariables["$varZalroDexHarvestingPercUnit"] = 10;
-		RebirthVariables.localVariables["$varZalroDexDeployableTurretsPercUnit"] = 20;
+		RebirthVariables.localVariables["$varZalroDexMinePercUnit"] = 0.3f;
+		RebirthVariables.localVariables["$varZalroDexDeployableTurretsPercUnit"] = 2;
 		RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"] = 3;
 		RebirthVariables.localVariables["$varZalroDexTechnogeekPercUnit"] = 2.5f;
 		RebirthVariables.localConstants["$varZalroDexDeployableTurretsLvl"] = 2;
 		RebirthVariables.localConstants["$varZalroDexTechnogeekLvl"] = 2;
 		try
 		{
-			var entry = new XUiC_SkillCraftingInfoEntry { xui = xui, data = Perk(player, "craftingHarvestingTools", 10, true, 10, 20, 30) };
-			Assert.Equal("[8fbd84]20[-]%", TestUI.Binding(entry, "nextpoints"));
+			// Mining's levels 10 to 30 take progress 0.1 to 0.3: 0.3 is all the way.
+			var entry = new XUiC_SkillCraftingInfoEntry { xui = xui, data = Perk(player, "ZalroDexMiningTools", 10, true, 10, 20, 30) };
+			Assert.Equal("[8fbd84]100[-]%", TestUI.Binding(entry, "nextpoints"));
 			Assert.Equal("True", TestUI.Binding(entry, "notcomplete"));
-			player.Progression.SetLevel("craftingHarvestingTools", 0);
-			RebirthVariables.localVariables["$varZalroDexHarvestingPercUnit"] = 3;
-			Assert.Equal("[8fbd84]10[-]%", TestUI.Binding(entry, "nextpoints"));
+			player.Progression.SetLevel("ZalroDexMiningTools", 0);
+			// At level 0, 0.15 is half of the 0.3 that levels up to 30 take.
+			RebirthVariables.localVariables["$varZalroDexMinePercUnit"] = 0.15f;
+			Assert.Equal("[8fbd84]50[-]%", TestUI.Binding(entry, "nextpoints"));
 
-			entry.data = Perk(player, "craftingTurrets", 20, true, 10, 20, 30);
+			entry.data = Perk(player, "craftingDeployableTurrets", 20, true, 10, 20, 30);
 			Assert.Equal("[d1cd84]CLASS[-]: 50%", TestUI.Binding(entry, "nextpoints"));
-			entry.data = Perk(player, "craftingMedical", 1, false, 1, 2);
+			entry.data = Perk(player, "craftingStrength", 10, false, 10, 20);
 			Assert.Equal("", TestUI.Binding(entry, "nextpoints", "kept"));
 			entry.data = Perk(player, "craftingFood", 3, true, 5);
 			Assert.Equal("3/5", TestUI.Binding(entry, "nextpoints"));
@@ -59,9 +48,6 @@ public class UiPatchTests2
 		}
 		finally
 		{
-			RebirthVariables.localOtherCrafting.Remove("Harvesting");
-			RebirthVariables.localGeneticsCrafting.Remove("Strength");
-			RebirthVariables.localExpertiseCrafting.Remove("DeployableTurrets");
 			restore();
 		}
 	}

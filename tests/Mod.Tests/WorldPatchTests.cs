@@ -249,16 +249,15 @@ public class WorldPatchTests
 	{
 		World world = TestWorld.Start();
 		world.TraderAreas.Add(new TraderArea(new Vector3i(0, 0, 0), new Vector3i(20, 20, 20)));
-		Block bench = TestWorld.Block<Block>("testTraderBench");
+		Block bench = TestWorld.Block<Block>("ZalroDexTemporaryDefenseBlock");
 		Block wall = TestWorld.Block<Block>("testTraderWall");
 		var player = world.Spawn<EntityPlayer>(3);
 		var data = new PersistentPlayerData { EntityId = 3 };
 		var inside = new Vector3i(5, 1, 5);
-		RebirthUtilities.traderAllowedBlocks.Add("testTraderBench");
 		RebirthVariables.customProtectTraderArea = true;
 		try
 		{
-			player.inventory.items[0] = new ItemStack(new ItemValue(TestWorld.Item("testTraderBench").Id), 1);
+			player.inventory.items[0] = new ItemStack(new ItemValue(TestWorld.Item("ZalroDexTemporaryDefenseBlock").Id), 1);
 			Assert.True(world.CanPlaceBlockAt(inside, data));
 			player.inventory.items[0] = new ItemStack(new ItemValue(TestWorld.Item("testTraderWall").Id), 1);
 			Assert.False(world.CanPlaceBlockAt(inside, data));
@@ -279,7 +278,6 @@ public class WorldPatchTests
 		finally
 		{
 			RebirthVariables.customProtectTraderArea = true;
-			RebirthUtilities.traderAllowedBlocks.Remove("testTraderBench");
 		}
 	}
 
