@@ -779,17 +779,6 @@ public partial class RebirthUtilities
         return new SpawnPosition(player.SpawnPoints[0].ToVector3(), 0f);
     }
 
-    /// <summary>A number property of the entity's class (EyeHeight ...); 0 when the entity or the property is missing.</summary>
-    public static float GetFloatValue(int entityId, string property)
-    {
-        Entity entity = GameManager.Instance.World.GetEntity(entityId);
-        if (entity == null || entity.EntityClass == null || !entity.EntityClass.Properties.Values.ContainsKey(property))
-        {
-            return 0f;
-        }
-        return StringParsers.ParseFloat(entity.EntityClass.Properties.Values[property]);
-    }
-
     /// <summary>
     /// The name an NPC had as someone's hire (its hire record), marked as a literal name so it is
     /// not looked up in the localization; "" for an NPC nobody hired, which draws from its class.

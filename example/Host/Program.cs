@@ -10,7 +10,7 @@ public static class Program
 	{
 		Assembly modAssembly = Assembly.Load("Mod");
 		Type entry = modAssembly.GetTypes().Single(t => typeof(IModApi).IsAssignableFrom(t) && !t.IsAbstract);
-		var mod = new Mod("Rebirth", System.IO.Path.Combine(AppContext.BaseDirectory, "Mods", "zzz_REBIRTH__Utils"));
+		var mod = new Mod("zzz_REBIRTH__Utils", System.IO.Path.Combine(AppContext.BaseDirectory, "Mods", "zzz_REBIRTH__Utils"));
 		var api = (IModApi)Activator.CreateInstance(entry);
 		api.InitMod(mod);
 		Console.WriteLine("Started " + entry.FullName + " from " + modAssembly.GetName().Name);

@@ -12,7 +12,9 @@ public class AIWanderingHordeSpawner
 {
 	public AIDirector director;
 	public SpawnType spawnType;
+	public Vector3 startPos;
 	public Vector3 endPos;
+	public int lastClassId = -1;
 	public AIDirectorGameStagePartySpawner spawner;
 	public List<ZombieCommand> commandList = new List<ZombieCommand>();
 
@@ -21,6 +23,7 @@ public class AIWanderingHordeSpawner
 	{
 		director = _director;
 		spawnType = _spawnType;
+		startPos = _startPos;
 		endPos = _endPos;
 		int partyLevel = 0;
 		foreach (AIDirectorPlayerState target in _targets)
@@ -32,6 +35,31 @@ public class AIWanderingHordeSpawner
 			spawner = new AIDirectorGameStagePartySpawner(def, partyLevel);
 		}
 	}
+
+	/// <summary>Spawns the next zombie of the horde's spawn group at its start position, while a group is active.</summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Update(World _world, float _deltaTime)
+	{
+		UpdateSpawn(_world, _deltaTime);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void UpdateSpawn(World _world, float _deltaTime)
+	{
+		if (spawner == null || !spawner.Tick(_deltaTime) || spawner.spawnCount >= spawner.numToSpawn)
+		{
+			return;
+		}
+		int classId = GetSpawnClass(spawner.spawnGroup.groupName);
+		if (classId > 0)
+		{
+			_world.SpawnEntityInWorld(EntityFactory.CreateEntity(classId, startPos));
+			spawner.spawnCount++;
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public int GetSpawnClass(string _groupName) => EntityGroups.GetRandomFromGroup(_groupName, ref lastClassId);
 
 	public static Vector3 RandomPos(AIDirector _director, Vector3 _pos, float _radius)
 	{

@@ -16,7 +16,7 @@ public static class ModStart
 		{
 			if (typeof(IModApi).IsAssignableFrom(type) && !type.IsAbstract)
 			{
-				((IModApi)System.Activator.CreateInstance(type)).InitMod(new Mod("Rebirth"));
+				((IModApi)System.Activator.CreateInstance(type)).InitMod(new Mod("zzz_REBIRTH__Utils"));
 			}
 		}
 	}

@@ -87,11 +87,15 @@ public class ScenarioRecordTests
 	}
 
 	[Fact]
-	public void PurgeIcons_AClientAsksOnce_ASinglePlayerGetsThemToo()
+	public void PurgeIcons_AClientAsksOnce_TheNextGameAfterAWorldUnloadGetsThemToo()
 	{
 		EntityPlayerLocal player = PlayerPatchTests.StartLive("desert");
-		RebirthManager.AddPrefab("house", new Vector3(100f, 40f, 200f), new Vector3(20f, 10f, 30f), 1, 5, new Dictionary<int, string>(), "desert");
-		RebirthManager.AddDiscoveredPrefab("shop", new Vector3(0f, 40f, 0f), new Vector3(10f, 10f, 10f), 3, -1, new Dictionary<int, string>(), "desert");
+		void AddPrefabs()
+		{
+			RebirthManager.AddPrefab("house", new Vector3(100f, 40f, 200f), new Vector3(20f, 10f, 30f), 1, 5, new Dictionary<int, string>(), "desert");
+			RebirthManager.AddDiscoveredPrefab("shop", new Vector3(0f, 40f, 0f), new Vector3(10f, 10f, 10f), 3, -1, new Dictionary<int, string>(), "desert");
+		}
+		AddPrefabs();
 		RebirthVariables.customScenario = "purge";
 		RebirthVariables.purgePrefabsLoaded = false;
 		ConnectionManager.Instance.isServer = false;
@@ -104,11 +108,13 @@ public class ScenarioRecordTests
 			Assert.Single(ConnectionManager.Instance.Sent, sent => sent.package is NetPackageGetPurgePrefabs && sent.toServer);
 			Assert.Equal(icons, NavObjectManager.Instance.NavObjectList.ConvertAll(icon => icon.NavObjectClass.NavObjectClassName));
 
-			// A single player's new game.
+			// The purge game's world unloads; the player starts a single player game in it.
+			player.world.UnloadWorld();
+			player.world.SpawnEntityInWorld(player);
+			AddPrefabs();
 			ConnectionManager.Instance.isServer = true;
 			ConnectionManager.Instance.IsSinglePlayer = true;
 			NavObjectManager.Instance = new NavObjectManager();
-			RebirthVariables.purgePrefabsLoaded = false;
 			Time.time += 4f;
 			player.OnUpdateLive();
 			Assert.Equal(icons, NavObjectManager.Instance.NavObjectList.ConvertAll(icon => icon.NavObjectClass.NavObjectClassName));

@@ -733,7 +733,9 @@ public class WorldPatchTests
 	{
 		RebirthVariables.customScenario = "none";
 		RebirthVariables.customDemos = "always";
-		World world = TestWorld.Start();
+		EntityPlayerLocal player = PlayerPatchTests.StartLive("snow");
+		World world = player.world;
+		RebirthVariables.customEventsFrequency = "0";
 		var ids = new System.Collections.Generic.Dictionary<string, int> { ["zombieBoe"] = 9701, ["zombieDemolition"] = 9702, ["zalrodexWindTornado"] = 9703, ["animalWolf"] = 9704, ["zombieJoe"] = 9706 };
 		foreach (var pair in ids)
 		{
@@ -748,8 +750,10 @@ public class WorldPatchTests
 			("sleepersLow", Group("zombieBoe")), ("tornadosLow", Group("zalrodexWindTornado")), ("hordeNightVeryHighHigh", Group("zombieDemolition")));
 		world.ChunkCache.ChunkProvider.GetBiomeProvider().biomes[(40, 40)] = new BiomeDefinition { m_sBiomeName = "snow" };
 		RebirthVariables.gameStage = 20;
-		RebirthVariables.biomeGameStage = 600;
-		System.Collections.Generic.List<int> Spawned() => world.Entities.list.ConvertAll(e => e.entityClass);
+		// The player's live update gives the biome spawns its gamestage.
+		player.Progression.Level = 600;
+		player.OnUpdateLive();
+		System.Collections.Generic.List<int> Spawned() => world.Entities.list.FindAll(e => e != player).ConvertAll(e => e.entityClass);
 		try
 		{
 			var volume = new SleeperVolume { groupName = "testSleepers", isSpawning = true, spawnsAvailable = { 0, 1 } };
@@ -796,6 +800,7 @@ public class WorldPatchTests
 			RebirthVariables.prefabDifficulty = difficulty;
 			RebirthVariables.customTornados = tornados;
 			RebirthVariables.customScenario = scenario;
+			RebirthVariables.customEventsFrequency = "normal";
 			foreach (int id in ids.Values)
 			{
 				EntityClass.list.Remove(id);

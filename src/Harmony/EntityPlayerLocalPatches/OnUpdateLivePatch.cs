@@ -362,6 +362,7 @@ namespace Harmony.EntityPlayerLocalPatches
                     RebirthVariables.gamestageCheck = Time.time;
 
                     int gameStage = __instance.gameStage;
+                    RebirthVariables.biomeGameStage = gameStage;
                     int gameStageAdjustment = 0;
 
                     // On horde nights and in the editor, no prefab adjustment is made, so the

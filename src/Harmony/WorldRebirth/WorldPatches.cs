@@ -100,6 +100,8 @@ namespace Harmony.WorldRebirth
         {
             static void Postfix()
             {
+                // The next game asks the server for its purge map icons again.
+                RebirthVariables.purgePrefabsLoaded = false;
                 if (RebirthManager.HasInstance)
                 {
                     // Clears the manager's state when the world unloads so it does not carry into
