@@ -95,11 +95,7 @@ namespace Harmony.AIWanderingHordeSpawnerPatches
                     {
                         __instance.ChooseNextTime(_spawnType);
                         // The horde spawns for the highest gamestage among its target players.
-                        RebirthVariables.wanderingHordeGameStage = 0;
-                        foreach (AIDirectorPlayerState target in _playerTargets)
-                        {
-                            RebirthVariables.wanderingHordeGameStage = Mathf.Max(RebirthVariables.wanderingHordeGameStage, target.Player.gameStage);
-                        }
+                        RebirthVariables.wanderingHordeGameStage = System.Linq.Enumerable.Max(_playerTargets, target => target.Player.gameStage);
                         // Spawner given a world-time limit 12000 units ahead.
                         __instance.spawners.Add(new AIWanderingHordeSpawner(__instance.Director, _spawnType, (AIWanderingHordeSpawner.HordeArrivedDelegate)null, _playerTargets, __instance.Director.World.worldTime + 12000UL, _pos, _endPosition, _dirToTravel));
                     }
