@@ -151,7 +151,7 @@ namespace Harmony.AIWanderingHordeSpawnerPatches
         {
             if (__instance.spawnGroup != null)
             {
-                bool shouldSetup = true;
+                bool shouldSetup = false;
                 if (__instance.spawnCount >= __instance.numToSpawn)
                 {
                     __instance.interval -= _deltaTime;
