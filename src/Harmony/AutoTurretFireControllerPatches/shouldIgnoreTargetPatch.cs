@@ -55,7 +55,7 @@ namespace Harmony.AutoTurretFireControllerPatches
             }
             PersistentPlayerList persistentPlayerList = GameManager.Instance.GetPersistentPlayerList();
             // Owner data looked up once; it is also used for the faction check below.
-            PersistentPlayerData playerData = persistentPlayerList.GetPlayerData(__instance.TileEntity.GetOwner());
+            PersistentPlayerData playerData = persistentPlayerList?.GetPlayerData(__instance.TileEntity.GetOwner());
             if (_target is EntityPlayer)
             {
                 bool isOwner = false;
