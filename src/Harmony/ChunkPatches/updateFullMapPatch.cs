@@ -27,8 +27,8 @@ namespace Harmony.ChunkPatches
 					int num = j + k * 16;
 					int num2 = ___m_HeightMap[num];
 					int num3 = num2 >> 2;
-					// The layer index stays fixed while the loop walks down, so the lookup goes on
-					// reading from the layer of the starting height.
+					// The layer index is recomputed as the loop walks down, so the lookup reads
+					// from the layer of the current height.
 					BlockValue blockValue = (___m_BlockLayers[num3] != null) ? ___m_BlockLayers[num3].GetAt(j, num2, k) : BlockValue.Air;
 					WaterValue water = __instance.GetWater(j, num2, k);
 					// Steps down past air and terrain decoration until water or a solid block is
@@ -36,6 +36,7 @@ namespace Harmony.ChunkPatches
 					while(num2 > 0 && (blockValue.isair || blockValue.Block.IsTerrainDecoration) && !water.HasMass())
 					{
 						num2--;
+						num3 = num2 >> 2;
 						blockValue = ((___m_BlockLayers[num3] != null) ? ___m_BlockLayers[num3].GetAt(j, num2, k) : BlockValue.Air);
 						water = __instance.GetWater(j, num2, k);
 					}
