@@ -34,14 +34,15 @@ public class SpawnGameStageTests
 			hordes.StartSpawning(AIWanderingHordeSpawner.SpawnType.Horde);
 			hordes.spawners[0].Update(world, 1f);
 			hordes.spawners[0].Update(world, 1f);
-			// The band of 40 holds only the low sleeper, which a horde does not draw twice in a row.
-			Assert.Equal(new[] { classes[2], classes[0] }, Spawned());
+			// The band of 40 holds only the low sleeper, which a horde does not draw twice in a row:
+			// the second comes from the horde's own group.
+			Assert.Equal(new[] { classes[2], classes[0], classes[0] }, Spawned());
 
 			players.AddPlayer(new EntityPlayer { entityId = 3, Progression = { Level = 120 } });
 			hordes.StartSpawning(AIWanderingHordeSpawner.SpawnType.Horde);
 			hordes.spawners[0].Update(world, 1f);
 			hordes.spawners[0].Update(world, 1f);
-			Assert.Contains(classes[1], Spawned().GetRange(2, 2));
+			Assert.Contains(classes[1], Spawned().GetRange(3, 2));
 		}
 		finally
 		{

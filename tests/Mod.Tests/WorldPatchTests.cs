@@ -760,34 +760,35 @@ public class WorldPatchTests
 			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
 			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
 			volume.UpdateSpawn(world);
-			Assert.Equal(new[] { ids["zombieBoe"] }, Spawned());
+			// The pool holds only the last pick, so the second sleeper comes from the volume's own group.
+			Assert.Equal(new[] { ids["zombieBoe"], ids["zombieJoe"] }, Spawned());
 
 			RebirthVariables.customScenario = "purge";
 			volume = new SleeperVolume { groupName = "testSleepers", isSpawning = true, spawnsAvailable = { 0 }, prefabInstance = new PrefabInstance { prefab = new Prefab(), boundingBoxPosition = new Vector3i(40, 60, 40) } };
 			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
 			volume.UpdateSpawn(world);
-			Assert.Equal(ids["zombieDemolition"], Spawned()[1]);
+			Assert.Equal(ids["zombieDemolition"], Spawned()[2]);
 			RebirthVariables.customScenario = scenario;
 
 			volume = new SleeperVolume { groupName = "animalWolfPack", isSpawning = true, spawnsAvailable = { 0 } };
 			volume.spawnPointList.Add(new SleeperVolume.SpawnPoint());
 			volume.UpdateSpawn(world);
-			Assert.Equal(ids["animalWolf"], Spawned()[2]);
+			Assert.Equal(ids["animalWolf"], Spawned()[3]);
 
 			var biomeSpawns = new SpawnManagerBiomes(world);
 			RebirthVariables.customTornados = "biomesonly";
 			biomeSpawns.Update("testSleepers", Vector3.zero);
-			Assert.Equal(ids["zalrodexWindTornado"], Spawned()[3]);
+			Assert.Equal(ids["zalrodexWindTornado"], Spawned()[4]);
 			RebirthVariables.customTornados = "hordenightonly";
 			biomeSpawns.lastClassId = -1;
 			biomeSpawns.Update("testSleepers", Vector3.zero);
-			Assert.Equal(4, Spawned().Count);
+			Assert.Equal(ids["zombieJoe"], Spawned()[5]);
 
 			var bloodMoonParty = new AIDirectorBloodMoonParty(world);
 			bloodMoonParty.Update("feralHordeStageGS600", Vector3.zero);
-			Assert.Equal(ids["zombieDemolition"], Spawned()[4]);
+			Assert.Equal(ids["zombieDemolition"], Spawned()[6]);
 			bloodMoonParty.Update("bloodMoonOther", Vector3.zero);
-			Assert.Equal(ids["zombieJoe"], Spawned()[5]);
+			Assert.Equal(ids["zombieJoe"], Spawned()[7]);
 
 			int last = -1;
 			Assert.Equal(ids["zombieJoe"], EntityGroups.GetRandomFromGroup("testSleepers", ref last));

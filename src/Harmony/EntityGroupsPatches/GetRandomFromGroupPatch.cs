@@ -88,8 +88,7 @@ namespace Harmony.EntityGroupsPatches
             {
                 // The (int) cast drops the fraction, so 33 * 1.5 = 49.5 becomes 49.
                 gamestage = (int)(RebirthVariables.biomeGameStage * multiplier);
-                // If every try below is rejected, the method still returns false and the result
-                // stays 0.
+                // If every try below is rejected, the game's own selection runs instead.
                 __result = 0;
                 (int, int) gsFloorAndCeiling;
                 if (RebirthUtilities.ScenarioSkip())
@@ -111,7 +110,7 @@ namespace Harmony.EntityGroupsPatches
 
 
                     // At most 250 random draws. If every draw is rejected, for example a one-entry
-                    // list whose only id equals lastClassId, __result stays 0.
+                    // list whose only id equals lastClassId, the game's own selection runs.
                     for (int i = 0; i < 250; i++)
                     {
                         // If RandomRange has an exclusive upper bound, the last entry of the list
@@ -159,7 +158,7 @@ namespace Harmony.EntityGroupsPatches
                         break;
                     }
 
-                    return false;
+                    return loopCount < 0;
                 }
                 else
                 {
@@ -239,7 +238,7 @@ namespace Harmony.EntityGroupsPatches
 
                     }
 
-                    return false;
+                    return __result == 0;
                 }
                 else
                 {
@@ -309,7 +308,7 @@ namespace Harmony.EntityGroupsPatches
 
                     }
 
-                    return false;
+                    return __result == 0;
                 }
                 else
                 {
@@ -377,7 +376,7 @@ namespace Harmony.EntityGroupsPatches
 
                     }
 
-                    return false;
+                    return __result == 0;
                 }
                 else
                 {
@@ -474,7 +473,7 @@ namespace Harmony.EntityGroupsPatches
 
                         }
 
-                        return false;
+                        return loopCount < 0;
                     }
                     else
                     {
@@ -562,7 +561,7 @@ namespace Harmony.EntityGroupsPatches
 
                         }
 
-                        return false;
+                        return loopCount < 0;
                     }
                     else
                     {
@@ -616,10 +615,10 @@ namespace Harmony.EntityGroupsPatches
 
                         if (EntityClass.GetEntityClassName(groupEntries[randomSelection]).ToLower().Contains("zalrodexkamikaze"))
                         {
-                            // This line tests customDemos, not customKamikaze, for the horde night
-                            // case; kamikaze is dropped inside POIs for "notpoi",
+                            // On horde night kamikaze is dropped for "nothordenight"; kamikaze is
+                            // dropped inside POIs for "notpoi",
                             // "nothordenightpoi" and "never".
-                            if ((hordeNight && customDemos == "nothordenight") || customKamikaze == "notpoi" || customKamikaze == "nothordenightpoi" || customKamikaze == "never")
+                            if ((hordeNight && customKamikaze == "nothordenight") || customKamikaze == "notpoi" || customKamikaze == "nothordenightpoi" || customKamikaze == "never")
                             {
                                 continue;
                             }
@@ -646,7 +645,7 @@ namespace Harmony.EntityGroupsPatches
 
                     }
 
-                    return false;
+                    return loopCount < 0;
                 }
                 else
                 {
