@@ -225,7 +225,7 @@ public class EntityPatchTests
 		EntityItem served = Dropped(world, 12, arrow, 3, 1);
 		served.createMesh();
 		Assert.Contains(ConnectionManager.Instance.Sent, sent => sent.package is NetPackageAddPlayerItem);
-		Assert.Equal(4, player.bag.GetItemCount(arrow));
+		Assert.Equal(6, player.bag.GetItemCount(arrow));
 
 		EntityItem lying = Dropped(world, 13, arrow, 2);
 		lying.createMesh();

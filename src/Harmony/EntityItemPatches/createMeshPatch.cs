@@ -68,7 +68,7 @@ namespace Harmony.EntityItemPatches
                             // player or a client adds to the bag locally.
                             if (ConnectionManager.Instance.IsServer && !ConnectionManager.Instance.IsSinglePlayer)
                             {
-                                ConnectionManager.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageAddPlayerItem>().Setup(__instance.itemStack.itemValue.ItemClass.GetItemName(), entityPlayer.entityId, 1, "item_pickup"), false, entityPlayer.entityId, -1, -1, null, 192);
+                                ConnectionManager.Instance.SendPackage(NetPackageManager.GetPackage<NetPackageAddPlayerItem>().Setup(__instance.itemStack.itemValue.ItemClass.GetItemName(), entityPlayer.entityId, __instance.itemStack.count, "item_pickup"), false, entityPlayer.entityId, -1, -1, null, 192);
                             }
                             else
                             {
