@@ -90,7 +90,7 @@ namespace Harmony.EntityMoveHelperPatches
             // Movement continues only when the entity is on the ground or swimming, digging, or
             // playing a motion animation, and is awake, has limbs, is not stunned and is not
             // ragdolled; a preempted locomotion stops it even then.
-            if (!((isInAirJumping || __instance.isDigging || avatarController.IsAnimationWithMotionRunning()) &&
+            if (!((__instance.entity.onGround || isInAirJumping || __instance.isDigging || avatarController.IsAnimationWithMotionRunning()) &&
                   !__instance.entity.sleepingOrWakingUp && __instance.entity.bodyDamage.HasLimbs &&
                   EnumEntityStunTypeExtensions.CanMove(__instance.entity.bodyDamage.CurrentStun) && !__instance.entity.emodel.IsRagdollActive) ||
                 avatarController.IsLocomotionPreempted())
