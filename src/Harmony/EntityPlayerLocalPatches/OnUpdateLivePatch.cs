@@ -772,7 +772,7 @@ namespace Harmony.EntityPlayerLocalPatches
                 float eventCheckEntityDefault = 30f;
                 float eventCheckCooldownDefault = 10f;
 
-                int custEventCheckTotalCooldown = 0;
+                int custEventCheckTotalCooldown = (int)__instance.Buffs.GetCustomVar("$ZalroDexEventTotalCooldown");
                 // A stored timestamp later than the current Time.time cannot come from this
                 // session. It is reset to 0, so the timer counts as elapsed instead of blocking
                 // events for a long time.
