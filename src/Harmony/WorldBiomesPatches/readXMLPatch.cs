@@ -24,6 +24,7 @@ namespace Harmony.WorldBiomesPatches
             System.Array.Clear(__instance.m_Id2BiomeArr, 0, __instance.m_Id2BiomeArr.Length);
             __instance.m_Color2BiomeMap.Clear();
             __instance.m_Name2BiomeMap.Clear();
+            __instance.m_PoiMap.Clear();
             if (BiomeDefinition.nameToId == null)
             {
                 BiomeDefinition.nameToId = new Dictionary<string, byte>();
