@@ -227,15 +227,15 @@ namespace Harmony.WorldEnvironmentPatches
                     wetness = 1f;
                 }
 
-                // With darker nights totalSpectrum stays black, so fog colour is pulled toward
-                // black by the night weight.
-                if(!isDarkNights)
+                // With darker nights, unless underwater or a fog override is set, totalSpectrum
+                // stays black, so fog colour is pulled toward black by the night weight.
+                if(!isDarkNights || ___isUnderWater || ___fogDensityOverride >= 0f)
                 {
                     totalSpectrum = SkyManager.GetFogColor();
                 }
                 
 
-                if (isDarkNights == true)
+                if (isDarkNights == true && !___isUnderWater && ___fogDensityOverride < 0f)
                 {
                     skyColor = WeatherManager.Instance.GetWeatherSpectrum(skyColor, AtmosphereEffect.ESpecIdx.FogColor, ___dayTimeScalar);
                     skyColor = Color.Lerp(skyColor, totalSpectrum, SpectrumMax);
