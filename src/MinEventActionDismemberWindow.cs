@@ -16,6 +16,10 @@ public class MinEventActionDismemberWindow : MinEventActionRemoveBuff
             return;
         }
         EntityPlayerLocal player = _params.Self as EntityPlayerLocal;
+        if (player == null)
+        {
+            return;
+        }
         LocalPlayerUI uIForPlayer = LocalPlayerUI.GetUIForPlayer(player);
         // The window name passed is empty, and the parsed "action" attribute is not used here.
         uIForPlayer.windowManager.Open("", true, false, true);

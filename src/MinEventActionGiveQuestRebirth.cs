@@ -16,6 +16,10 @@ public class MinEventActionGiveQuestRebirth : MinEventActionRemoveBuff
             return;
         }
         EntityPlayerLocal player = _params.Self as EntityPlayerLocal;
+        if (player == null)
+        {
+            return;
+        }
         // An unknown ID yields no quest, and the action ends quietly.
         Quest q = QuestClass.CreateQuest(ID);
         if (q == null)

@@ -13,6 +13,10 @@ public class MinEventActionLoseInventoryRebirth : MinEventActionRemoveBuff
             return;
         }
         EntityPlayerLocal entityPlayerLocal = _params.Self as EntityPlayerLocal;
+        if (entityPlayerLocal == null)
+        {
+            return;
+        }
         LocalPlayerUI uIForPlayer = LocalPlayerUI.GetUIForPlayer(entityPlayerLocal);
         XUiM_PlayerInventory playerInventory = uIForPlayer.xui.PlayerInventory;
         playerInventory.Backpack.Clear();
