@@ -44,7 +44,7 @@ public class NetPackageCheckSleeperVolumes : NetPackage {
 					}
 				}
 				if (numAirDrops > 0) {
-					entityPlayerLocal.Buffs.SetCustomVar("$numSupplyDrops", (float)numAirDrops);
+					entityPlayerLocal.Buffs.SetCustomVar("$numSupplyDrops", entityPlayerLocal.Buffs.GetCustomVar("$numSupplyDrops") + (float)numAirDrops);
 				}
 			}
 

@@ -308,11 +308,10 @@ namespace Harmony.EntityPlayerLocalPatches
 
                                             if (totalSupplyDrops > 0)
                                             {
-                                                // This sets the pending count to this batch's drops;
-                                                // it does not add to any count still pending. The
-                                                // airdrop block above then spends them one per
-                                                // successful spawn.
-                                                __instance.Buffs.SetCustomVar("$numSupplyDrops", (float)totalSupplyDrops);
+                                                // This batch's drops are added to any count still
+                                                // pending. The airdrop block above then spends them
+                                                // one per successful spawn.
+                                                __instance.Buffs.SetCustomVar("$numSupplyDrops", __instance.Buffs.GetCustomVar("$numSupplyDrops") + (float)totalSupplyDrops);
                                             }
                                         }
 
