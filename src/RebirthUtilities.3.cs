@@ -290,9 +290,9 @@ public partial class RebirthUtilities {
         int entityLevel = entity.Progression.GetLevel();
         float boostXP = 0;
         // Five player-level bands are checked in turn, and a later matching band overwrites
-        // boostXP. Band 0 is 0..Tier1. Middle bands are strictly between Tier j and Tier j+1. The
+        // boostXP. Band 0 is 0..Tier1. Middle bands are above Tier j and up to Tier j+1. The
         // last band is above Tier3 and uses category Tier4. A level exactly equal to an inner
-        // boundary can match no middle band.
+        // boundary falls in the lower band.
         for (int i = 5, j = 0; j < i; j++) {
             if (j == 0) {
                 if (entityLevel >= 0 && entityLevel <= RebirthVariables.localConstants["$varZalroDexPlayerLevelTier" + (j + 1).ToString() + "_Cst"]) {
@@ -303,7 +303,7 @@ public partial class RebirthUtilities {
                     boostXP = RebirthVariables.localConstants["$varZalroDex" + lbdCategory + "Tier" + (j).ToString()];
                 }
             } else {
-                if (entityLevel > RebirthVariables.localConstants["$varZalroDexPlayerLevelTier" + (j).ToString() + "_Cst"] && entityLevel < RebirthVariables.localConstants["$varZalroDexPlayerLevelTier" + (j + 1).ToString() + "_Cst"]) {
+                if (entityLevel > RebirthVariables.localConstants["$varZalroDexPlayerLevelTier" + (j).ToString() + "_Cst"] && entityLevel <= RebirthVariables.localConstants["$varZalroDexPlayerLevelTier" + (j + 1).ToString() + "_Cst"]) {
                     boostXP = RebirthVariables.localConstants["$varZalroDex" + lbdCategory + "Tier" + (j + 1).ToString()];
                 }
             }
