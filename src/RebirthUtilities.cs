@@ -277,13 +277,12 @@ public partial class RebirthUtilities
                 maxSleeperVolumeCount = numVolumes;
             }
         }
-        float currentSleeperVolumePerc = 0f;
+        // Here the percentage is of volumes still uncleared, not of those cleared. For
+        // example, 3 open volumes out of 12 gives 25.
+        float currentSleeperVolumePerc = (float) numVolumes / (float) poiatPosition.prefab.SleeperVolumes.Count * 100;
         if (!sendToClient)
         {
             RebirthVariables.currentSleeperEntityCount = numCurrentSpawns;
-            // Here the percentage is of volumes still uncleared, not of those cleared. For
-            // example, 3 open volumes out of 12 gives 25.
-            currentSleeperVolumePerc = (float) numVolumes / (float) poiatPosition.prefab.SleeperVolumes.Count * 100;
             RebirthVariables.currentSleeperVolumePerc = currentSleeperVolumePerc;
             RebirthVariables.clearedSleeperVolumeCount = clearedSleeperVolumeCount;
             RebirthVariables.totalSleeperVolumeCount = totalSleeperVolumeCount;
