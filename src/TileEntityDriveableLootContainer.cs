@@ -140,7 +140,7 @@ public class TileEntityDriveableLootContainer : TileEntityLootContainer
 
 		if(block.Properties.Values.ContainsKey("VehicleType"))
 		{
-			random.SetSeed((int)((float)Stopwatch.GetTimestamp() + (float)GameManager.frameCount));
+			random.SetSeed(unchecked((int)Stopwatch.GetTimestamp() + GameManager.frameCount));
 
 			int vehicleMaxHealth = 0;
 
@@ -181,7 +181,7 @@ public class TileEntityDriveableLootContainer : TileEntityLootContainer
 
 				for (int i = 0; i < VehicleParts.Count; i++)
 				{
-					random.SetSeed((int)((float)Stopwatch.GetTimestamp() + (float)GameManager.frameCount) + i);
+					random.SetSeed(unchecked((int)Stopwatch.GetTimestamp() + GameManager.frameCount + i));
 
 					this.itemValues[i] = ItemValue.None;
 				}
