@@ -8,6 +8,8 @@ public class XUiC_MainMenuBackgroundRebirth : XUiController
 
     private XUiV_Texture mainMenuTexture;
 
+    private Texture2D loadedTexture;
+
     public override void Init()
     {
         base.Init();
@@ -55,6 +57,11 @@ public class XUiC_MainMenuBackgroundRebirth : XUiController
             Texture2D texture2D = new Texture2D(0, 0, TextureFormat.RGB24, mipChain: false);
             ImageConversion.LoadImage(texture2D, File.ReadAllBytes(files[image]));
             mainMenuTexture.Texture = texture2D;
+            if (loadedTexture != null)
+            {
+                UnityEngine.Object.Destroy(loadedTexture);
+            }
+            loadedTexture = texture2D;
         }
     }
 
