@@ -188,6 +188,7 @@ internal class XUiC_ImmunityModsRebirth : XUiController
         this.changeValue(ep, 0);
 
         // Open the window
+        this.Panel.IsVisible = true;
         base.OnOpen();
 	}
 

@@ -112,6 +112,7 @@ class XUiC_OfferQuestPopupRebirth : XUiController
 		}
 		
 		
+        this.Panel.IsVisible = true;
         base.OnOpen();
     }
 
