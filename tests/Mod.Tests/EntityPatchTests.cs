@@ -465,6 +465,11 @@ public class EntityPatchTests
 		helper.UpdateMoveHelper();
 		Assert.False(helper.IsActive);
 
+		var grounded = Zombie(3);
+		grounded.emodel.avatarController.animationWithMotionRunning = false;
+		grounded.moveHelper.UpdateMoveHelper();
+		Assert.True(grounded.moveForward > 0f);
+
 		var jumper = Zombie(2);
 		jumper.flMaxJumpHeight = 2f;
 		jumper.flMaxJumpSize = 2f;

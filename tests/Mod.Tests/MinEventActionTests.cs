@@ -44,6 +44,8 @@ public class MinEventActionTests
 		GUIWindowManager windows = LocalPlayerUI.GetUIForPlayer(player).windowManager;
 		Fire(new MinEventActionDismemberWindow(), On(player), "target", "self", "action", "open");
 		Assert.Equal(new[] { "" }, windows.OpenWindows);
+		// Fired on another player's entity, it opens nothing.
+		Fire(new MinEventActionDismemberWindow(), On(new EntityPlayer { entityId = 8 }), "target", "self");
 
 		GameManager.IsDedicatedServer = true;
 		try

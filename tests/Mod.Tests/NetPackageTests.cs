@@ -203,6 +203,12 @@ public class NetPackageTests
 		Assert.Equal(1f, player.Buffs.GetCustomVar("$purgeKillsIncrement"));
 		Assert.Equal(1f, player.Buffs.GetCustomVar("$numSupplyDrops"));
 		Assert.False(RebirthVariables.purgeDisplay);
+
+		// A drop earned while one is still pending adds to it.
+		RebirthManager.ClearedPrefabs.Add(new RebirthManager.PrefabInfo { Name = "shop", Kills = 110, Players = new System.Collections.Generic.Dictionary<int, string> { [1] = "p" } });
+		Net.SendToServer(new NetPackageCheckSleeperVolumes().Setup(1, 10));
+		RebirthManager.Cleanup();
+		Assert.Equal(2f, player.Buffs.GetCustomVar("$numSupplyDrops"));
 	}
 
 	[Fact]

@@ -290,6 +290,7 @@ public class RebirthUtilitiesTests
 			Assert.Equal(1, RebirthVariables.clearedSleeperVolumeCount);
 			Assert.Equal(2, RebirthVariables.totalSleeperVolumeCount);
 			Assert.Equal(1, RebirthVariables.currentPOITier);
+			Assert.Equal(50f, RebirthVariables.currentSleeperVolumePerc);
 			// The scenario display package turned the client's purge display on.
 			Assert.True(RebirthVariables.purgeDisplay);
 		}
@@ -407,6 +408,12 @@ public class RebirthUtilitiesTests
 			Assert.Equal(10f, RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"]);
 			Assert.Equal(10, player.Progression.GetProgressionValue("attfortitude").Level);
 			Assert.Equal(20, player.Progression.GetProgressionValue("craftingStrength").Level);
+
+			// A level on a band's upper bound is in that band: 20 adds tier 2's 2.
+			player.Progression.Level = 20;
+			RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"] = 1f;
+			RebirthUtilities.ProcessGeneticsLBD(player, "Strength", "LootTest");
+			Assert.Equal(3f, RebirthVariables.localVariables["$varZalroDexStrengthPercUnit"]);
 		}
 		finally
 		{

@@ -156,6 +156,7 @@ public class WorldPatchTests
 
 			biomes.readXML(System.Xml.Linq.XDocument.Parse(BiomesXml.Replace("<pois>", "<!--").Replace("</pois>", "-->")), false);
 			Assert.Equal(2, biomes.m_Name2BiomeMap.Count);
+			Assert.Empty(biomes.m_PoiMap);
 			Assert.Throws<System.Exception>(() => biomes.readXML(System.Xml.Linq.XDocument.Parse(BiomesXml.Replace("name=\"desert\"/>", "name=\"desert\"/><biome name=\"swamp\" biomemapcolor=\"#00FF00\"/>")), false));
 		}
 		finally

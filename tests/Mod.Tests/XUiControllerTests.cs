@@ -77,6 +77,11 @@ public class XUiControllerTests
 		Assert.Single(player.QuestJournal.quests);
 		Assert.False(window.GetChildById("Popup").ViewComponent.IsVisible);
 		Assert.False(windows.IsWindowOpen("OfferQuestRebirth"));
+
+		// The next offer shows again.
+		player.Buffs.SetCustomVar("$varZalroDexQuestNumber", 1f);
+		windows.Open("OfferQuestRebirth", true);
+		Assert.True(window.GetChildById("Popup").ViewComponent.IsVisible);
 	}
 
 	[Fact]
