@@ -23,19 +23,19 @@ public class XUiC_MainMenuBackgroundRebirth : XUiController
 
     public void GetImage()
     {
-        string meh = GameIO.GetUserGameDataDir() + "/Mods";
+        string userModsFolder = GameIO.GetUserGameDataDir() + "/Mods";
         // On macOS the data folder sits one level deeper inside the app bundle, hence the extra
         // "..".
-        string meh2 = (Application.platform == RuntimePlatform.OSXPlayer) ? (Application.dataPath + "/../../Mods") : (Application.dataPath + "/../Mods");
+        string gameModsFolder = (Application.platform == RuntimePlatform.OSXPlayer) ? (Application.dataPath + "/../../Mods") : (Application.dataPath + "/../Mods");
         string modPath = "";
         // A mod folder beside the game install takes precedence over the one in user data.
-        if (Directory.Exists(meh2 + "/zzz_REBIRTH__Utils"))
+        if (Directory.Exists(gameModsFolder + "/zzz_REBIRTH__Utils"))
         {
-            modPath = meh2 + "/zzz_REBIRTH__Utils/Resources/Backgrounds/";
+            modPath = gameModsFolder + "/zzz_REBIRTH__Utils/Resources/Backgrounds/";
         }
         else
         {
-            modPath = meh + "/zzz_REBIRTH__Utils/Resources/Backgrounds/";
+            modPath = userModsFolder + "/zzz_REBIRTH__Utils/Resources/Backgrounds/";
         }
         string[] files = Directory.GetFiles(modPath, "Menu*.jpg");
 
