@@ -22,14 +22,14 @@ namespace Harmony.EntityGroupsPatches
             // Frame 4 is taken as the spawner that started the request; if the call chain gets
             // deeper or shallower, every caller check below silently stops matching.
             System.Reflection.MethodBase methodBase = stackTrace.GetFrame(4).GetMethod();
-            String student = methodBase.Name;
+            String methodName = methodBase.Name;
             String type = methodBase.ReflectedType.Name;
             String curBaseMethod = System.Reflection.MethodBase.GetCurrentMethod().Name;
 
             // Frame 3 is checked too, because some callers reach this method one frame closer than
             // others.
             System.Reflection.MethodBase methodBase2 = stackTrace.GetFrame(3).GetMethod();
-            String studentFrame3 = methodBase2.Name;
+            String methodNameFrame3 = methodBase2.Name;
             String typeFrame3 = methodBase2.ReflectedType.Name;
             System.Type methodBaseType = methodBase2.ReflectedType;
 
@@ -55,9 +55,9 @@ namespace Harmony.EntityGroupsPatches
 
             // don't fix animal or vulture spawns
             bool isSleeper = (false || type.ToLower().Contains("sleepervolume") || type.ToLower().Contains("updatespawnpatch") ||
-                student.ToLower().Contains("sleepervolume")|| student.ToLower().Contains("updatespawnpatch")
+                methodName.ToLower().Contains("sleepervolume")|| methodName.ToLower().Contains("updatespawnpatch")
                 || typeFrame3.ToLower().Contains("sleepervolume") || typeFrame3.ToLower().Contains("updatespawnpatch") 
-                || studentFrame3.ToLower().Contains("sleepervolume") || studentFrame3.ToLower().Contains("updatespawnpatch"));
+                || methodNameFrame3.ToLower().Contains("sleepervolume") || methodNameFrame3.ToLower().Contains("updatespawnpatch"));
 
             // Animal, vulture and demolition groups keep the game's own selection, except that
             // snake, boar and chicken groups asked for by a sleeper volume still go through the
@@ -84,7 +84,7 @@ namespace Harmony.EntityGroupsPatches
             float multiplier = float.Parse(RebirthVariables.customGamestageMultiplier) / 100f;
         
             //-Biome Spawns
-            if (type.ToLower().Contains("spawnmanagerbiomes") || student.ToLower().Contains("spawnmanagerbiomes") || typeFrame3.ToLower().Contains("spawnmanagerbiomes") || studentFrame3.ToLower().Contains("spawnmanagerbiomes"))
+            if (type.ToLower().Contains("spawnmanagerbiomes") || methodName.ToLower().Contains("spawnmanagerbiomes") || typeFrame3.ToLower().Contains("spawnmanagerbiomes") || methodNameFrame3.ToLower().Contains("spawnmanagerbiomes"))
             {
                 // The (int) cast drops the fraction, so 33 * 1.5 = 49.5 becomes 49.
                 gamestage = (int)(RebirthVariables.biomeGameStage * multiplier);
@@ -317,7 +317,7 @@ namespace Harmony.EntityGroupsPatches
 
             }
             // Wandering Hordes
-            else if (type.ToLower().Contains("aiwanderinghordespawner") || student.ToLower().Contains("aiwanderinghordespawner") || typeFrame3.ToLower().Contains("aiwanderinghordespawner") || studentFrame3.ToLower().Contains("aiwanderinghordespawner"))
+            else if (type.ToLower().Contains("aiwanderinghordespawner") || methodName.ToLower().Contains("aiwanderinghordespawner") || typeFrame3.ToLower().Contains("aiwanderinghordespawner") || methodNameFrame3.ToLower().Contains("aiwanderinghordespawner"))
             {
                 // Wandering hordes use their own stored gamestage.
                 gamestage = (int)(RebirthVariables.wanderingHordeGameStage * multiplier);
@@ -385,7 +385,7 @@ namespace Harmony.EntityGroupsPatches
             }
             // BloodMoons/FH
             else
-            if ((type.ToLower().Contains("aidirectorbloodmoonparty") || student.ToLower().Contains("aidirectorbloodmoonparty") || typeFrame3.ToLower().Contains("aidirectorbloodmoonparty") || studentFrame3.ToLower().Contains("aidirectorbloodmoonparty")))
+            if ((type.ToLower().Contains("aidirectorbloodmoonparty") || methodName.ToLower().Contains("aidirectorbloodmoonparty") || typeFrame3.ToLower().Contains("aidirectorbloodmoonparty") || methodNameFrame3.ToLower().Contains("aidirectorbloodmoonparty")))
             {
 
                 // Blood moon groups that are not named "feralHordeStageGS<n>" fall past every
@@ -483,7 +483,7 @@ namespace Harmony.EntityGroupsPatches
             }
             else
             // Scouts
-            if ((type.ToLower().Contains("aihordespawner") || student.ToLower().Contains("aihordespawner") || typeFrame3.ToLower().Contains("aihordespawner") || studentFrame3.ToLower().Contains("aihordespawner")))
+            if ((type.ToLower().Contains("aihordespawner") || methodName.ToLower().Contains("aihordespawner") || typeFrame3.ToLower().Contains("aihordespawner") || methodNameFrame3.ToLower().Contains("aihordespawner")))
             {
 
                 if (_sEntityGroupName.ToLower().Contains("scouthordestagegs"))
@@ -577,8 +577,8 @@ namespace Harmony.EntityGroupsPatches
             // Sleepers
 
             else
-            if (type.ToLower().Contains("sleepervolume") || type.ToLower().Contains("updatespawnpatch") || student.ToLower().Contains("sleepervolume") || student.ToLower().Contains("updatespawnpatch")
-                || typeFrame3.ToLower().Contains("sleepervolume") || typeFrame3.ToLower().Contains("updatespawnpatch") || studentFrame3.ToLower().Contains("sleepervolume") || studentFrame3.ToLower().Contains("updatespawnpatch"))
+            if (type.ToLower().Contains("sleepervolume") || type.ToLower().Contains("updatespawnpatch") || methodName.ToLower().Contains("sleepervolume") || methodName.ToLower().Contains("updatespawnpatch")
+                || typeFrame3.ToLower().Contains("sleepervolume") || typeFrame3.ToLower().Contains("updatespawnpatch") || methodNameFrame3.ToLower().Contains("sleepervolume") || methodNameFrame3.ToLower().Contains("updatespawnpatch"))
 
             {
                 
