@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The first commit's faults of issue 23, each run from the start on the input that showed it.</summary>
+/// <summary>The first commit's faults, each run from the start on the input that showed it.</summary>
 public class FirstCommitFaultTests
 {
 	static ConnectionManager Net => ConnectionManager.Instance;
