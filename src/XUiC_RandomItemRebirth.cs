@@ -378,12 +378,12 @@ internal class XUiC_RandomItemRebirth : XUiController
                 // inventory item counted and the sprite shown.
                 string blueprintName = RebirthUtilities.GetBlueprint(item.ItemClass);
 
-                int palyerCash = RebirthUtilities.numItems(ItemClass.GetItem("casinoCoin"), entityPlayer);
+                int playerCash = RebirthUtilities.numItems(ItemClass.GetItem("casinoCoin"), entityPlayer);
                 int playerGeneticBlueprint = RebirthUtilities.numItems(ItemClass.GetItem("geneticBlueprint" + blueprintName), entityPlayer);
 
                 // Either shortfall marks its amount in the warning colour and disables buying. The
                 // two checks are independent, so both can be flagged at once.
-                if (palyerCash < amountCash)
+                if (playerCash < amountCash)
                 {
                     colorCash = "[c79595]"; // red
                     cannotTrade = true;
