@@ -119,7 +119,7 @@ namespace Harmony.ProjectileMoveScriptPatches
 						{
 							enchantLevel = progressionValue.Level;
 						}
-						float qaintBonus = 0f;
+						float materialBonus = 0f;
 						float levelBonus = 0f;
 						float ignoreChance;
 						bool isArrowID;
@@ -137,24 +137,24 @@ namespace Harmony.ProjectileMoveScriptPatches
 						{
 							if (__instance.itemProjectile.Name.ToLower().Contains("stone"))
 							{
-								qaintBonus = 0.3f;
+								materialBonus = 0.3f;
 								// Each tier adds level/25, e.g. an iron arrow at perk level 5 gets
 								// 0.4 + 0.2 = 0.6. The sum can exceed 1, and then the roll always
 								// passes.
 								levelBonus = (float)enchantLevel / 25;
-								ignoreChance = qaintBonus + levelBonus;
+								ignoreChance = materialBonus + levelBonus;
 							}
 							else if (__instance.itemProjectile.Name.ToLower().Contains("iron"))
 							{
-								qaintBonus = 0.4f;
+								materialBonus = 0.4f;
 								levelBonus = (float)enchantLevel / 25;
-								ignoreChance = qaintBonus + levelBonus;
+								ignoreChance = materialBonus + levelBonus;
 							}
 							else if (__instance.itemProjectile.Name.ToLower().Contains("steelap"))
 							{
-								qaintBonus = 0.5f;
+								materialBonus = 0.5f;
 								levelBonus = (float)enchantLevel / 25;
-								ignoreChance = qaintBonus + levelBonus; ;
+								ignoreChance = materialBonus + levelBonus; ;
 							}
 							else
 							{
