@@ -754,12 +754,12 @@ internal class XUiC_ClassHUDRebirth : XUiController {
             
             case "purgePerc":
                 // The text keeps one decimal and is capped the same way as the fill.
-                double rAMt = Math.Round(RebirthVariables.purgeDisplayPercentage, 1);
-                if (rAMt > 100)
+                double purgePercentage = Math.Round(RebirthVariables.purgeDisplayPercentage, 1);
+                if (purgePercentage > 100)
                 {
-                    rAMt = 100;
+                    purgePercentage = 100;
                 }
-                value = rAMt.ToString() + "%";
+                value = purgePercentage.ToString() + "%";
                 return true;
 
             case "purgeLabel":
