@@ -801,7 +801,7 @@ public class EntityNPCRebirth : EntityAliveV2
                             return;
                         }
                         Buffs.SetCustomVar("$CurrentDayAlive", days, true);
-                        Buffs.SetCustomVar("$NumDaysAlive", (float)numDaysAlive, true);
+                        Buffs.SetCustomVar("$NumDaysAlive", numDaysAlive, true);
                     }
                 }
             }
@@ -1511,7 +1511,7 @@ public class EntityNPCRebirth : EntityAliveV2
                                     for (int incy = (int)this.position.y - (int)repairBox_Height; incy <= (int)this.position.y + (int)repairBox_Height; incy++)
                                     {
 
-                                        Vector3i blockPos = new Vector3i(this.position.x + incx, (int)incy, this.position.z + incz);
+                                        Vector3i blockPos = new Vector3i(this.position.x + incx, incy, this.position.z + incz);
                                         BlockValue blockValue = world.GetBlock(blockPos);
 
                                         if (!blockValue.isair)

@@ -399,7 +399,7 @@ public partial class RebirthUtilities {
             } else {
                 RebirthVariables.localConstants[tag + j.ToString() + "_Cst"] = outVar;
                 // A threshold of 0 here yields infinity or NaN for the percentage.
-                RebirthVariables.localConstants[tag + "Perc" + j.ToString() + "_Cst"] = ((float)outVar/(float)maxOutVar)*100f;
+                RebirthVariables.localConstants[tag + "Perc" + j.ToString() + "_Cst"] = (outVar/maxOutVar)*100f;
             }
         }
     }

@@ -71,7 +71,7 @@ class XUiC_OfferQuestPopupRebirth : XUiController
 		float questNumber = 0f;
 		if (player.Buffs.HasCustomVar("$varZalroDexQuestNumber"))
 		{       
-            questNumber = (float)player.Buffs.GetCustomVar("$varZalroDexQuestNumber");
+            questNumber = player.Buffs.GetCustomVar("$varZalroDexQuestNumber");
         }
 		// Reset at once so the same offer is not made again on the next open.
 		player.Buffs.SetCustomVar("$varZalroDexQuestNumber", 0f, true);

@@ -559,7 +559,7 @@ internal class XUiC_RandomItemRebirth : XUiController
     {
         EntityPlayer entityPlayer = base.xui.playerUI.entityPlayer;
         // The offer is marked active before it is handed to the player.
-        this.currentItem.SetMetadata("active", (int)1, TypedMetadataValue.TypeTag.Integer);
+        this.currentItem.SetMetadata("active", 1, TypedMetadataValue.TypeTag.Integer);
 
         RebirthUtilities.addToPlayerBag(this.currentItem, entityPlayer, 1, "", 1, false);
 

@@ -118,7 +118,7 @@ namespace Harmony.XUiC_QuestTurnInRewardsWindowPatches
                     __instance.optionCount++;
                     // Stop at the perk-driven reward count or when the entry slots run out,
                     // whichever comes first.
-                    if ((float)rewardCount == (float)optionsCount || optionsCount >= __instance.entryList.Length)
+                    if (rewardCount == optionsCount || optionsCount >= __instance.entryList.Length)
                     {
                         break;
                     }
