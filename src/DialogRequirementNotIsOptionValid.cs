@@ -4,7 +4,6 @@ public class DialogRequirementNotIsOptionValid : BaseDialogRequirement
 	{
 		string[] opt = this.Value.Split(',');
 		// Inverts the option check; Value also needs at least three comma-separated parts.
-		var moneyCheck = !RebirthUtilities.IsOptionAvailable(opt[0], opt[1], opt[2]);
-		return moneyCheck;
+		return !RebirthUtilities.IsOptionAvailable(opt[0], opt[1], opt[2]);
 	}
 }

@@ -403,8 +403,7 @@ public class EntityNPCRebirth : EntityAliveV2
     }
     public override bool CanDamageEntity(int _sourceEntityId)
     {
-        bool canDamage = EntityTargetingUtilities.CanTakeDamage(this, (EntityAlive)this.world.GetEntity(_sourceEntityId));
-        return canDamage;
+        return EntityTargetingUtilities.CanTakeDamage(this, (EntityAlive)this.world.GetEntity(_sourceEntityId));
     }
 
     public override void MarkToUnload()
