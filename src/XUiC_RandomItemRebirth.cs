@@ -319,8 +319,7 @@ internal class XUiC_RandomItemRebirth : XUiController
                     this.lblEntityDamage.IsDirty = true;
 
                     this.lblRoundsPerMinuteLabel.IsVisible = true;
-                    // The rounds-per-minute row shows the MaxUseTimes value of the item.
-                    this.lblRoundsPerMinute.Text = $"{(int)EffectManager.GetValue(PassiveEffects.MaxUseTimes, item, 0.0f, null, null, default, true, true, true, true, true, 1, true, false)}";
+                    this.lblRoundsPerMinute.Text = $"{(int)EffectManager.GetValue(PassiveEffects.RoundsPerMinute, item, 0.0f, null, null, default, true, true, true, true, true, 1, true, false)}";
                     this.lblRoundsPerMinute.IsDirty = true;
 
                     this.lblDamageFalloffRangeLabel.IsVisible = true;

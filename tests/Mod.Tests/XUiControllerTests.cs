@@ -328,7 +328,7 @@ public class XUiControllerTests
 		}
 		RebirthVariables.randomWeapons.Clear();
 		RebirthVariables.randomWeapons.Add(Offer("meleeWpnClubT1BaseballBat", "melee", RebirthVariables.WeaponType.Melee, (PassiveEffects.DamageModifier, "", 30f), (PassiveEffects.DamageModifier, "primary", 40f), (PassiveEffects.DamageModifier, "secondary", 60f), (PassiveEffects.BlockDamageModifier, "", 10f), (PassiveEffects.Speed, "", 80f)));
-		RebirthVariables.randomWeapons.Add(Offer("gunHandgunT1Pistol", "ranged", RebirthVariables.WeaponType.Ranged, (PassiveEffects.DamageModifier, "", 35f), (PassiveEffects.MagazineSize, "", 15f)));
+		RebirthVariables.randomWeapons.Add(Offer("gunHandgunT1Pistol", "ranged", RebirthVariables.WeaponType.Ranged, (PassiveEffects.DamageModifier, "", 35f), (PassiveEffects.MagazineSize, "", 15f), (PassiveEffects.RoundsPerMinute, "", 300f)));
 		XUi xui = TestUI.Load(out EntityPlayerLocal player);
 		GUIWindowManager windows = xui.playerUI.windowManager;
 		XUiController window = TestUI.Window(xui, "RandomItemRebirth");
@@ -350,7 +350,7 @@ public class XUiControllerTests
 			ItemStack bought = player.bag.items.First(s => s != null && s.itemValue.ItemClass?.Name == "meleeWpnClubT1BaseballBat");
 			Assert.Equal(1, bought.itemValue.GetMetadata("active"));
 			Assert.Equal((55, 0), (RebirthUtilities.numItems(ItemClass.GetItem("casinoCoin"), player), RebirthUtilities.numItems(ItemClass.GetItem("geneticBlueprintStrength"), player)));
-			Assert.Equal(("35", "15", true, "[c79595]32[-]", false), (TestUI.Text(window, "lblEntityDamage"), TestUI.Text(window, "lblMagazineSize"), window.GetChildById("lblMagazineSize").ViewComponent.IsVisible, TestUI.Text(window, "lblTotalBlueprints"), purchase.Enabled));
+			Assert.Equal(("35", "15", "300", true, "[c79595]32[-]", false), (TestUI.Text(window, "lblEntityDamage"), TestUI.Text(window, "lblMagazineSize"), TestUI.Text(window, "lblRoundsPerMinute"), window.GetChildById("lblMagazineSize").ViewComponent.IsVisible, TestUI.Text(window, "lblTotalBlueprints"), purchase.Enabled));
 
 			Time.time += 5f;
 			RebirthVariables.randomWeaponUpdateCheck = Time.time;
